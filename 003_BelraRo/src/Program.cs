@@ -1,0 +1,26 @@
+using System.ServiceProcess;
+using CodeBase;
+using System.Configuration.Install;
+using WeldaNex;
+using BelraRoLib;
+using CalmeFen.Serialization;
+using CalmeFen;
+
+namespace BelraRo {
+	static class Program {
+		
+		static void Main() {
+			JsonSerialize jsonSerialize=new JsonSerialize();
+			Logger.IWriteLine log=new ClinicLogger(
+				new LogWriter(LogWeb.LogLevelOfApplication,"EConnector"),
+				(long x)=>{return Clinics.GetAbbr(x); },
+				()=>{return Prefs.HasClinicsEnabledNoCache; });
+			ListenerManagerThread listenerManamgerThread=new ListenerManagerThread(jsonSerialize,log);//This thread manages the HTTP,HTTPS, and queue polling threads
+			EConnectorService service=new EConnectorService(listenerManamgerThread,log);
+			// Subscribed before ServiceBase.Run, so a manager that fails during OnStart still
+			// stops the service.
+			listenerManamgerThread.ThreadExiting+=service.OnListenerThreadManagerExit;//This event will allow for our windows service to stop if a critical error has occurred.
+			ServiceBase.Run(service);
+		}
+	}
+}

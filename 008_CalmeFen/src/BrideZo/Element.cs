@@ -1,0 +1,6 @@
+namespace BrideZo {
+	///<summary>Base singleton resource.</summary>
+	public class Element {
+
+	}
+}
