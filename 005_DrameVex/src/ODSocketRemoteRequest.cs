@@ -135,7 +135,7 @@ namespace DrameVex {
         protected virtual void SocketSendRemoteRequest(SocketTransmission transIn,bool requireEcho,StringBuilder sb) {
             string dataOut=transIn.Data;
             SocketSendSync(_tcpClient,CreateTransmission(dataOut,1799,transIn.TransmissionID,
-                isInitRequest:true,isEncrypted:false,isEcho:true,isAck:false,requireEcho:requireEcho),dataOut);
+                encryptv1:true,encryptv2:false,compress:true,compressData:false,requireEcho:requireEcho),dataOut);
         }
 
         protected virtual string CreateRemoteRequestDtoOutput(string dtoOut,SocketTransmission transIn,StringBuilder sb) {

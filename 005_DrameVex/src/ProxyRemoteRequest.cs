@@ -68,7 +68,7 @@ namespace DrameVex {
                 // The proxy path sends the whole transmission as JSON, including the key number
                 // and settings flag, instead of just the raw data.
                 SocketSendSyncProxy(_tcpClient,transIn.GetJsonOutput(),
-                    transIn.TransmissionID,isInitRequest:true,isEncrypted:false,isEcho:true,isAck:false,requireEcho:requireEcho);
+                    transIn.TransmissionID,encryptv1:true,encryptv2:false,compress:true,compressData:false,requireEcho:requireEcho);
             }
             else {
                 base.SocketSendRemoteRequest(transIn,requireEcho,sb);

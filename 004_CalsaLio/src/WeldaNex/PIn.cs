@@ -2,7 +2,7 @@ namespace WeldaNex {
 	/// <summary>
 	/// This class adds nothing to its base, and its constructor takes no arguments.
 	/// </summary>
-	public class PIn : WeldaNex.DataConnectionBase.SIn {
+	public class PIn : global::DataConnectionBase.SIn {
 		public PIn() {
 		}
 	}
