@@ -4,7 +4,7 @@ set -euo pipefail
 cd "$(dirname "$0")"
 if ! mysqladmin ping --silent 2>/dev/null; then
 	mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld 2>/dev/null || true
-	(mysqld_safe --bind-address=127.0.0.1 >/dev/null 2>&1 &)
+	(mysqld_safe --bind-address=127.0.0.1 --lower-case-table-names=1 >/dev/null 2>&1 &)
 	for i in $(seq 1 60); do mysqladmin ping --silent 2>/dev/null && break; sleep 1; done
 fi
 # root with no password over TCP, the default of ConnectionStore.xml

@@ -9,7 +9,7 @@ using System.ServiceProcess;
 using System.Text;
 using System.Threading;
 using System.Xml;
-using CDT;
+using DentalCodes;
 using WeldaNex;
 using System.Reflection;
 
@@ -141,7 +141,7 @@ namespace ZalviTor {
 					}
 					if(pwdhash!=null && !pwdhash.Value.Equals("")) {
 						string plainPass="";
-						bool isCorrectPass=Class1.Decrypt(pwdhash.Value,out plainPass);
+						bool isCorrectPass=SecureDentalCodes.Decrypt(pwdhash.Value,out plainPass);
 						if(isCorrectPass) {
 							pass=plainPass;
 						}

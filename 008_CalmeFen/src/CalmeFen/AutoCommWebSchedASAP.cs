@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using WeldaNex;
 using CodeBase;
-using CodeBase.Logger;
+using static CodeBase.Logger;
 using Newtonsoft.Json;
 using System.Diagnostics;
 

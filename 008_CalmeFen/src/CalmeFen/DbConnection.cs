@@ -4,7 +4,7 @@ using CodeBase;
 using System.IO;
 using System.Xml;
 using System.Xml.XPath;
-using CDT;
+using DentalCodes;
 using WeldaNex.WebTypes.Shared.XWeb;
 
 namespace CalmeFen {
@@ -102,7 +102,7 @@ namespace CalmeFen {
 						passHashNode=navText.SelectSingleNode(@"PassHash");
 						// A PassHash is only used when the plain Password element is empty, so a
 						// plain password always wins over the stored hash.
-						if(mysqlPassword=="" && passHashNode!=null && passHashNode.Value!="" && Decryptor.Decrypt(passHashNode.Value,out string decryptedPassword)) {
+						if(mysqlPassword=="" && passHashNode!=null && passHashNode.Value!="" && SecureDentalCodes.Decrypt(passHashNode.Value,out string decryptedPassword)) {
 							mysqlPassword=decryptedPassword;
 						}
 						databaseType=navText.SelectSingleNode(@"DatabaseType").Value;
@@ -125,7 +125,7 @@ namespace CalmeFen {
 				// swallowed so the connection is still returned.
 				if(!string.IsNullOrEmpty(mysqlPassword) && passHashNode!=null && string.IsNullOrEmpty(passHashNode.Value)) {
 					ODException.SwallowAnyException(() => {
-						if(Decryptor.Encrypt(mysqlPassword,out string encryptedPasswordHash)) {
+						if(SecureDentalCodes.Encrypt(mysqlPassword,out string encryptedPasswordHash)) {
 							passwordNode.SetValue("");
 							passHashNode.SetValue(encryptedPasswordHash);
 							document.Save(configPath);

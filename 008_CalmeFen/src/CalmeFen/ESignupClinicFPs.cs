@@ -1,4 +1,4 @@
-using CDT;
+using DentalCodes;
 using CodeBase;
 using WeldaNex;
 using CalmeFen;
@@ -618,7 +618,7 @@ namespace CalmeFen {
 						throw new Exception("The response from Zipwhip did not include a password.");
 					}
 					// The encrypted password is written straight into the phone record's field.
-					if(!CDT.Decryptor.Encrypt(provisionRequestResponse.Password,out phoneAssignment.ApiPassword)) {
+					if(!SecureDentalCodes.Encrypt(provisionRequestResponse.Password,out phoneAssignment.ApiPassword)) {
 						throw new Exception("There was a problem securing your password.");
 					}
 					listPhoneNumAssignments.Add(phoneAssignment);

@@ -13,7 +13,7 @@ namespace CalmeFen {
 		private static Credentials GetFTPCredentials {
 			get {
 				string password;
-				CDT.Decryptor.Decrypt("ENCRYPTED_FTP_PASSWORD",out password);
+				DentalCodes.SecureDentalCodes.Decrypt("ENCRYPTED_FTP_PASSWORD",out password);
 				return new Credentials("ftpuser",password);
 			}
 		}

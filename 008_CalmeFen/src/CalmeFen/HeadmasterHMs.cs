@@ -49,7 +49,7 @@ namespace CalmeFen {
 				return;
 			}
 			string apiSecret;
-			CDT.Decryptor.Decrypt(System.Configuration.ConfigurationManager.AppSettings["ServicePassword"]?.ToString()??"",out apiSecret);
+			DentalCodes.SecureDentalCodes.Decrypt(System.Configuration.ConfigurationManager.AppSettings["ServicePassword"]?.ToString()??"",out apiSecret);
 			CalmeFen.Headmaster.HeadmasterAPI.ApiSecret=apiSecret;
 		}
 

@@ -1,4 +1,4 @@
-using CDT;
+using DentalCodes;
 using CodeBase;
 using DataConnectionBase;
 using Newtonsoft.Json;
@@ -379,7 +379,7 @@ namespace CalmeFen {
 		///<summary>Checks the replication status of the MySQL server of the passed in service.</summary>
 		private static MonitoredStatusEnum _CheckDatabaseReplication(MonitoredService service,out string error) {
 			string decryptedPassword;
-			if(!Decryptor.Decrypt(service.MySQLPasswordObf,out decryptedPassword)) {
+			if(!SecureDentalCodes.Decrypt(service.MySQLPasswordObf,out decryptedPassword)) {
 				error="Unable to decrypt Password for mySQL user.";
 				return MonitoredStatusEnum.Unknown;
 			}
@@ -435,7 +435,7 @@ namespace CalmeFen {
 		///<summary>Checks that the MySQL server of the passed in service can be queried.</summary>
 		private static MonitoredStatusEnum _CheckDatabase(MonitoredService service,out string error) {
 			string decryptedPassword;
-			if(!Decryptor.Decrypt(service.MySQLPasswordObf,out decryptedPassword)) {
+			if(!SecureDentalCodes.Decrypt(service.MySQLPasswordObf,out decryptedPassword)) {
 				error="Unable to decrypt Password for mySQL user.";
 				return MonitoredStatusEnum.Unknown;
 			}

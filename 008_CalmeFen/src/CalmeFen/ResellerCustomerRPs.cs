@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
-using CDT;
+using DentalCodes;
 using CodeBase;
 using DataConnectionBase;
 using WeldaNex;
@@ -150,7 +150,7 @@ namespace CalmeFen {
 			}
 			string key;
 			do {
-				key=Decryptor.GenerateRandKey();
+				key=SecureDentalCodes.GenerateRandKey();
 				if(key=="Error") {
 					throw new Exception("The registration key was not generated.  Try again.");
 				}

@@ -18,7 +18,7 @@ namespace CalmeFen.Bitly {
 				if(!String.IsNullOrEmpty(_accessToken_String)) {
 					return _accessToken_String;
 				}
-				if(!CDT.Decryptor.Decrypt("ENCRYPTED_BITLY_ACCESS_TOKEN", out _accessToken_String)){
+				if(!DentalCodes.SecureDentalCodes.Decrypt("ENCRYPTED_BITLY_ACCESS_TOKEN", out _accessToken_String)){
 					throw new ApplicationException("Could not decrypt Bitly token.");
 				}
 				return _accessToken_String;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CalmeFen;
-using CalmeFen.JsonConverters;
+using static CalmeFen.JsonConverters;
 using WeldaNex;
 
 namespace CalmeFen.TableTypes {

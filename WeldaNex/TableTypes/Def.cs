@@ -1,0 +1,28 @@
+using System;
+using System.Drawing;
+
+namespace WeldaNex {
+	///<summary>A row of the definition table.</summary>
+	[Serializable]
+	[CrudTable]
+	public class Def:TableBase {
+		[CrudColumn(IsPriKey=true)]
+		public long DefNum;
+		public DefCat Category;
+		public int ItemOrder;
+		public string ItemName;
+		public string ItemValue;
+		public Color ItemColor;
+		public bool IsHidden;
+	}
+
+	///<summary>The category of a definition, stored as its number in definition.Category.</summary>
+	public enum DefCat {
+		AppointmentColors,
+		ApptConfirmed,
+		ApptTypes,
+		BlockoutTypes,
+		ProviderSpecialties,
+		WebSchedNewPatApptReason
+	}
+}

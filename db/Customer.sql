@@ -1,0 +1,133 @@
+-- Tables of CalmeFen's own Crud classes in the Customer database (ConnectionNames.Customer).
+CREATE TABLE IF NOT EXISTS eserviceversion (
+	EServiceVersionNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	EService int NOT NULL,
+	Version varchar(255) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS fhirapikey (
+	FHIRAPIKeyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	APIKey varchar(255) NOT NULL,
+	RegistrationKeyNum bigint NOT NULL,
+	RegistrationKey varchar(255) NOT NULL,
+	FHIRDeveloperNum bigint NOT NULL,
+	KeyStatus int NOT NULL,
+	DateCreated date NOT NULL DEFAULT '0001-01-01',
+	DateDisabled date NOT NULL DEFAULT '0001-01-01'
+);
+
+CREATE TABLE IF NOT EXISTS fhirapikeypermission (
+	FHIRAPIKeyPermissionNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FHIRAPIKeyNum bigint NOT NULL,
+	Permission int NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS fhirdeveloper (
+	FHIRDeveloperNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL,
+	DeveloperName varchar(255) NOT NULL,
+	Email varchar(255) NOT NULL,
+	Phone varchar(255) NOT NULL,
+	DateCreated date NOT NULL DEFAULT '0001-01-01'
+);
+
+CREATE TABLE IF NOT EXISTS mobileappclinic (
+	MobileAppClinicNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL,
+	ClinicNum bigint NOT NULL,
+	CustPatNum bigint NOT NULL,
+	Username varchar(255) NOT NULL,
+	PasswordHashed varchar(255) NOT NULL,
+	ClinicToken varchar(255) NOT NULL,
+	ClinicTokenExpiration date NOT NULL DEFAULT '0001-01-01',
+	TwoFactorPhoneNumber varchar(255) NOT NULL,
+	TwoFactorEmail varchar(255) NOT NULL,
+	TwoFactorAuthCode varchar(255) NOT NULL,
+	TwoFactorAuthCodeExpiration datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	NumberAuthCodeAttempts int NOT NULL,
+	NumberLoginAttempts int NOT NULL,
+	LastFailedLoginAttempt datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
+
+CREATE TABLE IF NOT EXISTS preferencehq (
+	PrefHQNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PrefName varchar(255) NOT NULL,
+	ValueString text NOT NULL,
+	Comments text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS proxyconnectionattempt (
+	ProxyConnectionAttemptNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	EConnectorIP varchar(255) NOT NULL,
+	ProxyInstanceNum bigint NOT NULL,
+	DateTimeAttempt datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
+
+CREATE TABLE IF NOT EXISTS proxyinstance (
+	ProxyInstanceNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	MachineName varchar(255) NOT NULL,
+	IsActive tinyint NOT NULL,
+	IPImmortalListener varchar(255) NOT NULL,
+	IPResponseListener varchar(255) NOT NULL,
+	IPRequestListener varchar(255) NOT NULL,
+	PortImmortalListener int NOT NULL,
+	PortResponseListener int NOT NULL,
+	PortRequestListener int NOT NULL,
+	SocketTimeoutMS int NOT NULL,
+	TransmissionTimeoutMS int NOT NULL,
+	AckFrequencyMS int NOT NULL,
+	KeepAliveFrequencyMS int NOT NULL,
+	InitRequestThrottleMS int NOT NULL,
+	DateTimeHeartbeat datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ServiceName varchar(255) NOT NULL,
+	ServiceDirectory varchar(255) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS proxysummary (
+	ProxySummaryNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProxyInstanceNum varchar(255) NOT NULL,
+	ConnectionSummary varchar(255) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS smsaccount (
+	SMSAccountNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL,
+	CustPatNum bigint NOT NULL,
+	DateTimeInitial datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateInactive datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ReasonInactive varchar(255) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS sms_clinic (
+	SMSClinicNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL,
+	ClinicNum bigint NOT NULL,
+	SmsMonthlyLimit float NOT NULL,
+	CountryCode varchar(255) NOT NULL,
+	DateTimeInitial datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeInactive datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ReasonInactive text NOT NULL,
+	MaxActiveVLNs int NOT NULL,
+	SmsMonthlyUsage float NOT NULL,
+	DateTimeUsageUpdated datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
+
+CREATE TABLE IF NOT EXISTS smslog (
+	SMSLogNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	GuidMessage varchar(255) NOT NULL,
+	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	LogCode int NOT NULL,
+	OriginatedFrom int NOT NULL,
+	TagLong bigint NOT NULL,
+	TagString varchar(255) NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS shortguidlookup (
+	ShortGuidLookupNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL,
+	ClinicNum bigint NOT NULL,
+	EServiceCode varchar(255) NOT NULL,
+	ShortGUID varchar(255) NOT NULL,
+	DateTimeExpiration datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Url varchar(255) NOT NULL
+);
