@@ -287,6 +287,10 @@ namespace CalmeFen {
 					//Let the waiting thread know that the result has been received and can be found in the dictionary.
 					originalTuple.Item1.Set();
 				}
+				if(result.Status==SendOutcome.ProcessStopped) {
+					//The process exits after answering a kill command. KillAndRestartProcess starts the next one when asked; restarting here too would start two.
+					return;
+				}
 				if(result.Status==SendOutcome.RetryNeeded) {
 					Log($"Email not sent due to a transfer error; restarting process. Unique email ID: {result.RequestIdentifier}",LogLevel.Verbose);
 					odThread.QuitAsync();

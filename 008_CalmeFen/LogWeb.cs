@@ -1,0 +1,9 @@
+using CodeBase;
+
+namespace CalmeFen {
+	///<summary>Stand-in until src/CalmeFen/ListenerThreadProxy.cs builds (it waits on the eConnector's proxy socket): that file holds the real LogWeb.
+	///EmailManager needs only this level. Delete this file, and its line in CalmeFen.csproj, when ListenerThreadProxy.cs leaves NotBuilt.targets.</summary>
+	public class LogWeb {
+		public static LogLevel LogLevelOfApplication=LogLevel.Error;
+	}
+}

@@ -1,0 +1,113 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using CalmeFen;
+using WeldaNex;
+using Xunit;
+
+namespace Tests {
+	///<summary>An SMTP server on 127.0.0.1 (Debian's python3-aiosmtpd, each message saved to a maildir) and an EmailManager that runs the real CalsaLioHandler process.</summary>
+	public class EmailFixture:IDisposable {
+		public readonly string MailDir=Path.Combine(Path.GetTempPath(),"EmailManagerTests_"+Guid.NewGuid().ToString("N"));
+		public readonly string PipeName="EmailManagerTests_"+Guid.NewGuid().ToString("N");
+		public readonly int Port;
+		public readonly EmailManager Manager;
+		private readonly Process _smtp;
+
+		public EmailFixture() {
+			TcpListener tcpListener=new TcpListener(IPAddress.Loopback,0);
+			tcpListener.Start();
+			Port=((IPEndPoint)tcpListener.LocalEndpoint).Port;
+			tcpListener.Stop();
+			_smtp=Process.Start(new ProcessStartInfo("/usr/bin/python3",$"-m aiosmtpd -n -l 127.0.0.1:{Port} -c aiosmtpd.handlers.Mailbox {MailDir}") { UseShellExecute=false });
+			for(int i=0;i<100;i++) {//Until the server listens.
+				try {
+					new TcpClient("127.0.0.1",Port).Close();
+					break;
+				}
+				catch(SocketException) {
+					Thread.Sleep(100);
+				}
+			}
+			//EmailManager starts CalsaLioHandler.exe from the current directory; the build copies it next to the tests.
+			Environment.CurrentDirectory=AppDomain.CurrentDomain.BaseDirectory;
+			Manager=new EmailManager(true,PipeName);
+		}
+
+		///<summary>Sends through the EmailManager with the SMTP settings of an office email address that point at the local server.</summary>
+		public void Send(string toAddress,string subject,string body) {
+			EmailAddress emailAddress=new EmailAddress { SMTPserver="127.0.0.1",ServerPort=Port,EmailUsername="office" };
+			Manager.SendEmail(new EmailMessage { FromAddress="office@example.com",ToAddress=toAddress,Subject=subject,BodyText=body },emailAddress);
+		}
+
+		///<summary>Waits up to 10 seconds for the message with the subject at the SMTP server and checks its recipient and body.</summary>
+		public void AssertReceived(string toAddress,string subject,string body) {
+			string text=null;
+			for(int i=0;i<100 && text==null;i++) {
+				text=Directory.GetFiles(Path.Combine(MailDir,"new")).Select(File.ReadAllText).FirstOrDefault(x => x.Contains("\nSubject: "+subject+"\n"));
+				Thread.Sleep(text==null ? 100 : 0);
+			}
+			Assert.NotNull(text);
+			string headers=text.Substring(0,text.IndexOf("\n\n"));
+			Assert.Contains("\nTo: "+toAddress+"\n",headers);
+			Assert.Contains("\nX-RcptTo: "+toAddress,headers);
+			Assert.Equal(body.Replace("\r\n","\n"),text.Substring(headers.Length+2).TrimEnd('\n'));
+		}
+
+		///<summary>The ids of the running CalsaLioHandler processes started with the pipe name.</summary>
+		public static int[] HandlerPids(string pipeName) {
+			return Directory.GetDirectories("/proc").Select(x => Path.GetFileName(x)).Where(x => x.All(char.IsDigit)).Select(int.Parse)
+				.Where(x => { try { string cmd=File.ReadAllText("/proc/"+x+"/cmdline"); return cmd.Contains("CalsaLioHandler.exe") && cmd.Contains(pipeName); } catch { return false; } })
+				.ToArray();
+		}
+
+		public void Dispose() {
+			Manager.KillAndRestartProcess(false);
+			_smtp.Kill();
+			_smtp.WaitForExit();
+			Directory.Delete(MailDir,true);
+		}
+	}
+
+	public class EmailManagerTests:IClassFixture<EmailFixture> {
+		private readonly EmailFixture _fixture;
+
+		public EmailManagerTests(EmailFixture fixture) {
+			_fixture=fixture;
+		}
+
+		[Fact]
+		public void SendEmail_TwoEmails_ArriveWithTheirRecipientsSubjectsAndBodies() {
+			string subject1="First "+Guid.NewGuid();
+			string subject2="Second "+Guid.NewGuid();
+			_fixture.Send("ann@example.com",subject1,"Hello Ann.");
+			_fixture.Send("bob@example.com",subject2,"Hello Bob.\r\nSee you <soon> & well.");
+			_fixture.AssertReceived("ann@example.com",subject1,"Hello Ann.");
+			_fixture.AssertReceived("bob@example.com",subject2,"Hello Bob.\r\nSee you <soon> & well.");
+		}
+
+		[Fact]
+		public void SendEmail_BadAddress_ThrowsTheErrorOfTheProcess() {
+			//A hang would end after 4 minutes with EmailManager's own "timed out" exception instead.
+			Exception ex=Assert.ThrowsAny<Exception>(() => _fixture.Send("not an address","Bad "+Guid.NewGuid(),"Never sent."));
+			Assert.Contains("FormatException",ex.Message);
+		}
+
+		[Fact]
+		public void KillAndRestartProcess_EndsTheProcess_NewOneSendsTheNextEmail() {
+			Assert.Single(EmailFixture.HandlerPids(_fixture.PipeName));//The process started with the fixture's pipe, before any restart.
+			_fixture.Manager.KillAndRestartProcess(true);
+			for(int i=0;i<100 && EmailFixture.HandlerPids(_fixture.PipeName).Length>0;i++) {
+				Thread.Sleep(100);
+			}
+			Assert.Empty(EmailFixture.HandlerPids(_fixture.PipeName));
+			string subject="After restart "+Guid.NewGuid();
+			_fixture.Send("cam@example.com",subject,"Hello Cam.");
+			_fixture.AssertReceived("cam@example.com",subject,"Hello Cam.");
+		}
+	}
+}
