@@ -1,4 +1,12 @@
 namespace WeldaNex {
+	///<summary>What a program that logs in as no user (UserNum 0) is.</summary>
+	public enum EServiceTypes {
+		None,
+		EConnector,
+		EConnectorNoPat,
+		APIService
+	}
+
 	///<summary>The eServices. Stored as numbers: the SQL of the callers names Broadcaster 1, ListenerService 11 and HQProxyService 13.</summary>
 	public enum eServiceCode {
 		Undefined,

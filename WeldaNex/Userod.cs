@@ -3,5 +3,8 @@ namespace WeldaNex {
 	public class Userod {
 		///<summary>FK to provider.ProvNum when the user is a provider, else 0.</summary>
 		public long ProvNum;
+		public long UserNum;
+		///<summary>The eService a program acts as when it runs as UserNum 0.</summary>
+		public EServiceTypes EServiceType;
 	}
 }

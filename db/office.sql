@@ -753,3 +753,14 @@ CREATE TABLE IF NOT EXISTS treatplan (
 	SignatureText text NOT NULL DEFAULT '',
 	SignaturePracticeText text NOT NULL DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS signalod (
+	SignalNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	IType int NOT NULL DEFAULT 0,
+	SigDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
+CREATE TABLE IF NOT EXISTS apievent (
+	ApiEventNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	EndPointUrl varchar(255) NOT NULL DEFAULT '',
+	EventJson text NOT NULL DEFAULT '',
+	DateTimeFired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);

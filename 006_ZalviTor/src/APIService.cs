@@ -1,5 +1,5 @@
 using CodeBase;
-using CodeBase.Logger;
+using static CodeBase.Logger;
 using DataConnectionBase;
 using System;
 using System.IO;

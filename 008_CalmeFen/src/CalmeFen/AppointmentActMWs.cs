@@ -6,7 +6,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.Linq;
-using WeldaNex.HL7;
 
 namespace CalmeFen {
 	public class AppointmentActMWs {

@@ -6,7 +6,6 @@ using System.Reflection;
 using System.Resources;
 using System.Security.Cryptography;
 using CodeBase;
-using WebServiceSerializer;
 using WeldaNex;
 using WeldaNex.FileIO;
 

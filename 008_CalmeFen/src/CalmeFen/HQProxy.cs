@@ -41,6 +41,20 @@ namespace CalmeFen
         private DateTime _dateTimeToPruneLoggerFiles;
         #endregion Fields - Private
 
+        public HQProxy(HQProxyStatusArgs onStatus)
+        {
+            _onStatus = onStatus;
+            _objLock = new Object();
+            _manualReset = new ManualResetEvent(true);
+            _listEServiceAccounts = new List<EServiceAccount>();
+            _heartbeatsToQueue = new List<ProxyThreadDef>();
+            _eServiceSignalHQsToQueue = new List<EServiceSignalHQ>();
+            _dictRegKeyToVersion = new Dictionary<long, string>();
+            _newOpenedConnections = new List<ProxyConnectionSummary.ProxyConnection>();
+            _newClosedConnections = new List<ProxyConnectionSummary.ProxyConnection>();
+            _randomGen = new Random();
+        }
+
         #region Properties - Public
 
         /// <summary>The frequency with which the immortal listener sends acknowledgements.</summary>

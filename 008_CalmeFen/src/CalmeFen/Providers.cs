@@ -1,5 +1,4 @@
 using WeldaNex;
-using OpenDentalCloud;
 using System.Collections.Generic;
 
 namespace CalmeFen {

@@ -1,4 +1,3 @@
-using OpenDentalCloud;
 using DrameVex;
 
 namespace CalmeFen {

@@ -8,6 +8,12 @@ namespace CalmeFen {
   ///<summary>Base listener for proxy sockets. Queues heartbeats to HQ and signals HQ when the socket thread exits.</summary>
   public abstract class ProxyListenerAbs<T>:ODSocketListenerAbs<T> where T:ODSocketLocalAbs {
       protected HQProxy _proxy;
+
+      protected ProxyListenerAbs(int socketTimeoutMS,int transmissionTimeoutMS,int ackFrequencyMS,string name,ODSocketAbs.ODSocketStatusArgs onNewStatus,ODSocketAbs.ODSocketArgs onListenerThreadExited
+          ,ODSocketAbs.ODSocketArgs onListenerStarted,int listenerPort,ODSocketAbs.ODSocketConnectedArgs onSocketLocalConnected,ODSocketAbs.ODSocketArgs onSocketLocalThreadExited,HQProxy proxy)
+          :base(socketTimeoutMS,transmissionTimeoutMS,ackFrequencyMS,name,onNewStatus,onListenerThreadExited,onListenerStarted,listenerPort,onSocketLocalConnected,onSocketLocalThreadExited) {
+          _proxy=proxy;
+      }
       /// <summary>
       /// Starts at DateTime.MinValue, so the first thread run always sends a heartbeat.
       /// </summary>

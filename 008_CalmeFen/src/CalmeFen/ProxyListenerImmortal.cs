@@ -4,7 +4,6 @@ using System.Linq;
 using System.Net.Sockets;
 using CodeBase;
 using DrameVex;
-using MeldaRelCloud;
 
 namespace CalmeFen {
   ///<summary>Manages Immortal threads connected to this current proxy.  The class holds ProxyLocalImmortal objects in a list and allows access to specific immortals based on registrationKeys and transmissionIDs.</summary>
@@ -16,6 +15,17 @@ namespace CalmeFen {
       protected TimeSpan _initRequestThrottle;
       ///<summary>Thread that starts the next transmission for each connected Immortal thread.</summary>
       private ODThread _threadAsyncMsgSend;
+
+      public ProxyListenerImmortal(int socketTimeoutMS,int transmissionTimeoutMS,int ackFrequencyMS,int keepAliveFrequencyMS,int initRequestThrottleMS,string name,ODSocketAbs.ODSocketStatusArgs onNewStatus
+          ,ODSocketAbs.ODSocketArgs onListenerThreadExited,ODSocketAbs.ODSocketArgs onListenerStarted,int listenerPort,ODSocketAbs.ODSocketConnectedArgs onSocketLocalConnected,ODSocketAbs.ODSocketArgs onSocketLocalThreadExited,HQProxy proxy)
+          :base(socketTimeoutMS,transmissionTimeoutMS,ackFrequencyMS,name,onNewStatus,onListenerThreadExited,onListenerStarted,listenerPort,onSocketLocalConnected,onSocketLocalThreadExited,proxy) {
+          KeepAliveFrequency=TimeSpan.FromMilliseconds(keepAliveFrequencyMS);
+          _initRequestThrottle=TimeSpan.FromMilliseconds(initRequestThrottleMS);
+          _threadAsyncMsgSend=new ODThread(1,AsyncMsgSend);
+          _threadAsyncMsgSend.AddExitHandler(_threadAsyncMsgSend_QuitSent);
+          _threadAsyncMsgSend.Name=name+" AsyncMsgSend";
+          _threadAsyncMsgSend.Start(true);
+      }
 
       protected override ProxyLocalImmortal CreateODSocketLocal(TcpClient tcpClient) {
           // Each TimeSpan is cut to whole milliseconds as an int; the remote endpoint goes into

@@ -5,6 +5,10 @@ using DrameVex;
 namespace CalmeFen {
   ///<summary>Is used to access ProxyRequests sent through individual request connections.</summary>
   public class ProxyListenerRequest:ProxyListenerAbs<ProxyLocalRequest> {
+      public ProxyListenerRequest(int socketTimeoutMS,int transmissionTimeoutMS,int ackFrequencyMS,string name,ODSocketAbs.ODSocketStatusArgs onNewStatus,ODSocketAbs.ODSocketArgs onListenerThreadExited
+          ,ODSocketAbs.ODSocketArgs onListenerStarted,int listenerPort,ODSocketAbs.ODSocketConnectedArgs onSocketLocalConnected,ODSocketAbs.ODSocketArgs onSocketLocalThreadExited,HQProxy proxy)
+          :base(socketTimeoutMS,transmissionTimeoutMS,ackFrequencyMS,name,onNewStatus,onListenerThreadExited,onListenerStarted,listenerPort,onSocketLocalConnected,onSocketLocalThreadExited,proxy) {
+      }
 
       protected override ProxyLocalRequest CreateODSocketLocal(TcpClient tcpClient) {
           // Request connections take no keep-alive or init throttle, unlike immortal ones.

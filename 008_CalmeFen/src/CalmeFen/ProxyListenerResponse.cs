@@ -5,6 +5,10 @@ using DrameVex;
 namespace CalmeFen {
   ///<summary>Is used to send response messages to singular "request" computers.</summary>
   public class ProxyListenerResponse:ProxyListenerAbs<ProxyLocalResponse> {
+      public ProxyListenerResponse(int socketTimeoutMS,int transmissionTimeoutMS,int ackFrequencyMS,string name,ODSocketAbs.ODSocketStatusArgs onNewStatus,ODSocketAbs.ODSocketArgs onListenerThreadExited
+          ,ODSocketAbs.ODSocketArgs onListenerStarted,int listenerPort,ODSocketAbs.ODSocketConnectedArgs onSocketLocalConnected,ODSocketAbs.ODSocketArgs onSocketLocalThreadExited,HQProxy proxy)
+          :base(socketTimeoutMS,transmissionTimeoutMS,ackFrequencyMS,name,onNewStatus,onListenerThreadExited,onListenerStarted,listenerPort,onSocketLocalConnected,onSocketLocalThreadExited,proxy) {
+      }
 
       protected override ProxyLocalResponse CreateODSocketLocal(TcpClient tcpClient) {
           // Built like request connections, with timeouts cut to whole milliseconds and the remote

@@ -384,7 +384,7 @@ namespace CalmeFen{
 		private void WriteTransmission(SocketTransmission transmission,bool encrypt,bool compress,bool requireEcho) {
 			try{
 				string dataJson=transmission.GetJsonOutput();
-				byte[] bytesToSend=CreateTransmission(dataJson,(ushort)1800,transmission.TransmissionID,encrypt,compress,requireEcho);
+				byte[] bytesToSend=CreateTransmission(dataJson,(ushort)1800,transmission.TransmissionID,encrypt,false,compress,false,requireEcho);
 				Status(LogLevel.Information,"Sending "+bytesToSend.Length+" bytes to: "+SocketAsString(_tcpClient.Client));
 				Status(LogLevel.Verbose,"Saving data: "+dataJson);
 				transmission.IsInTransit=true;
@@ -446,7 +446,7 @@ namespace CalmeFen{
 					bool requireEcho;
 					int bodySize;
 					ushort headerVersion;
-					ExtractHeader(state.HeaderSwitch,state.Transmission.TransmissionID,state.Buffer,out headerVersion,out wasEncrypted,out wasCompressed,out requireEcho,out bodySize);
+					ExtractHeader(state.HeaderSwitch,state.Transmission.TransmissionID,state.Buffer,out headerVersion,out wasEncrypted,out _,out wasCompressed,out _,out requireEcho,out bodySize);
 					ReadAsyncState stateBody=new ReadAsyncState() {
 						Buffer=new byte[bodySize],
 						HeaderSwitch=state.HeaderSwitch,

@@ -40,6 +40,10 @@ namespace CalmeFen {
 	public abstract class ProxyLocalAbs : ODSocketLocalRunOnceAbs {
 		///<summary>A local HQProxy.</summary>
 		protected HQProxy _proxy;
+
+		protected ProxyLocalAbs(int socketTimeoutMS,int transmissionTimeoutMS,int ackFrequencyMS,string name,ODSocketAbs.ODSocketStatusArgs onNewStatus,ODSocketAbs.ODSocketArgs onThreadExited,System.Net.Sockets.TcpClient tcpClient)
+			:base(socketTimeoutMS,transmissionTimeoutMS,ackFrequencyMS,name,onNewStatus,onThreadExited,tcpClient) {
+		}
 	}
 	/// <summary>
 	/// Numbered from 1, so a default of 0 matches no thread kind.

@@ -1,5 +1,4 @@
 using CodeBase;
-using OpenDental;
 using WeldaNex;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using DataConnectionBase;
+using MySql.Data.MySqlClient;
+
+namespace WeldaNex {
+	public class Signalods {
+		///<summary>The database time of the last RefreshForWeb; signals after it are new.</summary>
+		public static DateTime SignalLastRefreshedWeb=DateTime.MinValue;
+		///<summary>What the new signals of the last RefreshForWeb said is out of date (signalod.IType).</summary>
+		public static List<int> ListITypesLastRefresh=new List<int>();
+
+		///<summary>Reads the signals sent since the last refresh and moves the mark to now. The web layer here keeps no caches (every read goes to the database), so the types are only kept.</summary>
+		public static void RefreshForWeb() {
+			using(DataConnection dcon=new DataConnection()) {
+				DateTime dateTimeNow=(DateTime)dcon.GetTable("SELECT NOW()",true).Rows[0][0];
+				DataTable table=dcon.GetTable("SELECT DISTINCT IType FROM signalod WHERE SigDateTime>@Last AND SigDateTime<=@Now",true,
+					new MySqlParameter("@Last",SignalLastRefreshedWeb),new MySqlParameter("@Now",dateTimeNow));
+				ListITypesLastRefresh=table.Rows.OfType<DataRow>().Select(x => SIn.Int(x["IType"].ToString())).ToList();
+				SignalLastRefreshedWeb=dateTimeNow;
+			}
+		}
+	}
+}
