@@ -6,16 +6,16 @@ using MySql.Data.MySqlClient;
 namespace WeldaNex {
 	///<summary>Runs SQL against the current thread's database (see ConnectionStore), one connection per call.</summary>
 	public class DataCore {
-		public static DataTable GetTable(string command) {
+		public static DataTable GetTable(string command,params OdSqlParameter[] parameters) {
 			using(DataConnection dcon=new DataConnection()) {
-				return dcon.GetTable(command,true);
+				return dcon.GetTable(command,true,parameters.Select(x => x.GetMySqlParameter()).ToArray());
 			}
 		}
 
 		///<summary>The first column of the first row as text; "" when there is none.</summary>
-		public static string GetScalar(string command) {
+		public static string GetScalar(string command,params OdSqlParameter[] parameters) {
 			using(DataConnection dcon=new DataConnection()) {
-				return dcon.GetScalar(command,true);
+				return dcon.GetScalar(command,true,parameters.Select(x => x.GetMySqlParameter()).ToArray());
 			}
 		}
 
@@ -50,7 +50,7 @@ namespace WeldaNex {
 		}
 
 		internal MySqlParameter GetMySqlParameter() {
-			MySqlParameter param=new MySqlParameter(DbHelper.ParamChar+_name,MySqlDbType.LongText);
+			MySqlParameter param=new MySqlParameter(DbHelper.ParamChar+_name,_value is byte[] ? MySqlDbType.LongBlob : MySqlDbType.LongText);
 			param.Value=_value;
 			return param;
 		}

@@ -1,20 +1,65 @@
+using System.Collections.Generic;
 using System.Data;
 using DataConnectionBase;
-using MySql.Data.MySqlClient;
 
 namespace WeldaNex {
-	///<summary>Reads the office's preferences from the preference table.</summary>
+	///<summary>Reads the office's preferences from a copy of the preference table that Prefs.RefreshCache fills (on first use, or when called).</summary>
 	public class PrefC {
+		private static Dictionary<string,string> _dictPrefs;
+		private static object _lock=new object();
+
+		///<summary>Replaces the copy with the rows of the table.</summary>
+		internal static void FillCache(DataTable table) {
+			Dictionary<string,string> dictPrefs=new Dictionary<string,string>();
+			foreach(DataRow row in table.Rows) {
+				dictPrefs[row["PrefName"].ToString()]=row["ValueString"].ToString();
+			}
+			lock(_lock) {
+				_dictPrefs=dictPrefs;
+			}
+		}
+
 		///<summary>The value of the preference; "" when it has no row.</summary>
 		public static string GetString(PrefName prefName) {
-			using(DataConnection dcon=new DataConnection()) {
-				return dcon.GetScalar("SELECT ValueString FROM preference WHERE PrefName=@PrefName",true,new MySqlParameter("@PrefName",prefName.ToString()));
+			if(_dictPrefs==null) {
+				Prefs.RefreshCache();
+			}
+			lock(_lock) {
+				string value;
+				return _dictPrefs.TryGetValue(prefName.ToString(),out value) ? value : "";
 			}
 		}
 
 		///<summary>The value of the preference as a number; 0 when it has no row or is empty.</summary>
 		public static int GetInt(PrefName prefName) {
-			return SIn.Int(GetString(prefName));
+			return SIn.Int(GetString(prefName),false);
 		}
+
+		public static long GetLong(PrefName prefName) {
+			return SIn.Long(GetString(prefName),false);
+		}
+
+		///<summary>True when the value is 1 or true.</summary>
+		public static bool GetBool(PrefName prefName) {
+			return SIn.Bool(GetString(prefName));
+		}
+
+		///<summary>True when the office works with clinics (the ClinicsEnabled preference).</summary>
+		public static bool HasClinicsEnabled {
+			get { return GetBool(PrefName.ClinicsEnabled); }
+		}
+
+		///<summary>Where the patients' images are kept.</summary>
+		public static DataStorageType AtoZfolderUsed {
+			get { return (DataStorageType)GetInt(PrefName.AtoZfolderUsed); }
+		}
+	}
+
+	///<summary>Where the patients' images are kept, stored as its number in the AtoZfolderUsed preference.</summary>
+	public enum DataStorageType {
+		InDatabase,
+		LocalAtoZ,
+		LocalAtoZverySlow,
+		AmazonS3
 	}
 }

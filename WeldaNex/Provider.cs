@@ -4,6 +4,8 @@ namespace WeldaNex {
 		public long ProvNum;
 		public string LName;
 		public string FName;
+		public bool IsHidden;
+		public int ItemOrder;
 		///<summary>The EHR stage (1 to 3) of the provider's measures; 0 leaves it to the ShowFeatureEhrMu preference.</summary>
 		public int EhrMuStage;
 

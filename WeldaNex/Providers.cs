@@ -1,21 +1,42 @@
+using System;
 using System.Collections.Generic;
-using System.Data;
 using System.Linq;
-using DataConnectionBase;
+using WeldaNex.Crud;
 
 namespace WeldaNex {
 	public class Providers {
 		///<summary>New copies of the providers in their order; without the hidden ones when isShort.</summary>
 		public static List<Provider> GetDeepCopy(bool isShort) {
-			string command="SELECT ProvNum,LName,FName,EhrMuStage FROM provider"+(isShort ? " WHERE IsHidden=0" : "")+" ORDER BY ItemOrder,ProvNum";
-			using(DataConnection dcon=new DataConnection()) {
-				return dcon.GetTable(command,true).Rows.OfType<DataRow>().Select(x => new Provider {
-					ProvNum=SIn.Long(x["ProvNum"].ToString()),
-					LName=x["LName"].ToString(),
-					FName=x["FName"].ToString(),
-					EhrMuStage=SIn.Int(x["EhrMuStage"].ToString())
-				}).ToList();
-			}
+			string command="SELECT * FROM provider"+(isShort ? " WHERE IsHidden=0" : "")+" ORDER BY ItemOrder,ProvNum";
+			return RowCrud.TableToList<Provider>(DataCore.GetTable(command));
+		}
+
+		///<summary>All providers, hidden ones too.</summary>
+		public static List<Provider> GetAll() {
+			return GetDeepCopy(false);
+		}
+
+		///<summary>The provider, or null.</summary>
+		public static Provider GetProv(long provNum) {
+			return RowCrud.SelectOne<Provider>(provNum);
+		}
+
+		public static List<Provider> GetWhere(Func<Provider,bool> match,bool isShort=false) {
+			return GetDeepCopy(isShort).Where(match).ToList();
+		}
+
+		public static Provider GetFirstOrDefault(Func<Provider,bool> match,bool isShort=false) {
+			return GetDeepCopy(isShort).FirstOrDefault(match);
+		}
+
+		public static bool GetExists(Func<Provider,bool> match,bool isShort=false) {
+			return GetDeepCopy(isShort).Any(match);
+		}
+
+		///<summary>"FName LName"; "" when there is no such provider.</summary>
+		public static string GetFormalName(long provNum) {
+			Provider provider=GetProv(provNum);
+			return provider==null ? "" : (provider.FName+" "+provider.LName).Trim();
 		}
 	}
 }

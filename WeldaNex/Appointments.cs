@@ -1,0 +1,45 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using DataConnectionBase;
+using WeldaNex.Crud;
+
+namespace WeldaNex {
+	///<summary>Reads and writes rows of the appointment table.</summary>
+	public class Appointments {
+		///<summary>The appointment, or null.</summary>
+		public static Appointment GetOneApt(long aptNum) {
+			return RowCrud.SelectOne<Appointment>(aptNum);
+		}
+
+		public static List<Appointment> GetMultApts(List<long> listAptNums) {
+			return RowCrud.SelectMany<Appointment>(listAptNums);
+		}
+
+		///<summary>All appointments of the patient, by time.</summary>
+		public static List<Appointment> GetAppointmentsForPat(long patNum) {
+			return RowCrud.SelectMany<Appointment>("PatNum="+SOut.Long(patNum)).OrderBy(x => x.AptDateTime).ToList();
+		}
+
+		///<summary>The appointments from the day of dateStart through the day of dateEnd, both whole, by time.</summary>
+		public static List<Appointment> GetForPeriod(DateTime dateStart,DateTime dateEnd) {
+			return RowCrud.SelectMany<Appointment>("AptDateTime>="+SOut.Date(dateStart)+" AND AptDateTime<"+SOut.Date(dateEnd.Date.AddDays(1))).OrderBy(x => x.AptDateTime).ToList();
+		}
+
+		///<summary>The appointments of the clinic from dateTimeStart up to, not including, dateTimeEnd, by time.</summary>
+		public static List<Appointment> GetForPeriodList(DateTime dateTimeStart,DateTime dateTimeEnd,long clinicNum) {
+			return RowCrud.SelectMany<Appointment>("AptDateTime>="+SOut.DateT(dateTimeStart)+" AND AptDateTime<"+SOut.DateT(dateTimeEnd)+" AND ClinicNum="+SOut.Long(clinicNum))
+				.OrderBy(x => x.AptDateTime).ToList();
+		}
+
+		///<summary>Inserts the appointment and returns its new AptNum.</summary>
+		public static long Insert(Appointment appointment) {
+			appointment.AptNum=0;
+			return RowCrud.Insert(appointment);
+		}
+
+		public static void Delete(long aptNum) {
+			DataCore.NonQ("DELETE FROM appointment WHERE AptNum="+SOut.Long(aptNum));
+		}
+	}
+}

@@ -1,0 +1,78 @@
+using System.Collections.Generic;
+using System.Linq;
+using DataConnectionBase;
+using WeldaNex.Crud;
+
+namespace WeldaNex {
+	///<summary>Reads and writes rows of the patient table.</summary>
+	public class Patients {
+		///<summary>The patient, or null when there is none with the number.</summary>
+		public static Patient GetPat(long patNum) {
+			if(patNum==0) {
+				return null;
+			}
+			return RowCrud.SelectOne<Patient>(patNum);
+		}
+
+		///<summary>The patient with only the columns for names, contact and clinic filled; null when there is none.</summary>
+		public static Patient GetLim(long patNum) {
+			return GetLimForPats(new List<long> { patNum },false).FirstOrDefault();
+		}
+
+		///<summary>The patients, limited as GetLim; a number with no row gets an empty patient of that number when doIncludeMissingPats.</summary>
+		public static List<Patient> GetLimForPats(List<long> listPatNums,bool doIncludeMissingPats=true) {
+			List<Patient> retVal=new List<Patient>();
+			if(listPatNums.Count>0) {
+				string command="SELECT PatNum,LName,FName,MiddleI,Preferred,PatStatus,Gender,Birthdate,Guarantor,Email,HmPhone,WkPhone,WirelessPhone,PriProv,ClinicNum "
+					+"FROM patient WHERE PatNum IN ("+string.Join(",",listPatNums.Distinct().Select(x => SOut.Long(x)))+")";
+				retVal=RowCrud.TableToList<Patient>(DataCore.GetTable(command));
+			}
+			if(doIncludeMissingPats) {
+				retVal.AddRange(listPatNums.Distinct().Where(x => !retVal.Any(y => y.PatNum==x)).Select(x => new Patient { PatNum=x }));
+			}
+			return retVal;
+		}
+
+		///<summary>Writes the changed columns; false when nothing changed.</summary>
+		public static bool Update(Patient patient,Patient patientOld) {
+			return RowCrud.Update(patient,patientOld);
+		}
+
+		///<summary>Inserts the patient (keeping its PatNum when useExistingPK) and returns its PatNum.</summary>
+		public static long Insert(Patient patient,bool useExistingPK) {
+			if(!useExistingPK) {
+				patient.PatNum=0;
+			}
+			return RowCrud.Insert(patient);
+		}
+
+		///<summary>"Address, Address2, City, ST Zip", leaving out the empty parts.</summary>
+		public static string GetAddressFull(string address,string address2,string city,string state,string zip) {
+			string cityStateZip=string.Join(" ",new[] { string.IsNullOrEmpty(city) ? state : city+", "+state,zip }.Where(x => !string.IsNullOrEmpty(x)));
+			return string.Join(", ",new[] { address,address2,cityStateZip.Trim(',',' ') }.Where(x => !string.IsNullOrEmpty(x)));
+		}
+
+		///<summary>First 'Preferred' Middle Last.</summary>
+		public static string GetNameFL(string lName,string fName,string preferred,string middleI) {
+			return new Patient { LName=lName,FName=fName,Preferred=preferred,MiddleI=middleI }.GetNameFL();
+		}
+
+		///<summary>The number of patients that are not deleted.</summary>
+		public static int GetPatCountAll() {
+			return SIn.Int(DataCore.GetScalar("SELECT COUNT(*) FROM patient WHERE PatStatus!="+SOut.Int((int)PatientStatus.Deleted)),false);
+		}
+
+		///<summary>The patients whose wireless phone has the same digits as the phone (the last ten of them).</summary>
+		public static List<Patient> GetPatientsByWirelessPhone(string phone) {
+			string digits=new string(phone.Where(char.IsDigit).ToArray());
+			if(digits.Length>10) {
+				digits=digits.Substring(digits.Length-10);
+			}
+			if(digits=="") {
+				return new List<Patient>();
+			}
+			return RowCrud.SelectMany<Patient>("RIGHT(REGEXP_REPLACE(WirelessPhone,'[^0-9]',''),10)="+DbHelper.ParamChar+"digits",
+				new OdSqlParameter("digits",OdDbType.Text,digits));
+		}
+	}
+}
