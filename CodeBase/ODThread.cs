@@ -126,8 +126,9 @@ namespace CodeBase {
 			_eventWakeup.Set();
 		}
 
-		///<summary>Asks the thread to stop after the current run of the worker and returns at once.</summary>
-		public void QuitAsync() {
+		///<summary>Asks the thread to stop after the current run of the worker and returns at once. With isAutoCleanup it also leaves the registry when it exits.</summary>
+		public void QuitAsync(bool isAutoCleanup=false) {
+			_isAutoCleanup|=isAutoCleanup;
 			_hasQuit=true;
 			_eventWakeup.Set();
 		}
