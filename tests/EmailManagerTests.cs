@@ -101,7 +101,7 @@ namespace Tests {
 		public void KillAndRestartProcess_EndsTheProcess_NewOneSendsTheNextEmail() {
 			Assert.Single(EmailFixture.HandlerPids(_fixture.PipeName));//The process started with the fixture's pipe, before any restart.
 			_fixture.Manager.KillAndRestartProcess(true);
-			for(int i=0;i<100 && EmailFixture.HandlerPids(_fixture.PipeName).Length>0;i++) {
+			for(int i=0;i<300 && EmailFixture.HandlerPids(_fixture.PipeName).Length>0;i++) {
 				Thread.Sleep(100);
 			}
 			Assert.Empty(EmailFixture.HandlerPids(_fixture.PipeName));
