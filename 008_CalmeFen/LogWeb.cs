@@ -1,3 +1,4 @@
+using System;
 using CodeBase;
 
 namespace CalmeFen {
@@ -5,5 +6,10 @@ namespace CalmeFen {
 	///EmailManager needs only this level. Delete this file, and its line in CalmeFen.csproj, when ListenerThreadProxy.cs leaves NotBuilt.targets.</summary>
 	public class LogWeb {
 		public static LogLevel LogLevelOfApplication=LogLevel.Error;
+
+		///<summary>Writes the exception with its context to the Error log. DtoException needs this.</summary>
+		public static void InsertException(Exception e,string dataContext) {
+			Logger.WriteLine(dataContext+"\r\n"+e,LogLevel.Error);
+		}
 	}
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Web;
+using CalmeFen.Serializing;
 
 namespace CalmeFen
 {
