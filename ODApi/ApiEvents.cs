@@ -1,8 +1,7 @@
 using System;
 using System.Data;
 using System.Net;
-using DataConnectionBase;
-using MySql.Data.MySqlClient;
+using WeldaNex;
 
 namespace ODApi {
 	///<summary>Events of the office database that API subscribers are told of.</summary>
@@ -10,19 +9,17 @@ namespace ODApi {
 		///<summary>Posts each event of the apievent table not fired yet (JSON) to its EndPointUrl and marks it fired. An event whose post fails stays for the next run; the first failure is thrown after the others were tried.</summary>
 		public static void FireDbEventsWorker() {
 			Exception exceptionFirst=null;
-			using(DataConnection dcon=new DataConnection()) {
-				DataTable table=dcon.GetTable("SELECT ApiEventNum,EndPointUrl,EventJson FROM apievent WHERE DateTimeFired<'1880-01-01' ORDER BY ApiEventNum",true);
-				foreach(DataRow row in table.Rows) {
-					try {
-						using(WebClient client=new WebClient()) {
-							client.Headers[HttpRequestHeader.ContentType]="application/json";
-							client.UploadString(row["EndPointUrl"].ToString(),"POST",row["EventJson"].ToString());
-						}
-						dcon.NonQ("UPDATE apievent SET DateTimeFired=NOW() WHERE ApiEventNum=@ApiEventNum",false,new MySqlParameter("@ApiEventNum",row["ApiEventNum"]));
+			DataTable table=DataCore.GetTable("SELECT ApiEventNum,EndPointUrl,EventJson FROM apievent WHERE DateTimeFired<'1880-01-01' ORDER BY ApiEventNum");
+			foreach(DataRow row in table.Rows) {
+				try {
+					using(WebClient client=new WebClient()) {
+						client.Headers[HttpRequestHeader.ContentType]="application/json";
+						client.UploadString(row["EndPointUrl"].ToString(),"POST",row["EventJson"].ToString());
 					}
-					catch(Exception ex) {
-						exceptionFirst=exceptionFirst??ex;
-					}
+					DataCore.NonQ("UPDATE apievent SET DateTimeFired=NOW() WHERE ApiEventNum=@ApiEventNum",new OdSqlParameter("ApiEventNum",OdDbType.Text,row["ApiEventNum"]));
+				}
+				catch(Exception ex) {
+					exceptionFirst=exceptionFirst??ex;
 				}
 			}
 			if(exceptionFirst!=null) {

@@ -14,8 +14,8 @@ namespace WeldaNex {
 
 		///<summary>Reads the signals sent since the last refresh and moves the mark to now. The web layer here keeps no caches (every read goes to the database), so the types are only kept.</summary>
 		public static void RefreshForWeb() {
+			DateTime dateTimeNow=MiscData.GetNowDateTime();
 			using(DataConnection dcon=new DataConnection()) {
-				DateTime dateTimeNow=(DateTime)dcon.GetTable("SELECT NOW()",true).Rows[0][0];
 				DataTable table=dcon.GetTable("SELECT DISTINCT IType FROM signalod WHERE SigDateTime>@Last AND SigDateTime<=@Now",true,
 					new MySqlParameter("@Last",SignalLastRefreshedWeb),new MySqlParameter("@Now",dateTimeNow));
 				ListITypesLastRefresh=table.Rows.OfType<DataRow>().Select(x => SIn.Int(x["IType"].ToString())).ToList();
