@@ -4,7 +4,6 @@ using System.Web.Services;
 using System.Web.Services.Protocols;
 using System.Xml.Serialization;
 using WeldaNex;
-using WeldaNex.WebServiceClasses;
 
 namespace CalmeFen.WebServiceLander {
 	[GeneratedCodeAttribute("System.Web.Services", "4.7.3056.0")]
