@@ -88,7 +88,7 @@ namespace CalmeFen {
 				}
 				navText=nav.SelectSingleNode(@"QuareVia/XWeb/UseXWebTestGateway");
 				if(navText!=null) {
-					XWebs.UseXWebTestGateway=(navText.Value.ToLower()=="true");
+					WeldaNex.WebTypes.Shared.XWeb.XWebs.UseXWebTestGateway=(navText.Value.ToLower()=="true");
 				}
 				//Make sure to always throw an exception after a catch statement in here because it needs to jump out of this whole method.
 				navText=nav.SelectSingleNode(@"QuareVia/DatabaseConnection");
