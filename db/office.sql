@@ -764,3 +764,69 @@ CREATE TABLE IF NOT EXISTS apievent (
 	EventJson text NOT NULL DEFAULT '',
 	DateTimeFired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+CREATE TABLE IF NOT EXISTS xwebresponse (
+	XWebResponseNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ProvNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	PaymentNum bigint NOT NULL DEFAULT 0,
+	DateTEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTUpdate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	TransactionStatus tinyint NOT NULL DEFAULT 0,
+	ResponseCode int NOT NULL DEFAULT 0,
+	XWebResponseCode varchar(255) NOT NULL DEFAULT '',
+	ResponseDescription varchar(255) NOT NULL DEFAULT '',
+	OTK varchar(255) NOT NULL DEFAULT '',
+	HpfUrl text NOT NULL DEFAULT '',
+	HpfExpiration datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	TransactionID varchar(255) NOT NULL DEFAULT '',
+	TransactionType varchar(255) NOT NULL DEFAULT '',
+	Alias varchar(255) NOT NULL DEFAULT '',
+	CardType varchar(255) NOT NULL DEFAULT '',
+	CardBrand varchar(255) NOT NULL DEFAULT '',
+	CardBrandShort varchar(255) NOT NULL DEFAULT '',
+	MaskedAcctNum varchar(255) NOT NULL DEFAULT '',
+	Amount double NOT NULL DEFAULT 0,
+	ApprovalCode varchar(255) NOT NULL DEFAULT '',
+	CardCodeResponse varchar(255) NOT NULL DEFAULT '',
+	ReceiptID int NOT NULL DEFAULT 0,
+	ExpDate varchar(255) NOT NULL DEFAULT '',
+	EntryMethod varchar(255) NOT NULL DEFAULT '',
+	ProcessorResponse varchar(255) NOT NULL DEFAULT '',
+	BatchNum int NOT NULL DEFAULT 0,
+	BatchAmount double NOT NULL DEFAULT 0,
+	AccountExpirationDate date NOT NULL DEFAULT '0001-01-01',
+	DebugError text NOT NULL DEFAULT '',
+	PayNote text NOT NULL DEFAULT '',
+	CCSource tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS creditcard (
+	CreditCardNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	CCNumberMasked varchar(255) NOT NULL DEFAULT '',
+	CCExpiration date NOT NULL DEFAULT '0001-01-01',
+	XChargeToken varchar(255) NOT NULL DEFAULT '',
+	PayConnectToken varchar(255) NOT NULL DEFAULT '',
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	CCSource tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS payment (
+	PayNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PayDate date NOT NULL DEFAULT '0001-01-01',
+	PayAmt double NOT NULL DEFAULT 0,
+	PayNote text NOT NULL DEFAULT '',
+	PatNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	Receipt text NOT NULL DEFAULT '',
+	PaymentSource tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS paysplit (
+	SplitNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	SplitAmt double NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	DatePay date NOT NULL DEFAULT '0001-01-01',
+	PayNum bigint NOT NULL DEFAULT 0,
+	ProvNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	KeepTrack tinyint NOT NULL DEFAULT 0
+);

@@ -10,7 +10,7 @@ namespace CalmeFen{
 			List<CalmeFen.TableTypes.AppointmentPP> listAppointmentPP=new List<CalmeFen.TableTypes.AppointmentPP>();
 			List<Appointment> ListAppointments=WeldaNex.Appointments.GetAppointmentsForPat(patNum);
 			ListAppointments.Sort((x,y) => y.AptDateTime.CompareTo(x.AptDateTime));//descending (latest appointment first)
-			Patient patient=Patients.GetLim(patNum);
+			Patient patient=WeldaNex.Patients.GetLim(patNum);
 			if(patient==null) {
 				throw new Exception("Invalid pat num "+patNum.ToString());
 			}

@@ -1,13 +1,10 @@
 using CodeBase;
 using Newtonsoft.Json;
-using WeldaNex.UI;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Web;
-using OpenDentalCloud;
 using WeldaNex;
-using WeldaNex.Mobile;
 using System.Web.Http.Filters;
 using System.Web.Http;
 using Newtonsoft.Json.Linq;

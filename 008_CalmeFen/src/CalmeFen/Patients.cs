@@ -11,7 +11,6 @@ using System.Web.Http;
 using CalmeFen.Remoting;
 using DrameVex;
 using WeldaNex.Crud;
-using WeldaNex.Mobile;
 using System.Windows.Forms;
 using System;
 

@@ -6,7 +6,6 @@ using CalmeFen.TableTypes;
 using CalmeFen.Crud;
 using CalmeFen.Serializing;
 using System.Windows.Forms;
-using WeldaNex.Mobile;
 using CalmeFen.Remoting;
 
 namespace CalmeFen {

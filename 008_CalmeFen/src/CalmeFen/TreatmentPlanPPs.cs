@@ -17,7 +17,7 @@ namespace CalmeFen
 				pp.SavedTP=plan;
 				// The procedures are the ones stored with the saved plan, not the patient's
 				// current procedures.
-				pp.SavedProcedures=ProcTPs.RefreshForTP(plan.TreatPlanNum);
+				pp.SavedProcedures=WeldaNex.ProcTPs.RefreshForTP(plan.TreatPlanNum);
 				retVal.Add(pp);
 			}
 			return retVal;

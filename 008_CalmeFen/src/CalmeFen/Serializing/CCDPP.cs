@@ -1,3 +1,4 @@
+using WeldaNex;
 namespace CalmeFen.Serializing
 {
     /// <summary>

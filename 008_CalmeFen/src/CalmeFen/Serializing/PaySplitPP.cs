@@ -7,6 +7,7 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using CalmeFen.TableTypes;
+using WeldaNex;
 
 namespace CalmeFen.Serializing
 {

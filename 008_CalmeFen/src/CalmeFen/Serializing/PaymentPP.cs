@@ -9,6 +9,7 @@ using CodeBase;
 using DataConnectionBase;
 using CalmeFen.Extensions;
 using CalmeFen.TableTypes;
+using WeldaNex;
 
 namespace CalmeFen.Serializing
 {

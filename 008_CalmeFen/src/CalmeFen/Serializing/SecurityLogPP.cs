@@ -6,6 +6,7 @@ using System.Xml;
 using DataConnectionBase;
 using CalmeFen.Extensions;
 using CalmeFen.TableTypes;
+using WeldaNex;
 
 namespace CalmeFen.Serializing {
 	/// <summary>

@@ -63,7 +63,7 @@ namespace CalmeFen.Serializing {
 							treatmentplanpp.SavedTP=TreatPlan.Deserialize(reader.ReadOuterXml());
 							continue;//Continue to the top of the loop.
 						case "SavedProcedures":
-							treatmentplanpp.SavedProcedures=aaGeneralTypes.DeserializeList<ProcTP>(reader.ReadOuterXml());
+							treatmentplanpp.SavedProcedures=aaGeneralTypes.DeserializeList<WeldaNex.ProcTP>(reader.ReadOuterXml());
 							continue;
 					}
 				}
@@ -83,7 +83,7 @@ namespace CalmeFen.Serializing {
 					//Convert the datagrid row into a TreatmentPlanPP.
 					CalmeFen.TableTypes.TreatmentPlanPP treatmentplanpp = new CalmeFen.TableTypes.TreatmentPlanPP();
 					treatmentplanpp.SavedTP=TreatPlan.Deserialize(dataTable.Rows[i]["SavedTP"].ToString());
-					treatmentplanpp.SavedProcedures=aaGeneralTypes.DeserializeList<ProcTP>(dataTable.Rows[i]["SavedProcedures"].ToString());
+					treatmentplanpp.SavedProcedures=aaGeneralTypes.DeserializeList<WeldaNex.ProcTP>(dataTable.Rows[i]["SavedProcedures"].ToString());
 					data.Add(treatmentplanpp);
 				}
 				catch {

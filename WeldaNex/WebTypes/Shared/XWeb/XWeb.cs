@@ -1,0 +1,11 @@
+namespace WeldaNex.WebTypes.Shared.XWeb {
+	///<summary>The xWeb record sent between the portal and the office; it carries no fields.</summary>
+	public class XWeb {
+	}
+
+	///<summary>Who asked for a charge on a card kept on file.</summary>
+	public enum ChargeSource {
+		OpenDental,
+		PatientPortal
+	}
+}
