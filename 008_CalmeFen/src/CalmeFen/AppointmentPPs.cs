@@ -18,9 +18,9 @@ namespace CalmeFen{
 				CalmeFen.TableTypes.AppointmentPP appointmentPP=new CalmeFen.TableTypes.AppointmentPP();
 				appointmentPP.AptDateTime=appointment.AptDateTime;
 				appointmentPP.PatientName=patient.GetNameLF();
-				appointmentPP.ProviderName=Providers.GetFormalName(appointment.ProvNum);
+				appointmentPP.ProviderName=WeldaNex.Providers.GetFormalName(appointment.ProvNum);
 				appointmentPP.Status=appointment.AptStatus;
-				appointmentPP.ClinicDescr=Clinics.GetDesc(appointment.ClinicNum);
+				appointmentPP.ClinicDescr=WeldaNex.Clinics.GetDesc(appointment.ClinicNum);
 				listAppointmentPP.Add(appointmentPP);
 			}
 			return listAppointmentPP;

@@ -6,7 +6,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using CalmeFen.TableTypes;
-using WeldaNex;
 #endregion
 
 namespace CalmeFen.Serializing {

@@ -1,4 +1,3 @@
-using WeldaNex;
 namespace CalmeFen.Serializing
 {
     /// <summary>

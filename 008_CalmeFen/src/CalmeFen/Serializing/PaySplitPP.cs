@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using CalmeFen.TableTypes;
-using WeldaNex;
 
 namespace CalmeFen.Serializing
 {

@@ -9,7 +9,6 @@ using CodeBase;
 using DataConnectionBase;
 using CalmeFen.Extensions;
 using CalmeFen.TableTypes;
-using WeldaNex;
 
 namespace CalmeFen.Serializing
 {

@@ -6,7 +6,6 @@ using System.Xml;
 using DataConnectionBase;
 using CalmeFen.Extensions;
 using CalmeFen.TableTypes;
-using WeldaNex;
 
 namespace CalmeFen.Serializing {
 	/// <summary>
