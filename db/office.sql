@@ -830,3 +830,11 @@ CREATE TABLE IF NOT EXISTS paysplit (
 	ClinicNum bigint NOT NULL DEFAULT 0,
 	KeepTrack tinyint NOT NULL DEFAULT 0
 );
+CREATE TABLE IF NOT EXISTS webschedrecall (
+	WebSchedRecallNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RecallNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	MsgTextToMobile text NOT NULL DEFAULT '',
+	EmailText text NOT NULL DEFAULT '',
+	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);

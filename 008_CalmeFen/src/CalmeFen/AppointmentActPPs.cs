@@ -44,7 +44,7 @@ namespace CalmeFen {
 				appointmentActPP.ListMessages.Add(urlAndAnchorText);
 				break;//We can only do 1 message or it will get confusing.
 			}
-			List<ConfirmationRequest> listConfirmationRequests=ConfirmationRequests.GetPendingForPatNum(patNum);
+			List<ConfirmationRequest> listConfirmationRequests=WeldaNex.ConfirmationRequests.GetPendingForPatNum(patNum);
 			foreach(ConfirmationRequest confirmationRequestCur in listConfirmationRequests) {
 				string messageText=PrefC.GetString(PrefName.WebSchedConfirmMsgTextToMobile);
 				if(confirmationRequestCur.MsgTextToMobile.Contains(PrefC.GetString(PrefName.WebSchedConfirmMsgTextToMobile))) {
