@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using DataConnectionBase;
+using WeldaNex;
 using CalmeFen.Extensions;
 using CalmeFen.TableTypes;
 #endregion

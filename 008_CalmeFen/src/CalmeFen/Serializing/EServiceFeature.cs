@@ -7,6 +7,7 @@ using System.Data;
 
 using WeldaNex;
 using DataConnectionBase;
+using CodeBase;
 
 using CalmeFen.TableTypes;
 
