@@ -18,6 +18,8 @@ namespace WeldaNex {
 		ConfirmationEmailCheckFrequencySeconds,
 		CustomerUpdatesURL,
 		DataBaseVersion,
+		///<summary>The A to Z folder.</summary>
+		DocPath,
 		DefaultProcedurePlaceService,
 		EServicesListenerServiceServerURI,
 		EServicesPlanned,

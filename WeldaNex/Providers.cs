@@ -33,6 +33,12 @@ namespace WeldaNex {
 			return GetDeepCopy(isShort).Any(match);
 		}
 
+		///<summary>The shown providers that are the dentist or hygienist of a shown operatory that takes new patients' appointments from Web Sched.</summary>
+		public static List<Provider> GetProvidersForWebSchedNewPatAppt() {
+			List<Operatory> listOps=Operatories.GetDeepCopy(true).FindAll(x => x.IsNewPatAppt);
+			return GetWhere(x => listOps.Any(y => y.ProvDentist==x.ProvNum || y.ProvHygienist==x.ProvNum),true);
+		}
+
 		///<summary>"FName LName"; "" when there is no such provider.</summary>
 		public static string GetFormalName(long provNum) {
 			Provider provider=GetProv(provNum);

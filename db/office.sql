@@ -10,7 +10,46 @@ CREATE TABLE IF NOT EXISTS provider (
 	FName varchar(255) NOT NULL DEFAULT '',
 	IsHidden tinyint NOT NULL DEFAULT 0,
 	ItemOrder int NOT NULL DEFAULT 0,
-	EhrMuStage int NOT NULL DEFAULT 0
+	EhrMuStage int NOT NULL DEFAULT 0,
+	Abbr varchar(255) NOT NULL DEFAULT '',
+	MI varchar(255) NOT NULL DEFAULT '',
+	Suffix varchar(100) NOT NULL DEFAULT '',
+	WebSchedDescript text NOT NULL DEFAULT '',
+	WebSchedImageLocation varchar(255) NOT NULL DEFAULT '',
+	FeeSched bigint NOT NULL DEFAULT 0,
+	Specialty bigint NOT NULL DEFAULT 0,
+	SSN varchar(12) NOT NULL DEFAULT '',
+	StateLicense varchar(15) NOT NULL DEFAULT '',
+	DEANum varchar(15) NOT NULL DEFAULT '',
+	IsSecondary tinyint NOT NULL DEFAULT 0,
+	ProvColor int NOT NULL DEFAULT 0,
+	UsingTIN tinyint NOT NULL DEFAULT 0,
+	BlueCrossID varchar(25) NOT NULL DEFAULT '',
+	SigOnFile tinyint NOT NULL DEFAULT 0,
+	MedicaidID varchar(20) NOT NULL DEFAULT '',
+	OutlineColor int NOT NULL DEFAULT 0,
+	SchoolClassNum bigint NOT NULL DEFAULT 0,
+	NationalProvID varchar(255) NOT NULL DEFAULT '',
+	CanadianOfficeNum varchar(100) NOT NULL DEFAULT '',
+	DateTStamp timestamp NOT NULL DEFAULT CURRENT_TIMESTAMP ON UPDATE CURRENT_TIMESTAMP,
+	AnesthProvType bigint NOT NULL DEFAULT 0,
+	TaxonomyCodeOverride varchar(255) NOT NULL DEFAULT '',
+	IsCDAnet tinyint NOT NULL DEFAULT 0,
+	EcwID varchar(255) NOT NULL DEFAULT '',
+	StateRxID varchar(255) NOT NULL DEFAULT '',
+	IsNotPerson tinyint NOT NULL DEFAULT 0,
+	StateWhereLicensed varchar(50) NOT NULL DEFAULT '',
+	EmailAddressNum bigint NOT NULL DEFAULT 0,
+	IsInstructor tinyint NOT NULL DEFAULT 0,
+	ProvNumBillingOverride bigint NOT NULL DEFAULT 0,
+	CustomID varchar(255) NOT NULL DEFAULT '',
+	ProvStatus tinyint NOT NULL DEFAULT 0,
+	IsHiddenReport tinyint NOT NULL DEFAULT 0,
+	IsErxEnabled tinyint NOT NULL DEFAULT 0,
+	SchedNote varchar(255) NOT NULL DEFAULT '',
+	Birthdate date NOT NULL DEFAULT '0001-01-01',
+	HourlyProdGoalAmt double NOT NULL DEFAULT 0,
+	DateTerm date NOT NULL DEFAULT '0001-01-01'
 );
 CREATE TABLE IF NOT EXISTS ehrprovkey (
 	EhrProvKeyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -764,3 +803,9 @@ CREATE TABLE IF NOT EXISTS apievent (
 	EventJson text NOT NULL DEFAULT '',
 	DateTimeFired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+CREATE TABLE IF NOT EXISTS clinicpref (
+	ClinicPrefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	PrefName varchar(255) NOT NULL DEFAULT '',
+	ValueString text NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;

@@ -25,9 +25,9 @@ namespace CalmeFen.Serializing {
 			// Each nested value is wrapped in an element named after the property, so Deserialize
 			// can dispatch on that name.
 			buffer.Append("<Appointment>").Append(WeldaNex.Appointment.Serialize(operatoryappointmentmw.Appointment)).Append("</Appointment>\r\n");
-			buffer.Append("<Patient>").Append(WeldaNex.Patient.Serialize(operatoryappointmentmw.Patient)).Append("</Patient>\r\n");
-			buffer.Append("<Provider>").Append(WeldaNex.Provider.Serialize(operatoryappointmentmw.Provider)).Append("</Provider>\r\n");
-			buffer.Append("<Hygienist>").Append(WeldaNex.Provider.Serialize(operatoryappointmentmw.Hygienist)).Append("</Hygienist>\r\n");
+			buffer.Append("<Patient>").Append(Patient.Serialize(operatoryappointmentmw.Patient)).Append("</Patient>\r\n");
+			buffer.Append("<Provider>").Append(Provider.Serialize(operatoryappointmentmw.Provider)).Append("</Provider>\r\n");
+			buffer.Append("<Hygienist>").Append(Provider.Serialize(operatoryappointmentmw.Hygienist)).Append("</Hygienist>\r\n");
 			buffer.Append("<Procedures>").Append(aaGeneralTypes.SerializeList<WeldaNex.Procedure>(operatoryappointmentmw.Procedures)).Append("</Procedures>\r\n");
 			// Color is written as its plain integer text, and Deserialize parses it back with
 			// Convert.ToInt32.
@@ -58,13 +58,13 @@ namespace CalmeFen.Serializing {
 							operatoryappointmentmw.Appointment = WeldaNex.Appointment.Deserialize(reader.ReadOuterXml());
 							break;
 						case "Patient":
-							operatoryappointmentmw.Patient = WeldaNex.Patient.Deserialize(reader.ReadOuterXml());
+							operatoryappointmentmw.Patient = Patient.Deserialize(reader.ReadOuterXml());
 							break;
 						case "Provider":
-							operatoryappointmentmw.Provider = WeldaNex.Provider.Deserialize(reader.ReadOuterXml());
+							operatoryappointmentmw.Provider = Provider.Deserialize(reader.ReadOuterXml());
 							break;
 						case "Hygienist":
-							operatoryappointmentmw.Hygienist = WeldaNex.Provider.Deserialize(reader.ReadOuterXml());
+							operatoryappointmentmw.Hygienist = Provider.Deserialize(reader.ReadOuterXml());
 							break;
 						case "Procedures":
 							operatoryappointmentmw.Procedures = aaGeneralTypes.DeserializeList<WeldaNex.Procedure>(reader.ReadOuterXml());
@@ -90,9 +90,9 @@ namespace CalmeFen.Serializing {
 				try {
 					CalmeFen.TableTypes.OperatoryAppointmentMW operatoryappointmentmw = new CalmeFen.TableTypes.OperatoryAppointmentMW();
 					operatoryappointmentmw.Appointment = WeldaNex.Appointment.Deserialize(dataTable.Rows[i]["Appointment"].ToString());
-					operatoryappointmentmw.Patient = WeldaNex.Patient.Deserialize(dataTable.Rows[i]["Patient"].ToString());
-					operatoryappointmentmw.Provider = WeldaNex.Provider.Deserialize(dataTable.Rows[i]["Provider"].ToString());
-					operatoryappointmentmw.Hygienist = WeldaNex.Provider.Deserialize(dataTable.Rows[i]["Hygienist"].ToString());
+					operatoryappointmentmw.Patient = Patient.Deserialize(dataTable.Rows[i]["Patient"].ToString());
+					operatoryappointmentmw.Provider = Provider.Deserialize(dataTable.Rows[i]["Provider"].ToString());
+					operatoryappointmentmw.Hygienist = Provider.Deserialize(dataTable.Rows[i]["Hygienist"].ToString());
 					operatoryappointmentmw.Procedures = aaGeneralTypes.DeserializeList<WeldaNex.Procedure>(dataTable.Rows[i]["Procedures"].ToString());
 					operatoryappointmentmw.Color = Convert.ToInt32(dataTable.Rows[i]["Color"]);
 					retVal.Add(operatoryappointmentmw);
@@ -121,9 +121,9 @@ namespace CalmeFen.Serializing {
 			foreach (CalmeFen.TableTypes.OperatoryAppointmentMW operatoryappointmentmw in listOperatoryAppointmentMWs) {
 				table.Rows.Add(new object[] {
 					WeldaNex.Appointment.Serialize(operatoryappointmentmw.Appointment),
-					WeldaNex.Patient.Serialize(operatoryappointmentmw.Patient),
-					WeldaNex.Provider.Serialize(operatoryappointmentmw.Provider),
-					WeldaNex.Provider.Serialize(operatoryappointmentmw.Hygienist),
+					Patient.Serialize(operatoryappointmentmw.Patient),
+					Provider.Serialize(operatoryappointmentmw.Provider),
+					Provider.Serialize(operatoryappointmentmw.Hygienist),
 					aaGeneralTypes.SerializeList<WeldaNex.Procedure>(operatoryappointmentmw.Procedures),
 					DataConnectionBase.SOut.Int(operatoryappointmentmw.Color)
 				});

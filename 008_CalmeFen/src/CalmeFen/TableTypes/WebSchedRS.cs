@@ -1,0 +1,5 @@
+namespace CalmeFen.TableTypes {
+	///<summary>The Web Sched recall page's record; it carries no fields (see Serializing.WebSchedRS).</summary>
+	public class WebSchedRS {
+	}
+}
