@@ -38,6 +38,12 @@ namespace WeldaNex {
 			return RowCrud.Insert(appointment);
 		}
 
+		///<summary>Sets the appointment's confirmation status, the DefNum of a ApptConfirmed definition, and writes it.</summary>
+		public static void SetConfirmed(Appointment appointment,long defNumConfirmed) {
+			DataCore.NonQ("UPDATE appointment SET Confirmed="+SOut.Long(defNumConfirmed)+" WHERE AptNum="+SOut.Long(appointment.AptNum));
+			appointment.Confirmed=defNumConfirmed;
+		}
+
 		public static void Delete(long aptNum) {
 			DataCore.NonQ("DELETE FROM appointment WHERE AptNum="+SOut.Long(aptNum));
 		}

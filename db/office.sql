@@ -809,3 +809,12 @@ CREATE TABLE IF NOT EXISTS clinicpref (
 	PrefName varchar(255) NOT NULL DEFAULT '',
 	ValueString text NOT NULL DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS mobileappdevice (
+	MobileAppDeviceNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	DeviceName varchar(255) NOT NULL DEFAULT '',
+	UniqueID varchar(255) NOT NULL DEFAULT '',
+	IsAllowed tinyint NOT NULL DEFAULT 0,
+	LastAttempt datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	LastLogin datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+) DEFAULT CHARSET=utf8mb4;

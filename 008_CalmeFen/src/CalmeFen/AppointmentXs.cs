@@ -27,10 +27,11 @@ namespace CalmeFen {
 		[XamarinMethod(MinVersionStr = "19.1.1")]
 		public static List<AppointmentX> GetAppointmentsForPatient_19_1_1(string fName,string lName,DateTime patBirthdate,DateTime aptDate) {
 			List<Appointment> aptsPat=WeldaNex.Crud.AppointmentCrud.SelectMany(
-				"WHERE patient.FName ='"+SOut.String(fName)+"' "
+				"SELECT appointment.* FROM appointment INNER JOIN patient ON patient.PatNum=appointment.PatNum "
+				+"WHERE patient.FName ='"+SOut.String(fName)+"' "
 				+"AND patient.LName ='"+SOut.String(lName)+"' " //Name needs to match
-				+"AND patient.Birthdate = '"+SOut.DateT(patBirthdate)+"' " //Birthdate needs to match
-				+"AND DATE(aptdatetime) = '"+SOut.Date(aptDate)+"' " //Returns all appts for the date
+				+"AND patient.Birthdate = "+SOut.DateT(patBirthdate)+" " //Birthdate needs to match
+				+"AND DATE(aptdatetime) = "+SOut.Date(aptDate)+" " //Returns all appts for the date
 				+"AND AptStatus = "+SOut.Int((int)ApptStatus.Scheduled)+" ");//Only supports scheduled appointments right now
 			return aptsPat.Select(x => CreateAptXFromApt(x)).ToList();
 		}
@@ -40,7 +41,7 @@ namespace CalmeFen {
 			return new AppointmentX() {
 				AptNum=apt.AptNum,
 				AptDateTime=apt.AptDateTime,
-				Provider=ProviderXs.CreateProvXFromProv_19_1_1(Providers.GetProv(apt.ProvNum))
+				Provider=ProviderXs.CreateProvXFromProv_19_1_1(WeldaNex.Providers.GetProv(apt.ProvNum))
 			};
 		}
 	}

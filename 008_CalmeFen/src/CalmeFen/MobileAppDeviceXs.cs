@@ -41,7 +41,7 @@ namespace CalmeFen {
 		private static MobileAppDevice GetOne(string uniqueID,long clinicNum) {
 			return MobileAppDeviceCrud.SelectOne(
 				"SELECT * FROM mobileappdevice "
-					+"WHERE UniqueID="+SOut.String(uniqueID)+" "
+					+"WHERE UniqueID='"+SOut.String(uniqueID)+"' "
 					+"AND ClinicNum="+SOut.Long(clinicNum)+" "
 					+"");
 		}
