@@ -892,3 +892,19 @@ CREATE TABLE IF NOT EXISTS mobileappdevice (
 	LastAttempt datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	LastLogin datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS pharmacy (
+	PharmacyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	StoreName varchar(255) NOT NULL DEFAULT '',
+	Phone varchar(255) NOT NULL DEFAULT '',
+	Fax varchar(255) NOT NULL DEFAULT '',
+	Address varchar(255) NOT NULL DEFAULT '',
+	City varchar(255) NOT NULL DEFAULT '',
+	State varchar(255) NOT NULL DEFAULT '',
+	Zip varchar(255) NOT NULL DEFAULT '',
+	Note text NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS pharmclinic (
+	PharmClinicNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PharmacyNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
