@@ -4,6 +4,7 @@ namespace WeldaNex {
 		///<summary>FK to provider.ProvNum when the user is a provider, else 0.</summary>
 		public long ProvNum;
 		public long UserNum;
+		public string UserName;
 		///<summary>The eService a program acts as when it runs as UserNum 0.</summary>
 		public EServiceTypes EServiceType;
 	}

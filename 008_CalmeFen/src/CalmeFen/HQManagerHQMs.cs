@@ -14,7 +14,7 @@ namespace CalmeFen {
 			get {
 				string password;
 				DentalCodes.SecureDentalCodes.Decrypt("ENCRYPTED_FTP_PASSWORD",out password);
-				return new Credentials("ftpuser",password);
+				return new Credentials() { Username="ftpuser",Password=password };
 			}
 		}
 

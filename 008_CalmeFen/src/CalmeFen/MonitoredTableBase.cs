@@ -1,5 +1,6 @@
 using CalmeFen.TableTypes;
 using WeldaNex;
+using CodeBase;
 using System;
 using System.Linq;
 

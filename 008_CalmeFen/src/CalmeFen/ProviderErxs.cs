@@ -1,6 +1,5 @@
 using CodeBase;
 using DataConnectionBase;
-using OpenDentalCloud;
 using WeldaNex;
 using WeldaNex.Crud;
 using System;

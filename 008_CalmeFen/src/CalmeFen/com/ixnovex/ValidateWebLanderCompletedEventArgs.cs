@@ -15,6 +15,11 @@ namespace CalmeFen.com.ixnovex {
         
         private object[] results;
         
+        internal ValidateWebLanderCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
         public string Result {
             get {
                 this.RaiseExceptionIfNecessary();
