@@ -101,7 +101,10 @@ namespace Tests {
 				string log="";
 				for(int i=0;i<60 && !log.Contains("Stopping MeldaRel API Service.");i++) {
 					Thread.Sleep(500);
-					using(StreamReader reader=new StreamReader(new FileStream(pathLog,FileMode.OpenOrCreate,FileAccess.Read,FileShare.ReadWrite))) {
+					if(!File.Exists(pathLog)) {
+						continue;//The service makes the log's folder when it first logs.
+					}
+					using(StreamReader reader=new StreamReader(new FileStream(pathLog,FileMode.Open,FileAccess.Read,FileShare.ReadWrite))) {
 						string text=reader.ReadToEnd();
 						int index=text.IndexOf("Program Version: "+version);
 						log=(index<0 ? "" : text.Substring(index));
