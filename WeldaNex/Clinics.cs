@@ -30,6 +30,16 @@ namespace WeldaNex {
 			return GetDeepCopy(isShort).FirstOrDefault(match);
 		}
 
+		///<summary>The clinics the user may see, without the hidden ones: all of them, or when the user is restricted those linked to it in the userclinic table.</summary>
+		public static List<Clinic> GetForUserod(Userod userod) {
+			if(!userod.ClinicIsRestricted) {
+				return GetDeepCopy(true);
+			}
+			List<long> listClinicNums=DataCore.GetTable("SELECT ClinicNum FROM userclinic WHERE UserNum="+SOut.Long(userod.UserNum)).Rows.OfType<System.Data.DataRow>()
+				.Select(x => SIn.Long(x["ClinicNum"].ToString())).ToList();
+			return GetDeepCopy(true).FindAll(x => listClinicNums.Contains(x.ClinicNum));
+		}
+
 		///<summary>The clinic's description; "" for none.</summary>
 		public static string GetDesc(long clinicNum) {
 			return GetClinic(clinicNum)?.Description??"";

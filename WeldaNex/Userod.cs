@@ -6,5 +6,7 @@ namespace WeldaNex {
 		public long UserNum;
 		///<summary>The eService a program acts as when it runs as UserNum 0.</summary>
 		public EServiceTypes EServiceType;
+		///<summary>The user may only see the clinics linked to it in the userclinic table.</summary>
+		public bool ClinicIsRestricted;
 	}
 }

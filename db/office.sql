@@ -764,3 +764,36 @@ CREATE TABLE IF NOT EXISTS apievent (
 	EventJson text NOT NULL DEFAULT '',
 	DateTimeFired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+CREATE TABLE IF NOT EXISTS alertitem (
+	AlertItemNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	Description varchar(2000) NOT NULL DEFAULT '',
+	Type tinyint NOT NULL DEFAULT 0,
+	Severity tinyint NOT NULL DEFAULT 0,
+	Actions tinyint NOT NULL DEFAULT 0,
+	FormToOpen tinyint NOT NULL DEFAULT 0,
+	FKey bigint NOT NULL DEFAULT 0,
+	ItemValue varchar(4000) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS securitylog (
+	SecurityLogNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PermType smallint NOT NULL DEFAULT 0,
+	UserNum bigint NOT NULL DEFAULT 0,
+	LogDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	LogText text NOT NULL DEFAULT '',
+	PatNum bigint NOT NULL DEFAULT 0,
+	CompName varchar(255) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS languageforeign (
+	LanguageForeignNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ClassType text NOT NULL DEFAULT '',
+	English text NOT NULL DEFAULT '',
+	Culture varchar(255) NOT NULL DEFAULT '',
+	Translation text NOT NULL DEFAULT '',
+	Comments text NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS userclinic (
+	UserClinicNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	UserNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0
+);

@@ -217,7 +217,7 @@ namespace CalmeFen {
 						}
 						if(lastHQConnection!=DateTime.MinValue) {
 							if(DateTime.Now.Subtract(lastHeartbeatDateTime)>heartbeatInterval) {
-								EServiceSignals.InsertHeartbeatForService(eServiceCode.ListenerService);
+								WeldaNex.EServiceSignals.InsertHeartbeatForService(eServiceCode.ListenerService);
 								lastHeartbeatDateTime=DateTime.Now;
 							}
 						}
@@ -233,7 +233,7 @@ namespace CalmeFen {
 										out changeListenerEvery,out forceTimeoutUpdate,out forceExit);
 									lastHQConnection=DateTime.Now;
 									isHQValidated=true;
-									EServiceSignals.InsertHeartbeatForService(eServiceCode.ListenerService);
+									WeldaNex.EServiceSignals.InsertHeartbeatForService(eServiceCode.ListenerService);
 									lastHeartbeatDateTime=DateTime.Now;
 									if(forceExit) {
 										InsertListenerEServiceSignal(eServiceSignalSeverity.Error,
@@ -289,7 +289,7 @@ namespace CalmeFen {
 
 		private void InsertListenerEServiceSignal(eServiceSignalSeverity status,string desc,string tag) {
 			try {
-				EServiceSignals.Insert(new EServiceSignal() {
+				WeldaNex.EServiceSignals.Insert(new EServiceSignal() {
 					Description=desc,
 					IsProcessed=true,
 					ReasonCategory=0,

@@ -162,7 +162,7 @@ namespace CalmeFen {
 				return;
 			}
 			if(DateTime.Now.Subtract(_dateTimeLastHeartbeat)>_heartbeatInterval && _socket!=null && _socket.IsConnected && _socket.IsRegKeyNumValid) {	
-				EServiceSignals.InsertHeartbeatForService(eServiceCode.ListenerService);
+				WeldaNex.EServiceSignals.InsertHeartbeatForService(eServiceCode.ListenerService);
 				_dateTimeLastHeartbeat=DateTime.Now;
 			}
 		}
