@@ -44,6 +44,38 @@ namespace WeldaNex {
 			appointment.Confirmed=defNumConfirmed;
 		}
 
+		///<summary>A new scheduled appointment of an hour (in five-minute units) for the patient at the time in the operatory, not inserted. With useOpSettings, its
+		///clinic, dentist, hygienist and hygiene flag are the operatory's where it has them; else the patient's clinic and primary provider.</summary>
+		public static Appointment MakeNewAppointment(Patient patient,DateTime apptDateTime,long opNum,bool useOpSettings) {
+			Appointment appointment=new Appointment {
+				PatNum=patient.PatNum,
+				AptDateTime=apptDateTime,
+				Op=opNum,
+				AptStatus=ApptStatus.Scheduled,
+				Pattern=new string('X',12),
+				ProvNum=patient.PriProv,
+				ClinicNum=patient.ClinicNum,
+				IsNew=true
+			};
+			Operatory operatory=useOpSettings ? Operatories.GetOperatory(opNum) : null;
+			if(operatory!=null) {
+				appointment.ClinicNum=operatory.ClinicNum;
+				appointment.ProvNum=operatory.ProvDentist==0 ? patient.PriProv : operatory.ProvDentist;
+				appointment.ProvHyg=operatory.ProvHygienist;
+				appointment.IsHygiene=operatory.IsHygiene;
+			}
+			return appointment;
+		}
+
+		///<summary>Deletes the appointment; with doLog, records the deletion in the security log first.</summary>
+		public static void Delete(long aptNum,bool doLog) {
+			Appointment appointment=GetOneApt(aptNum);
+			if(doLog && appointment!=null) {
+				SecurityLogs.MakeLogEntry(Permissions.AppointmentDelete,appointment.PatNum,"Appointment deleted: "+appointment.AptDateTime.ToString()+" "+appointment.ProcDescript);
+			}
+			Delete(aptNum);
+		}
+
 		public static void Delete(long aptNum) {
 			DataCore.NonQ("DELETE FROM appointment WHERE AptNum="+SOut.Long(aptNum));
 		}

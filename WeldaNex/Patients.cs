@@ -14,6 +14,15 @@ namespace WeldaNex {
 			return RowCrud.SelectOne<Patient>(patNum);
 		}
 
+		///<summary>The patient's family: every patient with the same guarantor, the guarantor first. Empty when the patient is missing.</summary>
+		public static Family GetFamily(long patNum) {
+			Patient pat=GetPat(patNum);
+			if(pat==null) {
+				return new Family();
+			}
+			return new Family { ListPats=RowCrud.SelectMany<Patient>("Guarantor="+SOut.Long(pat.Guarantor)).OrderBy(x => x.PatNum!=pat.Guarantor).ToList() };
+		}
+
 		///<summary>The patient with only the columns for names, contact and clinic filled; null when there is none.</summary>
 		public static Patient GetLim(long patNum) {
 			return GetLimForPats(new List<long> { patNum },false).FirstOrDefault();

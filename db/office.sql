@@ -925,3 +925,15 @@ CREATE TABLE IF NOT EXISTS userclinic (
 	UserNum bigint NOT NULL DEFAULT 0,
 	ClinicNum bigint NOT NULL DEFAULT 0
 );
+CREATE TABLE IF NOT EXISTS hl7def (
+	HL7DefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Description varchar(255) NOT NULL DEFAULT '',
+	IsEnabled tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS hl7msg (
+	HL7MsgNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	HL7Status int NOT NULL DEFAULT 0,
+	MsgText mediumtext NOT NULL DEFAULT '',
+	AptNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0
+);

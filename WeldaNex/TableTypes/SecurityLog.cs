@@ -18,6 +18,7 @@ namespace WeldaNex {
 	///<summary>The permission an action falls under. Stored as its number.</summary>
 	public enum Permissions {
 		None,
-		EServicesSetup
+		EServicesSetup,
+		AppointmentDelete
 	}
 }

@@ -16,8 +16,8 @@ namespace CalmeFen {
 			if(HL7Defs.IsExistingHL7Enabled()) {
 				Appointment appt=WeldaNex.Appointments.GetOneApt(aptNum);
 				if(appt!=null) {
-					Patient patientCur=Patients.GetPat(appt.PatNum);
-					Family familyCur=Patients.GetFamily(appt.PatNum);
+					Patient patientCur=WeldaNex.Patients.GetPat(appt.PatNum);
+					Family familyCur=WeldaNex.Patients.GetFamily(appt.PatNum);
 					MessageHL7 messageHL7=MessageConstructor.GenerateSIU(patientCur,familyCur.GetPatient(patientCur.Guarantor),EventTypeHL7.S15,appt);
 					if(messageHL7 != null) {
 						HL7Msgs.Insert(new HL7Msg() {
