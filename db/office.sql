@@ -838,3 +838,14 @@ CREATE TABLE IF NOT EXISTS webschedrecall (
 	EmailText text NOT NULL DEFAULT '',
 	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+CREATE TABLE IF NOT EXISTS userweb (
+	UserWebNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FKey bigint NOT NULL DEFAULT 0,
+	FKeyType tinyint NOT NULL DEFAULT 0,
+	UserName varchar(255) NOT NULL DEFAULT '',
+	PasswordHash varchar(255) NOT NULL DEFAULT '',
+	PasswordResetCode varchar(255) NOT NULL DEFAULT '',
+	RequireUserNameChange tinyint NOT NULL DEFAULT 0,
+	RequirePasswordChange tinyint NOT NULL DEFAULT 0,
+	DateTimeLastLogin datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
