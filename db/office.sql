@@ -849,3 +849,15 @@ CREATE TABLE IF NOT EXISTS userweb (
 	RequirePasswordChange tinyint NOT NULL DEFAULT 0,
 	DateTimeLastLogin datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+CREATE TABLE IF NOT EXISTS program (
+	ProgramNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProgName varchar(100) NOT NULL DEFAULT '',
+	Enabled tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS programproperty (
+	ProgramPropertyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProgramNum bigint NOT NULL DEFAULT 0,
+	PropertyDesc varchar(255) NOT NULL DEFAULT '',
+	PropertyValue text NOT NULL DEFAULT '',
+	ClinicNum bigint NOT NULL DEFAULT 0
+);

@@ -9,3 +9,10 @@ namespace WeldaNex.WebTypes.Shared.XWeb {
 		PatientPortal
 	}
 }
+
+namespace WeldaNex.WebTypes.Shared.XWeb {
+	///<summary>What the office's XWeb settings allow for a clinic.</summary>
+	public class WebPaymentProperties {
+		public bool IsPaymentsAllowed;
+	}
+}
