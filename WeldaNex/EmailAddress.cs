@@ -1,10 +1,18 @@
+using System;
+
 namespace WeldaNex {
-	///<summary>An email account of the office: the SMTP server it sends through and its login.</summary>
-	public class EmailAddress {
+	///<summary>An email account of the office: the SMTP server it sends through and its login. A row of the emailaddress table.</summary>
+	[Serializable]
+	[CrudTable]
+	public class EmailAddress:TableBase {
+		[CrudColumn(IsPriKey=true)]
+		public long EmailAddressNum;
 		public string SMTPserver;
 		public int ServerPort;
 		public bool UseSSL;
 		public string EmailUsername;
 		public string EmailPassword;
+		///<summary>The address mail from this account is sent from.</summary>
+		public string SenderAddress;
 	}
 }

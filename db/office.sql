@@ -861,3 +861,12 @@ CREATE TABLE IF NOT EXISTS programproperty (
 	PropertyValue text NOT NULL DEFAULT '',
 	ClinicNum bigint NOT NULL DEFAULT 0
 );
+CREATE TABLE IF NOT EXISTS emailaddress (
+	EmailAddressNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	SMTPserver varchar(255) NOT NULL DEFAULT '',
+	ServerPort int NOT NULL DEFAULT 0,
+	UseSSL tinyint NOT NULL DEFAULT 0,
+	EmailUsername varchar(255) NOT NULL DEFAULT '',
+	EmailPassword varchar(255) NOT NULL DEFAULT '',
+	SenderAddress varchar(255) NOT NULL DEFAULT ''
+);
