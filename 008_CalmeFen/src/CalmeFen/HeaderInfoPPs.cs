@@ -9,7 +9,7 @@ namespace CalmeFen {
 			EmailAddress addressInfo=EmailAddresses.GetByClinic(0);
 			HeaderInfoPP liHeaderInfo=new HeaderInfoPP();
 			liHeaderInfo.IsPaymentsAllowedFromLogin=ProgramProperties.IsPaymentsAllowedFromLogin();
-			liHeaderInfo.IsPaymentsAllowedFromPortal=ProgramProperties.IsPaymentsAllowedFromPortal();
+			liHeaderInfo.IsPaymentsAllowedFromPortal=ProgramProperties.IsPaymentsAllowedFromPortal(0);
 			liHeaderInfo.PracticeTitle=PrefC.GetString(PrefName.PracticeTitle);
 			liHeaderInfo.HeaderSubTitle="PatientPortal-Default";
 			liHeaderInfo.PracticeURL="http://www.practicesite.example";
