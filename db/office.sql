@@ -936,4 +936,35 @@ CREATE TABLE IF NOT EXISTS hl7msg (
 	MsgText mediumtext NOT NULL DEFAULT '',
 	AptNum bigint NOT NULL DEFAULT 0,
 	PatNum bigint NOT NULL DEFAULT 0
+CREATE TABLE IF NOT EXISTS userweb (
+	UserWebNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FKey bigint NOT NULL DEFAULT 0,
+	FKeyType tinyint NOT NULL DEFAULT 0,
+	UserName varchar(255) NOT NULL DEFAULT '',
+	PasswordHash varchar(255) NOT NULL DEFAULT '',
+	PasswordResetCode varchar(255) NOT NULL DEFAULT '',
+	RequireUserNameChange tinyint NOT NULL DEFAULT 0,
+	RequirePasswordChange tinyint NOT NULL DEFAULT 0,
+	DateTimeLastLogin datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
+CREATE TABLE IF NOT EXISTS program (
+	ProgramNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProgName varchar(100) NOT NULL DEFAULT '',
+	Enabled tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS programproperty (
+	ProgramPropertyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProgramNum bigint NOT NULL DEFAULT 0,
+	PropertyDesc varchar(255) NOT NULL DEFAULT '',
+	PropertyValue text NOT NULL DEFAULT '',
+	ClinicNum bigint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS emailaddress (
+	EmailAddressNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	SMTPserver varchar(255) NOT NULL DEFAULT '',
+	ServerPort int NOT NULL DEFAULT 0,
+	UseSSL tinyint NOT NULL DEFAULT 0,
+	EmailUsername varchar(255) NOT NULL DEFAULT '',
+	EmailPassword varchar(255) NOT NULL DEFAULT '',
+	SenderAddress varchar(255) NOT NULL DEFAULT ''
 );
