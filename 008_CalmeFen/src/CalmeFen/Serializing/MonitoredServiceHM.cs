@@ -4,7 +4,6 @@ using System.Xml;
 using System.IO;
 using System.Data;
 using System.Collections.Generic;
-using MeldaRel;
 using CalmeFen.Extensions;
 
 namespace CalmeFen.Serializing {
