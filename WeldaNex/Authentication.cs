@@ -17,7 +17,11 @@ namespace WeldaNex {
 
 		///<summary>True when the user has a password and the given one hashes to it.</summary>
 		public static bool CheckPassword(UserWeb userWeb,string password) {
-			PasswordContainer loginDetails=userWeb.LoginDetails;
+			return CheckPassword(password,userWeb.LoginDetails);
+		}
+
+		///<summary>True when the stored password is set and the given one hashes to it.</summary>
+		public static bool CheckPassword(string password,PasswordContainer loginDetails) {
 			if(loginDetails.HashType!=HashTypes.SHA512 || string.IsNullOrEmpty(loginDetails.Hash)) {
 				return false;
 			}
