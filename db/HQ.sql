@@ -16,3 +16,8 @@ CREATE TABLE IF NOT EXISTS smslogarchive (
 	TagLong bigint NOT NULL,
 	TagString text NOT NULL
 );
+
+CREATE TABLE IF NOT EXISTS sessiontoken (
+	SessionTokenNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Token varchar(255) NOT NULL DEFAULT ''
+);
