@@ -10,7 +10,7 @@ namespace CalmeFen{
 			List<CalmeFen.TableTypes.AppointmentPP> listAppointmentPP=new List<CalmeFen.TableTypes.AppointmentPP>();
 			List<Appointment> ListAppointments=WeldaNex.Appointments.GetAppointmentsForPat(patNum);
 			ListAppointments.Sort((x,y) => y.AptDateTime.CompareTo(x.AptDateTime));//descending (latest appointment first)
-			Patient patient=Patients.GetLim(patNum);
+			Patient patient=WeldaNex.Patients.GetLim(patNum);
 			if(patient==null) {
 				throw new Exception("Invalid pat num "+patNum.ToString());
 			}
@@ -18,9 +18,9 @@ namespace CalmeFen{
 				CalmeFen.TableTypes.AppointmentPP appointmentPP=new CalmeFen.TableTypes.AppointmentPP();
 				appointmentPP.AptDateTime=appointment.AptDateTime;
 				appointmentPP.PatientName=patient.GetNameLF();
-				appointmentPP.ProviderName=Providers.GetFormalName(appointment.ProvNum);
+				appointmentPP.ProviderName=WeldaNex.Providers.GetFormalName(appointment.ProvNum);
 				appointmentPP.Status=appointment.AptStatus;
-				appointmentPP.ClinicDescr=Clinics.GetDesc(appointment.ClinicNum);
+				appointmentPP.ClinicDescr=WeldaNex.Clinics.GetDesc(appointment.ClinicNum);
 				listAppointmentPP.Add(appointmentPP);
 			}
 			return listAppointmentPP;
