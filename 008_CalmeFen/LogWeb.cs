@@ -11,5 +11,10 @@ namespace CalmeFen {
 		public static void InsertException(Exception e,string dataContext) {
 			Logger.WriteLine(dataContext+"\r\n"+e,LogLevel.Error);
 		}
+
+		///<summary>Writes the message at the level. MobileAppVersions needs this.</summary>
+		public static void InsertLog(LogLevel logLevel,string message) {
+			Logger.WriteLine(message,logLevel);
+		}
 	}
 }
