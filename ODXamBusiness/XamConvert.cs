@@ -11,5 +11,9 @@ namespace ODXamBusiness {
 		public static object DeserializeObject(string json,Type type) {
 			return JsonConvert.DeserializeObject(json,type);
 		}
+
+		public static T DeserializeObject<T>(string json) {
+			return (T)DeserializeObject(json,typeof(T));
+		}
 	}
 }

@@ -12,6 +12,11 @@ namespace WeldaNex {
 		///<summary>What the new signals of the last RefreshForWeb said is out of date (signalod.IType).</summary>
 		public static List<int> ListITypesLastRefresh=new List<int>();
 
+		///<summary>Tells the other programs on this database that what the type names is out of date: a signal of the type at the database's time.</summary>
+		public static void SetInvalid(InvalidType invalidType) {
+			DataCore.NonQ("INSERT INTO signalod (IType,SigDateTime) VALUES ("+SOut.Int((int)invalidType)+",NOW())");
+		}
+
 		///<summary>Reads the signals sent since the last refresh and moves the mark to now. The web layer here keeps no caches (every read goes to the database), so the types are only kept.</summary>
 		public static void RefreshForWeb() {
 			DateTime dateTimeNow=MiscData.GetNowDateTime();

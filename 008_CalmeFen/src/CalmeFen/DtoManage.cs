@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Net;
 using WeldaNex;
 using DrameVex;
-using DrameVex.DataTypes;
+using ODCrypt; using CalmeFen.Serializing;
 using CodeBase;
 using CalmeFen;
 using CalmeFen.TableTypes;
@@ -209,7 +209,7 @@ namespace CalmeFen {
 			#endregion Listener Arguments
 			ODSocketRemoteRequest socketRemoteRequest=new ProxyRemoteRequest(socketTimeoutMS,connectTimeoutMS,portalVersion,statusEventCallback,
 				failCallback,connectedCallback,successCallback,proxyInstance.IPRequestListener,proxyInstance.PortRequestListener,(int)TimeSpan.FromSeconds(10).TotalMilliseconds,true,regKeyNum,dtoString);
-			retVal.LoadXml(socketRemoteRequest.ProcessOrThrow(isFormEncoded:false));
+			retVal.LoadXml(socketRemoteRequest.ProcessOrThrow(false));
 			return retVal;
 		}
 

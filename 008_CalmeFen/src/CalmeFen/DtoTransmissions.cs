@@ -34,7 +34,7 @@ namespace CalmeFen {
       //The transmission has already been received so inform HQ and throw an exception.
       _dictReceivedTransmissions[dto.TransmissionNum] = DateTime.Now;
       StringBuilder strbuild = new StringBuilder();
-      using(XmlWriter writer = XmlWriter.Create(strbuild,WebServiceSerializer.WebSerializer.CreateXmlWriterSettings(true))) {
+      using(XmlWriter writer = XmlWriter.Create(strbuild,WeldaNex.WebServiceSerializer.WebSerializer.CreateXmlWriterSettings(true))) {
         writer.WriteStartElement("ReceivedTransmission");
         writer.WriteStartElement("DuplicateTransmissionNum");
         writer.WriteString(dto.TransmissionNum.ToString());

@@ -27,7 +27,7 @@ namespace CalmeFen {
                     // Without clinics the list stays empty, and the query is sent with no clinic
                     // numbers.
                     if(PrefC.HasClinicsEnabled) {
-                        listClinicNumsThisDb=Clinics.GetDeepCopy(false).Select(x => x.ClinicNum).ToList();
+                        listClinicNumsThisDb=WeldaNex.Clinics.GetDeepCopy(false).Select(x => x.ClinicNum).ToList();
                     }
                     IsOnSupport=YN.Unknown;//Stays unknown if the query to HQ fails.
                     _listClinicsAllowed=WebServiceMainHQProxy.GetEServiceClinicsAllowed(listClinicNumsThisDb,_eServiceCode);//It is important that this lists always gets set with the latest query results.
@@ -38,7 +38,7 @@ namespace CalmeFen {
                     _logger.WriteLine(_eServiceCode.ToString()+": "+allowed.ToString(),LogLevel.Information);
                     // The signal is sent only when the stored value actually changed, so other
                     // instances reload eService setup just then.
-                    if(Prefs.UpdateBool(_eConnectorAllowedPref,allowed)) {
+                    if(WeldaNex.Prefs.UpdateBool(_eConnectorAllowedPref,allowed)) {
                         Signalods.SetInvalid(InvalidType.EServiceSetup);
                         _logger.WriteLine(_eConnectorAllowedPref.ToString()+": "+allowed.ToString(),LogLevel.Information);
                     }

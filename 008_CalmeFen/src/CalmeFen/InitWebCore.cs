@@ -138,7 +138,7 @@ namespace CalmeFen {
 			hasIpChanged=false;
 			// Preferences are reread on every validation so edited server, proxy and registration
 			// settings take effect without a restart.
-			Prefs.RefreshCache();
+			WeldaNex.Prefs.RefreshCache();
 			CalmeFen.com.ixnovex.Service1 odService=new CalmeFen.com.ixnovex.Service1();
 			odService.Url=PrefC.GetString(PrefName.UpdateServerAddress);
 			// Proxy credentials are applied only when a proxy address is configured.

@@ -193,7 +193,7 @@ namespace CalmeFen {
 						if(!configNormal) {
 							InitWebCore.InitListener(ODFileUtils.CombinePaths(AppDomain.CurrentDomain.BaseDirectory,"ConfigListener.xml"),AppDomain.CurrentDomain.BaseDirectory);
 							//Refresh the Pref Cache
-							Prefs.RefreshCache();
+							WeldaNex.Prefs.RefreshCache();
 							ListenerPort=PrefC.GetInt(PrefName.ListenerPort);
 							configNormal=true;
 						}

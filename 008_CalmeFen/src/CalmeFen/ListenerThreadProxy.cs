@@ -203,7 +203,7 @@ namespace CalmeFen {
 		}
 	}
 
-	public class LogWeb {
+	public partial class LogWeb {
 		///<summary>Log load errors.</summary>
 		private const int EVENT_ERROR_LOAD=100;
 		///<summary>Log changes to logging preferences.</summary>
