@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataConnectionBase;
@@ -73,6 +74,24 @@ namespace WeldaNex {
 			}
 			return RowCrud.SelectMany<Patient>("RIGHT(REGEXP_REPLACE(WirelessPhone,'[^0-9]',''),10)="+DbHelper.ParamChar+"digits",
 				new OdSqlParameter("digits",OdDbType.Text,digits));
+		}
+
+		///<summary>True when a patient that is not deleted has the name, birthday and email and, as one of its home, work or wireless phones, the phone's digits.</summary>
+		public static bool GetHasDuplicateForNameBirthdayEmailAndPhone(string lName,string fName,DateTime birthDate,string email,string phone) {
+			string digits=new string((phone??"").Where(char.IsDigit).ToArray());
+			return RowCrud.SelectMany<Patient>("LName="+DbHelper.ParamChar+"lName AND FName="+DbHelper.ParamChar+"fName AND Birthdate="+SOut.Date(birthDate)
+				+" AND Email="+DbHelper.ParamChar+"email AND PatStatus!="+SOut.Int((int)PatientStatus.Deleted),
+				new OdSqlParameter("lName",OdDbType.Text,lName),new OdSqlParameter("fName",OdDbType.Text,fName),new OdSqlParameter("email",OdDbType.Text,email??""))
+				.Any(x => new[] { x.HmPhone,x.WkPhone,x.WirelessPhone }.Any(y => new string((y??"").Where(char.IsDigit).ToArray())==digits));
+		}
+
+		///<summary>The patients of the clinic (of every clinic when clinicNum is 0) whose last, first or preferred name starts with the text.</summary>
+		public static List<Patient> GetPatientsByPartialName(string partialName,long clinicNum) {
+			string where="(LName LIKE "+DbHelper.ParamChar+"name OR FName LIKE "+DbHelper.ParamChar+"name OR Preferred LIKE "+DbHelper.ParamChar+"name)";
+			if(clinicNum!=0) {
+				where+=" AND ClinicNum="+SOut.Long(clinicNum);
+			}
+			return RowCrud.SelectMany<Patient>(where,new OdSqlParameter("name",OdDbType.Text,(partialName??"")+"%"));
 		}
 	}
 }
