@@ -41,6 +41,14 @@ namespace DataConnectionBase {
 			return (T)System.Enum.Parse(typeof(T),myString,true);
 		}
 
+		///<summary>Reads an enum stored by name (isEnumAsString, ignoring case) or by number.</summary>
+		public static T Enum<T>(string myString,bool isEnumAsString) where T:struct,Enum {
+			if(isEnumAsString) {
+				return (T)System.Enum.Parse(typeof(T),myString,true);
+			}
+			return (T)System.Enum.ToObject(typeof(T),Int(myString));
+		}
+
 		///<summary>Returns defaultValue when the number is not a value of the enum.</summary>
 		public static T Enum<T>(int myInt,T defaultValue) where T:struct,Enum {
 			if(!System.Enum.IsDefined(typeof(T),myInt)) {

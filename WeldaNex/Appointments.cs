@@ -44,8 +44,37 @@ namespace WeldaNex {
 			appointment.Confirmed=defNumConfirmed;
 		}
 
+		///<summary>Deletes the appointment; a copy of it stays in histappointment as a deletion.</summary>
 		public static void Delete(long aptNum) {
+			DataCore.NonQ("INSERT INTO histappointment SELECT NULL,"+SOut.Int((int)HistAppointmentAction.Delete)+",appointment.* FROM appointment WHERE AptNum="+SOut.Long(aptNum));
 			DataCore.NonQ("DELETE FROM appointment WHERE AptNum="+SOut.Long(aptNum));
+		}
+
+		///<summary>Writes the columns that differ from appointmentOld. History rows are kept for deletions only, so suppressHistory changes nothing here.</summary>
+		public static void Update(Appointment appointment,Appointment appointmentOld,bool suppressHistory) {
+			RowCrud.Update(appointment,appointmentOld);
+		}
+
+		///<summary>The confirmation statuses (DefNums of ApptConfirmed) that mean the patient confirmed: those the preferences name for confirmed,
+		///eConfirmation accepted and web confirmed.</summary>
+		public static List<long> GetConfirmedStatuses() {
+			return new List<long> { PrefC.GetLong(PrefName.ApptConfirmedDefNum),PrefC.GetLong(PrefName.ApptEConfirmStatusAccepted),
+				PrefC.GetLong(PrefName.ApptConfirmWebConfirmedStatus) }.FindAll(x => x!=0).Distinct().ToList();
+		}
+
+		///<summary>The first ApptConfirmed definition, in list order, that is not a confirmed status; 0 if there is none.</summary>
+		public static long GetUnconfirmedStatus() {
+			List<long> listConfirmed=GetConfirmedStatuses();
+			return Defs.GetDefsForCategory(DefCat.ApptConfirmed,true).OrderBy(x => x.ItemOrder).FirstOrDefault(x => !listConfirmed.Contains(x.DefNum))?.DefNum??0;
+		}
+
+		///<summary>False if another scheduled or complete appointment in the operatory overlaps the time from dateTimeStart to dateTimeEnd.
+		///appointment itself (by AptNum) does not count.</summary>
+		public static bool IsSlotAvailable(DateTime dateTimeStart,DateTime dateTimeEnd,long opNum,Appointment appointment) {
+			List<Appointment> listAppts=RowCrud.SelectMany<Appointment>("Op="+SOut.Long(opNum)+" AND AptNum!="+SOut.Long(appointment?.AptNum??0)
+				+" AND AptStatus IN ("+SOut.Int((int)ApptStatus.Scheduled)+","+SOut.Int((int)ApptStatus.Complete)+")"
+				+" AND AptDateTime<"+SOut.DateT(dateTimeEnd)+" AND AptDateTime>="+SOut.Date(dateTimeStart.Date));
+			return !listAppts.Any(x => x.AptDateTime<dateTimeEnd && x.AptDateTime.AddMinutes(x.Pattern.Length*5)>dateTimeStart);
 		}
 	}
 }

@@ -40,5 +40,11 @@ namespace WeldaNex {
 		public static Color GetColor(DefCat defCat,long defNum,List<Def> listDefs=null) {
 			return GetDef(defCat,defNum,listDefs)?.ItemColor??Color.Empty;
 		}
+
+		///<summary>The first image category, in list order and not hidden, whose usage (ItemValue) holds the letter of the special use; 0 if none.</summary>
+		public static long GetImageCat(ImageCategorySpecial specialType) {
+			return GetDefsForCategory(DefCat.ImageCats,true).OrderBy(x => x.ItemOrder)
+				.FirstOrDefault(x => (x.ItemValue??"").Contains(specialType.ToString()))?.DefNum??0;
+		}
 	}
 }

@@ -74,5 +74,19 @@ namespace WeldaNex {
 			return RowCrud.SelectMany<Patient>("RIGHT(REGEXP_REPLACE(WirelessPhone,'[^0-9]',''),10)="+DbHelper.ParamChar+"digits",
 				new OdSqlParameter("digits",OdDbType.Text,digits));
 		}
+
+		///<summary>True if a patient not deleted has the same last and first name, birthdate and email, and one of the phone numbers given (home,
+		///work or wireless). Empty numbers are not compared.</summary>
+		public static bool GetHasDuplicateForNameBirthdayEmailAndPhone(string lName,string fName,System.DateTime birthdate,string email,List<string> listPhones) {
+			List<string> listPhonesGiven=listPhones.FindAll(x => !string.IsNullOrEmpty(x));
+			if(listPhonesGiven.Count==0) {
+				return false;
+			}
+			string phones=string.Join(",",listPhonesGiven.Select(x => "'"+SOut.String(x)+"'"));
+			string command="SELECT COUNT(*) FROM patient WHERE PatStatus!="+SOut.Int((int)PatientStatus.Deleted)
+				+" AND LName='"+SOut.String(lName)+"' AND FName='"+SOut.String(fName)+"' AND Birthdate="+SOut.Date(birthdate)
+				+" AND Email='"+SOut.String(email)+"' AND (HmPhone IN ("+phones+") OR WkPhone IN ("+phones+") OR WirelessPhone IN ("+phones+"))";
+			return DataCore.GetScalar(command)!="0";
+		}
 	}
 }

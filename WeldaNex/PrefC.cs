@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using DataConnectionBase;
@@ -37,6 +38,14 @@ namespace WeldaNex {
 
 		public static long GetLong(PrefName prefName) {
 			return SIn.Long(GetString(prefName),false);
+		}
+
+		public static double GetDouble(PrefName prefName) {
+			return SIn.Double(GetString(prefName),false);
+		}
+
+		public static DateTime GetDate(PrefName prefName) {
+			return SIn.Date(GetString(prefName));
 		}
 
 		///<summary>True when the value is 1 or true.</summary>

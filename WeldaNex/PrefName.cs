@@ -75,6 +75,11 @@ namespace WeldaNex {
 		WebSchedVerifyEmailFrom,
 		WebSchedVerifySubject,
 		WebSchedVerifyUsernameFrom,
-		WebServiceServerPort
+		WebServiceServerPort,
+		SalesTaxPercentage,
+		///<summary>Procedures dated on or before this date cannot be made or changed.</summary>
+		SecurityLockDate,
+		///<summary>Procedures dated this many days or more before today cannot be made or changed; 0 for none.</summary>
+		SecurityLockDays
 	}
 }

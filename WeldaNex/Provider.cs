@@ -1,9 +1,10 @@
+using System.Linq;
 using System;
 using System.Drawing;
 
 namespace WeldaNex {
 	///<summary>A row of the provider table: a dentist or hygienist.</summary>
-	public class Provider {
+	public class Provider:TableBase {
 		public long ProvNum;
 		public string LName;
 		public string FName;
@@ -57,6 +58,12 @@ namespace WeldaNex {
 		public DateTime DateTerm;
 
 		///<summary>"LName, FName".</summary>
+		///<summary>"FName MI LName, Suffix", leaving out what is empty.</summary>
+		public string GetFormalName() {
+			string retVal=string.Join(" ",new[] { FName,MI,LName }.Where(x => !string.IsNullOrEmpty(x)));
+			return (string.IsNullOrEmpty(Suffix) ? retVal : retVal+", "+Suffix);
+		}
+
 		public string GetLongDesc() {
 			return LName+", "+FName;
 		}

@@ -16,5 +16,16 @@ namespace WeldaNex {
 			retVal.Sort((x,y) => x.StartTime.CompareTo(y.StartTime));
 			return retVal;
 		}
+
+		///<summary>The operatory's dentist (or hygienist if isSecondary) if a schedule of theirs in the list covers the time; else 0.</summary>
+		public static long GetAssignedProvNumForSpot(List<Schedule> listSchedules,Operatory op,bool isSecondary,DateTime dateTime) {
+			long provNum=(isSecondary ? op.ProvHygienist : op.ProvDentist);
+			if(provNum==0) {
+				return 0;
+			}
+			bool isScheduled=listSchedules.Exists(x => x.ProvNum==provNum && x.SchedDate.Date==dateTime.Date
+				&& x.StartTime<=dateTime.TimeOfDay && x.StopTime>dateTime.TimeOfDay);
+			return (isScheduled ? provNum : 0);
+		}
 	}
 }

@@ -892,3 +892,139 @@ CREATE TABLE IF NOT EXISTS mobileappdevice (
 	LastAttempt datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	LastLogin datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS fhirsubscription (
+	FHIRSubscriptionNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Criteria varchar(255) NOT NULL DEFAULT '',
+	Reason varchar(255) NOT NULL DEFAULT '',
+	SubStatus tinyint NOT NULL DEFAULT 0,
+	ErrorNote text NOT NULL DEFAULT '',
+	ChannelType tinyint NOT NULL DEFAULT 0,
+	ChannelEndpoint varchar(255) NOT NULL DEFAULT '',
+	ChannelPayLoad varchar(255) NOT NULL DEFAULT '',
+	ChannelHeader varchar(255) NOT NULL DEFAULT '',
+	DateEnd datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	APIKeyHash varchar(255) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS fhircontactpoint (
+	FHIRContactPointNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FHIRSubscriptionNum bigint NOT NULL DEFAULT 0,
+	ContactSystem tinyint NOT NULL DEFAULT 0,
+	ContactValue varchar(255) NOT NULL DEFAULT '',
+	ContactUse tinyint NOT NULL DEFAULT 0,
+	ItemOrder int NOT NULL DEFAULT 0,
+	DateStart date NOT NULL DEFAULT '0001-01-01',
+	DateEnd date NOT NULL DEFAULT '0001-01-01'
+);
+CREATE TABLE IF NOT EXISTS fhirsubscriptionstatusexpander (
+	SubStatus tinyint NOT NULL DEFAULT 0,
+	value int NOT NULL DEFAULT 0,
+	code varchar(255) NOT NULL DEFAULT ''
+);
+INSERT INTO fhirsubscriptionstatusexpander (SubStatus,value,code) SELECT 0,1,'active' FROM DUAL
+	WHERE NOT EXISTS (SELECT * FROM fhirsubscriptionstatusexpander WHERE SubStatus=0);
+CREATE TABLE IF NOT EXISTS procnote (
+	ProcNoteNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProcNum bigint NOT NULL DEFAULT 0,
+	EntryDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Note text NOT NULL DEFAULT '',
+	IsDeleted tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS histappointment (
+	HistApptNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	HistApptAction tinyint NOT NULL DEFAULT 0,
+	AptNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	AptStatus tinyint NOT NULL DEFAULT 0,
+	Pattern text NOT NULL DEFAULT '',
+	Confirmed bigint NOT NULL DEFAULT 0,
+	Op bigint NOT NULL DEFAULT 0,
+	Op2 bigint NOT NULL DEFAULT 0,
+	ProvNum bigint NOT NULL DEFAULT 0,
+	ProvHyg bigint NOT NULL DEFAULT 0,
+	AptDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	IsNewPatient tinyint NOT NULL DEFAULT 0,
+	ProcDescript text NOT NULL DEFAULT '',
+	Note text NOT NULL DEFAULT '',
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	IsHygiene tinyint NOT NULL DEFAULT 0,
+	Priority tinyint NOT NULL DEFAULT 0,
+	DateTStamp datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeArrived datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeDismissed datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeAskedToArrive datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS securitylog (
+	SecurityLogNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PermType smallint NOT NULL DEFAULT 0,
+	UserNum bigint NOT NULL DEFAULT 0,
+	LogDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	LogText text NOT NULL DEFAULT '',
+	PatNum bigint NOT NULL DEFAULT 0,
+	FKey bigint NOT NULL DEFAULT 0,
+	LogSource tinyint NOT NULL DEFAULT 0,
+	DateTPrevious datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS snomed (
+	SnomedNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	SnomedCode varchar(255) NOT NULL DEFAULT '',
+	Description varchar(255) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS icd10 (
+	Icd10Num bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Icd10Code varchar(255) NOT NULL DEFAULT '',
+	Description varchar(255) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS icd9 (
+	ICD9Num bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ICD9Code varchar(255) NOT NULL DEFAULT '',
+	Description varchar(255) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS rxnorm (
+	RxNormNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RxCui varchar(255) NOT NULL DEFAULT '',
+	Description text NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS emailaddress (
+	EmailAddressNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	SMTPserver varchar(255) NOT NULL DEFAULT '',
+	ServerPort int NOT NULL DEFAULT 0,
+	UseSSL tinyint NOT NULL DEFAULT 0,
+	EmailUsername varchar(255) NOT NULL DEFAULT '',
+	EmailPassword varchar(255) NOT NULL DEFAULT '',
+	SenderAddress varchar(255) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS fee (
+	FeeNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Amount double NOT NULL DEFAULT 0,
+	FeeSched bigint NOT NULL DEFAULT 0,
+	CodeNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	ProvNum bigint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS benefit (
+	BenefitNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PlanNum bigint NOT NULL DEFAULT 0,
+	PatPlanNum bigint NOT NULL DEFAULT 0,
+	CodeNum bigint NOT NULL DEFAULT 0,
+	BenefitType tinyint NOT NULL DEFAULT 0,
+	Percent int NOT NULL DEFAULT 0,
+	MonetaryAmt double NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS claimproc (
+	ClaimProcNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProcNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ProvNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	PlanNum bigint NOT NULL DEFAULT 0,
+	InsSubNum bigint NOT NULL DEFAULT 0,
+	Status tinyint NOT NULL DEFAULT 0,
+	ProcDate date NOT NULL DEFAULT '0001-01-01',
+	FeeBilled double NOT NULL DEFAULT 0,
+	InsEstTotal double NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS procgroupitem (
+	ProcGroupItemNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ProcNum bigint NOT NULL DEFAULT 0,
+	GroupNum bigint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;

@@ -31,6 +31,10 @@ namespace WeldaNex {
 		public DateTime DateTimeAskedToArrive;
 
 		///<summary>The appointment as one Appointment element with a child per field; null as an empty element.</summary>
+		public Appointment Copy() {
+			return (Appointment)MemberwiseClone();
+		}
+
 		public static string Serialize(Appointment appointment) {
 			if(appointment==null) {
 				return "<Appointment />";

@@ -23,6 +23,15 @@ namespace WeldaNex {
 		ApptTypes,
 		BlockoutTypes,
 		ProviderSpecialties,
-		WebSchedNewPatApptReason
+		WebSchedNewPatApptReason,
+		ImageCats
+	}
+}
+
+namespace WeldaNex {
+	///<summary>A special use of an image category, marked by its letter in the definition's ItemValue.</summary>
+	public enum ImageCategorySpecial {
+		///<summary>Patient pictures.</summary>
+		P,
 	}
 }

@@ -31,6 +31,10 @@ namespace WeldaNex {
 		public string Thumbnail;
 		public string ExternalGUID;
 		public ExternalSourceType ExternalSource;
+
+		public Document Copy() {
+			return (Document)MemberwiseClone();
+		}
 	}
 
 	///<summary>Where a document came from from outside. Stored as its name.</summary>

@@ -79,6 +79,10 @@ namespace WeldaNex {
 		///<summary>Whatever the caller keeps with the procedure (the items of a group note); not stored.</summary>
 		[CrudColumn(IsNotDbColumn=true)]
 		public object TagOD;
+
+		public Procedure Copy() {
+			return (Procedure)MemberwiseClone();
+		}
 	}
 
 	///<summary>Unit of the drug quantity of a procedure. Stored as its ordinal.</summary>

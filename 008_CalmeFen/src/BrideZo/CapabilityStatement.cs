@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DataHelpers;
 using Newtonsoft;
 using Newtonsoft.Json;
 

@@ -7,7 +7,7 @@ namespace BrideZo {
 	/// Search date filter from a request parameter: the comparison prefix, the date, and how much
 	/// of the date was given. The period helpers widen Date to the span its precision covers.
 	/// </summary>
-	public class DateQueryParam {
+	public partial class DateQueryParam {
 		///<summary>The actual date value.</summary>
 		public DateTime Date;
 		///<summary>This represents the Prefix before the actual date value, such as ge, lt, etc.</summary>

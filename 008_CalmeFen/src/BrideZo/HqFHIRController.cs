@@ -10,10 +10,8 @@ using System.Xml;
 using CodeBase;
 using DataConnectionBase;
 using WeldaNex;
-using WeldaNex.HL7;
 using BrideZo;
 using CalmeFen;
-using WeldaNex.WebServiceSerializer;
 using WeldaNex.Crud;
 using System.IO;
 
@@ -131,7 +129,7 @@ namespace BrideZo
 			ProcessNormalRequest(pathArray, controllerName);
 			
 			//Uses key header value, controller name, and HTTP Method to call the correct controller
-			string dto = Remoting.Meth.GetFhirResponse(controllerName, (pathArray.Length<2 ? "" : pathArray[1]),
+			string dto = CalmeFen.Remoting.Meth.GetFhirResponse(controllerName, (pathArray.Length<2 ? "" : pathArray[1]),
 				GetHttpMethod(), apiKey.Key, apiKey.DeveloperName,
 				GetUrlParametersForRequest(controllerName, apiKey),
 				GetRequestPayload(),
@@ -146,7 +144,7 @@ namespace BrideZo
 			_log.WriteLine("Request result: "+dtoResponse.OuterXml,LogLevel.Verbose,"\\Connection");
 			// InnerText holds the JSON with escapes applied, which must be undone before
 			// deserializing.
-			string jsonToParse = SerializeStringEscapes.ReplaceEscapes(dtoResponse.InnerText);
+			string jsonToParse = CalmeFen.SerializeStringEscapes.ReplaceEscapes(dtoResponse.InnerText);
 			_log.WriteLine("Json to parse "+jsonToParse,LogLevel.Verbose, "\\Connection");
 			//Parse the decrypted message into the strongly typed FHIRReturnResult.
 			FHIRReturnResult returnResult;

@@ -11,7 +11,7 @@ namespace BrideZo
     ///the typical process of intialization.
     ///</summary>
     [KnownType(typeof(OperationOutcome))]
-    public class OperationOutcome:DomainResource
+    public partial class OperationOutcome:DomainResource
     {
 		///<summary>No example on the official docs.</summary>
 		public List<Issue> issue;

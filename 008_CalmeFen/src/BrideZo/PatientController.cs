@@ -1,8 +1,6 @@
 using CodeBase;
 using DataConnectionBase;
 using WeldaNex;
-using WeldaNex.FHIR.Error;
-using WeldaNex.WebServiceMainHQ;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Web;

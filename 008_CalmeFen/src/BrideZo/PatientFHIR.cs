@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using WeldaNex;
-using WeldaNex.FHIR.Error;
 using System;
 using System.Collections.Generic;
 using System.Net;

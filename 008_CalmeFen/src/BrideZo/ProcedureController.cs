@@ -1,7 +1,6 @@
 using CodeBase;
 using DataConnectionBase;
 using WeldaNex;
-using WeldaNex.FHIR.Error;
 using System.Collections.Generic;
 
 namespace BrideZo {

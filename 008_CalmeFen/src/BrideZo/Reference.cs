@@ -3,7 +3,7 @@ using Newtonsoft.Json;
 namespace BrideZo
 {
   //https://www.hl7.org/fhir/references.html#Reference
-  public class Reference
+  public partial class Reference
   {
 
     //Essential: Literal reference, Relative, internal or absolute URL

@@ -51,7 +51,7 @@ namespace BrideZo {
 
 	}
 
-	public class Coding {
+	public partial class Coding {
 		public string system;
 		public string version;
 		public string code;
@@ -65,7 +65,7 @@ namespace BrideZo {
 		}
 	}
 
-	public class CodeableConcept {
+	public partial class CodeableConcept {
 		public List<Coding> coding;
 		public string text;
 

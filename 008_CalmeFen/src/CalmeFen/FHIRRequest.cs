@@ -5,7 +5,8 @@ using WeldaNex;
 namespace CalmeFen {
 	///<summary>One FHIR API call as the web app received it, carried to the office's listener in a DtoGetFhirResponse.</summary>
 	public class FHIRRequest {
-		public ResourceType FHIRControllerName;
+		///<summary>The resource type named in the path, e.g. "Patient".</summary>
+		public string FHIRControllerName;
 		///<summary>The resource id from the path, or empty.</summary>
 		public string ID;
 		public string HttpMethod;
@@ -23,7 +24,7 @@ namespace CalmeFen {
 		public FHIRRequest(ResourceType fhirControllerName,string id,string httpMethod,string apiKey,string developerName,
 			SerializableDictionary<string,string> urlQueryParameters,string requestPayload,string serviceUrl)
 		{
-			FHIRControllerName=fhirControllerName;
+			FHIRControllerName=fhirControllerName.ToString();
 			ID=id;
 			HttpMethod=httpMethod;
 			ApiKey=apiKey;

@@ -6,6 +6,7 @@ using System.Security.Cryptography;
 using System.Text;
 using WeldaNex;
 using static BrideZo.DataInterface.FHIRAccessControl;
+using DataConnectionBase;
 namespace BrideZo.DataInterface{
 	///<summary>A collection of methods for generating and querying FHIR Organization resources from and to clinic, informatica, and general data.</summary>
 	public class Organizations {
@@ -65,7 +66,7 @@ namespace BrideZo.DataInterface{
 			if(clinicNum==0) {
 				return ClinicToOrganization(Clinics.GetPracticeAsClinicZero());
 			}
-			return ClinicToOrganization(Crud.ClinicCrud.SelectOne(clinicNum));
+			return ClinicToOrganization(WeldaNex.Crud.ClinicCrud.SelectOne(clinicNum));
 		}
 		///<summary>Using the given search params this function will find a clinic that matches the search requirements.
 		///These parameters are the FHIR resource definition for organization. </summary>

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+
+namespace WeldaNex.Crud {
+	public class PatientCrud {
+		///<summary>The rows the command selects.</summary>
+		public static List<Patient> SelectMany(string command) {
+			return TableToList(DataCore.GetTable(command));
+		}
+
+		///<summary>One row object per row of the table, in row order.</summary>
+		public static List<Patient> TableToList(DataTable table) {
+			return RowCrud.TableToList<Patient>(table);
+		}
+	}
+}
