@@ -1,16 +1,21 @@
+using System;
+
 namespace WeldaNex {
-	///<summary>An email account of the office: the SMTP server it sends through and its login.</summary>
-	public class EmailAddress {
+	///<summary>An email account of the office: the SMTP server it sends through and its login. A row of the emailaddress table.</summary>
+	[Serializable]
+	[CrudTable]
+	public class EmailAddress:TableBase {
+		[CrudColumn(IsPriKey=true)]
 		public long EmailAddressNum;
-		///<summary>The address mail is sent from; when empty the login is the address.</summary>
-		public string SenderAddress;
 		public string SMTPserver;
 		public int ServerPort;
 		public bool UseSSL;
 		public string EmailUsername;
 		public string EmailPassword;
+		///<summary>The address mail from this account is sent from.</summary>
+		public string SenderAddress;
 
-		///<summary>The address mail from this account shows as sent from.</summary>
+		///<summary>The address mail from this account shows as sent from: SenderAddress, or the login when that is empty.</summary>
 		public string GetFrom() {
 			return (string.IsNullOrEmpty(SenderAddress) ? EmailUsername : SenderAddress);
 		}

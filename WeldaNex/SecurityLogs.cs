@@ -1,9 +1,21 @@
 using System;
-using DataConnectionBase;
+using WeldaNex.Crud;
 
 namespace WeldaNex {
-	///<summary>The audit trail: rows of the securitylog table.</summary>
+	///<summary>Writes rows of the securitylog table.</summary>
 	public class SecurityLogs {
+		///<summary>Records the action under the permission for the patient, by the current user (0 for none), at the database's time.</summary>
+		public static void MakeLogEntry(Permissions permType,long patNum,string logText) {
+			RowCrud.Insert(new SecurityLog {
+				PermType=permType,
+				UserNum=Security.CurUser?.UserNum??0,
+				LogDateTime=MiscData.GetNowDateTime(),
+				LogText=logText,
+				PatNum=patNum,
+				CompName=Environment.MachineName
+			});
+		}
+
 		public static void MakeLogEntry(Permissions permType,long patNum,string logText,LogSources logSource) {
 			MakeLogEntry(permType,patNum,logText,0,logSource,DateTime.MinValue);
 		}
@@ -12,34 +24,19 @@ namespace WeldaNex {
 			MakeLogEntry(permType,patNum,logText,fKey,logSource,DateTime.MinValue);
 		}
 
-		///<summary>Logs what the current user (Security.CurUser, 0 if none) did. dateTPrevious is the changed row's timestamp before the change.</summary>
+		///<summary>Records the action as above, with the row it concerns (fKey), the program that did it, and the row's timestamp before the change.</summary>
 		public static void MakeLogEntry(Permissions permType,long patNum,string logText,long fKey,LogSources logSource,DateTime dateTPrevious) {
-			string command="INSERT INTO securitylog (PermType,UserNum,LogDateTime,LogText,PatNum,FKey,LogSource,DateTPrevious) VALUES("
-				+SOut.Int((int)permType)+","
-				+SOut.Long(Security.CurUser?.UserNum??0)+","
-				+DbHelper.Now()+","
-				+DbHelper.ParamChar+"paramLogText,"
-				+SOut.Long(patNum)+","
-				+SOut.Long(fKey)+","
-				+SOut.Int((int)logSource)+","
-				+SOut.DateT(dateTPrevious)+")";
-			DataCore.NonQ(command,new OdSqlParameter("paramLogText",OdDbType.Text,logText??""));
+			RowCrud.Insert(new SecurityLog {
+				PermType=permType,
+				UserNum=Security.CurUser?.UserNum??0,
+				LogDateTime=MiscData.GetNowDateTime(),
+				LogText=logText,
+				PatNum=patNum,
+				CompName=Environment.MachineName,
+				FKey=fKey,
+				LogSource=logSource,
+				DateTPrevious=dateTPrevious
+			});
 		}
-	}
-
-	///<summary>What a user did, as the security log records it.</summary>
-	public enum Permissions {
-		AppointmentCreate,
-		AppointmentEdit,
-		AppointmentCompleteEdit,
-		ConfirmUpdate,
-		PatientCreate,
-		ProcComplCreate,
-		ProcComplEdit,
-	}
-
-	///<summary>The program that made a security log entry.</summary>
-	public enum LogSources {
-		FHIR,
 	}
 }
