@@ -41,6 +41,16 @@ namespace WeldaNex {
 			return loginDetails.HashType+"$"+loginDetails.Salt+"$"+loginDetails.Hash;
 		}
 
+		///<summary>The MD5 hash of the text's UTF-8 bytes, as base 64. Null or empty text gives "".</summary>
+		public static string HashPasswordMD5(string inputPass) {
+			if(string.IsNullOrEmpty(inputPass)) {
+				return "";
+			}
+			using(MD5 md5=MD5.Create()) {
+				return Convert.ToBase64String(md5.ComputeHash(Encoding.UTF8.GetBytes(inputPass)));
+			}
+		}
+
 		private static string HashSHA512(string password,string salt) {
 			using(SHA512 sha=SHA512.Create()) {
 				return Convert.ToBase64String(sha.ComputeHash(Encoding.UTF8.GetBytes(salt+password)));

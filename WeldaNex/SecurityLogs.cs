@@ -15,5 +15,28 @@ namespace WeldaNex {
 				CompName=Environment.MachineName
 			});
 		}
+
+		public static void MakeLogEntry(Permissions permType,long patNum,string logText,LogSources logSource) {
+			MakeLogEntry(permType,patNum,logText,0,logSource,DateTime.MinValue);
+		}
+
+		public static void MakeLogEntry(Permissions permType,long patNum,string logText,long fKey,LogSources logSource) {
+			MakeLogEntry(permType,patNum,logText,fKey,logSource,DateTime.MinValue);
+		}
+
+		///<summary>Records the action as above, with the row it concerns (fKey), the program that did it, and the row's timestamp before the change.</summary>
+		public static void MakeLogEntry(Permissions permType,long patNum,string logText,long fKey,LogSources logSource,DateTime dateTPrevious) {
+			RowCrud.Insert(new SecurityLog {
+				PermType=permType,
+				UserNum=Security.CurUser?.UserNum??0,
+				LogDateTime=MiscData.GetNowDateTime(),
+				LogText=logText,
+				PatNum=patNum,
+				CompName=Environment.MachineName,
+				FKey=fKey,
+				LogSource=logSource,
+				DateTPrevious=dateTPrevious
+			});
+		}
 	}
 }

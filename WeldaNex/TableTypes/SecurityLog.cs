@@ -13,12 +13,30 @@ namespace WeldaNex {
 		public string LogText;
 		public long PatNum;
 		public string CompName;
+		///<summary>The key of the row the action concerns, 0 for none.</summary>
+		public long FKey;
+		public LogSources LogSource;
+		///<summary>The timestamp of the changed row before the change.</summary>
+		public DateTime DateTPrevious;
 	}
 
 	///<summary>The permission an action falls under. Stored as its number.</summary>
 	public enum Permissions {
 		None,
 		EServicesSetup,
-		AppointmentDelete
+		AppointmentDelete,
+		AppointmentCreate,
+		AppointmentEdit,
+		AppointmentCompleteEdit,
+		ConfirmUpdate,
+		PatientCreate,
+		ProcComplCreate,
+		ProcComplEdit
+	}
+
+	///<summary>The program that made a security log entry. Stored as its number.</summary>
+	public enum LogSources {
+		None,
+		FHIR
 	}
 }
