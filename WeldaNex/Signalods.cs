@@ -22,5 +22,14 @@ namespace WeldaNex {
 				SignalLastRefreshedWeb=dateTimeNow;
 			}
 		}
+
+		///<summary>Inserts the signals, each dated now by the database's clock (the time RefreshForWeb compares with).</summary>
+		public static void Insert(Signalod[] arraySignals) {
+			DateTime dateTimeNow=MiscData.GetNowDateTime();
+			foreach(Signalod signal in arraySignals) {
+				signal.SigDateTime=dateTimeNow;
+				Crud.RowCrud.Insert(signal);
+			}
+		}
 	}
 }

@@ -185,7 +185,7 @@ namespace CalmeFen {
 			SMSMTTerminatedCrud.Insert(sMSMTTerminated);
 			//Create transmission for syncing to HQ and send to listener to ensure delivery.
 			long transmissionNum=Transmissions.GetPriKey();
-			SmsToMobileDto sms=SmsToMobileDto.UpdateSmsToMobile(sMSMTTerminated,transmissionNum);
+			string sms=SmsToMobileDto.UpdateSmsToMobile(sMSMTTerminated,transmissionNum);
 			Transmission t=new Transmission() {
 				RegistrationKeyNum=sMSMTTerminated.RegistrationKeyNum,
 				TableType=TransmissionTableType.SMSNexmoMTTerminated,//It's not really the type of the DTO, but it tells the middle tier to validate this table.

@@ -15,7 +15,7 @@ namespace CalmeFen {
 		public static string InsertSmsFromMobile(WeldaNex.SmsFromMobile smsFromMobile,long transmissionNum) {
 			// Sends the call as a remote method named after this method, with empty credentials,
 			// and returns the serialized result.
-			return Meth.GetVoid(new Credentials(),MethodBase.GetCurrentMethod().Name,transmissionNum,new List<string>() {
+			return Remoting.Meth.GetVoid(new Credentials(),MethodBase.GetCurrentMethod().Name,transmissionNum,new List<string>() {
 					typeof(WeldaNex.SmsFromMobile).Name
 				},smsFromMobile).Serialize();
 		}

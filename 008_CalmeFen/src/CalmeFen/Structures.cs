@@ -60,6 +60,7 @@ namespace CalmeFen {
 	public enum SMSVendor {
 		Nexmo,
 		Zipwhip,
+		Telerivet,
 	}
 
 	///<summary>The <see cref="SignupSources"/> enum holds different signup sources for analysis in the signup portal.</summary>

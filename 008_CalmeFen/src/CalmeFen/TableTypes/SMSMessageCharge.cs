@@ -5,5 +5,10 @@ namespace CalmeFen.TableTypes{
 		public float MsgChargeUSD { get; private set; }
 		///<summary></summary>
 		public float MsgDiscountUSD { get; private set; }
+
+		public SMSMessageCharge(float msgChargeUSD,float msgDiscountUSD) {
+			MsgChargeUSD=msgChargeUSD;
+			MsgDiscountUSD=msgDiscountUSD;
+		}
 	}
 }

@@ -65,6 +65,10 @@ namespace CalmeFen.Zipwhip {
 		///<summary>7</summary>
 		[Description("Error - Confirmed by Delivery Receipt")]
 		ErrorConfirmedByDeliveryReceipt=7,
+		///<summary>5, read as refused: the sender's fault (e.g. account out of credits).</summary>
+		Refused=5,
+		///<summary>7, read as blocked: billed like ChargedNoError.</summary>
+		Blocked=7,
 	}
 	/// <summary>Just a status and error message.</summary>
 	public class ProvisionStatus {

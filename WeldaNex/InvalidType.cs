@@ -1,0 +1,7 @@
+namespace WeldaNex {
+	///<summary>What a signal (signalod.IType) says is out of date, for the programs that read the signals.</summary>
+	public enum InvalidType {
+		///<summary>The office's email and texting: its texting numbers (smsphone) changed.</summary>
+		Email,
+	}
+}
