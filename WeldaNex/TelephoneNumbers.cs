@@ -13,5 +13,14 @@ namespace WeldaNex {
 			}
 			return digits.Substring(0,3);
 		}
+
+		///<summary>A North American number of ten digits, with any punctuation, written as (801)555-1234; any other text as it is.</summary>
+		public static string ReFormat(string phoneNum) {
+			string digits=new string((phoneNum??"").Where(char.IsDigit).ToArray());
+			if(digits.Length!=10) {
+				return phoneNum;
+			}
+			return "("+digits.Substring(0,3)+")"+digits.Substring(3,3)+"-"+digits.Substring(6);
+		}
 	}
 }
