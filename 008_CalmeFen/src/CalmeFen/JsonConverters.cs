@@ -11,6 +11,10 @@ namespace CalmeFen {
 			/// </summary>
 			private int _decimalPlaces;
 
+			public DecimalRoundConverter(int decimalPlaces) {
+				_decimalPlaces=decimalPlaces;
+			}
+
 			public override bool CanConvert(Type objectType) {
 				// Despite the name, only double and float are handled; decimal values keep their
 				// default serialization.

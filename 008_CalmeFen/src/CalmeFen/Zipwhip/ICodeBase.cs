@@ -27,6 +27,12 @@ namespace CalmeFen.Zipwhip {
 		///<summary>-124</summary>
 		[Description("Unable to Determine Carrier")]
 		UnableToDetermineCarrier=-124,
+		///<summary>-3. Chosen here: the code holds no number of the gateway for it.</summary>
+		[Description("To number length is not equal to 16")]
+		ToNumberLengthIsNotEqual16=-3,
+		///<summary>-2. Chosen here: the code holds no number of the gateway for it.</summary>
+		[Description("Body is empty")]
+		BodyIsEmpty=-2,
 		///<summary>-1</summary>
 		[Description("Unknown Error")]
 		UnknownError=-1,
