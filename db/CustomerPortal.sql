@@ -207,3 +207,13 @@ CREATE TABLE IF NOT EXISTS smsphone (
 	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 ) DEFAULT CHARSET=utf8mb4;
 
+
+CREATE TABLE IF NOT EXISTS smsmetric (
+	SMSMetricNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	CustPatNum bigint NOT NULL DEFAULT 0,
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	DateUsage date NOT NULL DEFAULT '0001-01-01',
+	MoMsgCount bigint NOT NULL DEFAULT 0,
+	MetricsJson text NOT NULL
+) DEFAULT CHARSET=utf8mb4;
