@@ -70,7 +70,7 @@ namespace CalmeFen
 			Transmission transOne=TransmissionCrud.SelectOne("SELECT * from transmission "
 				+"WHERE RegistrationKeyNum="+SOut.Long(registrationKeyNum)
 				+" AND FKeyNum="+SOut.Long(fKeyNum)
-				+" AND TableType="+SOut.String(tableType.ToString())
+				+" AND TableType='"+SOut.String(tableType.ToString())+"'"
 				+" LIMIT 1");
 			if(transOne==null) {
 				// A missing row is treated as already completed, so this call does nothing instead
