@@ -27,6 +27,12 @@ namespace CalmeFen.Zipwhip {
 		///<summary>-124</summary>
 		[Description("Unable to Determine Carrier")]
 		UnableToDetermineCarrier=-124,
+		///<summary>-3. Chosen here: the code holds no number of the gateway for it.</summary>
+		[Description("To number length is not equal to 16")]
+		ToNumberLengthIsNotEqual16=-3,
+		///<summary>-2. Chosen here: the code holds no number of the gateway for it.</summary>
+		[Description("Body is empty")]
+		BodyIsEmpty=-2,
 		///<summary>-1</summary>
 		[Description("Unknown Error")]
 		UnknownError=-1,
@@ -65,6 +71,10 @@ namespace CalmeFen.Zipwhip {
 		///<summary>7</summary>
 		[Description("Error - Confirmed by Delivery Receipt")]
 		ErrorConfirmedByDeliveryReceipt=7,
+		///<summary>5, read as refused: the sender's fault (e.g. account out of credits).</summary>
+		Refused=5,
+		///<summary>7, read as blocked: billed like ChargedNoError.</summary>
+		Blocked=7,
 	}
 	/// <summary>Just a status and error message.</summary>
 	public class ProvisionStatus {
