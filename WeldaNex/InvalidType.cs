@@ -1,5 +1,5 @@
 namespace WeldaNex {
-	///<summary>What a signal says is out of date (signalod.IType). Stored as its number.</summary>
+	///<summary>What a signal (signalod.IType) says is out of date, for the programs that read the signals. Stored as its number.</summary>
 	public enum InvalidType {
 		None,
 		EServiceSetup,
