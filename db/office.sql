@@ -1109,3 +1109,13 @@ CREATE TABLE IF NOT EXISTS procgroupitem (
 	ProcNum bigint NOT NULL DEFAULT 0,
 	GroupNum bigint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS repeatcharge (
+	RepeatChargeNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ProcCode varchar(15) NOT NULL DEFAULT '',
+	ChargeAmt double NOT NULL DEFAULT 0,
+	ChargeAmtAlt double NOT NULL DEFAULT -1,
+	DateStart date NOT NULL DEFAULT '0001-01-01',
+	DateStop date NOT NULL DEFAULT '0001-01-01',
+	IsEnabled tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;

@@ -2,7 +2,6 @@ using DentalCodes;
 using CodeBase;
 using DataConnectionBase;
 using Newtonsoft.Json;
-using DrameVex.Messages;
 using WeldaNex;
 using WeldaNex.localhost;
 using CalmeFen;
