@@ -79,7 +79,7 @@ namespace CalmeFen {
 				// Max keeps LastPing from moving backwards when a report arrives with an older
 				// timestamp than one already stored.
 				updatedDevice.LastPing=ODMathLib.Max(updatedDevice.LastPing,device.LastStatus.DateTimeStatus);
-				if(device.LastStatus.Status==MonitoredStatusEnum.OK) {
+				if(device.LastStatus.Status==MonitoredStatusEnum.Good) {
 					updatedDevice.LastGoodPing=ODMathLib.Max(updatedDevice.LastGoodPing,device.LastStatus.DateTimeStatus);
 				}
 				MonitoredDeviceCrud.Update(updatedDevice);
@@ -141,7 +141,7 @@ namespace CalmeFen {
 				MonitoredStatus status=new MonitoredStatus() {
 					FKey=device.MonitoredDeviceNum,
 					FKeyType=FKeyTypeHM.Device,
-					Status=ipStatus==IPStatus.Success ? MonitoredStatusEnum.OK : MonitoredStatusEnum.Fail,
+					Status=ipStatus==IPStatus.Success ? MonitoredStatusEnum.Good : MonitoredStatusEnum.Down,
 					StatusCode=(int)ipStatus,
 					ErrorDesc=ipStatus==IPStatus.Success ? "" : $"(Code {(int)ipStatus}) {ipStatus.ToString()}",
 					DateTimeStatus=DateTime.Now
@@ -150,7 +150,7 @@ namespace CalmeFen {
 					listStatuses.Add(status);
 				}
 				device.LastPing=ODMathLib.Max(device.LastPing,status.DateTimeStatus);
-				if(status.Status==MonitoredStatusEnum.OK) {
+				if(status.Status==MonitoredStatusEnum.Good) {
 					device.LastGoodPing=ODMathLib.Max(device.LastGoodPing,status.DateTimeStatus);
 				}
 				// The connection is set inside the callback because each ping runs on its own

@@ -112,7 +112,7 @@ namespace CalmeFen
 					return;
 				}
 				serviceHM.Status = status;
-				if (status == MonitoredStatusEnum.Up)
+				if (status == MonitoredStatusEnum.Good)
 				{
 					serviceHM.LastGoodCheck = DateTime.Now;
 					serviceHM.ErrorDesc = $@"No errors";

@@ -46,7 +46,7 @@ namespace CalmeFen.TableTypes {
 			} else if(device.LastPing.Year > 1800) {
 				// The device counts as Good only when the last ping was the last good ping,
 				// matched to the exact tick; any later failed ping makes it Bad.
-				deviceHM.Status = (device.LastPing == device.LastGoodPing ? MonitoredStatusEnum.Good : MonitoredStatusEnum.Bad);
+				deviceHM.Status = (device.LastPing == device.LastGoodPing ? MonitoredStatusEnum.Good : MonitoredStatusEnum.Down);
 			} else {
 				deviceHM.Status = MonitoredStatusEnum.Unknown;
 				deviceHM.ErrorDesc = "Headmaster ping time is unset for some reason.";

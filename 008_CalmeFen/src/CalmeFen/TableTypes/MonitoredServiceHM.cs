@@ -41,7 +41,7 @@ namespace CalmeFen.TableTypes {
 			else if(service.LastCheck.Year > 1800) {
 				// Good only when the last check is exactly the last good check; a single later
 				// failed check makes it Bad.
-				serviceHM.Status=(service.LastCheck ==service.LastGoodCheck ? MonitoredStatusEnum.Good : MonitoredStatusEnum.Bad);
+				serviceHM.Status=(service.LastCheck ==service.LastGoodCheck ? MonitoredStatusEnum.Good : MonitoredStatusEnum.Down);
 			}
 			else {
 				serviceHM.Status=MonitoredStatusEnum.Unknown;
