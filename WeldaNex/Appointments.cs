@@ -78,7 +78,10 @@ namespace WeldaNex {
 
 		///<summary>Deletes the appointment; a copy of it stays in histappointment as a deletion.</summary>
 		public static void Delete(long aptNum) {
-			DataCore.NonQ("INSERT INTO histappointment SELECT NULL,"+SOut.Int((int)HistAppointmentAction.Delete)+",appointment.* FROM appointment WHERE AptNum="+SOut.Long(aptNum));
+			string columns="AptNum,PatNum,AptStatus,Pattern,Confirmed,Op,Op2,ProvNum,ProvHyg,AptDateTime,IsNewPatient,ProcDescript,Note,ClinicNum,IsHygiene,Priority,"
+				+"DateTStamp,DateTimeArrived,DateTimeDismissed,DateTimeAskedToArrive";
+			DataCore.NonQ("INSERT INTO histappointment (HistApptAction,"+columns+") SELECT "+SOut.Int((int)HistAppointmentAction.Delete)+","+columns
+				+" FROM appointment WHERE AptNum="+SOut.Long(aptNum));
 			DataCore.NonQ("DELETE FROM appointment WHERE AptNum="+SOut.Long(aptNum));
 		}
 

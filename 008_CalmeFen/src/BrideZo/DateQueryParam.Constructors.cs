@@ -20,6 +20,7 @@ namespace BrideZo {
 				Prefix=value.Substring(0,2).ToLower();
 				value=value.Substring(2);
 			}
+			value=value.ToUpper();//The callers may pass the whole parameter lower case, e.g. "2019-01-13t10:00".
 			string[] formats;
 			if(value.Length==4) {
 				Precision=DatePrecision.Year;
