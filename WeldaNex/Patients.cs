@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using DataConnectionBase;
@@ -84,18 +85,27 @@ namespace WeldaNex {
 				new OdSqlParameter("digits",OdDbType.Text,digits));
 		}
 
-		///<summary>True if a patient not deleted has the same last and first name, birthdate and email, and one of the phone numbers given (home,
-		///work or wireless). Empty numbers are not compared.</summary>
-		public static bool GetHasDuplicateForNameBirthdayEmailAndPhone(string lName,string fName,System.DateTime birthdate,string email,List<string> listPhones) {
-			List<string> listPhonesGiven=listPhones.FindAll(x => !string.IsNullOrEmpty(x));
-			if(listPhonesGiven.Count==0) {
-				return false;
+		///<summary>True when a patient that is not deleted has the name, birthday and email and, as one of its home, work or wireless phones, the phone's digits.</summary>
+		public static bool GetHasDuplicateForNameBirthdayEmailAndPhone(string lName,string fName,DateTime birthDate,string email,string phone) {
+			return GetHasDuplicateForNameBirthdayEmailAndPhone(lName,fName,birthDate,email,new List<string> { phone });
+		}
+
+		///<summary>True when a patient that is not deleted has the name, birthday and email and, as one of its home, work or wireless phones, the digits of one of the phones given. Empty phones are not compared.</summary>
+		public static bool GetHasDuplicateForNameBirthdayEmailAndPhone(string lName,string fName,DateTime birthDate,string email,List<string> listPhones) {
+			List<string> listDigits=listPhones.Select(x => new string((x??"").Where(char.IsDigit).ToArray())).Where(x => x!="").ToList();
+			return RowCrud.SelectMany<Patient>("LName="+DbHelper.ParamChar+"lName AND FName="+DbHelper.ParamChar+"fName AND Birthdate="+SOut.Date(birthDate)
+				+" AND Email="+DbHelper.ParamChar+"email AND PatStatus!="+SOut.Int((int)PatientStatus.Deleted),
+				new OdSqlParameter("lName",OdDbType.Text,lName),new OdSqlParameter("fName",OdDbType.Text,fName),new OdSqlParameter("email",OdDbType.Text,email??""))
+				.Any(x => new[] { x.HmPhone,x.WkPhone,x.WirelessPhone }.Any(y => listDigits.Contains(new string((y??"").Where(char.IsDigit).ToArray()))));
+		}
+
+		///<summary>The patients of the clinic (of every clinic when clinicNum is 0) whose last, first or preferred name starts with the text.</summary>
+		public static List<Patient> GetPatientsByPartialName(string partialName,long clinicNum) {
+			string where="(LName LIKE "+DbHelper.ParamChar+"name OR FName LIKE "+DbHelper.ParamChar+"name OR Preferred LIKE "+DbHelper.ParamChar+"name)";
+			if(clinicNum!=0) {
+				where+=" AND ClinicNum="+SOut.Long(clinicNum);
 			}
-			string phones=string.Join(",",listPhonesGiven.Select(x => "'"+SOut.String(x)+"'"));
-			string command="SELECT COUNT(*) FROM patient WHERE PatStatus!="+SOut.Int((int)PatientStatus.Deleted)
-				+" AND LName='"+SOut.String(lName)+"' AND FName='"+SOut.String(fName)+"' AND Birthdate="+SOut.Date(birthdate)
-				+" AND Email='"+SOut.String(email)+"' AND (HmPhone IN ("+phones+") OR WkPhone IN ("+phones+") OR WirelessPhone IN ("+phones+"))";
-			return DataCore.GetScalar(command)!="0";
+			return RowCrud.SelectMany<Patient>(where,new OdSqlParameter("name",OdDbType.Text,(partialName??"")+"%"));
 		}
 	}
 }
