@@ -102,5 +102,31 @@ namespace WeldaNex {
 			}
 			return RowCrud.SelectMany<Patient>(where,new OdSqlParameter("name",OdDbType.Text,(partialName??"")+"%"));
 		}
+
+		///<summary>The patient and, when the patient is a guarantor, the family members the patient is guarantor of: the patients whose PHI the patient may see.</summary>
+		public static List<long> GetDependents(long patNum) {
+			return RowCrud.SelectMany<Patient>("PatNum="+SOut.Long(patNum)+" OR Guarantor="+SOut.Long(patNum)).Select(x => x.PatNum).ToList();
+		}
+
+		///<summary>The patients of GetDependents.</summary>
+		public static List<Patient> GetPatientsForPhi(long patNum) {
+			return RowCrud.SelectMany<Patient>(GetDependents(patNum));
+		}
+
+		///<summary>"Valid", or why the password can't be used for the patient portal: it needs at least 8 characters.</summary>
+		public static string IsPortalPasswordValid(string password) {
+			if(string.IsNullOrEmpty(password) || password.Length<8) {
+				return "The password must be at least 8 characters long.";
+			}
+			return "Valid";
+		}
+
+		///<summary>The patients that are not deleted with the name and birthday.</summary>
+		public static List<long> GetListPatNumsByNameAndBirthday(string lName,string fName,DateTime birthDate) {
+			return RowCrud.SelectMany<Patient>("LName="+DbHelper.ParamChar+"lName AND FName="+DbHelper.ParamChar+"fName AND Birthdate="+SOut.Date(birthDate)
+				+" AND PatStatus!="+SOut.Int((int)PatientStatus.Deleted),
+				new OdSqlParameter("lName",OdDbType.Text,lName),new OdSqlParameter("fName",OdDbType.Text,fName))
+				.Select(x => x.PatNum).ToList();
+		}
 	}
 }

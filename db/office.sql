@@ -910,7 +910,8 @@ CREATE TABLE IF NOT EXISTS securitylog (
 	LogDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	LogText text NOT NULL DEFAULT '',
 	PatNum bigint NOT NULL DEFAULT 0,
-	CompName varchar(255) NOT NULL DEFAULT ''
+	CompName varchar(255) NOT NULL DEFAULT '',
+	LogSource tinyint NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS languageforeign (
 	LanguageForeignNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,

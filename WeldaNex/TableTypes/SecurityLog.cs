@@ -13,12 +13,20 @@ namespace WeldaNex {
 		public string LogText;
 		public long PatNum;
 		public string CompName;
+		public LogSources LogSource;
 	}
 
 	///<summary>The permission an action falls under. Stored as its number.</summary>
 	public enum Permissions {
 		None,
 		EServicesSetup,
-		AppointmentDelete
+		AppointmentDelete,
+		PortalLogOn
+	}
+
+	///<summary>The program or service an action came through. Stored as its number.</summary>
+	public enum LogSources {
+		None,
+		PatientPortal
 	}
 }

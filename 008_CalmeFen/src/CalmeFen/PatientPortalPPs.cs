@@ -44,12 +44,12 @@ namespace CalmeFen {
 			retVal.Tables.Add(CalmeFen.Serializing.EmailAttach.ListToTable(listEmailAttaches,"EmailAttach"));
 			retVal.Tables.Add(aaShared.GetDataTable($"SELECT * FROM displayreport WHERE Category="+ DataConnectionBase.SOut.Long(patNum)+ " ORDER BY InternalName","DisplayReport"));
 			//Patients----------------------------------------------------------------------------------
-			List<Patient> listPatsFamilyAndWork = Patients.GetPatientsForPhi(patNum);
+			List<Patient> listPatsFamilyAndWork = WeldaNex.Patients.GetPatientsForPhi(patNum);
 			listPatsFamilyAndWork=listPatsFamilyAndWork.OrderBy(x => x.LName).ThenBy(x => x.FName).ToList();
 			retVal.Tables.Add(CalmeFen.Serializing.Patient.ListToTable(listPatsFamilyAndWork,"Pats"));
 			retVal.Tables.Add(EhrCCDs.GetCcdXslAsDataTable());
 			//Statements--------------------------------------------------------------------------------
-			List<long> listPatNums=Patients.GetDependents(patNum);
+			List<long> listPatNums=WeldaNex.Patients.GetDependents(patNum);
 			//We will be grabbing all family's statements and family's pat's portal docs. Frontend will filter docs by patients and sorting/filtering
 			List<Document> listDocumentsStatements = Documents.GetStatementsForPat(credentials,patNum,listPatNums);
 			retVal.Tables.Add(CalmeFen.Serializing.Document.ListToTable(listDocumentsStatements,"Document"));
@@ -70,7 +70,7 @@ namespace CalmeFen {
 			List<ReferralPP> listReferralPP = ReferralPPs.GetReferralsForPatient(credentials,patNum);
 			retVal.Tables.Add(CalmeFen.Serializing.ReferralPP.ListToTable(listReferralPP,"ReferralPP"));
 			//HeaderInfo--------------------------------------------------------------------------------
-			List<HeaderInfoPP> listHeaderInfos = new List<HeaderInfoPP>() { HeaderInfoPPs.GetHeaderInfoForClinic(credentials, Patients.GetPat(patNum).ClinicNum) };//Get only the clinic where pat is located
+			List<HeaderInfoPP> listHeaderInfos = new List<HeaderInfoPP>() { HeaderInfoPPs.GetHeaderInfoForClinic(credentials, WeldaNex.Patients.GetPat(patNum).ClinicNum) };//Get only the clinic where pat is located
 			retVal.Tables.Add(CalmeFen.Serializing.HeaderInfoPP.ListToTable(listHeaderInfos,"HeaderInfoPP"));
 			//XChargeCreditCards------------------------------------------------------------------------
 			List<XChargeCreditCardPP> listCCs = XChargeCreditCardPPs.GetXChargeCCsForPat(credentials,patNum);
@@ -96,7 +96,7 @@ namespace CalmeFen {
 			AppointmentActPP appointmentActPP = AppointmentActPPs.GetCache(credentials,patNum);
 			retVal.Tables.Add(CalmeFen.Serializing.AppointmentActPP.ListToTable(new List<AppointmentActPP>() { appointmentActPP }, "AppointmentActPP"));
 			//Providers List----------------------------------------------------------------------------
-			List<Provider> listProvidersPP = Providers.GetDeepCopy(false);
+			List<Provider> listProvidersPP = WeldaNex.Providers.GetDeepCopy(false);
 			retVal.Tables.Add(CalmeFen.Serializing.Provider.ListToTable(listProvidersPP,"Provider"));
 			//Treatment Plan----------------------------------------------------------------------------
 			List<TreatmentPlanPP> listTreatmentPlanPP = TreatmentPlanPPs.GetCache(credentials,patNum);
@@ -112,8 +112,8 @@ namespace CalmeFen {
 			if(string.Compare(newPassword,newPasswordConfirm)!=0) {
 				throw new Exception("The new passwords do not match.");
 			}
-			string validPass=Patients.IsPortalPasswordValid(newPassword);
-			if(validPass!="") {
+			string validPass=WeldaNex.Patients.IsPortalPasswordValid(newPassword);
+			if(validPass!="Valid") {
 				throw new Exception(validPass);
 			}
 			//Let's revalidate who is here.
@@ -156,7 +156,7 @@ namespace CalmeFen {
 			if(string.Compare(newPassword,newPasswordConfirm)!=0) {
 				throw new Exception("The new passwords do not match.");
 			}
-			string validPass=Patients.IsPortalPasswordValid(newPassword);
+			string validPass=WeldaNex.Patients.IsPortalPasswordValid(newPassword);
 			if(validPass!="Valid") {
 				throw new Exception(validPass);
 			}
@@ -193,11 +193,11 @@ namespace CalmeFen {
 			}
 			//We need an e-mail to send to
 			string email = "Unknown";
-			Patient patUser = Patients.GetPat(userWeb.FKey);
+			Patient patUser = WeldaNex.Patients.GetPat(userWeb.FKey);
 			Patient patGuarantor = null;
 			if(patUser!=null) {
 				if(string.IsNullOrEmpty(patUser.Email)) {
-					patGuarantor = Patients.GetPat(patUser.Guarantor);
+					patGuarantor = WeldaNex.Patients.GetPat(patUser.Guarantor);
 					if(patGuarantor!=null && !string.IsNullOrEmpty(patGuarantor.Email)) {
 						email = patGuarantor.Email;
 					}
@@ -239,7 +239,7 @@ namespace CalmeFen {
 			if(string.IsNullOrEmpty(credentials.Password)) {
 				throw new Exception("Please enter a new Password.");
 			}
-			string validPass = Patients.IsPortalPasswordValid(credentials.Password);
+			string validPass = WeldaNex.Patients.IsPortalPasswordValid(credentials.Password);
 			if(validPass!="Valid") {
 				throw new Exception(validPass);
 			}
@@ -258,7 +258,7 @@ namespace CalmeFen {
 		///<summary>This is a verify user info function during an account recovery process. It uses a lastname, firstname, birthday to look for a patient. If there is only one record match, we return the patient.</summary>
 		[DtoIgnoreWebCore(Ignore = DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
 		public static Patient VerifyUser(Credentials credentials, string fName, string lName, DateTime birthDate) {
-			List<long> listPatNums = Patients.GetListPatNumsByNameAndBirthday(lName,fName,birthDate);
+			List<long> listPatNums = WeldaNex.Patients.GetListPatNumsByNameAndBirthday(lName,fName,birthDate);
 			if(listPatNums.Count==0) {
 				throw new ODException("There are no patients that match the criteria given. Please contact the office for assistance.",ODException.ErrorCodes.MobileUserNotFound);//error to show in js as is
 			}
@@ -266,7 +266,7 @@ namespace CalmeFen {
 			if(listPatNums.Count>1) {
 				throw new ODException("There is more than one patient that matches the criteria given. Please contact the office for assistance.",ODException.ErrorCodes.VerifyUserCount);
 			}
-			return Patients.GetPat(listPatNums[0]);
+			return WeldaNex.Patients.GetPat(listPatNums[0]);
 		}
 
 		/// <summary>Checks PayConnect credentials and to see if payments are allowed from the PatientPortal.</summary>
@@ -282,7 +282,7 @@ namespace CalmeFen {
 
 		///<summary>Creates and returns a URL that can be used to get Hosted Payment Fields for x-charge for use in a credit card alias.</summary>
 		public static string GetHpfUrlForCreditCardAlias(Credentials credentials,long patNum, bool isMobile) {
-			Patient patCur = Patients.GetPat(patNum);
+			Patient patCur = WeldaNex.Patients.GetPat(patNum);
 			if(patCur is null) {
 				throw new ODException("Patient not found:"+" "+patNum.ToString(),ODException.ErrorCodes.MobileUserNotFound);
 			}
@@ -323,7 +323,7 @@ namespace CalmeFen {
 			if(string.IsNullOrEmpty(cc.XChargeToken) && string.IsNullOrEmpty(cc.PayConnectToken)) {
 				throw new ODException("Credit card not found.",ODException.ErrorCodes.MobileError);
 			}
-			Patient patCur = Patients.GetPat(patNum);
+			Patient patCur = WeldaNex.Patients.GetPat(patNum);
 			if(patCur is null) {
 				throw new ODException("Patient not found:"+" "+patNum.ToString(),ODException.ErrorCodes.MobileUserNotFound);
 			}
@@ -370,7 +370,7 @@ namespace CalmeFen {
 			if(string.IsNullOrEmpty(cc.XChargeToken) && string.IsNullOrEmpty(cc.PayConnectToken)) {
 				throw new ODException("Credit card not found.",ODException.ErrorCodes.MobileError);
 			}
-			Patient patCur = Patients.GetPat(patNum);
+			Patient patCur = WeldaNex.Patients.GetPat(patNum);
 			if(patCur is null) {
 				throw new ODException("Patient not found:"+" "+patNum.ToString(),ODException.ErrorCodes.MobileUserNotFound);
 			}
