@@ -937,6 +937,7 @@ CREATE TABLE IF NOT EXISTS hl7msg (
 	MsgText mediumtext NOT NULL DEFAULT '',
 	AptNum bigint NOT NULL DEFAULT 0,
 	PatNum bigint NOT NULL DEFAULT 0
+);
 CREATE TABLE IF NOT EXISTS userweb (
 	UserWebNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	FKey bigint NOT NULL DEFAULT 0,
@@ -968,4 +969,26 @@ CREATE TABLE IF NOT EXISTS emailaddress (
 	EmailUsername varchar(255) NOT NULL DEFAULT '',
 	EmailPassword varchar(255) NOT NULL DEFAULT '',
 	SenderAddress varchar(255) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS referral (
+	ReferralNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	LName varchar(100) NOT NULL DEFAULT '',
+	FName varchar(100) NOT NULL DEFAULT '',
+	EMail varchar(255) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS refattach (
+	RefAttachNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ReferralNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ItemOrder int NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS statement (
+	StatementNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	DateSent date NOT NULL DEFAULT '0001-01-01',
+	IsSent tinyint NOT NULL DEFAULT 0,
+	DocNum bigint NOT NULL DEFAULT 0,
+	Note text NOT NULL DEFAULT '',
+	BalTotal double NOT NULL DEFAULT 0,
+	InsEst double NOT NULL DEFAULT 0
 );
