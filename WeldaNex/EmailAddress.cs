@@ -14,5 +14,10 @@ namespace WeldaNex {
 		public string EmailPassword;
 		///<summary>The address mail from this account is sent from.</summary>
 		public string SenderAddress;
+
+		///<summary>The address mail from this account shows as sent from: SenderAddress, or the login when that is empty.</summary>
+		public string GetFrom() {
+			return (string.IsNullOrEmpty(SenderAddress) ? EmailUsername : SenderAddress);
+		}
 	}
 }

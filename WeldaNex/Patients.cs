@@ -87,11 +87,16 @@ namespace WeldaNex {
 
 		///<summary>True when a patient that is not deleted has the name, birthday and email and, as one of its home, work or wireless phones, the phone's digits.</summary>
 		public static bool GetHasDuplicateForNameBirthdayEmailAndPhone(string lName,string fName,DateTime birthDate,string email,string phone) {
-			string digits=new string((phone??"").Where(char.IsDigit).ToArray());
+			return GetHasDuplicateForNameBirthdayEmailAndPhone(lName,fName,birthDate,email,new List<string> { phone });
+		}
+
+		///<summary>True when a patient that is not deleted has the name, birthday and email and, as one of its home, work or wireless phones, the digits of one of the phones given. Empty phones are not compared.</summary>
+		public static bool GetHasDuplicateForNameBirthdayEmailAndPhone(string lName,string fName,DateTime birthDate,string email,List<string> listPhones) {
+			List<string> listDigits=listPhones.Select(x => new string((x??"").Where(char.IsDigit).ToArray())).Where(x => x!="").ToList();
 			return RowCrud.SelectMany<Patient>("LName="+DbHelper.ParamChar+"lName AND FName="+DbHelper.ParamChar+"fName AND Birthdate="+SOut.Date(birthDate)
 				+" AND Email="+DbHelper.ParamChar+"email AND PatStatus!="+SOut.Int((int)PatientStatus.Deleted),
 				new OdSqlParameter("lName",OdDbType.Text,lName),new OdSqlParameter("fName",OdDbType.Text,fName),new OdSqlParameter("email",OdDbType.Text,email??""))
-				.Any(x => new[] { x.HmPhone,x.WkPhone,x.WirelessPhone }.Any(y => new string((y??"").Where(char.IsDigit).ToArray())==digits));
+				.Any(x => new[] { x.HmPhone,x.WkPhone,x.WirelessPhone }.Any(y => listDigits.Contains(new string((y??"").Where(char.IsDigit).ToArray()))));
 		}
 
 		///<summary>The patients of the clinic (of every clinic when clinicNum is 0) whose last, first or preferred name starts with the text.</summary>

@@ -6,11 +6,26 @@ namespace WeldaNex {
 	public class SecurityLogs {
 		///<summary>Records the action under the permission for the patient, by the current user (0 for none), at the database's time.</summary>
 		public static void MakeLogEntry(Permissions permType,long patNum,string logText) {
-			MakeLogEntry(permType,patNum,logText,LogSources.None);
+			RowCrud.Insert(new SecurityLog {
+				PermType=permType,
+				UserNum=Security.CurUser?.UserNum??0,
+				LogDateTime=MiscData.GetNowDateTime(),
+				LogText=logText,
+				PatNum=patNum,
+				CompName=Environment.MachineName
+			});
 		}
 
-		///<summary>Records the action as MakeLogEntry does, with the program or service it came through.</summary>
 		public static void MakeLogEntry(Permissions permType,long patNum,string logText,LogSources logSource) {
+			MakeLogEntry(permType,patNum,logText,0,logSource,DateTime.MinValue);
+		}
+
+		public static void MakeLogEntry(Permissions permType,long patNum,string logText,long fKey,LogSources logSource) {
+			MakeLogEntry(permType,patNum,logText,fKey,logSource,DateTime.MinValue);
+		}
+
+		///<summary>Records the action as above, with the row it concerns (fKey), the program that did it, and the row's timestamp before the change.</summary>
+		public static void MakeLogEntry(Permissions permType,long patNum,string logText,long fKey,LogSources logSource,DateTime dateTPrevious) {
 			RowCrud.Insert(new SecurityLog {
 				PermType=permType,
 				UserNum=Security.CurUser?.UserNum??0,
@@ -18,7 +33,9 @@ namespace WeldaNex {
 				LogText=logText,
 				PatNum=patNum,
 				CompName=Environment.MachineName,
-				LogSource=logSource
+				FKey=fKey,
+				LogSource=logSource,
+				DateTPrevious=dateTPrevious
 			});
 		}
 	}

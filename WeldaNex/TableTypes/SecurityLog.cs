@@ -13,7 +13,11 @@ namespace WeldaNex {
 		public string LogText;
 		public long PatNum;
 		public string CompName;
+		///<summary>The key of the row the action concerns, 0 for none.</summary>
+		public long FKey;
 		public LogSources LogSource;
+		///<summary>The timestamp of the changed row before the change.</summary>
+		public DateTime DateTPrevious;
 	}
 
 	///<summary>The permission an action falls under. Stored as its number.</summary>
@@ -21,12 +25,20 @@ namespace WeldaNex {
 		None,
 		EServicesSetup,
 		AppointmentDelete,
+		AppointmentCreate,
+		AppointmentEdit,
+		AppointmentCompleteEdit,
+		ConfirmUpdate,
+		PatientCreate,
+		ProcComplCreate,
+		ProcComplEdit,
 		PortalLogOn
 	}
 
-	///<summary>The program or service an action came through. Stored as its number.</summary>
+	///<summary>The program that made a security log entry. Stored as its number.</summary>
 	public enum LogSources {
 		None,
+		FHIR,
 		PatientPortal
 	}
 }
