@@ -1131,3 +1131,9 @@ CREATE TABLE IF NOT EXISTS procgroupitem (
 	ProcNum bigint NOT NULL DEFAULT 0,
 	GroupNum bigint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS webpayment (
+	WebPaymentNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	DateTimeTransmit datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
