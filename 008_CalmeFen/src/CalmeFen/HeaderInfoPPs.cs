@@ -32,7 +32,7 @@ namespace CalmeFen {
 		///<summary>Gets the profile for the patient's office. Practice title, address, phone numbers, etc.</summary>
 		public static HeaderInfoPP GetHeaderInfoForClinic(Credentials credentials,long clinicNum) {
 			//No remoting role check; no call to db.
-			Clinic clinicInfo=Clinics.GetClinic(clinicNum);
+			Clinic clinicInfo=WeldaNex.Clinics.GetClinic(clinicNum);
 			if(!PrefC.HasClinicsEnabled || clinicInfo==null) {
 				return GetHeaderInfo(credentials);//No clinic abbreviation - return defaults
 			}

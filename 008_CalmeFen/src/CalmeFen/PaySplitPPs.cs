@@ -16,7 +16,7 @@ namespace CalmeFen {
 	public class PaySplitPPs {
 
 		public static List<TableTypes.PaySplitPP> GetPaySplitsForPat(Credentials credentials,long patNum,List<long> listDependents) {
-			Patient pat=WeldaNex.Patients.GetPat(patNum);
+			WeldaNex.Patient pat=WeldaNex.Patients.GetPat(patNum);
 			bool hasDependents = pat.Guarantor==patNum;
 			string ssplitCommand=@"
 				SELECT * FROM (
