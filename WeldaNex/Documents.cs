@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -52,6 +53,24 @@ namespace WeldaNex {
 			using(Bitmap bitmapFile=new Bitmap(path)) {
 				bitmap=new Bitmap(bitmapFile);
 			}
+		}
+
+		///<summary>The documents (PDFs) of the sent statements of the patient and the dependents, newest first.</summary>
+		public static List<Document> GetStatementsForPat(long patNum,List<long> listDependents) {
+			string patNums=string.Join(",",listDependents.Union(new[] { patNum }).Select(x => SOut.Long(x)));
+			return RowCrud.TableToList<Document>(DataCore.GetTable("SELECT document.* FROM document INNER JOIN statement ON statement.DocNum=document.DocNum "
+				+"WHERE statement.IsSent=1 AND statement.PatNum IN ("+patNums+") ORDER BY statement.DateSent DESC,document.DocNum DESC"));
+		}
+
+		///<summary>The documents of the patient and the dependents in the image categories shown in the patient portal (ImageCategorySpecial.W), newest first.</summary>
+		public static List<Document> GetPatientPortalDocsForPat(long patNum,List<long> listDependents) {
+			List<long> listDefNums=Defs.GetDefsForCategory(DefCat.ImageCats,true).FindAll(x => (x.ItemValue??"").Contains(ImageCategorySpecial.W.ToString())).Select(x => x.DefNum).ToList();
+			if(listDefNums.Count==0) {
+				return new List<Document>();
+			}
+			return RowCrud.SelectMany<Document>("PatNum IN ("+string.Join(",",listDependents.Union(new[] { patNum }).Select(x => SOut.Long(x)))+")"
+				+" AND DocCategory IN ("+string.Join(",",listDefNums.Select(x => SOut.Long(x)))+")")
+				.OrderByDescending(x => x.DateCreated).ToList();
 		}
 	}
 }

@@ -33,5 +33,7 @@ namespace WeldaNex {
 	public enum ImageCategorySpecial {
 		///<summary>Patient pictures.</summary>
 		P,
+		///<summary>Documents the patient sees in the patient portal (web).</summary>
+		W,
 	}
 }
