@@ -31,12 +31,14 @@ namespace WeldaNex {
 		ConfirmUpdate,
 		PatientCreate,
 		ProcComplCreate,
-		ProcComplEdit
+		ProcComplEdit,
+		PortalLogOn
 	}
 
 	///<summary>The program that made a security log entry. Stored as its number.</summary>
 	public enum LogSources {
 		None,
-		FHIR
+		FHIR,
+		PatientPortal
 	}
 }
