@@ -993,6 +993,28 @@ CREATE TABLE IF NOT EXISTS emailaddress (
 	EmailPassword varchar(255) NOT NULL DEFAULT '',
 	SenderAddress varchar(255) NOT NULL DEFAULT ''
 );
+CREATE TABLE IF NOT EXISTS referral (
+	ReferralNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	LName varchar(100) NOT NULL DEFAULT '',
+	FName varchar(100) NOT NULL DEFAULT '',
+	EMail varchar(255) NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS refattach (
+	RefAttachNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ReferralNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ItemOrder int NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS statement (
+	StatementNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	DateSent date NOT NULL DEFAULT '0001-01-01',
+	IsSent tinyint NOT NULL DEFAULT 0,
+	DocNum bigint NOT NULL DEFAULT 0,
+	Note text NOT NULL DEFAULT '',
+	BalTotal double NOT NULL DEFAULT 0,
+	InsEst double NOT NULL DEFAULT 0
+);
 CREATE TABLE IF NOT EXISTS fhirsubscription (
 	FHIRSubscriptionNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	Criteria varchar(255) NOT NULL DEFAULT '',
@@ -1119,3 +1141,9 @@ CREATE TABLE IF NOT EXISTS repeatcharge (
 	DateStop date NOT NULL DEFAULT '0001-01-01',
 	IsEnabled tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS webpayment (
+	WebPaymentNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	DateTimeTransmit datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
