@@ -64,6 +64,11 @@ namespace CodeBase {
 			return Math.Abs(value-other)<EPSILON;
 		}
 
+		///<summary>True if the value is less than the other by 0.00001 or more.</summary>
+		public static bool IsLessThan(this double value,double other) {
+			return value<other-EPSILON;
+		}
+
 		public static bool IsZero(this float value) {
 			return value.IsEqual(0);
 		}

@@ -1147,3 +1147,19 @@ CREATE TABLE IF NOT EXISTS webpayment (
 	DateTimeTransmit datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+CREATE TABLE IF NOT EXISTS registrationkey (
+	RegistrationKeyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	RegKey varchar(255) NOT NULL DEFAULT '',
+	Note varchar(255) NOT NULL DEFAULT '',
+	DateStarted date NOT NULL DEFAULT '0001-01-01',
+	DateDisabled date NOT NULL DEFAULT '0001-01-01',
+	DateEnded date NOT NULL DEFAULT '0001-01-01',
+	IsForeign tinyint NOT NULL DEFAULT 0,
+	UsesServerVersion tinyint NOT NULL DEFAULT 0,
+	IsFreeVersion tinyint NOT NULL DEFAULT 0,
+	IsOnlyForTesting tinyint NOT NULL DEFAULT 0,
+	VotesAllotted int NOT NULL DEFAULT 0,
+	IsResellerCustomer tinyint NOT NULL DEFAULT 0,
+	HasEarlyAccess tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;

@@ -60,7 +60,7 @@ namespace CalmeFen {
 						eSignupRet.ProcCode="ESV_10";
 						procCodeZipwhip="ESV_Text_Zipwhip";
 						eSignupRet.EServiceLabel="SMS Text Messaging";
-						eSignupRet.MarketingDescription="Turn ON 2-way SMS Text Messaging for patients on: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON 2-way SMS Text Messaging for patients on: "+eClinic.ClinicTitle+"\r\n"
 							+"- Concurrent Outbox: Sent/Delivered, Undeliverable, Outgoing Scheduled and Outgoing Live\r\n"
 							+"- Inbox: Demographic Banner, Demo Pat Info, Unread Message Counter, Known Language Translation\r\n"
 							+"- SMS Reminders Can be Enabled at No Additional Cost\r\n"
@@ -73,7 +73,7 @@ namespace CalmeFen {
 						eSignupRet.ProcCode="ESV_Forms";
 						procCodeZipwhip="ESV_Forms_Zipwhip";
 						eSignupRet.EServiceLabel="Patient Intake Forms";
-						eSignupRet.MarketingDescription="Turn ON Patient Intake Forms, from patient portal, for: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON Patient Intake Forms, from patient portal, for: "+eClinic.ClinicTitle+"\r\n"
 							+"- Patients can complete intake forms remotely and digitally prior to the appointment\r\n"
 							+"- This service will NOT bill you in the event patients do not complete the exam forms\r\n"
 							+"- Paperless check-in, ammortize as expense, save time";
@@ -83,7 +83,7 @@ namespace CalmeFen {
 					case eServiceCode.Reputation:
 						eSignupRet.ProcCode="ESV_20";
 						eSignupRet.EServiceLabel="Patient Reputation Manager";
-						eSignupRet.MarketingDescription="Turn On Patient Reputation Management on: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn On Patient Reputation Management on: "+eClinic.ClinicTitle+"\r\n"
 							+"- Automatically send SMS to patients to create reviews on your selected platform when they check out\r\n"
 							+"- Manage active reviews directly in your PR Manager Mobile Connect interface\r\n"
 							+"- Add advanced marketing events to stimulate top ranking reviews";
@@ -91,7 +91,7 @@ namespace CalmeFen {
 					case eServiceCode.WebSched:
 						eSignupRet.ProcCode="ESV_20";
 						eSignupRet.EServiceLabel="Online Patient Scheduling";
-						eSignupRet.MarketingDescription="Turn ON Online Patient Scheduling for appointments and recalls, on: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON Online Patient Scheduling for appointments and recalls, on: "+eClinic.ClinicTitle+"\r\n"
 							+"- Patients can schedule their own appointments 24/7 for the succeeding 15 weeks\r\n"
 							+"- Patients can confirm appointments through the post-intake-form confirmation page without a login";
 						break;
@@ -101,7 +101,7 @@ namespace CalmeFen {
 						eSignupRet.IsFreeWithSupport=!eAccount.IsResellerCustomer;
 						eSignupRet.ProcCode="ESV_Free_Kiosk";
 						eSignupRet.EServiceLabel="Web Chat";
-						eSignupRet.MarketingDescription="Turn ON free Real-Time Web Chat for your patients, on your website, at: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON free Real-Time Web Chat for your patients, on your website, at: "+eClinic.ClinicTitle+"\r\n"
 							+"- Real-time live chat - Engage your website visitors instantly as they browse your website\r\n"
 							+"- Included FREE with bundle services\r\n";
 						// Web Chat also carries the payment landing URL for the same clinic.
@@ -111,7 +111,7 @@ namespace CalmeFen {
 						eSignupRet.IsFreeWithSupport=!eAccount.IsResellerCustomer;
 						eSignupRet.ProcCode="ESV_Free_Kiosk";
 						eSignupRet.EServiceLabel="Patient Kiosk";
-						eSignupRet.MarketingDescription="Activation for PC, iPad/Android, Share iPad/Android App at: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Activation for PC, iPad/Android, Share iPad/Android App at: "+eClinic.ClinicTitle+"\r\n"
 							+"- Paperless check-in, ammortize as marketing expense\r\n"
 							+"- Included FREE with bundle services";
 						break;
@@ -129,7 +129,7 @@ namespace CalmeFen {
 					case eServiceCode.Recalls:
 						eSignupRet.ProcCode="ESV_Recalls";
 						eSignupRet.EServiceLabel="Missed Appointment Recall Campaign Manager";
-						eSignupRet.MarketingDescription="Turn ON automated recall messaging when patients miss a scheduled appointment, for: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON automated recall messaging when patients miss a scheduled appointment, for: "+eClinic.ClinicTitle+"\r\n"
 							+"- Automatically text and email to confirm ASAP appointment\r\n"
 							+"- You can always manually schedule texts and emails to patients, for free\r\n"
 							+"- All text messages are two-way and stay in your MeldaRel Inbox, directly in the software\r\n"
@@ -141,7 +141,7 @@ namespace CalmeFen {
 					case eServiceCode.RecallReminders:
 						eSignupRet.ProcCode="ESV_RecallsPref";
 						eSignupRet.EServiceLabel="Pre-scheduled Appointment Recall Campaign Manager";
-						eSignupRet.MarketingDescription="Turn ON future-scheduled eRecalls and recall reminders via text and email for: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON future-scheduled eRecalls and recall reminders via text and email for: "+eClinic.ClinicTitle+"\r\n"
 							+"- Automatically text and email patient recall reminders, ideally 7-14 days prior to the recall date\r\n"
 							+"- Use email, via automation, for additional outreach and security purposes\r\n"
 							+"- All messages are two way and stay within your MeldaRel inbox, directly in the software, for easy tracking";
@@ -149,14 +149,14 @@ namespace CalmeFen {
 					case eServiceCode.WebSchedRecall:
 						eSignupRet.ProcCode="ESV_30";
 						eSignupRet.EServiceLabel="Online Recall Scheduling";
-						eSignupRet.MarketingDescription="Turn ON Online Recall Scheduling for: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON Online Recall Scheduling for: "+eClinic.ClinicTitle+"\r\n"
 							+"- Patients can schedule their own recall appointments 24/7";
 						eSignupRet.SpecialNote="Note: If the clinic has a contract already, it will continue to run the same recurring monthly charges. ";
 						break;
 					case eServiceCode.Bundle:
 						eSignupRet.ProcCode="ESV_10";
 						eSignupRet.EServiceLabel="Bundling";
-						eSignupRet.MarketingDescription="Turn ON ANY selected combination service(s) today on: "+eClinic.Description+"\r\n"
+						eSignupRet.MarketingDescription="Turn ON ANY selected combination service(s) today on: "+eClinic.ClinicTitle+"\r\n"
 							+"- SMS Text Messaging" +"- Patient Reputation Manager" +"- Patient Intake Forms" +"- Missed Appointment Recall Campaign Manager\r\n"
 							+"- Pre-scheduled Appointment Recall Campaign Manager";
 						eSignupRet.SpecialNote="Note: If the clinic has a contract already, it will continue to run the same recurring monthly charges. "
