@@ -9,5 +9,10 @@ namespace WeldaNex {
 		public static Userod GetFirstOrDefault(Func<Userod,bool> match) {
 			return RowCrud.TableToList<Userod>(DataCore.GetTable("SELECT * FROM userod ORDER BY UserNum")).FirstOrDefault(match);
 		}
+
+		///<summary>The first user, by UserNum, with the user name (case-insensitive unless isCaseSensitive); null when none has it.</summary>
+		public static Userod GetUserByName(string userName,bool isCaseSensitive) {
+			return GetFirstOrDefault(x => string.Equals(x.UserName,userName,isCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase));
+		}
 	}
 }

@@ -302,7 +302,7 @@ namespace CalmeFen {
 					case ServiceTypeEnum.MobileWeb:
 						status=_CheckMobileWeb(service,out error);
 						break;
-					case ServiceTypeEnum.OpenDentalServiceHQ:
+					case ServiceTypeEnum.ZenveLinalServiceHQ:
 						status=_CheckODServiceHQ(out error);
 						break;
 					case ServiceTypeEnum.PatientPortal:
