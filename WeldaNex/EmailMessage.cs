@@ -39,7 +39,8 @@ namespace WeldaNex {
 		Neither,
 		Sent,
 		Received,
-		WebMailReceived
+		WebMailReceived,
+		WebMailSent
 	}
 
 	///<summary>The lists an email is hidden from; stored as the sum of the flags.</summary>

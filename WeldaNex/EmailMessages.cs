@@ -1,7 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using DataConnectionBase;
+using WeldaNex.Crud;
 using WeldaNex.Email;
 
 namespace WeldaNex {
 	public class EmailMessages {
+		///<summary>The patient's WebMail, sent and received, by time.</summary>
+		public static List<EmailMessage> GetWebMailForPat(long patNum) {
+			return RowCrud.SelectMany<EmailMessage>("PatNum="+SOut.Long(patNum)+" AND SentOrReceived IN ("+SOut.Int((int)EmailSentOrReceived.WebMailReceived)+","
+				+SOut.Int((int)EmailSentOrReceived.WebMailSent)+")").OrderBy(x => x.MsgDateTime).ToList();
+		}
+
+		///<summary>Inserts the message and its attachments; returns its new key.</summary>
+		public static long Insert(EmailMessage emailMessage) {
+			RowCrud.Insert(emailMessage);
+			foreach(EmailAttach emailAttach in emailMessage.Attachments) {
+				emailAttach.EmailMessageNum=emailMessage.EmailMessageNum;
+				RowCrud.Insert(emailAttach);
+			}
+			return emailMessage.EmailMessageNum;
+		}
+
+		///<summary>Writes the columns that differ from emailMessageOld, or from the stored row when it is null. With doSyncAttachments, the stored attachments become
+		///those of the message.</summary>
+		public static void Update(EmailMessage emailMessage,EmailMessage emailMessageOld,bool doSyncAttachments) {
+			RowCrud.Update(emailMessage,emailMessageOld??RowCrud.SelectOne<EmailMessage>(emailMessage.EmailMessageNum)??new EmailMessage());
+			if(!doSyncAttachments) {
+				return;
+			}
+			DataCore.NonQ("DELETE FROM emailattach WHERE EmailMessageNum="+SOut.Long(emailMessage.EmailMessageNum));
+			foreach(EmailAttach emailAttach in emailMessage.Attachments) {
+				emailAttach.EmailMessageNum=emailMessage.EmailMessageNum;
+				emailAttach.EmailAttachNum=0;
+				RowCrud.Insert(emailAttach);
+			}
+		}
+
 		///<summary>Sends the email over SMTP in this process. Throws if sending fails.</summary>
 		public static void SendEmailUnsecure(EmailMessage emailMessage,EmailAddress emailAddress) {
 			SendEmail.WireEmailUnsecure(ODEmailAddressToBasic(emailAddress),ODEmailMessageToBasic(emailMessage),null,100000);

@@ -56,6 +56,11 @@ namespace WeldaNex {
 		public double HourlyProdGoalAmt;
 		public DateTime DateTerm;
 
+		///<summary>"FName LName", as Providers.GetFormalName gives it.</summary>
+		public string GetFormalName() {
+			return (FName+" "+LName).Trim();
+		}
+
 		///<summary>"LName, FName".</summary>
 		public string GetLongDesc() {
 			return LName+", "+FName;

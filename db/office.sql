@@ -968,3 +968,31 @@ CREATE TABLE IF NOT EXISTS emailaddress (
 	EmailPassword varchar(255) NOT NULL DEFAULT '',
 	SenderAddress varchar(255) NOT NULL DEFAULT ''
 );
+CREATE TABLE IF NOT EXISTS emailmessage (
+	EmailMessageNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ToAddress text NOT NULL DEFAULT '',
+	FromAddress text NOT NULL DEFAULT '',
+	Subject text NOT NULL DEFAULT '',
+	BodyText longtext NOT NULL DEFAULT '',
+	MsgDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	SentOrReceived tinyint NOT NULL DEFAULT 0,
+	RecipientAddress varchar(255) NOT NULL DEFAULT '',
+	RawEmailIn longtext NOT NULL DEFAULT '',
+	ProvNumWebMail bigint NOT NULL DEFAULT 0,
+	PatNumSubj bigint NOT NULL DEFAULT 0,
+	CcAddress text NOT NULL DEFAULT '',
+	BccAddress text NOT NULL DEFAULT '',
+	HideIn tinyint NOT NULL DEFAULT 0,
+	AptNum bigint NOT NULL DEFAULT 0,
+	UserNum bigint NOT NULL DEFAULT 0,
+	IsHtml tinyint NOT NULL DEFAULT 0,
+	HtmlText longtext NOT NULL DEFAULT '',
+	AreImagesDownloaded tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS ehrmeasureevent (
+	EhrMeasureEventNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	DateTEvent datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	EventType tinyint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0
+);

@@ -33,7 +33,7 @@ namespace CalmeFen {
 				//check the validation criteria
 				if(PrefC.HasClinicsEnabled) {
 					//Clinics on, check the clinic's program properties.
-					return Clinics.GetDeepCopy(false)
+					return WeldaNex.Clinics.GetDeepCopy(false)
 						.Select(x => x.ClinicNum)
 						.Union(new[] { (long)0 })
 						.Any(x => IsWebPayEnabledForClinic(x));
