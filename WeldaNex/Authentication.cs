@@ -24,6 +24,15 @@ namespace WeldaNex {
 			return HashSHA512(password??"",loginDetails.Salt)==loginDetails.Hash;
 		}
 
+		///<summary>True when the reseller has a password and the given one hashes to it.</summary>
+		public static bool CheckPassword(Reseller reseller,string password) {
+			PasswordContainer loginDetails=DecodePass(reseller.ResellerPassword);
+			if(loginDetails.HashType!=HashTypes.SHA512 || string.IsNullOrEmpty(loginDetails.Hash)) {
+				return false;
+			}
+			return HashSHA512(password??"",loginDetails.Salt)==loginDetails.Hash;
+		}
+
 		///<summary>Reads a stored password; text that is not one gives a container of HashType None.</summary>
 		public static PasswordContainer DecodePass(string passwordHash) {
 			string[] parts=(passwordHash??"").Split('$');
