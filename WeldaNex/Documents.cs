@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -17,6 +18,26 @@ namespace WeldaNex {
 			doc.FileName=pat.LName+pat.FName+doc.DocNum+Path.GetExtension(doc.FileName??"");
 			RowCrud.Update(doc,docOld);
 			return doc.DocNum;
+		}
+
+		///<summary>The statements (documents in an image category marked S) of the patient and the dependents, by date.</summary>
+		public static List<Document> GetStatementsForPat(long patNum,List<long> listDependents) {
+			return GetInSpecialCats(ImageCategorySpecial.S,patNum,listDependents);
+		}
+
+		///<summary>The documents for the patient portal (in an image category marked W) of the patient and the dependents, by date.</summary>
+		public static List<Document> GetPatientPortalDocsForPat(long patNum,List<long> listDependents) {
+			return GetInSpecialCats(ImageCategorySpecial.W,patNum,listDependents);
+		}
+
+		private static List<Document> GetInSpecialCats(ImageCategorySpecial specialType,long patNum,List<long> listDependents) {
+			List<long> listDefNums=Defs.GetDefsForCategory(DefCat.ImageCats,true).Where(x => (x.ItemValue??"").Contains(specialType.ToString())).Select(x => x.DefNum).ToList();
+			if(listDefNums.Count==0) {
+				return new List<Document>();
+			}
+			List<long> listPatNums=new List<long> { patNum }.Union(listDependents??new List<long>()).ToList();
+			return RowCrud.SelectMany<Document>("PatNum IN ("+string.Join(",",listPatNums.Select(x => SOut.Long(x)))+") AND DocCategory IN ("
+				+string.Join(",",listDefNums.Select(x => SOut.Long(x)))+")").OrderBy(x => x.DateCreated).ToList();
 		}
 
 		public static Document GetByNum(long docNum) {

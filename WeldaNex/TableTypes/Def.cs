@@ -33,5 +33,9 @@ namespace WeldaNex {
 	public enum ImageCategorySpecial {
 		///<summary>Patient pictures.</summary>
 		P,
+		///<summary>Statements, shown to the patient in the patient portal.</summary>
+		S,
+		///<summary>Other documents shown to the patient in the patient portal (web).</summary>
+		W,
 	}
 }
