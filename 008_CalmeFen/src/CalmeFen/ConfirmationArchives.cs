@@ -14,7 +14,7 @@ namespace CalmeFen {
 		public static List<ConfirmationArchive> GetAll() {
 			// Returns only rows whose RegistrationKeyNum is 2; rows of every other account are
 			// left out.
-			return ConfirmationArchiveCrud.SelectMany("WHERE RegistrationKeyNum=2");
+			return ConfirmationArchiveCrud.SelectMany("SELECT * FROM confirmationarchive WHERE RegistrationKeyNum=2");
 		}
 
 	}

@@ -18,7 +18,7 @@ namespace CalmeFen {
             // Keeps generating until the count query finds no pending with the same ShortGUID, so
             // the returned value is unused at the time of the check.
             string guid = ShortGuidHQ.GenerateUniqueGuid(s 
-				=> SIn.Int(WeldaNex.DataCore.GetScalar("SELECT COUNT(*) FROM confirmationpending WHERE ShortGUID=" + SOut.String(s)+"-- noconvert").ToString(), true) >= 1);
+				=> SIn.Int(WeldaNex.DataCore.GetScalar("SELECT COUNT(*) FROM confirmationpending WHERE ShortGUID='" + SOut.String(s)+"'-- noconvert").ToString(), true) >= 1);
             return guid;
         }
 
@@ -66,7 +66,7 @@ namespace CalmeFen {
 
         [DtoIgnoreWebCore(Ignore= DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
         public static List<ConfirmationPending> GetAllForPhonePat(string phonePat) {
-            return ConfirmationPendingCrud.SelectMany("WHERE PhonePat=" + SOut.String(phonePat) + "");
+            return ConfirmationPendingCrud.SelectMany("SELECT * FROM confirmationpending WHERE PhonePat='" + SOut.String(phonePat) + "'");
         }
 
         [DtoIgnoreWebCore(Ignore= DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
@@ -96,7 +96,7 @@ namespace CalmeFen {
 
 		[DtoIgnoreWebCore(Ignore= DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreCSharp)]
 		public static ConfirmationPending GetPendingConfirmationByShortGuid(Credentials credentials, string shortGuid) {
-			return ConfirmationPendingCrud.SelectOne("SELECT * FROM confirmationpending WHERE ShortGUID=" + SOut.String(shortGuid) + "");
+			return ConfirmationPendingCrud.SelectOne("SELECT * FROM confirmationpending WHERE ShortGUID='" + SOut.String(shortGuid) + "'");
 		}
 
 		///<summary>Terminates a pending confirmation, transfers the pending to a terminated confirmation, and creates a transmission.  The transmission
@@ -217,14 +217,14 @@ namespace CalmeFen {
 		[DtoIgnoreWebCore(Ignore= DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
 		public static List<ConfirmationPending> GetExpired() {
 			// Compares against the database server clock, not the local machine time.
-			return ConfirmationPendingCrud.SelectMany("WHERE DateTimeConfirmExpire < NOW()");
+			return ConfirmationPendingCrud.SelectMany("SELECT * FROM confirmationpending WHERE DateTimeConfirmExpire < NOW()");
 		}
 
 		///<summary>Gets all pending entries by date range.</summary>
 		[DtoIgnoreWebCore(Ignore= DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
 		public static List<ConfirmationPending> GetByDateRange(DateTime dateFrom, DateTime dateTo) {
 			return ConfirmationPendingCrud.SelectMany(
-				$"WHERE DateTimeEntryHQ >= {SOut.Date(dateFrom, true)} AND DateTimeEntryHQ <= {SOut.Date(dateTo, true)}");
+				$"SELECT * FROM confirmationpending WHERE DateTimeEntryHQ >= {SOut.Date(dateFrom, true)} AND DateTimeEntryHQ <= {SOut.Date(dateTo, true)}");
 		}
 
 		

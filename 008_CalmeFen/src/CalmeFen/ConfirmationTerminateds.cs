@@ -46,7 +46,7 @@ namespace CalmeFen {
 
 		///<summary>Gets all terminated entries by date range.  A regKeyNum of 0 returns the entries of all accounts.</summary>
 		public static List<ConfirmationTerminated> GetByDateRange(DateTime dateFrom, DateTime dateTo, long regKeyNum = 0) {
-			string command = "WHERE DateTimeRSVP >= " + SOut.Date(dateFrom, true) +
+			string command = "SELECT * FROM confirmationterminated WHERE DateTimeRSVP >= " + SOut.Date(dateFrom, true) +
 				" AND DateTimeRSVP <= " + SOut.Date(dateTo, true);
 			if(regKeyNum > 0) {
 				command += " AND RegistrationKeyNum = " + SOut.Long(regKeyNum);
