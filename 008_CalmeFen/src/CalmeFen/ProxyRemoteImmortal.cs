@@ -39,7 +39,8 @@ namespace CalmeFen {
 			_onResponseClosed=onResponseClosed;
 			_onRegKeyNumValidated=onRegKeyNumValidated;
 			if(ackFrequencyNoBufferMS>0) {
-				AckFrequency=TimeSpan.FromMilliseconds(ackFrequencyNoBufferMS);//The proxy's acks must come at least this often, else the connection is made again.
+				//The proxy sends an ack every ackFrequencyNoBufferMS; one that is twice as late means the connection is lost, and it is made again.
+				AckFrequency=TimeSpan.FromMilliseconds(2*ackFrequencyNoBufferMS);
 			}
 		}
 
@@ -114,9 +115,23 @@ namespace CalmeFen {
 				lock(_lockData) {
 					_isRegKeyNumValid=false;
 				}
-				SocketConnect();
+				try {
+					SocketConnect();
+				}
+				catch {
+					_shutdownEvent.WaitOne(ConnectionRequestTimeout);//Try again after a pause, not at once.
+					throw;
+				}
 			}
-			ReadTcpStream(_tcpClient,TimeSpan.MaxValue,out ushort transmissionID,out _,out _,out _,out _,out _,out string json);
+			ushort transmissionID;
+			string json;
+			try {
+				ReadTcpStream(_tcpClient,TimeSpan.MaxValue,out transmissionID,out _,out _,out _,out _,out _,out json);
+			}
+			catch {
+				SocketClose();//A read that fails part way leaves the stream out of step; the next turn connects again.
+				throw;
+			}
 			SocketTransmission transIn=SocketTransmission.CreateFromJson(json,transmissionID);
 			if(transIn.IsAckRequest) {
 				LastAck=DateTime.Now;
