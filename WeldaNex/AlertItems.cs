@@ -10,6 +10,15 @@ namespace WeldaNex {
 			return RowCrud.Insert(alertItem);
 		}
 
+		///<summary>The alerts of the type, of every clinic.</summary>
+		public static List<AlertItem> RefreshForType(AlertType alertType) {
+			return RowCrud.SelectMany<AlertItem>("Type="+SOut.Int((int)alertType));
+		}
+
+		public static void Delete(long alertItemNum) {
+			DataCore.NonQ("DELETE FROM alertitem WHERE AlertItemNum="+SOut.Long(alertItemNum));
+		}
+
 		///<summary>The alerts of the clinic whose type is in the list.</summary>
 		public static List<AlertItem> RefreshForClinicAndTypes(long clinicNum,List<AlertType> listAlertTypes) {
 			if(listAlertTypes.Count==0) {

@@ -23,7 +23,10 @@ namespace WeldaNex {
 		Generic,
 		ListenerService,
 		CallbackRequested,
-		TextMessageFailed
+		TextMessageFailed,
+		///<summary>Clinics were added or changed; the eConnector then posts ClinicsChanged with the eServices of each clinic.</summary>
+		ClinicsChangedInternal,
+		ClinicsChanged
 	}
 
 	///<summary>Stored as its number.</summary>
@@ -39,7 +42,8 @@ namespace WeldaNex {
 		None=0,
 		MarkAsRead=1,
 		OpenForm=2,
-		Delete=4
+		Delete=4,
+		ShowItemValue=8
 	}
 
 	///<summary>The form the alert opens. Stored as its number.</summary>

@@ -419,9 +419,9 @@ namespace CalmeFen {
 			// deserialize throws, the check time is not updated, so the check is tried again on
 			// the next pass of Main.
 			while(true) {
-				WeldaNex.ListenerServiceType ListenerServiceTypeNew= aaGeneralTypes.DeserializePrimitiveOrThrow<WeldaNex.ListenerServiceType>
+				WeldaNex.ListenerServiceType ListenerServiceTypeNew= Serializing.aaGeneralTypes.DeserializePrimitiveOrThrow<WeldaNex.ListenerServiceType>
 					(WebServiceMainHQProxy.GetWebServiceMainHQInstance().GetEConnectorType(
-						aaGeneralTypes.SerializePrimitive<string>(PrefC.GetString(PrefName.EServicesPlanned))));
+						Serializing.aaGeneralTypes.SerializePrimitive<string>(PrefC.GetString(PrefName.EServicesPlanned))));
 				if(this._listenerType != ListenerServiceTypeNew) {
 					this._listenerType=ListenerServiceTypeNew;
 					// Resetting the monitor time to MinValue makes the next pass of Main run the
@@ -437,9 +437,9 @@ namespace CalmeFen {
 		///<summary>If a listener proxy is running, refreshes the prefs and updates the proxy object.</summary>
 		private void _refreshListenerThreadProxyPrefs(){
 			try {
-				this._listPrefHQs=aaGeneralTypes.DeserializePrimitiveListOrThrow<PreferenceHQ>
+				this._listPrefHQs=Serializing.aaGeneralTypes.DeserializePrimitiveListOrThrow<PreferenceHQ>
 					(WebServiceMainHQProxy.GetWebServiceMainHQInstance().RequestListenerProxyPrefs(
-						aaGeneralTypes.SerializePrimitive<string>(null)));
+						Serializing.aaGeneralTypes.SerializePrimitive<string>(null)));
 				if(this._isListenerThreadProxyRunning) {
 					this._listenerThreadProxy.ListPrefHQs=this._listPrefHQs;
 				}
@@ -774,7 +774,7 @@ namespace CalmeFen {
 				// Clinic number 0 is shown as HQ. An unknown clinic number also falls back to the
 				// HQ abbreviation.
 				if(clinicEnabled.Key!=0) {
-					warningMessage=warningMessage+ODMethodsT.Coalesce(Clinics.GetFirstOrDefault(x => x.ClinicNum==clinicEnabled.Key,false),new Clinic() { Abbr="HQ" }).Abbr+"\r";
+					warningMessage=warningMessage+ODMethodsT.Coalesce(WeldaNex.Clinics.GetFirstOrDefault(x => x.ClinicNum==clinicEnabled.Key,false),new Clinic() { Abbr="HQ" }).Abbr+"\r";
 				}
 				else {
 					warningMessage+="HQ"+"\r";
