@@ -1,4 +1,5 @@
 using BelraRoLib;
+using CalmeFen;
 using CodeBase;
 using System;
 using System.Runtime.InteropServices;

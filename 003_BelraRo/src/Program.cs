@@ -13,8 +13,8 @@ namespace BelraRo {
 			JsonSerialize jsonSerialize=new JsonSerialize();
 			Logger.IWriteLine log=new ClinicLogger(
 				new LogWriter(LogWeb.LogLevelOfApplication,"EConnector"),
-				(long x)=>{return Clinics.GetAbbr(x); },
-				()=>{return Prefs.HasClinicsEnabledNoCache; });
+				(long x)=>{return WeldaNex.Clinics.GetAbbr(x); },
+				()=>{return WeldaNex.Prefs.HasClinicsEnabledNoCache; });
 			ListenerManagerThread listenerManamgerThread=new ListenerManagerThread(jsonSerialize,log);//This thread manages the HTTP,HTTPS, and queue polling threads
 			EConnectorService service=new EConnectorService(listenerManamgerThread,log);
 			// Subscribed before ServiceBase.Run, so a manager that fails during OnStart still
