@@ -118,7 +118,7 @@ namespace CalmeFen {
 					dataConnection.SetDb(middleTierConnectionString,"",DataConnection.DBtype,true);
 				}
 				else {
-					dataConnection.SetDb(databaseName,databaseUserName,serverName,mysqlPassword,databaseType,databasePassword,dbType,true);
+					dataConnection.SetDb(serverName,databaseName,databaseUserName,mysqlPassword,databaseType,databasePassword,dbType,true);
 				}
 				// After connecting, a plain password is moved into PassHash and blanked in the
 				// file, but only when a PassHash element exists and is empty. Any failure here is

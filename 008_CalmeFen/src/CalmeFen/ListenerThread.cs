@@ -312,7 +312,7 @@ namespace CalmeFen {
 			IPEndPoint ipEndPoint=new IPEndPoint(IPAddress.Any,listenerPort);//listens to whatever port the customer assigns in their internet router
 			OnStatusChanged(LogLevel.Info,MessageFrom.server,"EndPoint reset: "+ipEndPoint.ToString());
 			_tcpListener=new TcpListener(ipEndPoint);
-			_tcpListener.AllowNatTraversal(true);
+			ODException.SwallowAnyException(() => _tcpListener.AllowNatTraversal(true));//Windows only: Mono on Linux does not support the option.
 			_tcpListener.Start();
 		}
 
