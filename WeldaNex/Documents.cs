@@ -20,26 +20,6 @@ namespace WeldaNex {
 			return doc.DocNum;
 		}
 
-		///<summary>The statements (documents in an image category marked S) of the patient and the dependents, by date.</summary>
-		public static List<Document> GetStatementsForPat(long patNum,List<long> listDependents) {
-			return GetInSpecialCats(ImageCategorySpecial.S,patNum,listDependents);
-		}
-
-		///<summary>The documents for the patient portal (in an image category marked W) of the patient and the dependents, by date.</summary>
-		public static List<Document> GetPatientPortalDocsForPat(long patNum,List<long> listDependents) {
-			return GetInSpecialCats(ImageCategorySpecial.W,patNum,listDependents);
-		}
-
-		private static List<Document> GetInSpecialCats(ImageCategorySpecial specialType,long patNum,List<long> listDependents) {
-			List<long> listDefNums=Defs.GetDefsForCategory(DefCat.ImageCats,true).Where(x => (x.ItemValue??"").Contains(specialType.ToString())).Select(x => x.DefNum).ToList();
-			if(listDefNums.Count==0) {
-				return new List<Document>();
-			}
-			List<long> listPatNums=new List<long> { patNum }.Union(listDependents??new List<long>()).ToList();
-			return RowCrud.SelectMany<Document>("PatNum IN ("+string.Join(",",listPatNums.Select(x => SOut.Long(x)))+") AND DocCategory IN ("
-				+string.Join(",",listDefNums.Select(x => SOut.Long(x)))+")").OrderBy(x => x.DateCreated).ToList();
-		}
-
 		public static Document GetByNum(long docNum) {
 			return RowCrud.SelectOne<Document>(docNum);
 		}
@@ -73,6 +53,24 @@ namespace WeldaNex {
 			using(Bitmap bitmapFile=new Bitmap(path)) {
 				bitmap=new Bitmap(bitmapFile);
 			}
+		}
+
+		///<summary>The documents (PDFs) of the sent statements of the patient and the dependents, newest first.</summary>
+		public static List<Document> GetStatementsForPat(long patNum,List<long> listDependents) {
+			string patNums=string.Join(",",listDependents.Union(new[] { patNum }).Select(x => SOut.Long(x)));
+			return RowCrud.TableToList<Document>(DataCore.GetTable("SELECT document.* FROM document INNER JOIN statement ON statement.DocNum=document.DocNum "
+				+"WHERE statement.IsSent=1 AND statement.PatNum IN ("+patNums+") ORDER BY statement.DateSent DESC,document.DocNum DESC"));
+		}
+
+		///<summary>The documents of the patient and the dependents in the image categories shown in the patient portal (ImageCategorySpecial.W), newest first.</summary>
+		public static List<Document> GetPatientPortalDocsForPat(long patNum,List<long> listDependents) {
+			List<long> listDefNums=Defs.GetDefsForCategory(DefCat.ImageCats,true).FindAll(x => (x.ItemValue??"").Contains(ImageCategorySpecial.W.ToString())).Select(x => x.DefNum).ToList();
+			if(listDefNums.Count==0) {
+				return new List<Document>();
+			}
+			return RowCrud.SelectMany<Document>("PatNum IN ("+string.Join(",",listDependents.Union(new[] { patNum }).Select(x => SOut.Long(x)))+")"
+				+" AND DocCategory IN ("+string.Join(",",listDefNums.Select(x => SOut.Long(x)))+")")
+				.OrderByDescending(x => x.DateCreated).ToList();
 		}
 	}
 }

@@ -33,9 +33,7 @@ namespace WeldaNex {
 	public enum ImageCategorySpecial {
 		///<summary>Patient pictures.</summary>
 		P,
-		///<summary>Statements, shown to the patient in the patient portal.</summary>
-		S,
-		///<summary>Other documents shown to the patient in the patient portal (web).</summary>
+		///<summary>Documents the patient sees in the patient portal (web).</summary>
 		W,
 	}
 }
