@@ -66,7 +66,7 @@ namespace CalmeFen {
 			//sending email
 			EmailAddress emailAddress=EmailPasswordGrabber();
 			try{
-				EmailMessages.SendEmailUnsecure(emailMessage,emailAddress);
+				WeldaNex.EmailMessages.SendEmailUnsecure(emailMessage,emailAddress);
 			}
 			catch(Exception e){//So that the user doesn't know why, only that it failed.
 				e.DoNothing();
@@ -254,7 +254,7 @@ namespace CalmeFen {
 			//sending email
 			EmailAddress emailAddress=EmailPasswordGrabber();
 			try {
-				EmailMessages.SendEmailUnsecure(emailMessage,emailAddress);
+				WeldaNex.EmailMessages.SendEmailUnsecure(emailMessage,emailAddress);
 			}
 			catch(Exception e) {//So we don't let the user know why it failed just that it did
 				e.DoNothing();
