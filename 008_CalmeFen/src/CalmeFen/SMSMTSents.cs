@@ -51,8 +51,8 @@ namespace CalmeFen {
 			// several match.
 			return SMSMTSentCrud.SelectOne(
 				"SELECT * FROM smsmtsent "
-				+ "WHERE guidMessage=" + SOut.String(guidMessage) + " "
-				+ "AND phoneProv=" + SOut.String(provPhone) + " "
+				+ "WHERE guidMessage='" + SOut.String(guidMessage) + "' "
+				+ "AND phoneProv='" + SOut.String(provPhone) + "' "
 				+ "LIMIT 1");
 			#endregion Main
 		}
@@ -65,8 +65,8 @@ namespace CalmeFen {
 			string unPlussedProv = Regex.Replace(provPhone, @"[^\d]","");
 			return SMSMTSentCrud.SelectOne(
 				"SELECT * FROM smsmtsent "
-				+ "WHERE messageId=" + SOut.String(messageId) + " "
-				+ "AND phoneProv=" + SOut.String(unPlussedProv)+" "
+				+ "WHERE messageId='" + SOut.String(messageId) + "' "
+				+ "AND phoneProv='" + SOut.String(unPlussedProv)+"' "
 				+ "LIMIT 1");
 			#endregion Main
 		}

@@ -9,7 +9,7 @@ using CodeBase;
 namespace CalmeFen.Bitly {
 	public class BitlyAPI {
 
-		private const String API_ENDPOINT = "https://api-ssl.bitly.com/v4";
+		private static String API_ENDPOINT = (System.Configuration.ConfigurationManager.AppSettings["BitlyApiUrl"]??"http://127.0.0.1").TrimEnd('/')+"/v4";
 
 		private static String _groupGuid;
 		private static String _accessToken_String;

@@ -142,14 +142,14 @@ namespace CalmeFen.Crud
 			}
 			command+=
 				     DataConnectionBase.SOut.Long(sMSMOTerminated.CustPatNum)+","
-				+    DataConnectionBase.SOut.String(sMSMOTerminated.PhonePat)+","
-				+    DataConnectionBase.SOut.String(sMSMOTerminated.PhoneProv)+","
+				+"'"+DataConnectionBase.SOut.String(sMSMOTerminated.PhonePat)+"',"
+				+"'"+DataConnectionBase.SOut.String(sMSMOTerminated.PhoneProv)+"',"
 				+    DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeVendorSent)+","
 				+    DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeODRcv)+","
-				+    DataConnectionBase.SOut.String(sMSMOTerminated.MsgRefID)+","
+				+"'"+DataConnectionBase.SOut.String(sMSMOTerminated.MsgRefID)+"',"
 				+    DataConnectionBase.SOut.Int(sMSMOTerminated.MsgPart)+","
 				+    DataConnectionBase.SOut.Int(sMSMOTerminated.MsgTotal)+","
-				+    DataConnectionBase.SOut.String(sMSMOTerminated.GuidMessage)+","
+				+"'"+DataConnectionBase.SOut.String(sMSMOTerminated.GuidMessage)+"',"
 				+    DataConnectionBase.SOut.Long(sMSMOTerminated.RegistrationKeyNum)+","
 				+    DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeTransmit)+","
 				+    DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeExpired)+")";
@@ -169,14 +169,14 @@ namespace CalmeFen.Crud
 		public static void Update(CalmeFen.TableTypes.SMSMOTerminated sMSMOTerminated) {
 			string command="UPDATE smsmoterminated SET "
 				+"CustPatNum       =  "+DataConnectionBase.SOut.Long(sMSMOTerminated.CustPatNum)+", "
-				+"PhonePat         =  "+DataConnectionBase.SOut.String(sMSMOTerminated.PhonePat)+", "
-				+"PhoneProv        =  "+DataConnectionBase.SOut.String(sMSMOTerminated.PhoneProv)+", "
+				+"PhonePat         =  '"+DataConnectionBase.SOut.String(sMSMOTerminated.PhonePat)+"', "
+				+"PhoneProv        =  '"+DataConnectionBase.SOut.String(sMSMOTerminated.PhoneProv)+"', "
 				+"DateTimeVendorSent= "+DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeVendorSent)+", "
 				+"DateTimeODRcv    =  "+DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeODRcv)+", "
-				+"MsgRefID         =  "+DataConnectionBase.SOut.String(sMSMOTerminated.MsgRefID)+", "
+				+"MsgRefID         =  '"+DataConnectionBase.SOut.String(sMSMOTerminated.MsgRefID)+"', "
 				+"MsgPart          =  "+DataConnectionBase.SOut.Int(sMSMOTerminated.MsgPart)+", "
 				+"MsgTotal         =  "+DataConnectionBase.SOut.Int(sMSMOTerminated.MsgTotal)+", "
-				+"GuidMessage      =  "+DataConnectionBase.SOut.String(sMSMOTerminated.GuidMessage)+", "
+				+"GuidMessage      =  '"+DataConnectionBase.SOut.String(sMSMOTerminated.GuidMessage)+"', "
 				+"RegistrationKeyNum= "+DataConnectionBase.SOut.Long(sMSMOTerminated.RegistrationKeyNum)+", "
 				+"DateTimeTransmit = "+DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeTransmit)+", "
 				+"DateTimeExpired  = "+DataConnectionBase.SOut.DateT(sMSMOTerminated.DateTimeExpired)+" "
@@ -197,11 +197,11 @@ namespace CalmeFen.Crud
 			}
 			if(sMSMOTerminated.PhonePat != oldSMSMOTerminated.PhonePat) {
 				if(command!="") { command+=",";}
-				command+="PhonePat = "+DataConnectionBase.SOut.String(sMSMOTerminated.PhonePat)+"";
+				command+="PhonePat = '"+DataConnectionBase.SOut.String(sMSMOTerminated.PhonePat)+"'";
 			}
 			if(sMSMOTerminated.PhoneProv != oldSMSMOTerminated.PhoneProv) {
 				if(command!="") { command+=",";}
-				command+="PhoneProv = "+DataConnectionBase.SOut.String(sMSMOTerminated.PhoneProv)+"";
+				command+="PhoneProv = '"+DataConnectionBase.SOut.String(sMSMOTerminated.PhoneProv)+"'";
 			}
 			if(sMSMOTerminated.DateTimeVendorSent != oldSMSMOTerminated.DateTimeVendorSent) {
 				if(command!="") { command+=",";}
@@ -213,7 +213,7 @@ namespace CalmeFen.Crud
 			}
 			if(sMSMOTerminated.MsgRefID != oldSMSMOTerminated.MsgRefID) {
 				if(command!="") { command+=",";}
-				command+="MsgRefID = "+DataConnectionBase.SOut.String(sMSMOTerminated.MsgRefID)+"";
+				command+="MsgRefID = '"+DataConnectionBase.SOut.String(sMSMOTerminated.MsgRefID)+"'";
 			}
 			if(sMSMOTerminated.MsgPart != oldSMSMOTerminated.MsgPart) {
 				if(command!="") { command+=",";}
@@ -225,7 +225,7 @@ namespace CalmeFen.Crud
 			}
 			if(sMSMOTerminated.GuidMessage != oldSMSMOTerminated.GuidMessage) {
 				if(command!="") { command+=",";}
-				command+="GuidMessage = "+DataConnectionBase.SOut.String(sMSMOTerminated.GuidMessage)+"";
+				command+="GuidMessage = '"+DataConnectionBase.SOut.String(sMSMOTerminated.GuidMessage)+"'";
 			}
 			if(sMSMOTerminated.RegistrationKeyNum != oldSMSMOTerminated.RegistrationKeyNum) {
 				if(command!="") { command+=",";}

@@ -161,11 +161,11 @@ namespace CalmeFen.Nexmo {
 		/// </summary>
 		public void JsonDeserialize(string json) {
 			//The Nexmo dll class they threw at us doesn't have any of these attributes, so we have to do some renaming ourselves before we deserialize.
-			json=json.Replace("client-ref","client_ref")
-				.Replace("message-price","message_price")
-				.Replace("remaining-balance","remaining_balance")
-				.Replace("message-id","message_id")
-				.Replace("message-count","message_count")
+			json=json.Replace("client-ref","ClientRef")
+				.Replace("message-price","MessagePrice")
+				.Replace("remaining-balance","RemainingBalance")
+				.Replace("message-id","MessageId")
+				.Replace("message-count","MessageCountRaw")
 				.Replace("status-report-req","status_report_req")
 				.Replace("api-key","api_key")
 				.Replace("api-secret","api_secret");
