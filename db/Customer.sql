@@ -131,3 +131,17 @@ CREATE TABLE IF NOT EXISTS shortguidlookup (
 	DateTimeExpiration datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	Url varchar(255) NOT NULL
 );
+
+CREATE TABLE IF NOT EXISTS sms_clinic (
+	SMSClinicNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL,
+	ClinicNum bigint NOT NULL,
+	SmsMonthlyLimit float NOT NULL,
+	CountryCode varchar(255) NOT NULL,
+	DateTimeInitial datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeInactive datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ReasonInactive text NOT NULL,
+	MaxActiveVLNs int NOT NULL,
+	SmsMonthlyUsage float NOT NULL,
+	DateTimeUsageUpdated datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);

@@ -120,6 +120,11 @@ namespace Tests {
 			Assert.ThrowsAny<Exception>(() => Portal(() => SMSPhones.Insert(new SMSPhone { VLN=vln.msisdn,RegistrationKeyNum=1,CountryCode="US" })));
 			long num=Portal(() => SMSPhoneHistories.Insert(new SMSPhoneHistory { VLN=vln.msisdn,RegistrationKeyNum=1 }));
 			Assert.Contains(Portal(() => SMSPhoneHistories.GetAllByRegKeyNum(1)),x => x.SMSPhoneHistoryNum==num);
+			long regKeyNum=DateTime.Now.Ticks%1000000000;
+			DataAction.GetT(() => SMSClinics.Insert(new SMSClinic { RegistrationKeyNum=regKeyNum,ClinicNum=2,CountryCode="US",SmsMonthlyLimit=20 }),ConnectionNames.Customer);
+			Assert.Equal(20f,DataAction.GetT(() => SMSClinics.GetByRegKeyAndClinic(regKeyNum,2),ConnectionNames.Customer).SmsMonthlyLimit);
+			long phoneNum=DataAction.GetT(() => CalmeFen.SmsPhones.Insert(new WeldaNex.SmsPhone { PhoneNumber=vln.msisdn,ClinicNum=2,CountryCode="US" }),ConnectionNames.office);
+			Assert.Equal(vln.msisdn,DataAction.GetT(() => DataCore.GetScalar("SELECT PhoneNumber FROM smsphone WHERE SmsPhoneNum="+phoneNum),ConnectionNames.office));
 		}
 
 		[Fact]

@@ -10,7 +10,7 @@ namespace CalmeFen {
 
 		public static SMSClinic GetByRegKeyAndClinic(long regKeyNum,long clinicNum) {
 			// LIMIT 1 returns a single row even if several rows share a RegKey and clinic pair.
-			return Crud.SMSClinicCrud.SelectOne("SELECT * FROM smsclinic WHERE RegKey = "+SOut.Long(regKeyNum)+" "
+			return Crud.SMSClinicCrud.SelectOne("SELECT * FROM sms_clinic WHERE RegistrationKeyNum = "+SOut.Long(regKeyNum)+" "
 				+"AND ClinicNum = "+SOut.Long(clinicNum)+" "
 				+"LIMIT 1");
 		}
@@ -20,12 +20,12 @@ namespace CalmeFen {
 			if(regKeyNums.Count <=0) {
 				return new List<SMSClinic>();
 			}
-			return Crud.SMSClinicCrud.SelectMany("SELECT * FROM smsclinic "
-				+"WHERE RegKey IN ("+string.Join(",",regKeyNums)+")");
+			return Crud.SMSClinicCrud.SelectMany("SELECT * FROM sms_clinic "
+				+"WHERE RegistrationKeyNum IN ("+string.Join(",",regKeyNums)+")");
 		}
 
 		public static List<SMSClinic> GetAll() {
-			return Crud.SMSClinicCrud.SelectMany("SELECT * FROM smsclinic ");
+			return Crud.SMSClinicCrud.SelectMany("SELECT * FROM sms_clinic ");
 		}
 
 		public static long Insert(SMSClinic sMSNexmoClinic) {
