@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using DataConnectionBase;
 using WeldaNex.Crud;
 
 namespace WeldaNex {
@@ -18,6 +21,17 @@ namespace WeldaNex {
 				Tag="",
 				IsProcessed=true
 			});
+		}
+
+		///<summary>The state of the eConnector (ListenerService): the severity of its newest signal, Critical when it has sent none
+		///for two heartbeat intervals (10 minutes) by the database's clock.</summary>
+		public static eServiceSignalSeverity GetListenerServiceStatus() {
+			EServiceSignal eServiceSignal=RowCrud.TableToList<EServiceSignal>(DataCore.GetTable("SELECT * FROM eservicesignal WHERE ServiceCode="
+				+SOut.Int((int)eServiceCode.ListenerService)+" ORDER BY SigDateTime DESC,EServiceSignalNum DESC LIMIT 1")).FirstOrDefault();
+			if(eServiceSignal==null || MiscData.GetNowDateTime()-eServiceSignal.SigDateTime>TimeSpan.FromMinutes(10)) {
+				return eServiceSignalSeverity.Critical;
+			}
+			return eServiceSignal.Severity;
 		}
 	}
 }

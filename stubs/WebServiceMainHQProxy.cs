@@ -28,5 +28,14 @@ namespace WeldaNex {
 			}
 			return new List<long>();
 		}
+
+		///<summary>HQ's web service tests its connection to the named database and answers "Success" or the error. No HQ web service
+		///runs here, so the answer is that it could not be reached.</summary>
+		public string TestConnectionDb(string dbName) {
+			lock(Sent) {
+				Sent.Add("TestConnectionDb "+dbName);
+			}
+			return "Could not reach the HQ web service at "+Url;
+		}
 	}
 }

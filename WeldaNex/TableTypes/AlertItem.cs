@@ -26,7 +26,11 @@ namespace WeldaNex {
 		TextMessageFailed,
 		///<summary>Clinics were added or changed; the eConnector then posts ClinicsChanged with the eServices of each clinic.</summary>
 		ClinicsChangedInternal,
-		ClinicsChanged
+		ClinicsChanged,
+		///<summary>The Open Dental Service is not running; deleted when it runs again.</summary>
+		OpenDentalServiceDown,
+		///<summary>One row; ItemValue is the time of the phone tracking server's last heartbeat.</summary>
+		PhoneTrackingServerHeartbeat
 	}
 
 	///<summary>Stored as its number.</summary>

@@ -10,6 +10,10 @@ namespace CalmeFen {
         public string Username;
         public string Password;
         public string SessionToken;
+        ///<summary>The Headmaster device calls send these: the vCenter user as body, the server as id, the key as query string.</summary>
+        public string VcenterUser;
+        public string Server;
+        public string OdKey;
 
         ///<summary>Used to send the user name to the API in encrypted form.</summary>
         public string GetUsernameEncrypted() {

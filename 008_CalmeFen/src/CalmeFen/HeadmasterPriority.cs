@@ -9,6 +9,8 @@ namespace CalmeFen {
 	public enum CheckSourceEnum {
 		Internal,
 		External,
+		///<summary>Not checked: a device with no ping set up (MonitoredDevices.UpdateDeviceStatus refuses its reports).</summary>
+		None,
 	}
 
 	///<summary>Kind of a monitored device (stored as text).</summary>

@@ -67,7 +67,7 @@ namespace CalmeFen {
 			if(updatedDevice==null) {
 				throw new Exception("Device not found.");
 			}
-			if(updatedDevice.PingSource==MonitoredPingEnum.None) {
+			if(updatedDevice.PingSource==CheckSourceEnum.None) {
 				throw new Exception("Device has no ping configured.");
 			}
 			// With no status in the request nothing is stored and the device is returned as read

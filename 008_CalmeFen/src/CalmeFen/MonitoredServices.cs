@@ -457,7 +457,7 @@ namespace CalmeFen {
 		}
 
 		private static MonitoredStatusEnum _CheckOpenDentalEServiceHQ(out string error) {
-			eServiceSignalSeverity severity=DataAction.GetCustomers(() => EServiceSignals.GetListenerServiceStatus());
+			eServiceSignalSeverity severity=DataAction.GetCustomers(() => WeldaNex.EServiceSignals.GetListenerServiceStatus());
 			if(severity==eServiceSignalSeverity.Critical) {
 				error="The eConnector is in a critical state.";
 				return MonitoredStatusEnum.Down;
