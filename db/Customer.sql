@@ -145,3 +145,27 @@ CREATE TABLE IF NOT EXISTS sms_clinic (
 	SmsMonthlyUsage float NOT NULL,
 	DateTimeUsageUpdated datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+
+CREATE TABLE IF NOT EXISTS eservicesignal (
+	EServiceSignalNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ServiceCode int NOT NULL DEFAULT 0,
+	ReasonCategory int NOT NULL DEFAULT 0,
+	ReasonCode int NOT NULL DEFAULT 0,
+	Severity tinyint NOT NULL DEFAULT 0,
+	Description varchar(255) NOT NULL DEFAULT '',
+	SigDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Tag varchar(255) NOT NULL DEFAULT '',
+	IsProcessed tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS alertitem (
+	AlertItemNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	Description varchar(2000) NOT NULL DEFAULT '',
+	Type tinyint NOT NULL DEFAULT 0,
+	Severity tinyint NOT NULL DEFAULT 0,
+	Actions tinyint NOT NULL DEFAULT 0,
+	FormToOpen tinyint NOT NULL DEFAULT 0,
+	FKey bigint NOT NULL DEFAULT 0,
+	ItemValue varchar(4000) NOT NULL DEFAULT ''
+);
