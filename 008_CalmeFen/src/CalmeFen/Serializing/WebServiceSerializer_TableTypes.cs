@@ -3,7 +3,6 @@ using System.Data;
 using System.Collections.Generic;
 using System.Text;
 using WeldaNex;
-using WeldaNex.WebServices;
 using WeldaNex.WebTypes;
 using CalmeFen.TableTypes;
 using System.Globalization;
