@@ -5,5 +5,8 @@ namespace WeldaNex {
 		EServiceSetup,
 		///<summary>The office's email and texting: its texting numbers (smsphone) changed.</summary>
 		Email,
+		Programs,
+		ClinicErxs,
+		Providers,
 	}
 }

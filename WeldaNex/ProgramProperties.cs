@@ -42,5 +42,19 @@ namespace WeldaNex {
 			string value;
 			return dictProps.TryGetValue(propertyDesc,out value) ? value : "";
 		}
+
+		///<summary>The properties of the program, of every clinic.</summary>
+		public static List<ProgramProperty> GetForProgram(long programNum) {
+			return RowCrud.SelectMany<ProgramProperty>("ProgramNum="+SOut.Long(programNum));
+		}
+
+		public static long Insert(ProgramProperty programProperty) {
+			return RowCrud.Insert(programProperty);
+		}
+
+		///<summary>Writes each column that differs from the stored row.</summary>
+		public static void Update(ProgramProperty programProperty) {
+			RowCrud.Update(programProperty,RowCrud.SelectOne<ProgramProperty>(programProperty.ProgramPropertyNum)??new ProgramProperty());
+		}
 	}
 }

@@ -30,7 +30,7 @@ namespace CalmeFen {
 				};
 				WeldaNex.ClinicErxs.Insert(clinicErxMidTier);
 				//Now we need to check if we need to add default program properties OR use the actual eRx information from HQ.
-				List<ProgramProperty> listProgramPropertyErxs=ProgramProperties.GetForProgram(Programs.GetProgramNum(ProgramName.eRx))
+				List<ProgramProperty> listProgramPropertyErxs=WeldaNex.ProgramProperties.GetForProgram(Programs.GetProgramNum(ProgramName.eRx))
 					.FindAll(x => x.ClinicNum==0 && (x.PropertyDesc==Erx.PropertyDescs.ClinicID || x.PropertyDesc==Erx.PropertyDescs.ClinicKey));
 				if(listProgramPropertyErxs.FindAll(x => !string.IsNullOrWhiteSpace(x.PropertyValue)).Count==0) {
 					//We're going to use the information from HQ. 
@@ -44,11 +44,11 @@ namespace CalmeFen {
 						prop.PropertyDesc=Erx.PropertyDescs.ClinicID;
 						prop.ClinicNum=clinicErxMidTier.ClinicNum;
 						prop.PropertyValue=clinicErxMidTier.ClinicId;
-						ProgramProperties.Insert(prop);
+						WeldaNex.ProgramProperties.Insert(prop);
 					}
 					else {
 						prop.PropertyValue=clinicErxMidTier.ClinicId;
-						ProgramProperties.Update(prop);
+						WeldaNex.ProgramProperties.Update(prop);
 					}
 					//Add the default, practice level, ClinicKey program property in the middle tier database.
 					ProgramProperty progProp=listProgramPropertyErxs.FirstOrDefault(x => x.PropertyDesc==Erx.PropertyDescs.ClinicKey);
@@ -58,11 +58,11 @@ namespace CalmeFen {
 						progProp.PropertyDesc=Erx.PropertyDescs.ClinicKey;
 						progProp.ClinicNum=clinicErxMidTier.ClinicNum;
 						progProp.PropertyValue=clinicErxMidTier.ClinicKey;
-						ProgramProperties.Insert(progProp);
+						WeldaNex.ProgramProperties.Insert(progProp);
 					}
 					else {
 						progProp.PropertyValue=clinicErxMidTier.ClinicKey;
-						ProgramProperties.Update(progProp);
+						WeldaNex.ProgramProperties.Update(progProp);
 					}
 					Cache.Refresh(InvalidType.Programs);//CacheSync cannot reach middle tier.
 					doFireErxClinicStatusRequest=true;//We know that we've updated the program properties so that all clinics can sript now.

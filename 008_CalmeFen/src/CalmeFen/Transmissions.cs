@@ -156,7 +156,7 @@ namespace CalmeFen
 					// eRx rows are read and written through the customers database context. A
 					// thrown DTO is treated like expiry, setting Unknown instead of Enabled.
 					DataAction.RunCustomers(() => {
-						ClinicErx clinicErx=ClinicErxs.GetOne(transmission.FKeyNum);
+						ClinicErx clinicErx=WeldaNex.ClinicErxs.GetOne(transmission.FKeyNum);
 						if(clinicErx==null) {
 							return;
 						}
@@ -166,12 +166,12 @@ namespace CalmeFen
 						else {
 							clinicErx.EnabledStatus=ErxStatus.Enabled;
 						}
-						ClinicErxs.Update(clinicErx);
+						WeldaNex.ClinicErxs.Update(clinicErx);
 					});
 					return;
 				case TransmissionTableType.ProviderErx:
 					DataAction.RunCustomers(() => {
-						ProviderErx providerErx=ProviderErxs.GetOne(transmission.FKeyNum);
+						ProviderErx providerErx=WeldaNex.ProviderErxs.GetOne(transmission.FKeyNum);
 						if(providerErx==null) {
 							return;
 						}
@@ -181,7 +181,7 @@ namespace CalmeFen
 						else {
 							providerErx.IsEnabled=ErxStatus.Enabled;
 						}
-						ProviderErxs.Update(providerErx);
+						WeldaNex.ProviderErxs.Update(providerErx);
 					});
 					return;
 				// An unhandled type throws only after the transmission has already been deleted.
