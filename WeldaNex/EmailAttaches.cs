@@ -13,5 +13,15 @@ namespace WeldaNex {
 			}
 			return RowCrud.SelectMany<EmailAttach>("EmailMessageNum IN ("+string.Join(",",listEmailMessageNums.Select(x => SOut.Long(x)))+")");
 		}
+
+		///<summary>The row with the key, or null.</summary>
+		public static EmailAttach GetOne(long emailAttachNum) {
+			return RowCrud.SelectOne<EmailAttach>(emailAttachNum);
+		}
+
+		///<summary>The EmailAttachments folder inside the A to Z folder, where the attached files are kept.</summary>
+		public static string GetAttachPath() {
+			return CodeBase.ODFileUtils.CombinePaths(ImageStore.GetPreferredAtoZpath(),"EmailAttachments");
+		}
 	}
 }

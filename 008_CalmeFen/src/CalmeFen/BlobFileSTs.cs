@@ -12,7 +12,7 @@ namespace CalmeFen {
 			if(!UserWebs.ValidatePatientCredentials(credentials)) {
 				throw new Exception("Invalid username and/or password combination.");
 			}
-			Document doc=Documents.GetByNum(docNum,false);
+			Document doc=WeldaNex.Documents.GetByNum(docNum);
 			if(doc==null) {
 				throw new Exception("No documents found for DocNum "+docNum);
 			}
