@@ -169,3 +169,24 @@ CREATE TABLE IF NOT EXISTS alertitem (
 	FKey bigint NOT NULL DEFAULT 0,
 	ItemValue varchar(4000) NOT NULL DEFAULT ''
 );
+
+CREATE TABLE IF NOT EXISTS commlog (
+	CommlogNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	CommDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	CommType bigint NOT NULL DEFAULT 0,
+	Note text NOT NULL DEFAULT '',
+	Mode_ tinyint NOT NULL DEFAULT 0,
+	SentOrReceived tinyint NOT NULL DEFAULT 0,
+	UserNum bigint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS definition (
+	DefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Category tinyint NOT NULL DEFAULT 0,
+	ItemOrder int NOT NULL DEFAULT 0,
+	ItemName varchar(255) NOT NULL DEFAULT '',
+	ItemValue text NOT NULL DEFAULT '',
+	ItemColor int NOT NULL DEFAULT 0,
+	IsHidden tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;

@@ -24,7 +24,8 @@ namespace WeldaNex {
 		BlockoutTypes,
 		ProviderSpecialties,
 		WebSchedNewPatApptReason,
-		ImageCats
+		ImageCats,
+		CommLogTypes
 	}
 }
 

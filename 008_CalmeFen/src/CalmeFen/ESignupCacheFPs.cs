@@ -31,7 +31,7 @@ namespace CalmeFen {
 					daysInMonth=DateTime.DaysInMonth(dateNextBill.Year,dateNextBill.Month);
 					dateNextBill=new DateTime(dateNextBill.Year,dateNextBill.Month,Math.Min(daysInMonth,pat.BillingCycleDay));
 				}
-				EServiceClinics.InsertIfNotExists(eAccount);//If eAccount has never been ran to completion then adds default hq clinic num row in the database.
+				EServiceClinics.InsertIfNotExists(eAccount,0);//If eAccount has never been ran to completion then adds default hq clinic num row in the database.
 				List<EServiceClinic> listEClinics=(EServiceClinics.GetByRegKeyNum(registrationKeyNum)
 					.OrderBy(x => x.ItemOrder)
 					.ThenBy(x => x.ClinicNum)).ToList();
@@ -217,7 +217,7 @@ namespace CalmeFen {
 			if(!string.IsNullOrEmpty(authIn.PhoneNumber)){
 				authFP.AuthCodePhone=ShortGuidHQ.GenerateVerificationCode();
 				authFP.AuthMessagePhone = "Verification Code: "+authIn.PhoneNumber;
-				MobileAppClinics.SendCodeToAuthMethod(TwoFactorMethod.TextNumber,authFP.AuthCodePhone,authIn.PhoneNumber);
+				MobileAppClinics.SendCodeToAuthMethod(TwoFactorMethod.SMS,authFP.AuthCodePhone,authIn.PhoneNumber);
 			}
 			return authFP;
 		}

@@ -109,5 +109,32 @@ namespace CalmeFen.Nexmo {
 				return Encoding.UTF8.GetString(wc.UploadValues(ApiUrl+route,"POST",WithCreds(args)));
 			}
 		}
+
+		///<summary>The country of the ISO 3166-1 alpha-2 code ("US", any case, spaces around it ignored); with includePlus a leading "+" is
+		///allowed too ("+US"). A code that names no country throws, or gives ISO31661.Invalid when throwException is false.</summary>
+		public static ISO31661 ConvertStringCountryCode(string countryCode,bool throwException=true,bool includePlus=true) {
+			string code=(countryCode??"").Trim();
+			if(includePlus && code.StartsWith("+")) {
+				code=code.Substring(1);
+			}
+			ISO31661 retVal;
+			if(code.Length==2 && code.All(char.IsLetter) && Enum.TryParse(code.ToUpper(),out retVal) && retVal!=ISO31661.Invalid) {
+				return retVal;
+			}
+			if(throwException) {
+				throw new ApplicationException("Invalid ISO 3166-1 alpha-2 country code: "+countryCode);
+			}
+			return ISO31661.Invalid;
+		}
+
+		///<summary>True if the gateway texts in the country: any real country code (not Invalid).</summary>
+		public static bool IsCountryCodeSupported(ISO31661 countryCode) {
+			return countryCode!=ISO31661.Invalid && Enum.IsDefined(typeof(ISO31661),countryCode);
+		}
+
+		///<summary>True if a customer may buy a number of the country here: a supported North American country, where AutoBuyVLN searches by area code.</summary>
+		public static bool IsCountryAllowedCustomerPurchase(ISO31661 countryCode) {
+			return IsCountryCodeSupported(countryCode) && IsNorthAmericanCountryCode(countryCode);
+		}
 	}
 }
