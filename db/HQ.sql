@@ -81,3 +81,72 @@ CREATE TABLE IF NOT EXISTS confirmationterminated (
 	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 ) DEFAULT CHARSET=utf8mb4;
 
+
+CREATE TABLE IF NOT EXISTS fhirapikey (
+	FHIRAPIKeyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	APIKey varchar(255) NOT NULL,
+	RegistrationKeyNum bigint NOT NULL,
+	RegistrationKey varchar(255) NOT NULL,
+	FHIRDeveloperNum bigint NOT NULL,
+	KeyStatus int NOT NULL,
+	DateCreated date NOT NULL DEFAULT '0001-01-01',
+	DateDisabled date NOT NULL DEFAULT '0001-01-01'
+);
+
+CREATE TABLE IF NOT EXISTS fhirapikeypermission (
+	FHIRAPIKeyPermissionNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FHIRAPIKeyNum bigint NOT NULL,
+	Permission int NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS fhirdeveloper (
+	FHIRDeveloperNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL,
+	DeveloperName varchar(255) NOT NULL,
+	Email varchar(255) NOT NULL,
+	Phone varchar(255) NOT NULL,
+	DateCreated date NOT NULL DEFAULT '0001-01-01'
+);
+
+CREATE TABLE IF NOT EXISTS eserviceaccount (
+	EServiceAccountNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Guarantor bigint NOT NULL DEFAULT 0,
+	IpAddress varchar(255) NOT NULL DEFAULT '',
+	ListenerPort varchar(255) NOT NULL DEFAULT '',
+	DateTimeLastHeartbeat datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	IsMobileWebEnabled tinyint NOT NULL DEFAULT 0,
+	IsWebSchedEnabled tinyint NOT NULL DEFAULT 0,
+	IsNexmoEnabled tinyint NOT NULL DEFAULT 0,
+	IsPatientPortalEnabled tinyint NOT NULL DEFAULT 0,
+	IsWebFormsEnabled tinyint NOT NULL DEFAULT 0,
+	ProgramVersion varchar(255) NOT NULL DEFAULT '',
+	ListenerType int NOT NULL DEFAULT 0,
+	DateTimeLastHeartbeatProxy datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	IsConfirmationRequestEnabled tinyint NOT NULL DEFAULT 0,
+	IsWebSchedNewPatApptEnabled tinyint NOT NULL DEFAULT 0,
+	IsBundleEnabled tinyint NOT NULL DEFAULT 0,
+	Legacy varchar(255) NOT NULL DEFAULT '',
+	HasClinics varchar(255) NOT NULL DEFAULT '',
+	IsResellerSoftwareOnlyEnabled tinyint NOT NULL DEFAULT 0,
+	IsWebSchedAsapEnabled tinyint NOT NULL DEFAULT 0,
+	ProxyInstanceNum bigint NOT NULL DEFAULT 0,
+	Country varchar(255) NOT NULL DEFAULT '',
+	MsgChargeUSDOverride float NOT NULL DEFAULT 0,
+	SuperFamily bigint NOT NULL DEFAULT 0,
+	DateTimeLastHeartbeatPortalInvites datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	IsEClipboardEnabled tinyint NOT NULL DEFAULT 0,
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	RegKey varchar(255) NOT NULL DEFAULT '',
+	Note varchar(255) NOT NULL DEFAULT '',
+	DateStarted date NOT NULL DEFAULT '0001-01-01',
+	DateDisabled date NOT NULL DEFAULT '0001-01-01',
+	DateEnded date NOT NULL DEFAULT '0001-01-01',
+	IsForeign tinyint NOT NULL DEFAULT 0,
+	UsesServerVersion tinyint NOT NULL DEFAULT 0,
+	IsFreeVersion tinyint NOT NULL DEFAULT 0,
+	IsOnlyForTesting tinyint NOT NULL DEFAULT 0,
+	VotesAllotted int NOT NULL DEFAULT 0,
+	IsResellerCustomer tinyint NOT NULL DEFAULT 0,
+	HasEarlyAccess tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;

@@ -8,6 +8,7 @@ namespace BrideZo
 	{
 		protected void Application_Start()
 		{
+			CalmeFen.InitWebCore.Init(HttpRuntime.BinDirectory,HttpRuntime.AppDomainAppPath,doThrowOnFail:false);
 			WebApiConfig.Register(GlobalConfiguration.Configuration);
 			// Route and formatter setup is finished here, at startup, instead of on the first
 			// request.
