@@ -1146,6 +1146,7 @@ CREATE TABLE IF NOT EXISTS webpayment (
 	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
 	DateTimeTransmit datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+);
 CREATE TABLE IF NOT EXISTS emailmessage (
 	EmailMessageNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	PatNum bigint NOT NULL DEFAULT 0,
