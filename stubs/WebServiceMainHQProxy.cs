@@ -4,7 +4,7 @@
 using System.Collections.Generic;
 
 namespace WeldaNex {
-	public class WebServiceMainHQProxy {
+	public partial class WebServiceMainHQProxy {
 		///<summary>Each call made, as its name and arguments.</summary>
 		public static List<string> Sent=new List<string>();
 		///<summary>The address the instance was made for.</summary>
