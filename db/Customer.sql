@@ -190,3 +190,30 @@ CREATE TABLE IF NOT EXISTS definition (
 	ItemColor int NOT NULL DEFAULT 0,
 	IsHidden tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS clinicerx (
+	ClinicErxNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ClinicDesc varchar(255) NOT NULL DEFAULT '',
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	EnabledStatus tinyint NOT NULL DEFAULT 0,
+	ClinicId varchar(255) NOT NULL DEFAULT '',
+	ClinicKey varchar(255) NOT NULL DEFAULT '',
+	AccountId varchar(255) NOT NULL DEFAULT '',
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS providererx (
+	ProviderErxNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	NationalProviderID varchar(255) NOT NULL DEFAULT '',
+	IsIdentifyProofed tinyint NOT NULL DEFAULT 0,
+	IsSentToHq tinyint NOT NULL DEFAULT 0,
+	IsEpcs tinyint NOT NULL DEFAULT 0,
+	UserId varchar(255) NOT NULL DEFAULT '',
+	AccountId varchar(255) NOT NULL DEFAULT '',
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	IsEnabled tinyint NOT NULL DEFAULT 0,
+	ErxType tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
