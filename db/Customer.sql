@@ -217,3 +217,16 @@ CREATE TABLE IF NOT EXISTS providererx (
 	ErxType tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 
+
+CREATE TABLE IF NOT EXISTS preference (
+	PrefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PrefName varchar(255) NOT NULL UNIQUE,
+	ValueString text NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS userod (
+	UserNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	UserName varchar(255) NOT NULL DEFAULT '',
+	ProvNum bigint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
