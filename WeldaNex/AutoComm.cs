@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 namespace WeldaNex {
 	///<summary>Automated messages to patients.</summary>
-	public class AutoComm {
+	public partial class AutoComm {
 		///<summary>One Web Sched recall message to a family: the contact and the message, and a row per recall in it.</summary>
 		public class WebSchedAgg {
 			public long ClinicNum;

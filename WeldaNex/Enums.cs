@@ -139,7 +139,11 @@ namespace WeldaNex {
 	///<summary>What sent a text message.</summary>
 	public enum SmsMessageSource {
 		TwoFactorAuth,
-		TwoStepAuth
+		TwoStepAuth,
+		Reminder,
+		Confirmation,
+		RecallWebSched,
+		PatientPortalInvite
 	}
 
 	///<summary>Whether a sent text message arrived, and whether it was charged.</summary>

@@ -58,6 +58,11 @@ namespace WeldaNex {
 			get { return GetBool(PrefName.ClinicsEnabled); }
 		}
 
+		///<summary>True in the maker's own (HQ) database: the IsODHQ preference.</summary>
+		public static bool IsODHQ {
+			get { return GetBool(PrefName.IsODHQ); }
+		}
+
 		///<summary>Where the patients' images are kept.</summary>
 		public static DataStorageType AtoZfolderUsed {
 			get { return (DataStorageType)GetInt(PrefName.AtoZfolderUsed); }

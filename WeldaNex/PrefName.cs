@@ -80,6 +80,8 @@ namespace WeldaNex {
 		///<summary>Procedures dated on or before this date cannot be made or changed.</summary>
 		SecurityLockDate,
 		///<summary>Procedures dated this many days or more before today cannot be made or changed; 0 for none.</summary>
-		SecurityLockDays
+		SecurityLockDays,
+		///<summary>1 in the maker's own (HQ) database, where the eConnector also mails the error alerts.</summary>
+		IsODHQ
 	}
 }

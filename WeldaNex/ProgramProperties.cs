@@ -7,6 +7,31 @@ using WeldaNex.Crud;
 namespace WeldaNex {
 	///<summary>Reads rows of the programproperty table.</summary>
 	public class ProgramProperties {
+		///<summary>The value of the program's property for the practice (clinic 0); "" when it has none.</summary>
+		public static string GetPropVal(long programNum,string propertyDesc) {
+			return GetPropByDesc(propertyDesc,GetForProgram(programNum))?.PropertyValue??"";
+		}
+
+		///<summary>The program's properties of the practice (clinic 0).</summary>
+		public static List<ProgramProperty> GetForProgram(long programNum) {
+			return RowCrud.SelectMany<ProgramProperty>("ProgramNum="+SOut.Long(programNum)+" AND ClinicNum=0");
+		}
+
+		///<summary>The property named propertyDesc in the list; null when none is.</summary>
+		public static ProgramProperty GetPropByDesc(string propertyDesc,List<ProgramProperty> listProgramProperties) {
+			return listProgramProperties.FirstOrDefault(x => x.PropertyDesc==propertyDesc);
+		}
+
+		///<summary>Sets the property's value and saves it when it changed. True when it was saved.</summary>
+		public static bool UpdateProgramPropertyWithValue(ProgramProperty programProperty,string newValue) {
+			if(programProperty.PropertyValue==newValue) {
+				return false;
+			}
+			ProgramProperty programPropertyOld=new ProgramProperty { ProgramPropertyNum=programProperty.ProgramPropertyNum,ProgramNum=programProperty.ProgramNum,PropertyDesc=programProperty.PropertyDesc,PropertyValue=programProperty.PropertyValue,ClinicNum=programProperty.ClinicNum };
+			programProperty.PropertyValue=newValue;
+			return RowCrud.Update(programProperty,programPropertyOld);
+		}
+
 		///<summary>The clinic's XWeb settings. Throws when the program "Xcharge" is off or its XWebID, AuthKey or TerminalID is blank for the clinic.</summary>
 		public static void GetXWebCreds(long clinicNum,out WebTypes.Shared.XWeb.WebPaymentProperties webPaymentProperties) {
 			Dictionary<string,string> dictProps=GetForEnabledProgram("Xcharge",clinicNum);

@@ -1190,3 +1190,24 @@ CREATE TABLE IF NOT EXISTS registrationkey (
 	IsResellerCustomer tinyint NOT NULL DEFAULT 0,
 	HasEarlyAccess tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS apptreminderrule (
+	ApptReminderRuleNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	TypeCur tinyint NOT NULL DEFAULT 0,
+	TSPrior time NOT NULL DEFAULT '00:00:00',
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	TemplateSMS text NOT NULL DEFAULT '',
+	TemplateEmailSubject text NOT NULL DEFAULT '',
+	TemplateEmail text NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS apptremindersent (
+	ApptReminderSentNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ApptNum bigint NOT NULL DEFAULT 0,
+	ApptDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ApptReminderRuleNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	TSPrior time NOT NULL DEFAULT '00:00:00',
+	IsSmsSent tinyint NOT NULL DEFAULT 0,
+	IsEmailSent tinyint NOT NULL DEFAULT 0,
+	DateTimeSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+) DEFAULT CHARSET=utf8mb4;

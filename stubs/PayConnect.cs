@@ -44,5 +44,19 @@ namespace WeldaNex {
 				Sent.Add(method+"("+string.Join(",",args)+")");
 			}
 		}
+		///<summary>Raised when a web payment is started, so that the monitor looks at once.</summary>
+		public static System.EventHandler WakeupWebPaymentsMonitor;
+
+		///<summary>Looks at the processor for forms the patients finished. This processor keeps no open forms (a card form is answered at once),
+		///so each run only asks and records it, then waits a minute.</summary>
+		public class Monitor {
+			public static System.EventHandler<Logger.LoggerEventArgs> LoggerEvent;
+
+			public static void OnThreadRun(ODThread odThread) {
+				odThread.TimeIntervalMS=(int)System.TimeSpan.FromMinutes(1).TotalMilliseconds;
+				Record("Monitor");
+				LoggerEvent?.Invoke(null,new Logger.LoggerEventArgs("PayConnect: no pending web payments.",LogLevel.Verbose));
+			}
+		}
 	}
 }

@@ -28,5 +28,52 @@ namespace WeldaNex {
 			}
 			return new List<long>();
 		}
+		///<summary>Which kind of eConnector the office runs, as the element of a ListenerServiceType number: a plain eConnector
+		///(ListenerService) for the eServices planned in the payload.</summary>
+		public string GetEConnectorType(string payload) {
+			Record("GetEConnectorType "+payload);
+			return "<ListenerServiceType>"+(int)ListenerServiceType.ListenerService+"</ListenerServiceType>";
+		}
+
+		///<summary>HQ's preferences for a listener proxy, as a list element: none, as for an office without the proxy.</summary>
+		public string RequestListenerProxyPrefs(string payload) {
+			Record("RequestListenerProxyPrefs "+payload);
+			return "<List />";
+		}
+
+		///<summary>A text to a patient's phone, handed to HQ to send through its gateway. Answers with the message's GUID.</summary>
+		public string SendSms(long clinicNum,string phoneNumber,string msgText) {
+			Record("SendSms "+clinicNum+" "+phoneNumber+" "+msgText);
+			return System.Guid.NewGuid().ToString();
+		}
+
+		///<summary>The statistics of the eConnector's computer as JSON, which HQ keeps for the office.</summary>
+		public void SetEConnectorStatsAsync(string json) {
+			Record("SetEConnectorStatsAsync "+json);
+		}
+
+		///<summary>The office's eServices setup as HQ keeps it. refreshCache asks HQ to send it anew. No eService is enabled, as for an office without the subscription.</summary>
+		public static EServiceSetup.SignupOut GetEServiceSetupFull(SignupPortalPermission permission,bool refreshCache) {
+			Record("GetEServiceSetupFull "+permission+" "+refreshCache);
+			return new EServiceSetup.SignupOut { EServices=new List<EServiceSetup.SignupOut.SignupOutEService>() };
+		}
+
+		private static void Record(string call) {
+			lock(Sent) {
+				Sent.Add(call);
+			}
+		}
+
+		public class EServiceSetup {
+			public class SignupOut {
+				public List<SignupOutEService> EServices;
+
+				public class SignupOutEService {
+					public long ClinicNum;
+					public eServiceCode EService;
+					public bool IsEnabled;
+				}
+			}
+		}
 	}
 }

@@ -7,6 +7,12 @@ namespace WeldaNex.WebTypes {
 	public class EConnectorStatistics {
 		public string ComputerName;
 
+		///<summary>Sends HQ the statistics of the computer the eConnector runs on, as a JSON list of one; the eConnector does this once a day.</summary>
+		public static void UpdateEConnectorStats() {
+			List<EConnectorStatistics> listStats=new List<EConnectorStatistics> { new EConnectorStatistics { ComputerName=System.Environment.MachineName } };
+			WebServiceMainHQProxy.GetWebServiceMainHQInstance().SetEConnectorStatsAsync(JsonConvert.SerializeObject(listStats));
+		}
+
 		///<summary>Reads a JSON list of statistics.</summary>
 		public static List<EConnectorStatistics> DeserializeListFromJson(string json) {
 			return JsonConvert.DeserializeObject<List<EConnectorStatistics>>(json)??new List<EConnectorStatistics>();

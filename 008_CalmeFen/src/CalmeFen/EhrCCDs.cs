@@ -10,7 +10,7 @@ using WeldaNex;
 using WeldaNex.FileIO;
 
 namespace CalmeFen {
-	public class EhrCCDs {
+	public partial class EhrCCDs {
 		const string ccdName="CCD";
 
 		#region Security/Audit Logging Helper Methods
@@ -160,51 +160,6 @@ namespace CalmeFen {
 			fi=new FileInfo(ODFileUtils.CombinePaths(directBlobLocal,xslFileName));
 			fullLocalPathXSL=fi.FullName;
 			File.WriteAllText(fi.FullName,xslText);
-		}
-
-		[DtoIgnoreWebCore(Ignore=DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
-		public static void CleanupCcdDirectory() {
-			string directoryPath=ODFileUtils.CombinePaths(InitWebCore.ApplicationPath,"ccd");
-			try {
-				System.IO.DirectoryInfo di=new System.IO.DirectoryInfo(directoryPath);
-				if(!di.Exists) {
-					return;
-				}
-				DirectoryInfo[] arrSubDirs=di.GetDirectories();
-				if(arrSubDirs==null || arrSubDirs.Length==0) {
-					return;
-				}
-				foreach(DirectoryInfo subDir in arrSubDirs) {
-					FileInfo[] arrFiles=subDir.GetFiles();
-					if(arrFiles!=null && arrFiles.Length>=1) {
-						foreach(FileInfo file in arrFiles) {
-							DateTime runTime=DateTime.Now;
-							TimeSpan diff=(runTime.Subtract(file.CreationTime));
-							diff=diff.Duration();
-							if(diff.TotalMinutes<3) {
-								continue;
-							}
-							try {
-								file.Delete();
-							}
-							catch(Exception ex) {
-								LogWeb.InsertException(ex,"Could not delete file in EhrCcds "+file.FullName);
-							}
-						}
-					}
-					if(subDir.GetFiles().Length==0) {
-						try {
-							subDir.Delete();
-						}
-						catch(Exception ex) {
-							LogWeb.InsertException(ex,"Could not delete directory in EhrCcds "+subDir.FullName);
-						}
-					}
-				}
-			}
-			catch(Exception ex) {
-				LogWeb.InsertException(ex,"Could not delete directory in EhrCcds "+directoryPath);
-			}
 		}
 
 		#endregion

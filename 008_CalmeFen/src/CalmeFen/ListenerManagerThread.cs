@@ -657,7 +657,7 @@ namespace CalmeFen {
 
 		///<summary>Handles confirmation requests for appointments that have changed.</summary>
 		private void _mainLoop_B5289(WorkerThread w) {
-			ConfirmationRequests.HandleConfirmationsApptChanged();
+			WeldaNex.ConfirmationRequests.HandleConfirmationsApptChanged();
 		}
 
 		///<summary>Sends patient portal invites.  The B11013 call is made once before the first run.</summary>
@@ -744,7 +744,7 @@ namespace CalmeFen {
 						return;
 					}
 					//Errors are sent to HQ as a signal.
-					EServiceSignalHQs.InsertSignalForHQ(data,ErrorType.PostErrorsHQ,EServiceCode.ErrorsHQ,SeverityType.Normal,"");
+					EServiceSignalHQs.InsertSignalForHQ(data,ErrorType.PostErrorsHQ,EServiceCode.ErrorsHQ,(int)SeverityType.Normal,"");
 				}
 			},null);
 		}

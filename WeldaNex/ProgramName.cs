@@ -1,0 +1,6 @@
+namespace WeldaNex {
+	///<summary>Names of the rows of the program table (its ProgName).</summary>
+	public enum ProgramName {
+		EHR
+	}
+}
