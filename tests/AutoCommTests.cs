@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CodeBase;
+using DataConnectionBase;
+using WeldaNex;
+using WeldaNex.Crud;
+using Xunit;
+
+namespace Tests {
+	///<summary>The jobs of the eConnector's worker threads (ListenerManagerThread's _mainLoop_ methods), through the classes they call, against the
+	///office database (db/start.sh first). Emails go to the local SMTP server of EmailFixture, texts to the HQ stand-in (stubs/WebServiceMainHQProxy.cs).
+	///Each test works in a clinic of its own, so that its rules select only its own appointments.</summary>
+	[Collection("AutoComm")]
+	public class AutoCommTests:IClassFixture<EmailFixture> {
+		private readonly EmailFixture _fixture;
+		private readonly long _clinicNum=new Random().Next(1000000,int.MaxValue);
+		private readonly LogWriter _log=new LogWriter(LogLevel.Verbose,"AutoCommTests");
+
+		public AutoCommTests(EmailFixture fixture) {
+			_fixture=fixture;
+			AutoComm.GetEmailSender=() => _fixture.Manager;
+			Office(() => {
+				long emailAddressNum=RowCrud.Insert(new EmailAddress { SMTPserver="127.0.0.1",ServerPort=_fixture.Port,EmailUsername="office",SenderAddress="office@example.com" });
+				DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
+					new OdSqlParameter("name",OdDbType.Text,PrefName.EmailDefaultAddressNum.ToString()),new OdSqlParameter("value",OdDbType.Text,emailAddressNum.ToString()));
+				Prefs.RefreshCache();
+				return true;
+			});
+		}
+
+		private static T Office<T>(Func<T> func) {
+			return DataAction.GetT(func,ConnectionNames.office);
+		}
+
+		private Patient Pat(string fName,string email,string phone) {
+			Patient patient=new Patient { LName="Test",FName=fName,Email=email,WirelessPhone=phone,ClinicNum=_clinicNum,TxtMsgOk=YN.Yes };
+			Office(() => Patients.Insert(patient,false));
+			return patient;
+		}
+
+		private Appointment Appt(Patient patient,DateTime dateTime) {
+			Appointment appt=new Appointment { PatNum=patient.PatNum,AptStatus=ApptStatus.Scheduled,AptDateTime=dateTime,ClinicNum=_clinicNum,Pattern="//XX//" };
+			Office(() => Appointments.Insert(appt));
+			return appt;
+		}
+
+		private void Rule(ApptReminderType type,string subject) {
+			Office(() => RowCrud.Insert(new ApptReminderRule { TypeCur=type,TSPrior=TimeSpan.FromHours(48),ClinicNum=_clinicNum,TemplateSMS="[NameF], see you [ApptDate] [ConfirmCode]",
+				TemplateEmailSubject=subject,TemplateEmail="Dear [NameF], your appointment is at [ApptTime]." }));
+		}
+
+		private static int TextsTo(string phone) {
+			lock(WebServiceMainHQProxy.Sent) {
+				return WebServiceMainHQProxy.Sent.Count(x => x.StartsWith("SendSms ") && x.Contains(" "+phone+" "));
+			}
+		}
+
+		[Fact]
+		public void RunReminders_SendsOnceForApptsInTheRuleWindow_SkipsPatientWithoutContact() {
+			string subject="Reminder "+Guid.NewGuid();
+			Rule(ApptReminderType.Reminder,subject);
+			string phone="555"+_clinicNum;
+			Patient ann=Pat("Ann","ann"+_clinicNum+"@example.com",phone);
+			Patient bob=Pat("Bob","","");//No email or phone: skipped.
+			Patient cam=Pat("Cam","cam"+_clinicNum+"@example.com","");
+			Appointment apptAnn=Appt(ann,DateTime.Now.AddHours(24));
+			Appointment apptBob=Appt(bob,DateTime.Now.AddHours(25));
+			Appointment apptCam=Appt(cam,DateTime.Now.AddDays(10));//Outside the 48 hours.
+			Office(() => { AutoComm.RunReminders(_log,TimeSpan.FromMinutes(10)); AutoComm.RunReminders(_log,TimeSpan.FromMinutes(10)); return true; });
+			_fixture.AssertReceived(ann.Email,subject,"Dear Ann, your appointment is at "+apptAnn.AptDateTime.ToShortTimeString()+".");
+			Assert.Equal(1,TextsTo(phone));
+			List<ApptReminderSent> listSent=Office(() => RowCrud.SelectMany<ApptReminderSent>("ClinicNum="+SOut.Long(_clinicNum)));
+			ApptReminderSent sent=Assert.Single(listSent);//Ann's, once; none for Bob or Cam.
+			Assert.Equal(apptAnn.AptNum,sent.ApptNum);
+			Assert.True(sent.IsEmailSent && sent.IsSmsSent);
+		}
+
+		[Fact]
+		public void RunConfirmations_RecordsPendingRequestOnce_HandleConfirmationsApptChanged_ExpiresItWhenMoved() {
+			string subject="Confirm "+Guid.NewGuid();
+			Rule(ApptReminderType.ConfirmationFutureDay,subject);
+			Patient dan=Pat("Dan","dan"+_clinicNum+"@example.com","");
+			Patient eve=Pat("Eve","","");
+			Appointment appt=Appt(dan,DateTime.Now.AddHours(30));
+			Appt(eve,DateTime.Now.AddHours(31));
+			Office(() => { AutoComm.RunConfirmations(_log,TimeSpan.FromMinutes(10)); AutoComm.RunConfirmations(_log,TimeSpan.FromMinutes(10)); return true; });
+			_fixture.AssertReceived(dan.Email,subject,"Dear Dan, your appointment is at "+appt.AptDateTime.ToShortTimeString()+".");
+			ConfirmationRequest request=Assert.Single(Office(() => RowCrud.SelectMany<ConfirmationRequest>("ClinicNum="+SOut.Long(_clinicNum))));
+			Assert.Equal(appt.AptNum,request.ApptNum);
+			Assert.Equal(RSVPStatusCodes.PendingRsvp,request.RSVPStatus);
+			Assert.True(request.EmailSentOk);
+			//The appointment moves after the request went out.
+			Appointment apptOld=Office(() => Appointments.GetOneApt(appt.AptNum));
+			Office(() => RowCrud.Update(new Appointment { AptNum=appt.AptNum,PatNum=appt.PatNum,AptStatus=appt.AptStatus,AptDateTime=appt.AptDateTime.AddHours(2),
+				ClinicNum=appt.ClinicNum,Pattern=appt.Pattern,Confirmed=apptOld.Confirmed },apptOld));
+			Office(() => { ConfirmationRequests.HandleConfirmationsApptChanged(); return true; });
+			Assert.Equal(RSVPStatusCodes.Expired,Office(() => RowCrud.SelectOne<ConfirmationRequest>(request.ConfirmationRequestNum)).RSVPStatus);
+			//A request for the new time goes out.
+			Office(() => { AutoComm.RunConfirmations(_log,TimeSpan.FromMinutes(10)); return true; });
+			Assert.Equal(2,Office(() => RowCrud.SelectMany<ConfirmationRequest>("ClinicNum="+SOut.Long(_clinicNum))).Count);
+		}
+
+		[Fact]
+		public void B11013_CallFromEConnector_ExpiresPendingRequestsOfPastAppointments() {
+			ConfirmationRequest past=new ConfirmationRequest { ClinicNum=_clinicNum,AptDateTimeOrig=DateTime.Now.AddHours(-1),RSVPStatus=RSVPStatusCodes.PendingRsvp };
+			ConfirmationRequest future=new ConfirmationRequest { ClinicNum=_clinicNum,AptDateTimeOrig=DateTime.Now.AddHours(5),RSVPStatus=RSVPStatusCodes.PendingRsvp };
+			Office(() => { RowCrud.Insert(past); RowCrud.Insert(future); AutoComm.B11013.CallFromEConnector(); return true; });
+			Assert.Equal(RSVPStatusCodes.Expired,Office(() => RowCrud.SelectOne<ConfirmationRequest>(past.ConfirmationRequestNum)).RSVPStatus);
+			Assert.Equal(RSVPStatusCodes.PendingRsvp,Office(() => RowCrud.SelectOne<ConfirmationRequest>(future.ConfirmationRequestNum)).RSVPStatus);
+		}
+
+		[Fact]
+		public void WebSchedRecall_PrepThenRun_SendsOnceForDueRecall() {
+			Patient fay=Pat("Fay","fay"+_clinicNum+"@example.com","");
+			Patient gus=Pat("Gus","gus"+_clinicNum+"@example.com","");
+			Recall due=new Recall { PatNum=fay.PatNum,DateDue=DateTime.Today.AddDays(-1) };
+			Recall notDue=new Recall { PatNum=gus.PatNum,DateDue=DateTime.Today.AddDays(30) };
+			Office(() => {
+				RowCrud.Insert(due);
+				RowCrud.Insert(notDue);
+				DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
+					new OdSqlParameter("name",OdDbType.Text,PrefName.WebSchedRecallMsgEmailBody.ToString()),new OdSqlParameter("value",OdDbType.Text,"[NameF], book your recall: [URL]"));
+				Prefs.RefreshCache();
+				for(int i=0;i<2;i++) {
+					Assert.Empty(AutoComm.PrepAutomaticWebSchedNotifications(_log));
+					AutoComm.RunWebSchedRecallReminders(_log,TimeSpan.FromMinutes(5));
+				}
+				return true;
+			});
+			WebSchedRecall sent=Assert.Single(Office(() => RowCrud.SelectMany<WebSchedRecall>("PatNum IN("+fay.PatNum+","+gus.PatNum+")")));
+			Assert.Equal(due.RecallNum,sent.RecallNum);
+			Assert.StartsWith("Fay, book your recall: ",sent.EmailText);
+			string mail=null;//The subject is the same for every recall message: find Fay's.
+			for(int i=0;i<100 && mail==null;i++) {
+				mail=System.IO.Directory.GetFiles(System.IO.Path.Combine(_fixture.MailDir,"new")).Select(System.IO.File.ReadAllText)
+					.FirstOrDefault(x => x.Contains("\nTo: "+fay.Email+"\n"));
+				System.Threading.Thread.Sleep(mail==null ? 100 : 0);
+			}
+			Assert.NotNull(mail);
+			Assert.Contains("\nSubject: Time for your recall\n",mail);
+			Assert.Contains(sent.EmailText,mail);
+		}
+
+		[Fact]
+		public void RunPatientPortalInvites_MakesLoginAndEmailsItOnce() {
+			string subject="Portal "+Guid.NewGuid();
+			Rule(ApptReminderType.PatientPortalInvite,subject);
+			Patient hal=Pat("Hal","hal"+_clinicNum+"@example.com","");
+			Appointment appt=Appt(hal,DateTime.Now.AddHours(3));
+			Office(() => { AutoComm.RunPatientPortalInvites(_log,TimeSpan.FromHours(1)); AutoComm.RunPatientPortalInvites(_log,TimeSpan.FromHours(1)); return true; });
+			UserWeb userWeb=Assert.Single(Office(() => RowCrud.SelectMany<UserWeb>("FKey="+SOut.Long(hal.PatNum))));
+			Assert.True(userWeb.RequirePasswordChange);
+			_fixture.AssertReceived(hal.Email,subject,"Dear Hal, your appointment is at "+appt.AptDateTime.ToShortTimeString()+".\r\nUser name: "
+				+userWeb.UserName+"\r\nCode: "+userWeb.PasswordResetCode);
+		}
+
+		[Fact]
+		public void PayConnectMonitor_OnThreadRun_AsksTheProcessorAndWaitsAMinute() {
+			ODThread thread=new ODThread(o => { });
+			List<string> listLogged=new List<string>();
+			PayConnect.Monitor.LoggerEvent+=(o,e) => listLogged.Add(e.Data);
+			PayConnect.Monitor.OnThreadRun(thread);
+			Assert.Equal(60000,thread.TimeIntervalMS);
+			Assert.Contains("Monitor()",PayConnect.Sent);
+			Assert.NotEmpty(listLogged);
+		}
+
+		[Fact]
+		public void UpdateEConnectorStats_SendsThisComputerToHQ() {
+			WeldaNex.WebTypes.EConnectorStatistics.UpdateEConnectorStats();
+			lock(WebServiceMainHQProxy.Sent) {
+				Assert.Contains(WebServiceMainHQProxy.Sent,x => x.StartsWith("SetEConnectorStatsAsync ") && x.Contains(Environment.MachineName));
+			}
+		}
+	}
+}
