@@ -1212,3 +1212,31 @@ CREATE TABLE IF NOT EXISTS apptremindersent (
 	IsEmailSent tinyint NOT NULL DEFAULT 0,
 	DateTimeSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 ) DEFAULT CHARSET=utf8mb4;
+-- HQ's own office database (PrefName.IsODHQ) also holds the eService signals and who gets them by email (ErrorAlertSubscribers).
+CREATE TABLE IF NOT EXISTS eservicesignalhq (
+	EServiceSignalHQNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	CustPatNum bigint NOT NULL DEFAULT 0,
+	ServiceCode int NOT NULL DEFAULT 0,
+	ReasonCategory int NOT NULL DEFAULT 0,
+	ReasonCode int NOT NULL DEFAULT 0,
+	Severity int NOT NULL DEFAULT 0,
+	Description varchar(255) NOT NULL DEFAULT '',
+	SigDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Tag varchar(255) NOT NULL DEFAULT '',
+	IsProcessed tinyint NOT NULL DEFAULT 0,
+	DateTimeErrorEmailSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	DateTimeTransmit datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS erroralertsubscriber (
+	ErrorAlertSubscriberNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	SubscriberName varchar(255) NOT NULL,
+	SubscriberEmail varchar(255) NOT NULL,
+	SeverityLevel int NOT NULL
+);
+CREATE TABLE IF NOT EXISTS erroralertsubscription (
+	ErrorAlertSubscriptionNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ErrorAlertSubscriberNum bigint NOT NULL,
+	BroadcasterErrorCode int NOT NULL
+);

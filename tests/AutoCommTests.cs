@@ -156,6 +156,56 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void SendEmailAlerts_MailsNewErrorSignalOnceToSubscriber() {
+			string description="Listener down "+Guid.NewGuid();
+			CalmeFen.TableTypes.ErrorAlertSubscriber subscriber=new CalmeFen.TableTypes.ErrorAlertSubscriber { SubscriberName="Ops",SubscriberEmail="ops"+_clinicNum+"@example.com",
+				SeverityLevel=eServiceSignalSeverity.Error };
+			CalmeFen.TableTypes.EServiceSignalHQ signal=new CalmeFen.TableTypes.EServiceSignalHQ { Severity=eServiceSignalSeverity.Critical,Description=description,SigDateTime=DateTime.Now,Tag="" };
+			CalmeFen.TableTypes.EServiceSignalHQ signalLow=new CalmeFen.TableTypes.EServiceSignalHQ { Severity=eServiceSignalSeverity.Warning,Description="Low "+description,SigDateTime=DateTime.Now,Tag="" };
+			try {
+				Office(() => {
+					CalmeFen.Crud.ErrorAlertSubscriberCrud.Insert(subscriber);
+					CalmeFen.Crud.EServiceSignalHQCrud.Insert(signal);
+					CalmeFen.Crud.EServiceSignalHQCrud.Insert(signalLow);
+					CalmeFen.ErrorAlertSubscribers.SendEmailAlerts(_log,_fixture.Manager);
+					CalmeFen.ErrorAlertSubscribers.SendEmailAlerts(_log,_fixture.Manager);
+					return true;
+				});
+				_fixture.AssertReceived(subscriber.SubscriberEmail,"eService Critical: "+description,
+					signal.SigDateTime.ToString()+"\r\nRegistration key: 0\r\nReason: 0\r\n"+description);
+				Assert.True(Office(() => CalmeFen.Crud.EServiceSignalHQCrud.SelectOne(signal.EServiceSignalHQNum)).DateTimeErrorEmailSent.Year>1880);
+				//The warning is below the subscriber's level: stamped, not mailed to them.
+				Assert.DoesNotContain(System.IO.Directory.GetFiles(System.IO.Path.Combine(_fixture.MailDir,"new")).Select(System.IO.File.ReadAllText),x => x.Contains("Low "+description));
+				Assert.Equal(1,System.IO.Directory.GetFiles(System.IO.Path.Combine(_fixture.MailDir,"new")).Select(System.IO.File.ReadAllText).Count(x => x.Contains(description)));
+			}
+			finally {
+				Office(() => { CalmeFen.Crud.ErrorAlertSubscriberCrud.Delete(subscriber.ErrorAlertSubscriberNum); return true; });
+			}
+		}
+
+		[Fact]
+		public void ChangeSignalProcessing_RefreshForWebSeesNewSignal_CleanupCcdDirectoryRemovesEmptyFolders() {
+			string appPath=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"AutoCommTests_"+Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(appPath,"ccd","empty"));
+			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(appPath,"ccd","fresh"));
+			System.IO.File.WriteAllText(System.IO.Path.Combine(appPath,"ccd","fresh","ccd.xml"),"<ccd/>");
+			CalmeFen.InitWebCore.Init(appPath,appPath,true,false);
+			Office(() => {
+				Signalods.RefreshForWeb();
+				System.Threading.Thread.Sleep(1100);
+				Signalods.SetInvalid(InvalidType.EServiceSetup);
+				System.Threading.Thread.Sleep(1100);//Signals are stamped to the second.
+				Signalods.RefreshForWeb();
+				return true;
+			});
+			Assert.Contains((int)InvalidType.EServiceSetup,Signalods.ListITypesLastRefresh);
+			CalmeFen.EhrCCDs.CleanupCcdDirectory();
+			Assert.False(System.IO.Directory.Exists(System.IO.Path.Combine(appPath,"ccd","empty")));
+			Assert.True(System.IO.File.Exists(System.IO.Path.Combine(appPath,"ccd","fresh","ccd.xml")));//Less than three minutes old.
+			System.IO.Directory.Delete(appPath,true);
+		}
+
+		[Fact]
 		public void PayConnectMonitor_OnThreadRun_AsksTheProcessorAndWaitsAMinute() {
 			ODThread thread=new ODThread(o => { });
 			List<string> listLogged=new List<string>();
