@@ -206,6 +206,20 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void XWebMonitor_OnThreadRun_FinishesTheFormThePatientCancelled() {
+			Patient ida=Pat("Ida","","");
+			XWebResponse form=Office(() => WeldaNex.WebTypes.Shared.XWeb.XWebs.GetHpfUrlForCreditCardAlias(ida.PatNum,false));
+			WeldaNex.WebTypes.Shared.XWeb.XWebs.OtkResults[form.OTK]=new XWebResponse { ResponseCode=(int)XWebResponseCodes.Cancelled };
+			ODThread thread=new ODThread(o => { });
+			Office(() => {
+				DataCore.NonQ("UPDATE xwebresponse SET DateTUpdate="+SOut.DateT(DateTime.Now.AddMinutes(-1))+" WHERE XWebResponseNum="+SOut.Long(form.XWebResponseNum));
+				CalmeFen.XWebs.Monitor.OnThreadRun(thread);
+				return true;
+			});
+			Assert.Equal(XWebTransactionStatus.Cancelled,Office(() => XWebResponses.GetOne(form.XWebResponseNum)).TransactionStatus);
+		}
+
+		[Fact]
 		public void PayConnectMonitor_OnThreadRun_AsksTheProcessorAndWaitsAMinute() {
 			ODThread thread=new ODThread(o => { });
 			List<string> listLogged=new List<string>();
