@@ -28,11 +28,11 @@ namespace WeldaNex {
 			}
 			return new List<long>();
 		}
-		///<summary>Which kind of eConnector the office runs, as the element of a ListenerServiceType number: a plain eConnector
-		///(ListenerService) for the eServices planned in the payload.</summary>
+		///<summary>Which kind of eConnector the office runs, as the element of a ListenerServiceType number: one that listens itself (Normal),
+		///whatever eServices the payload plans.</summary>
 		public string GetEConnectorType(string payload) {
 			Record("GetEConnectorType "+payload);
-			return "<ListenerServiceType>"+(int)ListenerServiceType.ListenerService+"</ListenerServiceType>";
+			return "<ListenerServiceType>"+(int)ListenerServiceType.Normal+"</ListenerServiceType>";
 		}
 
 		///<summary>HQ's preferences for a listener proxy, as a list element: none, as for an office without the proxy.</summary>
