@@ -7,13 +7,13 @@ namespace WeldaNex {
 	public class Programs {
 		///<summary>The key of the program whose ProgName is the name, 0 when there is none.</summary>
 		public static long GetProgramNum(ProgramName progName) {
-			Program program=RowCrud.SelectMany<Program>("ProgName="+DbHelper.ParamChar+"progName",new OdSqlParameter("progName",OdDbType.Text,progName.ToString())).FirstOrDefault();
-			return program==null ? 0 : program.ProgramNum;
+			return GetCur(progName).ProgramNum;
 		}
-	}
 
-	///<summary>The programs the code names; program.ProgName holds the name.</summary>
-	public enum ProgramName {
-		eRx,
+		///<summary>The program's row. An office without the row gets an unsaved, disabled program (ProgramNum 0), whose properties are all blank.</summary>
+		public static Program GetCur(ProgramName programName) {
+			return RowCrud.SelectMany<Program>("ProgName="+DbHelper.ParamChar+"progName",new OdSqlParameter("progName",OdDbType.Text,programName.ToString())).FirstOrDefault()
+				??new Program { ProgName=programName.ToString() };
+		}
 	}
 }
