@@ -31,6 +31,19 @@ namespace CalmeFen {
 		private const int TRANSMISSION_HEADER = 10;
 		private const byte TRANSMISSION_ID_UNKNOWN = 0xFF;
 
+		public DtoNegotiator(string ip, int port, int connectionRequestTimeoutMS, int socketTimeoutMS, int transmissionTimeoutMS,
+			bool encryptTransmission=false, bool compressTransmission=false, bool requireEcho=false, ListenerStatusArgs onStatus=null) {
+			remoteIP=ip;
+			remotePort=port;
+			connectTimeoutMS=connectionRequestTimeoutMS;
+			warnLongConnect=socketTimeoutMS;
+			sendReceiveTimeoutMS=transmissionTimeoutMS;
+			_tranEncrypted=encryptTransmission;
+			_tranCompressed=compressTransmission;
+			_tranRequireEcho=requireEcho;
+			listenerStatus=onStatus;
+		}
+
 		private void Log(LogLevel logLevel, MessageFrom from, string status, string dataContext) {
 			if(listenerStatus != null) {
 				listenerStatus(logLevel, from, status, dataContext);
