@@ -145,3 +145,19 @@ CREATE TABLE IF NOT EXISTS sms_clinic (
 	SmsMonthlyUsage float NOT NULL,
 	DateTimeUsageUpdated datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 );
+
+CREATE TABLE IF NOT EXISTS eserviceaccounthq (
+	eServiceAccountNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	RegKey varchar(255) NOT NULL DEFAULT '',
+	DateDisabled date NOT NULL DEFAULT '0001-01-01',
+	DateTimeLastHeartbeatProxy datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeLastHeartbeatPortalInvites datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ProgramVersion varchar(255) NOT NULL DEFAULT '',
+	ProxyInstanceNum bigint NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS registrationkeyhq (
+	RegistrationKeyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	IsValid tinyint NOT NULL DEFAULT 0
+);

@@ -4,6 +4,7 @@ using System.Threading;
 using System.Xml;
 using CalmeFen;
 using CodeBase;
+using DrameVex;
 using WeldaNex;
 using Xunit;
 
@@ -69,6 +70,52 @@ namespace Tests {
 			}
 			lock(listStatus) {
 				Assert.Contains("Background thread ended cleanly",listStatus);
+			}
+		}
+			///<summary>Proxy mode on loopback: HQProxyMonitor starts HQ's listeners from a proxyinstance row of this machine (tests/ConnectionStore.xml), the office end
+		///(ProxyRemoteImmortal, as ListenerThreadProxy makes it) keeps its connection to them, and a ProxyRemoteRequest with UseHqProxy comes back through both with rows of the
+		///office database. The office end begins behind HQ's check of its registration key the way the code's own tests do (UseDatabase off, a "Mock:NUM" key).</summary>
+		[Fact]
+		public void HQProxy_ProxyRemoteRequestWithUseHqProxy_GetsRowsFromOffice() {
+			string prefName="ProxyTest"+Guid.NewGuid().ToString("N").Substring(0,8);
+			string value=Guid.NewGuid().ToString("N");
+			long regKeyNum=4242;
+			SetPref(prefName,value);
+			string machineName=Environment.MachineName;
+			DataAction.GetT(() => DataCore.NonQ("DELETE FROM proxyinstance WHERE MachineName=@name; INSERT INTO proxyinstance (MachineName,IsActive,IPImmortalListener,"
+				+"IPResponseListener,IPRequestListener,PortImmortalListener,PortResponseListener,PortRequestListener,SocketTimeoutMS,TransmissionTimeoutMS,AckFrequencyMS,"
+				+"KeepAliveFrequencyMS,InitRequestThrottleMS,ServiceName,ServiceDirectory) VALUES (@name,1,'127.0.0.1','127.0.0.1','127.0.0.1',18041,18043,18042,10000,10000,"
+				+"5000,5000,100,'HQProxyService','')",new OdSqlParameter("name",OdDbType.Text,machineName)),ConnectionNames.Customer);
+			foreach(string prefHQ in new[] { "TransmissionTimeoutMilliseconds=10000","FrequencyCacheUpdateMinutes=1","LocalHeartbeatIntervalMinutes=5","HqProxyLogLevel=2" }) {//HQ's settings of its proxy
+				DataAction.GetT(() => DataCore.NonQ("INSERT INTO preferencehq (PrefName,ValueString,Comments) SELECT @name,@value,'' FROM DUAL "
+					+"WHERE NOT EXISTS (SELECT * FROM preferencehq WHERE PrefName=@name)",new OdSqlParameter("name",OdDbType.Text,prefHQ.Split('=')[0]),
+					new OdSqlParameter("value",OdDbType.Text,prefHQ.Split('=')[1])),ConnectionNames.Customer);
+			}
+			InitWebCore.InitListener("",AppDomain.CurrentDomain.BaseDirectory);
+			string regKeyOld=DataCore.GetScalar("SELECT ValueString FROM preference WHERE PrefName='RegistrationKey'");
+			SetPref(PrefName.RegistrationKey.ToString(),"Mock:"+regKeyNum);
+			WeldaNex.Prefs.RefreshCache();
+			HQProxyMonitor monitor=new HQProxyMonitor();
+			ManualResetEvent validated=new ManualResetEvent(false);
+			ProxyRemoteImmortal office=null;
+			try {
+				Assert.True(monitor.Start());
+				office=new ProxyRemoteImmortal(10000,10000,"ProxyRemoteImmortal",(socket,level,status,context) => { },socket => { },(socket,localEP,remoteEP) => { },
+					(o,e) => { },"127.0.0.1",18041,"127.0.0.1",18043,5000,TimeSpan.FromSeconds(30),TimeSpan.FromSeconds(30),5000,(socket,localEP,remoteEP) => { },
+					socket => { },(o,e) => { },socket => validated.Set(),false);
+				office.Start();
+				Assert.True(validated.WaitOne(TimeSpan.FromSeconds(30)));
+				Assert.Equal(regKeyNum,office.RegistrationKeyNum);
+				string response=new ProxyRemoteRequest(10000,10000,"ProxyRemoteRequest",(socket,level,status,context) => { },socket => { },(socket,localEP,remoteEP) => { },
+					(o,e) => { },"127.0.0.1",18042,10000,true,regKeyNum,PrefRequest(prefName)).ProcessOrThrow(false);
+				Assert.Equal("DataTable",Root(response));
+				Assert.Contains(value,response);
+			}
+			finally {
+				office?.Stop();
+				monitor.Stop();
+				SetPref(PrefName.RegistrationKey.ToString(),regKeyOld??"");
+				WeldaNex.Prefs.RefreshCache();
 			}
 		}
 	}

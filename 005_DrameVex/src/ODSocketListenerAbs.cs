@@ -121,7 +121,7 @@ namespace DrameVex
             var localEndpoint = new IPEndPoint(IPAddress.Any, _listenerPort);
             Status(LogLevel.Trace, "Creating new TcpListener at local end point: " + localEndpoint.ToString());
             _tcpListener = new TcpListener(localEndpoint);
-            _tcpListener.AllowNatTraversal(true);
+            ODException.SwallowAnyException(() => _tcpListener.AllowNatTraversal(true));//Windows only: Mono on Linux does not support the option.
             _tcpListener.Start();
             _onListenerStarted(this);
             // Set only after Start and the started callback succeed, so a throw above leaves it
