@@ -38,17 +38,25 @@ namespace WeldaNex {
 			return "Could not reach the HQ web service at "+Url;
 		}
 
-		///<summary>Which kind of eConnector the office runs, as the element of a ListenerServiceType number: one that listens itself (Normal),
-		///whatever eServices the payload plans.</summary>
+		///<summary>Which kind of eConnector the office runs, as the element of a ListenerServiceType number: the appSetting EConnectorType
+		///(Normal, one that listens itself, when not set; Proxy, one connected to HQ's proxy), whatever eServices the payload plans.</summary>
 		public string GetEConnectorType(string payload) {
 			Record("GetEConnectorType "+payload);
-			return "<ListenerServiceType>"+(int)ListenerServiceType.Normal+"</ListenerServiceType>";
+			ListenerServiceType type=(ListenerServiceType)System.Enum.Parse(typeof(ListenerServiceType),
+				System.Configuration.ConfigurationManager.AppSettings["EConnectorType"]??ListenerServiceType.Normal.ToString());
+			return "<ListenerServiceType>"+(int)type+"</ListenerServiceType>";
 		}
 
-		///<summary>HQ's preferences for a listener proxy, as a list element: none, as for an office without the proxy.</summary>
+		///<summary>HQ's preferences for a listener proxy, as the list of PreferenceHQ rows (short tags) that the office reads: the appSetting
+		///ListenerProxyPrefs, NAME=VALUE pairs split by ';' (none when not set).</summary>
 		public string RequestListenerProxyPrefs(string payload) {
 			Record("RequestListenerProxyPrefs "+payload);
-			return "<List />";
+			string retVal="<ListOfPreferenceHQ>";
+			foreach(string pair in (System.Configuration.ConfigurationManager.AppSettings["ListenerProxyPrefs"]??"").Split(new[] { ';' },System.StringSplitOptions.RemoveEmptyEntries)) {
+				string[] arrayPair=pair.Split('=');
+				retVal+="<PreferenceHQ><K>0</K><A>"+System.Security.SecurityElement.Escape(arrayPair[0])+"</A><B>"+System.Security.SecurityElement.Escape(arrayPair[1])+"</B><C></C></PreferenceHQ>";
+			}
+			return retVal+"</ListOfPreferenceHQ>";
 		}
 
 		///<summary>A text to a patient's phone, handed to HQ to send through its gateway. Answers with the message's GUID.</summary>
