@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using WeldaNex.Crud;
 
 namespace WeldaNex {
@@ -14,6 +15,14 @@ namespace WeldaNex {
 				DateTimeSent=DateTime.Now };
 			RowCrud.Insert(smsToMobile);
 			return smsToMobile;
+		}
+		///<summary>The phone in the digits a gateway takes: digits only, with the country code 1 put in front of a ten-digit number of the US/Canada plan.</summary>
+		public static string ConvertPhoneToInternational(string phoneRaw,string countryCodeLocal,string countryCodePhone) {
+			string digits=new string((phoneRaw??"").Where(char.IsDigit).ToArray());
+			if(digits.Length==10 && (countryCodePhone=="US" || countryCodePhone=="CA")) {
+				return "1"+digits;
+			}
+			return digits;
 		}
 	}
 }

@@ -33,7 +33,7 @@ namespace CalmeFen {
 				+"WHERE RegistrationKeyNum="+SOut.Long(regKeyNum)+" "
 				+"AND ClinicNum="+SOut.Long(clinicNum);
 			if(!string.IsNullOrEmpty(token)) {
-				command+=" AND Token="+SOut.String(token)+" ";
+				command+=" AND ClinicToken="+SOut.String(token)+" ";
 			}
 			return MobileAppClinicCrud.SelectOne(command);
 		}
@@ -115,7 +115,7 @@ namespace CalmeFen {
 			}
 			return MobileAppClinicCrud.SelectOne(
 				"SELECT * FROM mobileappclinic "
-				+"WHERE Email="+SOut.String(email)+" ");
+				+"WHERE TwoFactorEmail="+SOut.String(email)+" ");
 		}
 
 		///<summary>Masks email in a standard way.  Example: sampleuser@mail.example => sa********@mail.example</summary>
@@ -181,12 +181,12 @@ namespace CalmeFen {
 			if(!funcIsSafeToProceed("WHERE Username="+SOut.String(userName)+" "+"AND Username !=''")) {
 				throw new Exception("Chosen username already in use.");
 			}
-			if(!funcIsSafeToProceed("WHERE Email="+SOut.String(authIn.Email)+" "+"AND Email !=''")) {
+			if(!funcIsSafeToProceed("WHERE TwoFactorEmail="+SOut.String(authIn.Email)+" "+"AND TwoFactorEmail !=''")) {
 				throw new Exception("This email is already used with a different account.");
 			}
 			// The phone check is skipped entirely when no number is given, since a phone is
 			// optional.
-			if(!string.IsNullOrEmpty(authIn.PhoneNumber) && !funcIsSafeToProceed("WHERE PhoneNumber="+SOut.String(authIn.PhoneNumber)+" "+"AND PhoneNumber !=''")) {
+			if(!string.IsNullOrEmpty(authIn.PhoneNumber) && !funcIsSafeToProceed("WHERE TwoFactorPhoneNumber="+SOut.String(authIn.PhoneNumber)+" "+"AND TwoFactorPhoneNumber !=''")) {
 				throw new Exception("This phone number is already used with another account.");
 			}
 			return eServiceAccount;
