@@ -7,6 +7,9 @@ using WeldaNex.Crud;
 namespace WeldaNex {
 	///<summary>Reads and writes rows of the appointment table.</summary>
 	public class Appointments {
+		///<summary>The pattern of an appointment made without one: an hour in five-minute units.</summary>
+		public static readonly string PatternDefault=new string('X',12);
+
 		///<summary>The appointment, or null.</summary>
 		public static Appointment GetOneApt(long aptNum) {
 			return RowCrud.SelectOne<Appointment>(aptNum);
@@ -52,7 +55,7 @@ namespace WeldaNex {
 				AptDateTime=apptDateTime,
 				Op=opNum,
 				AptStatus=ApptStatus.Scheduled,
-				Pattern=new string('X',12),
+				Pattern=PatternDefault,
 				ProvNum=patient.PriProv,
 				ClinicNum=patient.ClinicNum,
 				IsNew=true
@@ -110,6 +113,71 @@ namespace WeldaNex {
 				+" AND AptStatus IN ("+SOut.Int((int)ApptStatus.Scheduled)+","+SOut.Int((int)ApptStatus.Complete)+")"
 				+" AND AptDateTime<"+SOut.DateT(dateTimeEnd)+" AND AptDateTime>="+SOut.Date(dateTimeStart.Date));
 			return !listAppts.Any(x => x.AptDateTime<dateTimeEnd && x.AptDateTime.AddMinutes(x.Pattern.Length*5)>dateTimeStart);
+		}
+
+		///<summary>Inserts a new patient's scheduled appointment at dateTimeStart in the operatory, of the pattern, type and confirmation status given. Its provider
+		///is the operatory's provider scheduled then (hygienist for a hygiene operatory), else the patient's primary provider.</summary>
+		public static Appointment CreateApptForNewPatient(Patient patient,Operatory operatory,DateTime dateTimeStart,DateTime dateTimeAskedToArrive,string pattern,
+			List<Schedule> listSchedules,string aptNote,long confirmStatus,AppointmentType appointmentType)
+		{
+			Appointment appointment=MakeNewAppointment(patient,dateTimeStart,operatory.OperatoryNum,true);
+			long provNum=Schedules.GetAssignedProvNumForSpot(listSchedules,operatory,operatory.IsHygiene,dateTimeStart);
+			if(operatory.IsHygiene) {
+				appointment.ProvHyg=(provNum==0 ? appointment.ProvHyg : provNum);
+			}
+			else if(provNum!=0) {
+				appointment.ProvNum=provNum;
+			}
+			appointment.Pattern=pattern;
+			appointment.Note=aptNote;
+			appointment.Confirmed=confirmStatus;
+			appointment.IsNewPatient=true;
+			appointment.DateTimeAskedToArrive=dateTimeAskedToArrive;
+			Insert(appointment);
+			return appointment;
+		}
+
+		///<summary>Sets each appointment's ProcDescript to the codes of its procedures, comma separated, and writes it.</summary>
+		public static void UpdateProcDescriptForAppts(List<Appointment> listAppointments) {
+			foreach(Appointment appointment in listAppointments) {
+				List<Procedure> listProcs=RowCrud.SelectMany<Procedure>("AptNum="+SOut.Long(appointment.AptNum));
+				appointment.ProcDescript=string.Join(", ",listProcs.Select(x => ProcedureCodes.GetProcCode(x.CodeNum)?.ProcCode).Where(x => !string.IsNullOrEmpty(x)));
+				DataCore.NonQ("UPDATE appointment SET ProcDescript="+DbHelper.ParamChar+"procDescript WHERE AptNum="+SOut.Long(appointment.AptNum),
+					new OdSqlParameter("procDescript",OdDbType.Text,appointment.ProcDescript));
+			}
+		}
+
+		///<summary>Tells the patient of the appointment made through Web Sched: an email (subject and body from the preferences, sent from the email address
+		///the preference names, else the clinic's) when the patient has an email address, else a text to the wireless phone. The From shows the username
+		///preference when set. Nothing is sent for a null appointment or a patient with neither.</summary>
+		public static void SendWebSchedVerification(Appointment appointment,PrefName prefNameSubject,PrefName prefNameBody,PrefName prefNameEmailFrom,
+			PrefName prefNameUsernameFrom,bool isNewPat)
+		{
+			Patient patient=(appointment==null ? null : Patients.GetPat(appointment.PatNum));
+			if(patient==null) {
+				return;
+			}
+			string body=PrefC.GetString(prefNameBody);
+			if(!string.IsNullOrWhiteSpace(patient.Email)) {
+				EmailAddress emailAddress=EmailAddresses.GetOne(PrefC.GetLong(prefNameEmailFrom))??EmailAddresses.GetByClinic(appointment.ClinicNum);
+				string usernameFrom=PrefC.GetString(prefNameUsernameFrom);
+				EmailMessage emailMessage=new EmailMessage {
+					PatNum=patient.PatNum,
+					AptNum=appointment.AptNum,
+					ToAddress=patient.Email,
+					FromAddress=(string.IsNullOrEmpty(usernameFrom) ? emailAddress.EmailUsername : usernameFrom),
+					Subject=PrefC.GetString(prefNameSubject),
+					BodyText=body,
+					MsgDateTime=DateTime.Now,
+					SentOrReceived=EmailSentOrReceived.Sent
+				};
+				EmailMessages.SendEmailUnsecure(emailMessage,emailAddress);
+				EmailMessages.Insert(emailMessage);
+			}
+			else if(!string.IsNullOrWhiteSpace(patient.WirelessPhone)) {
+				SmsToMobiles.SendSmsSingle(patient.PatNum,patient.WirelessPhone,body,appointment.ClinicNum,
+					isNewPat ? SmsMessageSource.WebSchedNewPatAppt : SmsMessageSource.RecallWebSched);
+			}
 		}
 	}
 }

@@ -18,5 +18,12 @@ namespace WeldaNex {
 		public static string GetAbbrev(long operatoryNum) {
 			return GetOperatory(operatoryNum)?.Abbrev??"";
 		}
+
+		///<summary>The new patient appointment operatories linked (deflink) to the Web Sched new patient appointment type definition; without the hidden ones when isShort.</summary>
+		public static List<Operatory> GetOpsForWebSchedNewPatApptDef(long defNum,bool isShort=false) {
+			return RowCrud.TableToList<Operatory>(DataCore.GetTable("SELECT operatory.* FROM operatory INNER JOIN deflink ON deflink.FKey=operatory.OperatoryNum "
+				+"AND deflink.LinkType="+DataConnectionBase.SOut.Int((int)DefLinkType.Operatory)+" WHERE deflink.DefNum="+DbHelper.ParamChar+"defNum AND operatory.IsNewPatAppt=1"
+				+(isShort ? " AND operatory.IsHidden=0" : "")+" ORDER BY operatory.ItemOrder,operatory.OperatoryNum",new OdSqlParameter("defNum",OdDbType.Text,defNum)));
+		}
 	}
 }

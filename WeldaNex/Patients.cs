@@ -133,5 +133,29 @@ namespace WeldaNex {
 				new OdSqlParameter("lName",OdDbType.Text,lName),new OdSqlParameter("fName",OdDbType.Text,fName))
 				.Select(x => x.PatNum).ToList();
 		}
+
+		///<summary>Inserts a new patient, its own guarantor, with the name, birthdate, contact details, primary provider and clinic given, and logs the
+		///creation under the source with the note (e.g. "Patient" or "Guarantor") in front.</summary>
+		public static Patient CreateNewPatient(string lName,string fName,DateTime birthDate,long priProv,long clinicNum,string note,LogSources logSource,
+			string email="",string hmPhone="",string wirelessPhone="")
+		{
+			Patient patient=new Patient {
+				LName=lName,
+				FName=fName,
+				Birthdate=birthDate,
+				PriProv=priProv,
+				ClinicNum=clinicNum,
+				PatStatus=PatientStatus.Patient,
+				Email=email,
+				HmPhone=hmPhone,
+				WirelessPhone=wirelessPhone
+			};
+			Insert(patient,false);
+			Patient patientOld=patient.Copy();
+			patient.Guarantor=patient.PatNum;
+			Update(patient,patientOld);
+			SecurityLogs.MakeLogEntry(Permissions.PatientCreate,patient.PatNum,note+" created: "+patient.LName+", "+patient.FName,logSource);
+			return patient;
+		}
 	}
 }

@@ -114,5 +114,31 @@ namespace WeldaNex {
 				feeLeft=Math.Max(0,feeLeft-estimate);
 			}
 		}
+
+		///<summary>Inserts a procedure for each code for the patient, dated today, with the status, provider and appointment given; returns them.
+		///procStatusFrom and procStatusTo name the statuses for the log entry of each.</summary>
+		public static List<Procedure> CreateProcsForPat(long patNum,List<long> listCodeNums,string procStatusFrom,string procStatusTo,ProcStat procStatus,
+			long provNum,long aptNum)
+		{
+			List<Procedure> listProcs=new List<Procedure>();
+			Patient patient=Patients.GetPat(patNum);
+			foreach(long codeNum in listCodeNums) {
+				Procedure procedure=new Procedure {
+					PatNum=patNum,
+					CodeNum=codeNum,
+					ProcDate=DateTime.Today,
+					DateTP=DateTime.Today,
+					ProcStatus=procStatus,
+					ProvNum=provNum,
+					AptNum=aptNum,
+					ClinicNum=patient?.ClinicNum??0
+				};
+				Insert(procedure,false,false);
+				SecurityLogs.MakeLogEntry(Permissions.AppointmentEdit,patNum,ProcedureCodes.GetProcCode(codeNum)?.ProcCode+" status "+procStatusFrom+" to "+procStatusTo,
+					procedure.ProcNum,LogSources.None);
+				listProcs.Add(procedure);
+			}
+			return listProcs;
+		}
 	}
 }

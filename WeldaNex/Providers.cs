@@ -44,5 +44,12 @@ namespace WeldaNex {
 			Provider provider=GetProv(provNum);
 			return provider==null ? "" : (provider.FName+" "+provider.LName).Trim();
 		}
+
+		///<summary>The clinic's default provider, else the practice default provider, else the first shown provider; null if there are none.</summary>
+		public static Provider GetDefaultProvider(long clinicNum=0) {
+			Clinic clinic=(clinicNum>0 ? Clinics.GetClinic(clinicNum) : null);
+			Provider provider=GetProv(clinic?.DefaultProv??0)??GetProv(PrefC.GetLong(PrefName.PracticeDefaultProv));
+			return provider??GetDeepCopy(true).FirstOrDefault();
+		}
 	}
 }

@@ -1,3 +1,5 @@
+using System.Data;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using DataConnectionBase;
@@ -26,6 +28,24 @@ namespace WeldaNex {
 			bool isScheduled=listSchedules.Exists(x => x.ProvNum==provNum && x.SchedDate.Date==dateTime.Date
 				&& x.StartTime<=dateTime.TimeOfDay && x.StopTime>dateTime.TimeOfDay);
 			return (isScheduled ? provNum : 0);
+		}
+
+		///<summary>The schedules from the day of dateStart through the day of dateEnd; of those providers only when listProvNums is not null, of providers only
+		///(no employee or blockout rows) when provsOnly.</summary>
+		public static DataTable GetPeriodSchedule(DateTime dateStart,DateTime dateEnd,List<long> listProvNums,bool provsOnly) {
+			string command="SELECT * FROM schedule WHERE SchedDate>="+DbHelper.ParamChar+"dateStart AND SchedDate<="+DbHelper.ParamChar+"dateEnd";
+			if(listProvNums!=null) {
+				command+=" AND ProvNum IN ("+string.Join(",",listProvNums.Select(x => SOut.Long(x)).DefaultIfEmpty("0"))+")";
+			}
+			if(provsOnly) {
+				command+=" AND ProvNum>0 AND SchedType="+SOut.Int((int)ScheduleType.None);
+			}
+			return DataCore.GetTable(command+" ORDER BY SchedDate,StartTime",new OdSqlParameter("dateStart",OdDbType.Text,dateStart.Date),
+				new OdSqlParameter("dateEnd",OdDbType.Text,dateEnd.Date));
+		}
+
+		public static List<Schedule> ConvertTableToList(DataTable table) {
+			return RowCrud.TableToList<Schedule>(table);
 		}
 	}
 }

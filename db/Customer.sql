@@ -178,7 +178,9 @@ CREATE TABLE IF NOT EXISTS commlog (
 	Note text NOT NULL DEFAULT '',
 	Mode_ tinyint NOT NULL DEFAULT 0,
 	SentOrReceived tinyint NOT NULL DEFAULT 0,
-	UserNum bigint NOT NULL DEFAULT 0
+	UserNum bigint NOT NULL DEFAULT 0,
+	DateTimeEnd datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	CommSource tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS definition (

@@ -117,7 +117,8 @@ CREATE TABLE IF NOT EXISTS appointment (
 	DateTStamp timestamp NOT NULL DEFAULT CURRENT_TIMESTAMP ON UPDATE CURRENT_TIMESTAMP,
 	DateTimeArrived datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateTimeDismissed datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
-	DateTimeAskedToArrive datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+	DateTimeAskedToArrive datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	RecallNum bigint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS appointmenttype (
@@ -1240,3 +1241,23 @@ CREATE TABLE IF NOT EXISTS erroralertsubscription (
 	ErrorAlertSubscriberNum bigint NOT NULL,
 	BroadcasterErrorCode int NOT NULL
 );
+
+CREATE TABLE IF NOT EXISTS deflink (
+	DefLinkNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	DefNum bigint NOT NULL DEFAULT 0,
+	FKey bigint NOT NULL DEFAULT 0,
+	LinkType tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS commlog (
+	CommlogNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	CommDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	CommType bigint NOT NULL DEFAULT 0,
+	Note text NOT NULL DEFAULT '',
+	Mode_ tinyint NOT NULL DEFAULT 0,
+	SentOrReceived tinyint NOT NULL DEFAULT 0,
+	UserNum bigint NOT NULL DEFAULT 0,
+	DateTimeEnd datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	CommSource tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;

@@ -30,7 +30,9 @@ namespace WeldaNex {
 		///<summary>The Open Dental Service is not running; deleted when it runs again.</summary>
 		OpenDentalServiceDown,
 		///<summary>One row; ItemValue is the time of the phone tracking server's last heartbeat.</summary>
-		PhoneTrackingServerHeartbeat
+		PhoneTrackingServerHeartbeat,
+		///<summary>An appointment was booked through Web Sched; FKey is its AptNum.</summary>
+		NewWebSchedAppt
 	}
 
 	///<summary>Stored as its number.</summary>
@@ -55,6 +57,8 @@ namespace WeldaNex {
 		None,
 		FormApptEdit,
 		FormPatientEdit,
-		FormEServicesSetup
+		FormEServicesSetup,
+		///<summary>The main program window.</summary>
+		FormOpenDental
 	}
 }

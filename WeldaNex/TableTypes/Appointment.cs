@@ -29,6 +29,8 @@ namespace WeldaNex {
 		public DateTime DateTimeArrived;
 		public DateTime DateTimeDismissed;
 		public DateTime DateTimeAskedToArrive;
+		///<summary>FK to recall.RecallNum, the recall a Web Sched recall appointment was made for; 0 for none.</summary>
+		public long RecallNum;
 
 		///<summary>The appointment as one Appointment element with a child per field; null as an empty element.</summary>
 		public Appointment Copy() {

@@ -15,6 +15,9 @@ namespace WeldaNex {
 		public CommItemMode Mode_;
 		public CommSentOrReceived SentOrReceived;
 		public long UserNum;
+		public DateTime DateTimeEnd;
+		///<summary>What made the commlog.</summary>
+		public CommItemSource CommSource;
 	}
 
 	///<summary>How the communication was made. Stored as its number.</summary>
@@ -35,6 +38,11 @@ namespace WeldaNex {
 	}
 
 	///<summary>The commlog types the program writes by itself; a commlog type definition with the name in its ItemValue is the one used.</summary>
+	public enum CommItemSource {
+		User,
+		OtherAutomated
+	}
+
 	public enum CommItemTypeAuto {
 		MISC,
 		WEB

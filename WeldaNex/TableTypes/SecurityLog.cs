@@ -39,6 +39,8 @@ namespace WeldaNex {
 	public enum LogSources {
 		None,
 		FHIR,
-		PatientPortal
+		PatientPortal,
+		WebSched,
+		WebSchedNewPatAppt
 	}
 }

@@ -108,35 +108,35 @@ namespace CalmeFen {
 			else if(clinicNum<0){
 				throw new ODException("A valid clinic is required.");
 			}
-			long provNumDefault=Providers.GetDefaultProvider(clinicNum).ProvNum;
+			long provNumDefault=WeldaNex.Providers.GetDefaultProvider(clinicNum).ProvNum;
 			try {
 				// The duplicate check runs before anything is written, so a rejected request
 				// leaves no patient behind.
-				if(Patients.GetHasDuplicateForNameBirthdayEmailAndPhone(patientIn.LName,patientIn.FName,patientIn.Birthdate,patientIn.Email
+				if(WeldaNex.Patients.GetHasDuplicateForNameBirthdayEmailAndPhone(patientIn.LName,patientIn.FName,patientIn.Birthdate,patientIn.Email
 					,patientIn.HmPhone))
 				{
 					throw new ODException("A patient already exists with the provided information. Please call the office if you are unable to schedule.");
 				}
-				patient=Patients.CreateNewPatient(patientIn.LName,patientIn.FName,patientIn.Birthdate,provNumDefault,clinicNum
+				patient=WeldaNex.Patients.CreateNewPatient(patientIn.LName,patientIn.FName,patientIn.Birthdate,provNumDefault,clinicNum
 					,"Patient",LogSources.WebSchedNewPatAppt,patientIn.Email,patientIn.HmPhone,patientIn.WirelessPhone);
 				// From here on, any failure deletes the new patient, so the appointment built
 				// below must succeed before the guarantor work begins.
 				isPatCreated=true;
 				//Because a new patient was created, notify office via email if necessary to let them know a patient has booked an appointment through the web sched new pat
-				Appointments.SendWebSchedVerification(GetNewPatAppointment(timeSlot,patient,clinicNum,patientIn.Email)
+				WeldaNex.Appointments.SendWebSchedVerification(GetNewPatAppointment(timeSlot,patient,clinicNum,patientIn.Email)
 					,PrefName.WebSchedVerifySubject,PrefName.WebSchedVerifyBody,
 					PrefName.WebSchedVerifyEmailFrom,PrefName.WebSchedVerifyUsernameFrom,true);
 				if(guarantorIn!=null) {//there is a guarantor
 					// A guarantor matching an existing patient is not linked; the patient keeps
 					// their own guarantor and a commlog records what was attempted.
-					if(!Patients.GetHasDuplicateForNameBirthdayEmailAndPhone(guarantorIn.LName,guarantorIn.FName,guarantorIn.Birthdate,guarantorIn.Email
+					if(!WeldaNex.Patients.GetHasDuplicateForNameBirthdayEmailAndPhone(guarantorIn.LName,guarantorIn.FName,guarantorIn.Birthdate,guarantorIn.Email
 						,guarantorIn.HmPhone)) {
-						patientGuarantor=Patients.CreateNewPatient(guarantorIn.LName,guarantorIn.FName,guarantorIn.Birthdate,provNumDefault,clinicNum
+						patientGuarantor=WeldaNex.Patients.CreateNewPatient(guarantorIn.LName,guarantorIn.FName,guarantorIn.Birthdate,provNumDefault,clinicNum
 							,"Guarantor",LogSources.WebSchedNewPatAppt,guarantorIn.Email,guarantorIn.HmPhone,guarantorIn.WirelessPhone);
 						// The old copy lets the update write only the changed guarantor column.
 						Patient patientOld=patient.Copy();
 						patient.Guarantor=patientGuarantor.PatNum;
-						Patients.Update(patient,patientOld);
+						WeldaNex.Patients.Update(patient,patientOld);
 					}
 					else {
 						Commlog comm=new Commlog();
@@ -219,7 +219,7 @@ namespace CalmeFen {
 			// Slots are searched again over exactly the chosen range, so a slot taken since it was
 			// listed no longer matches.
 			List<TimeSlot> listTimeSlotPossible=WeldaNex.WebTypes.WebSched.TimeSlot.TimeSlots.GetAvailableNewPatApptTimeSlots(timeSlot.DateTimeStart,timeSlot.DateTimeStop,clinicNum,timeSlot.DefNumApptType);
-			Def apptTypeDef=Defs.GetDef(DefCat.ApptTypes,timeSlot.DefNumApptType);
+			Def apptTypeDef=WeldaNex.Defs.GetDef(DefCat.ApptTypes,timeSlot.DefNumApptType);
 			if(apptTypeDef==null) {//No valid ApptType
 				throw new ODException(Lans.g("TableApptsRecurring","Setup failure.")+"\r\n"+Lans.g("TableApptsRecurring","Contact the office."));
 			}
@@ -227,7 +227,7 @@ namespace CalmeFen {
 			if(webSchedNewPatAppointmentType==null) {//No ApptType
 				throw new ODException(Lans.g("TableApptsRecurring","Setup failure.")+"\r\n"+Lans.g("TableApptsRecurring","Contact the office."));
 			}
-			List <Operatory> listOperatories=Operatories.GetOpsForWebSchedNewPatApptDef(apptTypeDef.DefNum,true);
+			List <Operatory> listOperatories=WeldaNex.Operatories.GetOpsForWebSchedNewPatApptDef(apptTypeDef.DefNum,true);
 			if(listOperatories.Count<1) {//No valid operatories with schedules setup
 				throw new ODException(Lans.g("TableApptsRecurring","Setup failure.")+"\r\n"+Lans.g("TableApptsRecurring","Contact the office."));
 			}
@@ -250,17 +250,17 @@ namespace CalmeFen {
 				}
 				List<Schedule> listSchedule=Schedules.ConvertTableToList(Schedules.GetPeriodSchedule(timeSlot.DateTimeStart,timeSlot.DateTimeStop,null,
 					true));//We don't want to include personal schedule for provider of chosen operatory
-				Operatory operatory=Operatories.GetOperatory(timeSlot.OperatoryNum);
+				Operatory operatory=WeldaNex.Operatories.GetOperatory(timeSlot.OperatoryNum);
 				// The operatory passed in is the one from the caller's slot, not the matching slot
 				// found by the loop.
-				Appointment newAppointment=Appointments.CreateApptForNewPatient(patient,operatory,timeSlot.DateTimeStart,DateTime.MinValue,timePattern,listSchedule,
+				Appointment newAppointment=WeldaNex.Appointments.CreateApptForNewPatient(patient,operatory,timeSlot.DateTimeStart,DateTime.MinValue,timePattern,listSchedule,
 					aptNote,PrefC.GetLong(PrefName.WebSchedNewPatConfirmStatus),webSchedNewPatAppointmentType);
 				//Procedures below
-				Procedures.CreateProcsForPat(patient.PatNum,listProcCodes.Select(x => x.CodeNum).ToList(),ProcStat.C.ToString(),ProcStat.C.ToString(),ProcStat.C,
+				WeldaNex.Procedures.CreateProcsForPat(patient.PatNum,listProcCodes.Select(x => x.CodeNum).ToList(),ProcStat.C.ToString(),ProcStat.C.ToString(),ProcStat.C,
 					newAppointment.ProvNum,newAppointment.AptNum);
 				// Descriptions are filled only after the procedures exist; the log entry below
 				// reads ProcDescript.
-				Appointments.UpdateProcDescriptForAppts(new List<Appointment>() { newAppointment });//just update proc descript for this appointment
+				WeldaNex.Appointments.UpdateProcDescriptForAppts(new List<Appointment>() { newAppointment });//just update proc descript for this appointment
 				//Above Procedures
 				SecurityLogs.MakeLogEntry(Permissions.AppointmentCreate,newAppointment.PatNum,
 					"Appointment for New Patient on "+newAppointment.AptDateTime+" with Procedures: "+newAppointment.ProcDescript,

@@ -24,7 +24,7 @@ namespace CalmeFen {
 				// confirmed that the recall exists.
 				long rescheduleNum=DataConnectionBase.SIn.Long(tableRecall.Rows[0]["RescheduleOverPatNum"].ToString());
 				DateTime dateTime=DataConnectionBase.SIn.DateT(tableRecall.Rows[0]["RescheduleDate"].ToString());
-				DataTable tableFamFlags=FamFlagsToDataTable(Patients.GetPat(rescheduleNum),recallNum);
+				DataTable tableFamFlags=FamFlagsToDataTable(WeldaNex.Patients.GetPat(rescheduleNum),recallNum);
 				dataSet.Tables.Add(tableFamFlags);
 				List<ProviderWS> listProviderWSs=new List<ProviderWS>();
 				// For a "Family" row only the already scheduled slot is returned, so the provider
@@ -44,7 +44,7 @@ namespace CalmeFen {
 					//Get providers involved in potential time slots.
 					List<long> listProvNums=listTimeSlots.Select(x => x.ProvNum).ToList();
 					//Get image for provider.
-					foreach(WeldaNex.Provider provider in Providers.GetWhere(x => CodeBase.MiscUtils.In(x.ProvNum,listProvNums))) {
+					foreach(WeldaNex.Provider provider in WeldaNex.Providers.GetWhere(x => CodeBase.MiscUtils.In(x.ProvNum,listProvNums))) {
 						ProviderWS provWS=(ProviderWS)provider;
 						listProviderWSs.Add(provWS);
 						//If family,provider,image is blank.
@@ -86,14 +86,14 @@ namespace CalmeFen {
 			// Ages above 89 are shown as "90+", so age 93 displays as "90+".
 			string patInfo="Name: "+patient.FName+", Age: "+(patient.Age>89 ? "90+" : patient.Age.ToString());
 			string officeName=PrefC.GetString(PrefName.PracticeTitle);
-			string officeLocation=Patients.GetAddressFull(PrefC.GetString(PrefName.PracticeAddress),PrefC.GetString(PrefName.PracticeAddress2),PrefC.GetString(PrefName.PracticeCity),PrefC.GetString(PrefName.PracticeST),PrefC.GetString(PrefName.PracticeZip));
+			string officeLocation=WeldaNex.Patients.GetAddressFull(PrefC.GetString(PrefName.PracticeAddress),PrefC.GetString(PrefName.PracticeAddress2),PrefC.GetString(PrefName.PracticeCity),PrefC.GetString(PrefName.PracticeST),PrefC.GetString(PrefName.PracticeZip));
 			string officePhone=PrefC.GetString(PrefName.PracticePhone);
 			// Practice-wide values remain in use when the patient's clinic is not found.
 			if(PrefC.HasClinicsEnabled) {//In clinic mode, get the specific clinic info if possible.
-				WeldaNex.Clinic clinic=Clinics.GetFirstOrDefault(x => x.ClinicNum==patient.ClinicNum);
+				WeldaNex.Clinic clinic=WeldaNex.Clinics.GetFirstOrDefault(x => x.ClinicNum==patient.ClinicNum);
 				if(clinic!=null) {
 					officeName=clinic.Description;
-					officeLocation=Patients.GetAddressFull(clinic.Address,clinic.Address2,clinic.City,clinic.State,clinic.Zip);
+					officeLocation=WeldaNex.Patients.GetAddressFull(clinic.Address,clinic.Address2,clinic.City,clinic.State,clinic.Zip);
 					officePhone=clinic.Phone;
 				}
 			}
@@ -142,15 +142,15 @@ namespace CalmeFen {
 		///<summary>Returns the office name, location and phone of the clinic, or of the practice when the clinic is not found.</summary>
 		public static DataTable GetHeaderInfo(Credentials credentials,long clinicNum) {
 			string officeName=PrefC.GetString(PrefName.PracticeTitle);
-			string officeLocation=Patients.GetAddressFull(PrefC.GetString(PrefName.PracticeAddress),PrefC.GetString(PrefName.PracticeAddress2),PrefC.GetString(PrefName.PracticeCity),PrefC.GetString(PrefName.PracticeST),PrefC.GetString(PrefName.PracticeZip));
+			string officeLocation=WeldaNex.Patients.GetAddressFull(PrefC.GetString(PrefName.PracticeAddress),PrefC.GetString(PrefName.PracticeAddress2),PrefC.GetString(PrefName.PracticeCity),PrefC.GetString(PrefName.PracticeST),PrefC.GetString(PrefName.PracticeZip));
 			string officePhone=PrefC.GetString(PrefName.PracticePhone);
 			// Any clinicNum of 0 or below keeps the practice values, whether or not clinics are
 			// enabled.
 			if(clinicNum>0) {//In clinic mode, get the specific clinic info if possible.
-				WeldaNex.Clinic clinic=Clinics.GetFirstOrDefault(x => x.ClinicNum==clinicNum);
+				WeldaNex.Clinic clinic=WeldaNex.Clinics.GetFirstOrDefault(x => x.ClinicNum==clinicNum);
 				if(clinic!=null) {
 					officeName=clinic.Description;
-					officeLocation=Patients.GetAddressFull(clinic.Address,clinic.Address2,clinic.City,clinic.State,clinic.Zip);
+					officeLocation=WeldaNex.Patients.GetAddressFull(clinic.Address,clinic.Address2,clinic.City,clinic.State,clinic.Zip);
 					officePhone=clinic.Phone;
 				}
 			}

@@ -9,6 +9,8 @@ namespace CalmeFen
 {
     public class aaShared
     {
+        public const string STRTYPE_MySql = "MySql";
+
         public static string ValidateVersion(string versionFromURL, string applicationName)
         {
             try
