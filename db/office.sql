@@ -161,6 +161,7 @@ CREATE TABLE IF NOT EXISTS clinic (
 	Region bigint NOT NULL DEFAULT 0,
 	ItemOrder int NOT NULL DEFAULT 0,
 	Abbr varchar(255) NOT NULL DEFAULT '',
+	WebScope varchar(255) NOT NULL DEFAULT '',
 	MedLabAccountNum varchar(255) NOT NULL DEFAULT '',
 	ExternalID bigint NOT NULL DEFAULT 0,
 	SchedNote text NOT NULL DEFAULT '',
@@ -591,7 +592,17 @@ CREATE TABLE IF NOT EXISTS recall (
 	PatNum bigint NOT NULL DEFAULT 0,
 	DateDue datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateScheduled datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
-	IsDisabled tinyint NOT NULL DEFAULT 0
+	IsDisabled tinyint NOT NULL DEFAULT 0,
+	RescheduleOverPatNum bigint NOT NULL DEFAULT 0,
+	RescheduleDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	RecallDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DueDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Dateduedate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateDueCalc datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	IsWebSchedNew tinyint NOT NULL DEFAULT 0,
+	RecallTriggerNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	Note text NOT NULL DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS reseller (
@@ -876,7 +887,8 @@ CREATE TABLE IF NOT EXISTS webschedrecall (
 	PatNum bigint NOT NULL DEFAULT 0,
 	MsgTextToMobile text NOT NULL DEFAULT '',
 	EmailText text NOT NULL DEFAULT '',
-	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ApptNum bigint NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS clinicpref (
 	ClinicPrefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1260,4 +1272,12 @@ CREATE TABLE IF NOT EXISTS commlog (
 	UserNum bigint NOT NULL DEFAULT 0,
 	DateTimeEnd datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	CommSource tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS recalltrigger (
+	RecallTriggerNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RecallTypeNum bigint NOT NULL DEFAULT 0,
+	ItemOrder int NOT NULL DEFAULT 0,
+	DoNotScheduleBefore int NOT NULL DEFAULT 0,
+	DefaultInterval int NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;

@@ -88,7 +88,7 @@ namespace CalmeFen {
 				+"FROM appointment "
 				+"LEFT JOIN webschedrecall ON webschedrecall.ApptNum=appointment.AptNum "
 				+"LEFT JOIN clinic cl ON cl.ClinicNum = appointment.ClinicNum"
-				+" WHERE RecallNum="+SOut.Long(recallNum)+" AND AptStatus="+((int)ApptStatus.Scheduled).ToString()+" "
+				+" WHERE appointment.RecallNum="+SOut.Long(recallNum)+" AND AptStatus="+((int)ApptStatus.Scheduled).ToString()+" "
 				+"AND appointment.AptDateTime > "+DbHelper.Curdate();
 			return aaShared.GetDataTable(command,"");
 		}

@@ -107,8 +107,8 @@ namespace CalmeFen {
 					+"(rt.ItemOrder < rt.DoNotScheduleBefore) AS hygWebSchedPatTooEarto,"
 					+"(r.IsWebSchedNew AND rt.ItemOrder <= rt.DefaultInterval) AS hygShowAllAppts,"
 					+"(CASE WHEN r.Note='MoveAppt' THEN 'Your appointment is due to be moved. Please select a new appointment time or call the office.'"
-						+"WHEN rt.RecallTypeNum=(SELECT prefs.Value FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialProphy') THEN 'Your appointment is a Child Recare. Please call the office.' "//Normal tip but with extra information appended
-						+"WHEN rt.RecallTypeNum=(SELECT prefs.Value FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialPerio') THEN 'Your appointment is Periodontitis. Please call the office.' "//Normal tip but with extra information appended
+						+"WHEN rt.RecallTypeNum=(SELECT prefs.ValueString FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialProphy') THEN 'Your appointment is a Child Recare. Please call the office.' "//Normal tip but with extra information appended
+						+"WHEN rt.RecallTypeNum=(SELECT prefs.ValueString FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialPerio') THEN 'Your appointment is Periodontitis. Please call the office.' "//Normal tip but with extra information appended
 						+"WHEN rt.ItemOrder < rt.DoNotScheduleBefore AND (CAST(CURRENT_TIMESTAMP() AS DATE) > r.DateDueCalc) "
 							+"THEN 'Your appointment is not yet due but you are overdue. Please call the office.'"
 						+"WHEN rt.ItemOrder < rt.DoNotScheduleBefore "
@@ -116,12 +116,12 @@ namespace CalmeFen {
 						+"WHEN (CAST(CURRENT_TIMESTAMP() AS DATE) > r.DateDueCalc) THEN 'Your appointment is overdue. Please call us to schedule an appointment'"
 						+"ELSE 'Please call us to schedule an appointment'"
 					+"END) AS hygWebSchedTips,"
-					+"(rt.DefaultInterval < rt.ItemOrder AND r.Note!='MoveAppt' AND rt.RecallTypeNum!=(SELECT prefs.Value FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialProphy') "
-					+"AND rt.RecallTypeNum!=(SELECT prefs.Value FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialPerio')) AS hygOverdueGoodToday, "
-					+"(rt.RecallTypeNum=(SELECT prefs.Value FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialProphy') "
+					+"(rt.DefaultInterval < rt.ItemOrder AND r.Note!='MoveAppt' AND rt.RecallTypeNum!=(SELECT prefs.ValueString FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialProphy') "
+					+"AND rt.RecallTypeNum!=(SELECT prefs.ValueString FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialPerio')) AS hygOverdueGoodToday, "
+					+"(rt.RecallTypeNum=(SELECT prefs.ValueString FROM preference prefs WHERE prefs.PrefName='RecallTypeSpecialProphy') "
 						+"AND r.Note != 'MoveAppt' AND rt.ItemOrder <= rt.DoNotScheduleBefore) AS hygRecareNotDue, "
 					+"proc.ProcCodes AS procCodes,"
-					+"cl.Abbrev AS hygClinic "
+					+"cl.Abbr AS hygClinic "
 				+"FROM recall r "
 				+"	INNER JOIN recalltrigger rt ON rt.RecallTriggerNum=r.RecallTriggerNum "
 				+"	LEFT JOIN (	SELECT pl.PatNum,GROUP_CONCAT(pc.procCode ORDER BY pl.ProcDate) AS ProcCodes "
