@@ -4,6 +4,9 @@ using CalmeFen.TableTypes;
 using WeldaNex;
 using Xunit;
 
+//The program's database connection and caches are static, as in the programs: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization=true)]
+
 namespace Tests {
 	public class CrudTests {
 		///<summary>Writes, reads and changes one smsrate row through SMSRateCrud in the database its row type names (CustomerPortal), picked by DataAction as the program does. Needs db/start.sh first.</summary>
