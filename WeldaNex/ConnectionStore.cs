@@ -64,7 +64,7 @@ namespace WeldaNex {
 		}
 
 		public static T GetCustomers<T>(Func<T> func) {
-			return GetT(func,ConnectionNames.Customer);
+			return GetT(func,ConnectionNames.customers);
 		}
 
 		public static void RunCustomers(Action action) {
