@@ -40,6 +40,15 @@ namespace WeldaNex {
 			return GetDeepCopy(true).FindAll(x => listClinicNums.Contains(x.ClinicNum));
 		}
 
+		///<summary>As above; when doIncludeHQ and the user is not restricted, the practice as clinic 0 (named hqClinicName, or by default) comes first.</summary>
+		public static List<Clinic> GetForUserod(Userod userod,bool doIncludeHQ,string hqClinicName) {
+			List<Clinic> listClinics=GetForUserod(userod);
+			if(doIncludeHQ && !userod.ClinicIsRestricted) {
+				listClinics.Insert(0,GetPracticeAsClinicZero(hqClinicName));
+			}
+			return listClinics;
+		}
+
 		///<summary>The clinic's description; "" for none.</summary>
 		public static string GetDesc(long clinicNum) {
 			return GetClinic(clinicNum)?.Description??"";

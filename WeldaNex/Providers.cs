@@ -21,6 +21,11 @@ namespace WeldaNex {
 			return RowCrud.SelectOne<Provider>(provNum);
 		}
 
+		///<summary>The providers, hidden ones too, with the NPI or the Medicaid ID; an empty one matches nothing.</summary>
+		public static List<Provider> GetProvsByNpiOrMedicaidId(string npi,string medicaidId) {
+			return GetWhere(x => (npi!="" && x.NationalProvID==npi) || (medicaidId!="" && x.MedicaidID==medicaidId));
+		}
+
 		public static List<Provider> GetWhere(Func<Provider,bool> match,bool isShort=false) {
 			return GetDeepCopy(isShort).Where(match).ToList();
 		}

@@ -38,5 +38,18 @@ namespace WeldaNex {
 				DateTPrevious=dateTPrevious
 			});
 		}
+
+		///<summary>Records the action as above under the given user, for callers that run without a logged-on user.</summary>
+		public static void MakeLogEntryNoCache(Permissions permType,long patNum,string logText,long userNum,LogSources logSource) {
+			RowCrud.Insert(new SecurityLog {
+				PermType=permType,
+				UserNum=userNum,
+				LogDateTime=MiscData.GetNowDateTime(),
+				LogText=logText,
+				PatNum=patNum,
+				CompName=Environment.MachineName,
+				LogSource=logSource
+			});
+		}
 	}
 }

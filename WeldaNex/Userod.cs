@@ -9,5 +9,10 @@ namespace WeldaNex {
 		public EServiceTypes EServiceType;
 		///<summary>The user may only see the clinics linked to it in the userclinic table.</summary>
 		public bool ClinicIsRestricted;
+		///<summary>The user's default clinic; 0 for none.</summary>
+		public long ClinicNum;
+		public bool IsHidden;
+		///<summary>The salted hash of the password, as Authentication writes it.</summary>
+		public string Password;
 	}
 }

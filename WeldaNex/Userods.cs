@@ -14,5 +14,14 @@ namespace WeldaNex {
 		public static Userod GetUserByName(string userName,bool isCaseSensitive) {
 			return GetFirstOrDefault(x => string.Equals(x.UserName,userName,isCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase));
 		}
+
+		///<summary>The user with the name whose stored password the given one matches; throws when there is none.</summary>
+		public static Userod CheckUserAndPassword(string userName,string password,bool isCaseSensitive) {
+			Userod userod=GetUserByName(userName,isCaseSensitive);
+			if(userod==null || !Authentication.CheckPassword(password,Authentication.DecodePass(userod.Password))) {
+				throw new Exception("Invalid username/password.");
+			}
+			return userod;
+		}
 	}
 }

@@ -911,7 +911,11 @@ CREATE TABLE IF NOT EXISTS pharmclinic (
 CREATE TABLE IF NOT EXISTS userod (
 	UserNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	UserName varchar(255) NOT NULL DEFAULT '',
-	ProvNum bigint NOT NULL DEFAULT 0
+	ProvNum bigint NOT NULL DEFAULT 0,
+	Password varchar(255) NOT NULL DEFAULT '',
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	IsHidden tinyint NOT NULL DEFAULT 0,
+	ClinicIsRestricted tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 CREATE TABLE IF NOT EXISTS alertitem (
 	AlertItemNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1239,4 +1243,17 @@ CREATE TABLE IF NOT EXISTS erroralertsubscription (
 	ErrorAlertSubscriptionNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	ErrorAlertSubscriberNum bigint NOT NULL,
 	BroadcasterErrorCode int NOT NULL
+);
+CREATE TABLE IF NOT EXISTS webhostsynch (
+	WebHostSynchNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FKey bigint NOT NULL DEFAULT 0,
+	FKeyType tinyint NOT NULL DEFAULT 0,
+	IsAssociated tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS userodpref (
+	UserOdPrefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	UserNum bigint NOT NULL DEFAULT 0,
+	Fkey bigint NOT NULL DEFAULT 0,
+	FkeyType tinyint NOT NULL DEFAULT 0,
+	ValueString text NOT NULL DEFAULT ''
 );

@@ -7,5 +7,11 @@ namespace WeldaNex.Crud {
 		public static List<ProviderErx> SelectMany(string command,params OdSqlParameter[] parameters) {
 			return RowCrud.TableToList<ProviderErx>(DataCore.GetTable(command,parameters));
 		}
+
+		///<summary>The first row the command selects, or null.</summary>
+		public static ProviderErx SelectOne(string command,params OdSqlParameter[] parameters) {
+			List<ProviderErx> list=SelectMany(command,parameters);
+			return list.Count==0 ? null : list[0];
+		}
 	}
 }

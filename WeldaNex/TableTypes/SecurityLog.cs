@@ -32,13 +32,16 @@ namespace WeldaNex {
 		PatientCreate,
 		ProcComplCreate,
 		ProcComplEdit,
-		PortalLogOn
+		PortalLogOn,
+		ConnectionCheck
 	}
 
 	///<summary>The program that made a security log entry. Stored as its number.</summary>
 	public enum LogSources {
 		None,
 		FHIR,
-		PatientPortal
+		PatientPortal,
+		QuareVia,
+		MobileWeb
 	}
 }

@@ -17,10 +17,10 @@ namespace CalmeFen {
 		public static Userod ValidateUserCredentials(Credentials credentials, bool makeAuditEntry) {
 
 			// Login is refused unless the EnterpriseIsRestricted preference is true.
-			if(!SIn.Bool(DataCore.GetScalar("SELECT Value FROM preference WHERE PrefName = 'EnterpriseIsRestricted'"))) {
+			if(!SIn.Bool(DataCore.GetScalar("SELECT ValueString FROM preference WHERE PrefName = 'EnterpriseIsRestricted'"))) {
 				throw new Exception("QuareVia only works with enterprise dentists who have 'dedicated web server' checkbox marked.");
 			}
-			DataTable tableUserAndWebHostSynch=DataCore.GetTable("SELECT userod.UserNum, webhostsynch.WebHostSynchNum "
+			DataTable tableUserAndWebHostSynch=DataCore.GetTable("SELECT userod.UserNum, userod.IsHidden, webhostsynch.WebHostSynchNum, webhostsynch.IsAssociated "
 				+"FROM userod "
 				+"INNER JOIN webhostsynch ON userod.UserNum = webhostsynch.FKey "
 				+"WHERE webhostsynch.FKeyType = "+SOut.Int((int)WebServer_WebHostSynchs.WebHostSynchType.Userod)+" "
@@ -57,7 +57,7 @@ namespace CalmeFen {
 			// use the same setting.
 			bool doSecurityLog=PrefC.HasClinicsEnabled;
 			ds.Tables.Add(CalmeFen.Serializing.Userod.ListToTable(new List<Userod>{user},"Userod"));
-			List<Clinic> listUserClinics=Clinics.GetForUserod(user,true,null);
+			List<Clinic> listUserClinics=WeldaNex.Clinics.GetForUserod(user,true,null);
 			List<long> listClinicNumsAllowed=WebServiceMainHQProxy.GetEServiceClinicsAllowed(listUserClinics.Select(x => x.ClinicNum).ToList(),eServiceCode.MobileWeb);
 			if(doSecurityLog) {
 				// With clinics enabled, the user must have at least one clinic allowed for
@@ -98,11 +98,11 @@ namespace CalmeFen {
 			}
 			MobileWebMW mobileWebMWCur=new MobileWebMW();
 			mobileWebMWCur.ListAppointmentTypes=AppointmentTypes.GetDeepCopy(true);
-			mobileWebMWCur.ListConfirmationStatuses=Defs.GetDefsForCategory(DefCat.ApptConfirmed,true);
-			mobileWebMWCur.ListOperatories=Operatories.GetDeepCopy(true);
-			mobileWebMWCur.ListPrefs=WeldaNex.Crud.PrefCrud.TableToList(Prefs.RefreshCache());
-			mobileWebMWCur.ListProviders=Providers.GetDeepCopy(true);
-			mobileWebMWCur.ListApptColorDefs=Defs.GetDefsForCategory(DefCat.AppointmentColors,true);
+			mobileWebMWCur.ListConfirmationStatuses=WeldaNex.Defs.GetDefsForCategory(DefCat.ApptConfirmed,true);
+			mobileWebMWCur.ListOperatories=WeldaNex.Operatories.GetDeepCopy(true);
+			mobileWebMWCur.ListPrefs=WeldaNex.Crud.PrefCrud.TableToList(WeldaNex.Prefs.RefreshCache());
+			mobileWebMWCur.ListProviders=WeldaNex.Providers.GetDeepCopy(true);
+			mobileWebMWCur.ListApptColorDefs=WeldaNex.Defs.GetDefsForCategory(DefCat.AppointmentColors,true);
 			mobileWebMWCur.IsEmployee=Erx.IsUserAnEmployee(user);
 			ds.Tables.Add(CalmeFen.Serializing.MobileWebMW.ListToTable(new List<MobileWebMW> { mobileWebMWCur },"MobileWebMW"));
 			return ds;
@@ -118,7 +118,7 @@ namespace CalmeFen {
 				Userod user=ValidateUserCredentials(credentials,false);
 				// Only the ClinicID and ClinicKey properties that belong to the requested clinic
 				// are passed on.
-				List<ProgramProperty> listForProgram=ProgramProperties.GetForProgram(prog.ProgramNum)
+				List<ProgramProperty> listForProgram=WeldaNex.ProgramProperties.GetForProgram(prog.ProgramNum)
 					.FindAll(x => x.ClinicNum==clinicNum && (x.PropertyDesc==Erx.PropertyDescs.ClinicID || x.PropertyDesc==Erx.PropertyDescs.ClinicKey));
 				doseSpotUserId=DoseSpot.GetUserID(user,clinicNum);
 				DoseSpot.GetClinicIdAndKey(clinicNum,doseSpotUserId,prog,listForProgram,out clinicId,out clinicIdkey);
@@ -127,10 +127,10 @@ namespace CalmeFen {
 					if(providerErx==null) {
 						throw new ODException("Provider does not exist in the providererx table. DoseSpot user: "+doseSpotUserId);
 					}
-					Provider provider=Providers.GetProvsByNpiOrMedicaidId(providerErx.NationalProviderID,"").FirstOrDefault();
+					Provider provider=WeldaNex.Providers.GetProvsByNpiOrMedicaidId(providerErx.NationalProviderID,"").FirstOrDefault();
 					throw new ODException("Provider is not enabled: "+provider.Abbr);
 				}
-				ClinicErx clinicErx=ClinicErxs.GetByClinicIdAndKey(clinicId,clinicIdkey);
+				ClinicErx clinicErx=WeldaNex.ClinicErxs.GetByClinicIdAndKey(clinicId,clinicIdkey);
 				if(clinicErx==null || clinicErx.EnabledStatus!=ErxStatus.Enabled) {
 					throw new ODException("Clinic does not exist in the clinicerx table. ClinicID: "+clinicId);
 				}
