@@ -17,7 +17,7 @@ namespace CalmeFen {
 			}
 			CalmeFen.TableTypes.AppointmentActMW appointmentActMW = new CalmeFen.TableTypes.AppointmentActMW();
 			appointmentActMW.AppointmentCur = WeldaNex.Appointments.GetOneApt(apptNum);
-			appointmentActMW.PatientCur = Patients.GetPat(appointmentActMW.AppointmentCur.PatNum);
+			appointmentActMW.PatientCur = WeldaNex.Patients.GetPat(appointmentActMW.AppointmentCur.PatNum);
 			//Assume that a labCase could only be on the appt if an service was being done for them. Prepaying for future labs won't make a lab case.
 			LabCase labCase = LabCases.GetForApt(apptNum);
 			if(labCase!=null) {
@@ -50,7 +50,7 @@ namespace CalmeFen {
 			List<CalmeFen.TableTypes.AppointmentActMW> listAppointmentActMW=new List<CalmeFen.TableTypes.AppointmentActMW>();
 			List<Appointment> listAppointments=WeldaNex.Appointments.GetForPeriodList(date.Date,date.AddDays(1).Date,clinicNum).FindAll(x=>x.AptStatus!=ApptStatus.Broken
 				&&x.AptStatus!=ApptStatus.Planned);
-			List<Patient> listPatients=Patients.GetLimForPats(listAppointments.Select(x=>x.PatNum).ToList(),doIncludeMissingPats:false);
+			List<Patient> listPatients=WeldaNex.Patients.GetLimForPats(listAppointments.Select(x=>x.PatNum).ToList(),doIncludeMissingPats:false);
 			foreach(Appointment appointment in listAppointments) {
 				//Assume that a labCase could only be on the appt if an service was being done for them. Prepaying for future labs won't make a lab case.
 				LabCase labCase=LabCases.GetForApt(appointment.AptNum);
@@ -74,16 +74,16 @@ namespace CalmeFen {
 				SELECT scheduleop.OperatoryNum,schedule.BlockoutType,schedule.Note,schedule.SchedDate,schedule.StartTime,schedule.StopTime 
 				FROM schedule LEFT JOIN scheduleop ON schedule.ScheduleNum=scheduleop.ScheduleNum 
 				WHERE SchedDate={SOut.Date(date)} AND ClinicNum={SOut.Long(clinicNum)} AND SchedType={SOut.Int((int)ScheduleType.Blockout)}");
-			List<Def> listDefs=Defs.GetDefsForCategory(DefCat.BlockoutTypes,false);
+			List<Def> listDefs=WeldaNex.Defs.GetDefsForCategory(DefCat.BlockoutTypes,false);
 			return table.Select().GroupBy(x => SIn.Long(x["BlockoutType"].ToString(),true)).Select(x=>{ 
 				DataRow row=x.First();
 				long blockOutType=SIn.Long(row["BlockoutType"].ToString(),true);
-				Def def=Defs.GetDef(DefCat.BlockoutTypes, blockOutType, listDefs);
+				Def def=WeldaNex.Defs.GetDef(DefCat.BlockoutTypes, blockOutType, listDefs);
 				return new CalmeFen.TableTypes.BlockoutMW() {
 					StartDateTime=SIn.Date(row["SchedDate"].ToString()).Add(SIn.Time(row["StartTime"].ToString())),
 					EndDateTime=SIn.Date(row["SchedDate"].ToString()).Add(SIn.Time(row["StopTime"].ToString())),
-					BlockoutType=Defs.GetName(DefCat.BlockoutTypes, blockOutType, listDefs),
-					Color=Defs.GetColor(DefCat.BlockoutTypes, blockOutType, listDefs),
+					BlockoutType=WeldaNex.Defs.GetName(DefCat.BlockoutTypes, blockOutType, listDefs),
+					Color=WeldaNex.Defs.GetColor(DefCat.BlockoutTypes, blockOutType, listDefs),
 					DoNotSchedule=def!=null && def.ItemValue.Contains(BlockoutType.DoNotSchedule.GetDescription()),
 					ListOpNums=x.Select(y =>SIn.Long(y["OperatoryNum"].ToString(),true)).ToList(),
 					Note=SIn.String(row["Note"].ToString())
@@ -94,13 +94,13 @@ namespace CalmeFen {
 		#region Private Methods
 
 		private static void Convert(Appointment appt) {
-			if(Patients.GetPat(appt.PatNum)==null) {
+			if(WeldaNex.Patients.GetPat(appt.PatNum)==null) {
 				throw new Exception("Invalid PatNum.");
 			}
-			if(Providers.GetProv(appt.ProvNum)==null) {
+			if(WeldaNex.Providers.GetProv(appt.ProvNum)==null) {
 				throw new Exception("Invalid ProvNum.");
 			}
-			if(Providers.GetProv(appt.ProvNum).IsHidden) {
+			if(WeldaNex.Providers.GetProv(appt.ProvNum).IsHidden) {
 				throw new Exception("Selected provider is hidden.");
 			}
 			//Check provider, operatory, and appt View scheduling security.

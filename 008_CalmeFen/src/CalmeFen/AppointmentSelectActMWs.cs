@@ -24,7 +24,7 @@ namespace CalmeFen {
 			if(appointmentSelectActMW.ListAppointments.Count>0) {
 				//Most appointments have the same patient. Reduce the number of patients we are retrieving.
 				List<long> listPatNums=appointmentSelectActMW.ListAppointments.Select(x => x.PatNum).Distinct().ToList();
-				appointmentSelectActMW.ListPatients=Patients.GetLimForPats(listPatNums,doIncludeMissingPats:false);
+				appointmentSelectActMW.ListPatients=WeldaNex.Patients.GetLimForPats(listPatNums,doIncludeMissingPats:false);
 			}
 			return appointmentSelectActMW;
 		}

@@ -16,7 +16,7 @@ namespace CalmeFen {
 			if(doc==null) {
 				throw new Exception("No documents found for DocNum "+docNum);
 			}
-			string folder=ImageStore.GetPatientFolder(Patients.GetPat(doc.PatNum),ImageStore.GetPreferredAtoZpath());
+			string folder=ImageStore.GetPatientFolder(WeldaNex.Patients.GetPat(doc.PatNum),ImageStore.GetPreferredAtoZpath());
 			return download(folder,doc.FileName,doc.RawBase64);
 		}
 

@@ -14,7 +14,7 @@ namespace CalmeFen {
 		}
 
 		[DtoIgnoreWebCore(Ignore = DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
-		public static Userod ValidateUserCredentials(Credentials credentials, bool makeAuditEntry) {
+		public static Userod ValidateUserCredentials(Credentials credentials, bool makeAuditEntry=false) {
 
 			// Login is refused unless the EnterpriseIsRestricted preference is true.
 			if(!SIn.Bool(DataCore.GetScalar("SELECT ValueString FROM preference WHERE PrefName = 'EnterpriseIsRestricted'"))) {
@@ -141,7 +141,7 @@ namespace CalmeFen {
 				// built.
 				if(DoseSpot.GetDoseSpotPatID(patNum)==null) {
 					//Assign the OD patient a DoseSpot patient ID so that we can pass that during single sign on.
-					string doseSpotPatId=DoseSpotREST.AddPatient(DoseSpotREST.GetToken(doseSpotUserId,clinicId,clinicIdkey),Patients.GetPat(patNum));
+					string doseSpotPatId=DoseSpotREST.AddPatient(DoseSpotREST.GetToken(doseSpotUserId,clinicId,clinicIdkey),WeldaNex.Patients.GetPat(patNum));
 					int tryParseOut=0;
 					if(!string.IsNullOrEmpty(doseSpotPatId) && int.TryParse(doseSpotPatId.Trim(),out tryParseOut)) {
 						DoseSpot.CreateOIDForPatient(tryParseOut,patNum);
@@ -149,7 +149,7 @@ namespace CalmeFen {
 				}
 				//Append single sign on variables to query string.
 				string patientId="";
-				patientIdQueryString=DoseSpot.GetSingleSignOnQueryString(clinicId,clinicIdkey,doseSpotUserId,patientId,Patients.GetPat(patNum));
+				patientIdQueryString=DoseSpot.GetSingleSignOnQueryString(clinicId,clinicIdkey,doseSpotUserId,patientId,WeldaNex.Patients.GetPat(patNum));
 				// The single sign on query string may begin with '&'; when the base URL has no
 				// '?', that first '&' is swapped for '?' so the result is a valid query, e.g.
 				// "&a=1" becomes "?a=1".
