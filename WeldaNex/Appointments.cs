@@ -111,5 +111,70 @@ namespace WeldaNex {
 				+" AND AptDateTime<"+SOut.DateT(dateTimeEnd)+" AND AptDateTime>="+SOut.Date(dateTimeStart.Date));
 			return !listAppts.Any(x => x.AptDateTime<dateTimeEnd && x.AptDateTime.AddMinutes(x.Pattern.Length*5)>dateTimeStart);
 		}
+
+		///<summary>Inserts the appointment when it has no AptNum, else writes what changed; logs either under logSource.</summary>
+		public static void UpsertApptFromWeb(Appointment appointment,bool suppressHistory,LogSources logSource) {
+			if(appointment.AptNum==0) {
+				Insert(appointment);
+				SecurityLogs.MakeLogEntry(Permissions.AppointmentCreate,appointment.PatNum,appointment.AptDateTime.ToString()+", "+appointment.ProcDescript,appointment.AptNum,logSource);
+				return;
+			}
+			Appointment appointmentOld=GetOneApt(appointment.AptNum);
+			Update(appointment,appointmentOld,suppressHistory);
+			SecurityLogs.MakeLogEntry(Permissions.AppointmentEdit,appointment.PatNum,appointment.AptDateTime.ToString()+", "+appointment.ProcDescript,appointment.AptNum,logSource);
+		}
+
+		///<summary>Moves the appointment to the time in the operatory and writes it; throws when another appointment there overlaps it.</summary>
+		public static void TryMoveApptWebHelper(Appointment appointment,DateTime dateTimeNew,long opNumNew,LogSources logSource) {
+			if(!IsSlotAvailable(dateTimeNew,dateTimeNew.AddMinutes(appointment.Pattern.Length*5),opNumNew,appointment)) {
+				throw new Exception("The appointment overlaps another appointment in the operatory.");
+			}
+			Appointment appointmentOld=appointment.Copy();
+			appointment.AptDateTime=dateTimeNew;
+			appointment.Op=opNumNew;
+			Update(appointment,appointmentOld,false);
+			SecurityLogs.MakeLogEntry(Permissions.AppointmentEdit,appointment.PatNum,"Moved from "+appointmentOld.AptDateTime.ToString()+" to "+dateTimeNew.ToString(),appointment.AptNum,logSource);
+		}
+
+		///<summary>True when the scheduled appointment may not stay where it is: another overlaps it in its operatory, or with doCheckProviders
+		///one of its dentist or hygienist's in any operatory (then isProvView). hasNoAppt is true when nothing overlaps it. A planned one is never checked.</summary>
+		public static bool TryAdjustAppointmentInCurrentOp(Appointment appointment,bool isPlanned,bool doCheckProviders,out bool hasNoAppt,out bool isProvView) {
+			hasNoAppt=true;
+			isProvView=false;
+			if(isPlanned) {
+				return false;
+			}
+			DateTime dateTimeEnd=appointment.AptDateTime.AddMinutes(appointment.Pattern.Length*5);
+			List<Appointment> listOverlaps=GetForPeriod(appointment.AptDateTime.Date,appointment.AptDateTime.Date)
+				.FindAll(x => x.AptNum!=appointment.AptNum && x.AptDateTime<dateTimeEnd && x.AptDateTime.AddMinutes(x.Pattern.Length*5)>appointment.AptDateTime);
+			hasNoAppt=listOverlaps.Count==0;
+			if(listOverlaps.Any(x => x.Op==appointment.Op)) {
+				return true;
+			}
+			List<long> listProvNums=new List<long> { appointment.ProvNum,appointment.ProvHyg }.FindAll(x => x!=0);
+			if(doCheckProviders && listOverlaps.Any(x => listProvNums.Contains(x.ProvNum) || listProvNums.Contains(x.ProvHyg))) {
+				isProvView=true;
+				return true;
+			}
+			return false;
+		}
+
+		///<summary>False when the preference does not enforce specialties, or the clinic has none, or the patient has one of the clinic's (deflink rows).
+		///Else throws an ODException whose ErrorCode is the preference's ApptSchedEnforceSpecialty.</summary>
+		public static bool HasSpecialtyConflict(long patNum,long clinicNum) {
+			ApptSchedEnforceSpecialty enforce=(ApptSchedEnforceSpecialty)PrefC.GetInt(PrefName.ApptSchedEnforceSpecialty);
+			if(enforce==ApptSchedEnforceSpecialty.DontEnforce) {
+				return false;
+			}
+			List<long> listClinicSpecialties=DataCore.GetTable("SELECT DefNum FROM deflink WHERE LinkType="+SOut.Int((int)DefLinkType.Clinic)+" AND FKey="+SOut.Long(clinicNum)).Rows.OfType<System.Data.DataRow>().Select(x => SIn.Long(x["DefNum"].ToString())).ToList();
+			if(listClinicSpecialties.Count==0) {
+				return false;
+			}
+			List<long> listPatSpecialties=DataCore.GetTable("SELECT DefNum FROM deflink WHERE LinkType="+SOut.Int((int)DefLinkType.Patient)+" AND FKey="+SOut.Long(patNum)).Rows.OfType<System.Data.DataRow>().Select(x => SIn.Long(x["DefNum"].ToString())).ToList();
+			if(listPatSpecialties.Any(x => listClinicSpecialties.Contains(x))) {
+				return false;
+			}
+			throw new CodeBase.ODException("The patient's specialty is not one of the clinic's specialties.",(int)enforce);
+		}
 	}
 }

@@ -82,6 +82,8 @@ namespace WeldaNex {
 		///<summary>Procedures dated this many days or more before today cannot be made or changed; 0 for none.</summary>
 		SecurityLockDays,
 		///<summary>1 in the maker's own (HQ) database, where the eConnector also mails the error alerts.</summary>
-		IsODHQ
+		IsODHQ,
+		///<summary>An ApptSchedEnforceSpecialty: what happens when a patient's specialty is not one of the appointment's clinic's.</summary>
+		ApptSchedEnforceSpecialty
 	}
 }

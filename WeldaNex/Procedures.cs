@@ -114,5 +114,11 @@ namespace WeldaNex {
 				feeLeft=Math.Max(0,feeLeft-estimate);
 			}
 		}
+
+		///<summary>The procedures attached to the appointment: by PlannedAptNum when it is planned, else by AptNum.</summary>
+		public static List<Procedure> GetProcsForApptEdit(Appointment appointment) {
+			string column=appointment.AptStatus==ApptStatus.Planned ? "PlannedAptNum" : "AptNum";
+			return RowCrud.SelectMany<Procedure>(column+"="+SOut.Long(appointment.AptNum));
+		}
 	}
 }

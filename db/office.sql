@@ -1257,3 +1257,9 @@ CREATE TABLE IF NOT EXISTS userodpref (
 	FkeyType tinyint NOT NULL DEFAULT 0,
 	ValueString text NOT NULL DEFAULT ''
 );
+CREATE TABLE IF NOT EXISTS deflink (
+	DefLinkNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	DefNum bigint NOT NULL DEFAULT 0,
+	FKey bigint NOT NULL DEFAULT 0,
+	LinkType tinyint NOT NULL DEFAULT 0
+);

@@ -61,7 +61,7 @@ namespace CalmeFen {
 				listAppointmentActMW.Add(new CalmeFen.TableTypes.AppointmentActMW {
 					AppointmentCur=appointment,
 					PatientCur=listPatients.Find(x=>x.PatNum==appointment.PatNum),
-					ListProcedures=Procedures.GetProcsForApptEdit(appointment),
+					ListProcedures=WeldaNex.Procedures.GetProcsForApptEdit(appointment),
 					LabCur=laboratory
 				});
 			}
