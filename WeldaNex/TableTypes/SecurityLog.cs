@@ -42,6 +42,8 @@ namespace WeldaNex {
 		FHIR,
 		PatientPortal,
 		QuareVia,
-		MobileWeb
+		MobileWeb,
+		WebSched,
+		WebSchedNewPatAppt
 	}
 }
