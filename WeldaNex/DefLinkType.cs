@@ -4,6 +4,10 @@ namespace WeldaNex {
 		///<summary>FKey is appointmenttype.AppointmentTypeNum.</summary>
 		AppointmentType,
 		///<summary>FKey is operatory.OperatoryNum.</summary>
-		Operatory
+		Operatory,
+		///<summary>FKey is clinic.ClinicNum; DefNum a specialty the clinic serves.</summary>
+		Clinic,
+		///<summary>FKey is patient.PatNum; DefNum the patient's specialty.</summary>
+		Patient
 	}
 }

@@ -115,6 +115,12 @@ namespace WeldaNex {
 			}
 		}
 
+		///<summary>The procedures attached to the appointment: by PlannedAptNum when it is planned, else by AptNum.</summary>
+		public static List<Procedure> GetProcsForApptEdit(Appointment appointment) {
+			string column=appointment.AptStatus==ApptStatus.Planned ? "PlannedAptNum" : "AptNum";
+			return RowCrud.SelectMany<Procedure>(column+"="+SOut.Long(appointment.AptNum));
+		}
+
 		///<summary>Inserts a procedure for each code for the patient, dated today, with the status, provider and appointment given; returns them.
 		///procStatusFrom and procStatusTo name the statuses for the log entry of each.</summary>
 		public static List<Procedure> CreateProcsForPat(long patNum,List<long> listCodeNums,string procStatusFrom,string procStatusTo,ProcStat procStatus,

@@ -32,7 +32,8 @@ namespace WeldaNex {
 		PatientCreate,
 		ProcComplCreate,
 		ProcComplEdit,
-		PortalLogOn
+		PortalLogOn,
+		ConnectionCheck
 	}
 
 	///<summary>The program that made a security log entry. Stored as its number.</summary>
@@ -40,6 +41,8 @@ namespace WeldaNex {
 		None,
 		FHIR,
 		PatientPortal,
+		QuareVia,
+		MobileWeb,
 		WebSched,
 		WebSchedNewPatAppt
 	}
