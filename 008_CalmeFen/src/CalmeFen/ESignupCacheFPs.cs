@@ -19,7 +19,7 @@ namespace CalmeFen {
 					throw new Exception("Error, no E-Services account found.");
 				}
 				Patient pat=DataAction.GetT<Patient>(() => {
-					return Patients.GetPat(eAccount.PatNum);
+					return WeldaNex.Patients.GetPat(eAccount.PatNum);
 				},ConnectionNames.customers);
 				if(pat==null) {
 					throw new Exception("Error, no Customer Patient account found.");

@@ -321,7 +321,7 @@ namespace CalmeFen {
 					EServiceSignup signupUpdate=argsServices.SignupsFromDb.First(x => x.EServiceSignupNum==eSignupFP.EServiceSignupNum);
 					//Stop the signup on the customer's next billing cycle day after the stop date.
 					if(signupUpdate.DateTimeStop.Year < 1880 || signupUpdate.DateTimeStop.Date > dateStop.Date) {
-						Patient custPat=DataAction.GetT(()=>Patients.GetPat(argsServices.EAccount.PatNum),ConnectionNames.CustomerOdWeb);
+						Patient custPat=DataAction.GetT(()=>WeldaNex.Patients.GetPat(argsServices.EAccount.PatNum),ConnectionNames.CustomerOdWeb);
 						int daysInMonth=DateTime.DaysInMonth(dateStop.Date.Year,dateStop.Date.Month);
 						// Clamp the billing cycle day to the month length so the date always
 						// exists. Example: cycle day 31 with a stop date in February 2023 gives

@@ -15,7 +15,7 @@ namespace CalmeFen {
 		}
 
 		public static List<ResellerCustomerRP> GetCustomersForReseller(Credentials credentials,long resellerPatNum) {
-			Patient patientReseller=DataAction.GetT(() => Patients.GetPat(resellerPatNum),ConnectionNames.eServices);
+			Patient patientReseller=DataAction.GetT(() => WeldaNex.Patients.GetPat(resellerPatNum),ConnectionNames.eServices);
 			List<ResellerCustomerRP> ret=DataAction.GetT(() => GetCustomersForReseller(patientReseller.PatNum),ConnectionNames.eServices);
 			List<EServiceAccount> eAccounts=DataAction.GetT(() => EServiceAccounts.GetByGuarantorOrSuperFamily(patientReseller.Guarantor,patientReseller.SuperFamily),ConnectionNames.OpenDentRoot);
 			List<EServiceClinic> eClinics=DataAction.GetT(() => EServiceClinics.GetByGuarantorOrSuperFamily(patientReseller.Guarantor,patientReseller.SuperFamily),ConnectionNames.OpenDentRoot);
@@ -24,7 +24,7 @@ namespace CalmeFen {
 		}
 
 		public static ResellerCustomerRP GetCustomerForReseller(Credentials credentials,long resellerPatNum,long registrationKeyNum) {
-			Patient patientReseller=DataAction.GetT(() => Patients.GetPat(resellerPatNum),ConnectionNames.eServices);
+			Patient patientReseller=DataAction.GetT(() => WeldaNex.Patients.GetPat(resellerPatNum),ConnectionNames.eServices);
 			List<ResellerCustomerRP> ret=DataAction.GetT(() => GetCustomersForReseller(resellerPatNum,registrationKeyNum),ConnectionNames.eServices);
 			List<EServiceAccount> eAccount=DataAction.GetT(() => new List<EServiceAccount>() { EServiceAccounts.GetByRegKeyNum(registrationKeyNum) },ConnectionNames.OpenDentRoot);
 			List<EServiceClinic> eClinics=DataAction.GetT(() => EServiceClinics.GetByRegKeyNum(registrationKeyNum),ConnectionNames.OpenDentRoot);
@@ -97,7 +97,7 @@ namespace CalmeFen {
 
 		public static void AddNewCustomerForReseller(Credentials credentials,long resellerNum,long resellerPatNum,string lastName,string firstName,string regKey) {
 			ValidateRegKey(0,regKey);
-			Patient patientReseller=Patients.GetPat(resellerPatNum);
+			Patient patientReseller=WeldaNex.Patients.GetPat(resellerPatNum);
 			Patient etlPatient=new Patient();
 			etlPatient.LName=lastName;
 			etlPatient.FName=firstName;
@@ -109,11 +109,11 @@ namespace CalmeFen {
 			if(etlPatient.SuperFamily==611) {
 				etlPatient.BillingCycleDay=1;
 			}
-			etlPatient.PatNum=Patients.Insert(etlPatient,false);
+			etlPatient.PatNum=WeldaNex.Patients.Insert(etlPatient,false);
 			if(etlPatient.SuperFamily>0) {//set guarantor to self to be a superhead in its own family
 				Patient etlPatientOld=etlPatient.Copy();
 				etlPatient.Guarantor=etlPatient.PatNum;
-				Patients.Update(etlPatient,etlPatientOld);
+				WeldaNex.Patients.Update(etlPatient,etlPatientOld);
 			}
 			RegistrationKeyCrud.Insert(new RegistrationKey() {PatNum=etlPatient.PatNum,RegKey=regKey.ToUpper(),DateStarted=DateTime.Today,Note="Reseller Customer",IsResellerCustomer=true });
 		}
