@@ -12,6 +12,12 @@ namespace WeldaNex {
 				+SOut.Int((int)EmailSentOrReceived.WebMailSent)+")").OrderBy(x => x.MsgDateTime).ToList();
 		}
 
+		///<summary>Puts the clinic's postal address (the practice's for clinic 0) in place of [PostalAddress].</summary>
+		public static string FindAndReplacePostalAddressTag(string text,long clinicNum) {
+			Clinic clinic=(clinicNum==0 ? null : Clinics.GetClinic(clinicNum))??Clinics.GetPracticeAsClinicZero();
+			return (text??"").Replace("[PostalAddress]",Patients.GetAddressFull(clinic.Address,clinic.Address2,clinic.City,clinic.State,clinic.Zip));
+		}
+
 		///<summary>Inserts the message and its attachments; returns its new key.</summary>
 		public static long Insert(EmailMessage emailMessage) {
 			RowCrud.Insert(emailMessage);

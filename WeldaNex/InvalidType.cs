@@ -8,5 +8,7 @@ namespace WeldaNex {
 		Programs,
 		ClinicErxs,
 		Providers,
+		///<summary>Schedules (openings) changed.</summary>
+		Schedules,
 	}
 }

@@ -30,6 +30,19 @@ namespace WeldaNex {
 		}
 
 		///<summary>The patients, limited as GetLim; a number with no row gets an empty patient of that number when doIncludeMissingPats.</summary>
+		///<summary>How each patient can be reached by the clinic's automated messages: by text when the patient has a wireless phone and has not
+		///refused texts, by email when the patient has an address.</summary>
+		public static List<PatComm> GetPatComms(List<long> listPatNums,Clinic clinic) {
+			return RowCrud.SelectMany<Patient>(listPatNums).Select(x => new PatComm {
+				PatNum=x.PatNum,
+				FName=x.FName,
+				Email=x.Email,
+				SmsPhone=x.WirelessPhone,
+				IsSmsAnOption=!string.IsNullOrWhiteSpace(x.WirelessPhone) && x.TxtMsgOk!=YN.No,
+				IsEmailAnOption=!string.IsNullOrWhiteSpace(x.Email)
+			}).ToList();
+		}
+
 		public static List<Patient> GetLimForPats(List<long> listPatNums,bool doIncludeMissingPats=true) {
 			List<Patient> retVal=new List<Patient>();
 			if(listPatNums.Count>0) {

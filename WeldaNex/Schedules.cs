@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using DataConnectionBase;
 using WeldaNex.Crud;
 
@@ -7,7 +8,12 @@ namespace WeldaNex {
 	///<summary>Reads rows of the schedule table.</summary>
 	public class Schedules {
 		public static List<Schedule> GetByScheduleNum(List<long> listScheduleNums) {
-			return RowCrud.SelectMany<Schedule>(listScheduleNums);
+			List<Schedule> listSchedules=RowCrud.SelectMany<Schedule>(listScheduleNums);
+			foreach(Schedule schedule in listSchedules) {
+				schedule.Ops=RowCrud.SelectMany<Operatory>("Abbrev="+DbHelper.ParamChar+"abbrev",new OdSqlParameter("abbrev",OdDbType.Text,schedule.Note??""))
+					.Select(x => x.OperatoryNum).ToList();
+			}
+			return listSchedules;
 		}
 
 		///<summary>Every schedule of the day, in order of start.</summary>

@@ -16,6 +16,11 @@ namespace WeldaNex {
 			RowCrud.Insert(smsToMobile);
 			return smsToMobile;
 		}
+		///<summary>Records a text already sent (by HQ) in smstomobile; returns its new key.</summary>
+		public static long Insert(SmsToMobile smsToMobile) {
+			return RowCrud.Insert(smsToMobile);
+		}
+
 		///<summary>The phone in the digits a gateway takes: digits only, with the country code 1 put in front of a ten-digit number of the US/Canada plan.</summary>
 		public static string ConvertPhoneToInternational(string phoneRaw,string countryCodeLocal,string countryCodePhone) {
 			string digits=new string((phoneRaw??"").Where(char.IsDigit).ToArray());

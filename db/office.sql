@@ -1240,3 +1240,27 @@ CREATE TABLE IF NOT EXISTS erroralertsubscription (
 	ErrorAlertSubscriberNum bigint NOT NULL,
 	BroadcasterErrorCode int NOT NULL
 );
+
+CREATE TABLE IF NOT EXISTS asapcomm (
+	AsapCommNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FKey bigint NOT NULL DEFAULT 0,
+	FKeyType tinyint NOT NULL DEFAULT 0,
+	ScheduleNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	ShortGUID varchar(255) NOT NULL DEFAULT '',
+	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeExpire datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeSmsScheduled datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	SmsSendStatus tinyint NOT NULL DEFAULT 0,
+	EmailSendStatus tinyint NOT NULL DEFAULT 0,
+	DateTimeSmsSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeEmailSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	EmailMessageNum bigint NOT NULL DEFAULT 0,
+	ResponseStatus tinyint NOT NULL DEFAULT 0,
+	GuidMessageToMobile varchar(255) NOT NULL DEFAULT '',
+	TemplateText text NOT NULL DEFAULT '',
+	TemplateEmail text NOT NULL DEFAULT '',
+	TemplateEmailSubj varchar(255) NOT NULL DEFAULT '',
+	Note text NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;

@@ -2,6 +2,8 @@
 // No call leaves this machine: each one is recorded in Sent. HQ's answer to which clinics are allowed an eService (a paid
 // subscription) is none. Compiled into WeldaNex/WeldaNex.csproj.
 using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace WeldaNex {
 	public partial class WebServiceMainHQProxy {
@@ -66,6 +68,27 @@ namespace WeldaNex {
 		public static EServiceSetup.SignupOut GetEServiceSetupFull(SignupPortalPermission permission,bool refreshCache) {
 			Record("GetEServiceSetupFull "+permission+" "+refreshCache);
 			return new EServiceSetup.SignupOut { EServices=new List<EServiceSetup.SignupOut.SignupOutEService>() };
+		}
+
+		///<summary>Whether HQ's web service answers. No HQ web service runs here, so it does not.</summary>
+		public static bool CanReachWebService() {
+			Record("CanReachWebService");
+			return false;
+		}
+
+		///<summary>HQ texts the Web Sched ASAP messages of the payload and answers the list as listAsapCommsToSendResult. No gateway is reached
+		///from here: each entry comes back unsent (DoSendText false) with a Note saying so.</summary>
+		public string WebSchedAsapSend(string payload) {
+			Record("WebSchedAsapSend "+payload);
+			XElement list=XElement.Parse(payload).Descendants("listAsapCommsToSend").FirstOrDefault()??new XElement("listAsapCommsToSend");
+			XElement result=new XElement("listAsapCommsToSendResult",list.Nodes());
+			foreach(XElement asapCommLite in result.Elements().Elements()) {
+				if(asapCommLite.Element("DoSendText")?.Value=="true") {
+					asapCommLite.SetElementValue("DoSendText","false");
+					asapCommLite.SetElementValue("Note","Text not sent: the HQ web service could not be reached.");
+				}
+			}
+			return result.ToString();
 		}
 
 		private static void Record(string call) {

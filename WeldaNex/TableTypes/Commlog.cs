@@ -37,6 +37,7 @@ namespace WeldaNex {
 	///<summary>The commlog types the program writes by itself; a commlog type definition with the name in its ItemValue is the one used.</summary>
 	public enum CommItemTypeAuto {
 		MISC,
-		WEB
+		WEB,
+		APPT
 	}
 }

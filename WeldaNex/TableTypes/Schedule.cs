@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace WeldaNex {
 	///<summary>A row of the schedule table.</summary>
@@ -15,6 +16,9 @@ namespace WeldaNex {
 		public long BlockoutType;
 		public string Note;
 		public long ClinicNum;
+		///<summary>The operatories of the schedule: those whose Abbrev is its Note. Not stored; filled by Schedules.GetByScheduleNum.</summary>
+		[CrudColumn(IsNotDbColumn=true)]
+		public List<long> Ops=new List<long>();
 	}
 
 	///<summary>What a schedule row is. Stored as its number; the callers name only Blockout.</summary>

@@ -40,13 +40,13 @@ namespace CalmeFen {
 			foreach(var group in groupsByClinicNum) {
 				// AsapComms whose ClinicNum has no clinic are handled under the practice, as
 				// clinic zero.
-				Clinic clinic=Clinics.GetClinic(group.Key) ?? Clinics.GetPracticeAsClinicZero();
+				Clinic clinic=WeldaNex.Clinics.GetClinic(group.Key) ?? WeldaNex.Clinics.GetPracticeAsClinicZero();
 				if(!_hqValidator.IsClinicAllowed(clinic.ClinicNum)) {
 					_log.WriteLine("Currently blocked for ClinicNum: "+clinic.ClinicNum,LogLevel.Info,LOG_FILE_BEGINS);
 					continue;
 				}
 				//PatComm for the given clinic, or the practice (even if we are using clinics)
-				Dictionary<long,PatComm> dictPatCommsForClinic=Patients.GetPatComms(group.Select(x => x.PatNum).Distinct().ToList(),clinic).ToDictionary(x => x.PatNum);
+				Dictionary<long,PatComm> dictPatCommsForClinic=WeldaNex.Patients.GetPatComms(group.Select(x => x.PatNum).Distinct().ToList(),clinic).ToDictionary(x => x.PatNum);
 				GenerateAndSendMessages(group.ToList(),dictPatCommsForClinic,clinic);
 			}
 		}
@@ -70,7 +70,7 @@ namespace CalmeFen {
 					.ToList();
 				string payload=PayloadHelper.CreatePayload(PayloadHelper.CreatePayloadContent(listAsapCommsToSend,"listAsapCommsToSend"),eServiceCode.WebSchedASAPReal);
 				_log.WriteLine("Payload created for sending",LogLevel.Info,LOG_FILE_BEGINS);
-				List<AsapCommLite> listAsapCommsToSendResult=WebServiceSerializer.WebSerializer.DeserializeTag<List<AsapCommLite>>(
+				List<AsapCommLite> listAsapCommsToSendResult=WeldaNex.WebServiceSerializer.WebSerializer.DeserializeTag<List<AsapCommLite>>(
 					WebServiceMainHQProxy.GetWebServiceMainHQInstance("Payload received from WebSchedAsap")
 					.WebSchedAsapSend(payload),"listAsapCommsToSendResult");
 				// A count mismatch means results cannot be trusted per item. Throwing here sends
@@ -139,7 +139,7 @@ namespace CalmeFen {
 		private List<AsapCommPlus> GetAsapCommPluses(List<AsapComm> listAsapComms,Dictionary<long,PatComm> dictPatCommsForClinic,Clinic clinic) {
 			List<Schedule> listSchedulesForClinic=Schedules.GetByScheduleNum(listAsapComms.Select(x => x.ScheduleNum).Distinct().ToList());
 			// Every FKeyType other than Recall is looked up as an appointment.
-			List<Appointment> listApptsForClinic=Appointments.GetMultApts(listAsapComms.Where(x => x.FKeyType!=AsapCommFKeyType.Recall).Select(x => x.FKey).Distinct().ToList());
+			List<Appointment> listApptsForClinic=WeldaNex.Appointments.GetMultApts(listAsapComms.Where(x => x.FKeyType!=AsapCommFKeyType.Recall).Select(x => x.FKey).Distinct().ToList());
 			List<Recall> listRecallsForClinic=Recalls.GetMultRecalls(listAsapComms.Where(x => x.FKeyType==AsapCommFKeyType.Recall).Select(x => x.FKey).Distinct().ToList());
 			// Loads the patients' recent AsapComms for the no-contact check, including the ones
 			// being processed now.
@@ -312,7 +312,7 @@ namespace CalmeFen {
 					}
 					patEmailAddress=dictPatCommsForClinic[_asapCommNew.PatNum].Email;
 					EmailMessage emailMessage=new EmailMessage() {
-						BodyText=EmailMessages.FindAndReplacePostalAddressTag(
+						BodyText=WeldaNex.EmailMessages.FindAndReplacePostalAddressTag(
 							AsapComms.ReplacesTemplateTags(_asapCommNew.TemplateEmail,_asapCommNew.ClinicNum,SlotStart,dictPatCommsForClinic[_asapCommNew.PatNum].FName,AsapCommLite.AsapUrl),
 							_asapCommNew.ClinicNum),
 						FromAddress=clinicEmail.GetFrom(),
@@ -328,7 +328,7 @@ namespace CalmeFen {
 					EmailManager.Manager.SendEmail(emailMessage,clinicEmail,_asapCommNew.ClinicNum);
 					// Inserted only after SendEmail returns without an exception, so a send that
 					// throws leaves no EmailMessage row.
-					_asapCommNew.EmailMessageNum=EmailMessages.Insert(emailMessage);
+					_asapCommNew.EmailMessageNum=WeldaNex.EmailMessages.Insert(emailMessage);
 					_asapCommNew.EmailSendStatus=AutoCommStatus.SendSuccessful;
 					_asapCommNew.DateTimeEmailSent=_dtNow;
 					// Sending by either channel moves the response to WebSched.
