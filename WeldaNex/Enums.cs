@@ -143,7 +143,8 @@ namespace WeldaNex {
 		Reminder,
 		Confirmation,
 		RecallWebSched,
-		PatientPortalInvite
+		PatientPortalInvite,
+		WebSchedASAP
 	}
 
 	///<summary>Whether a sent text message arrived, and whether it was charged.</summary>

@@ -1262,5 +1262,8 @@ CREATE TABLE IF NOT EXISTS asapcomm (
 	TemplateText text NOT NULL DEFAULT '',
 	TemplateEmail text NOT NULL DEFAULT '',
 	TemplateEmailSubj varchar(255) NOT NULL DEFAULT '',
-	Note text NOT NULL DEFAULT ''
+	Note text NOT NULL DEFAULT '',
+	Description varchar(255) NOT NULL DEFAULT '',
+	DateTimeStart datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeStop datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 ) DEFAULT CHARSET=utf8mb4;

@@ -27,6 +27,11 @@ namespace WeldaNex {
 		public string TemplateEmail;
 		public string TemplateEmailSubj;
 		public string Note;
+		///<summary>The label of the opening offered.</summary>
+		public string Description;
+		///<summary>The opening offered.</summary>
+		public DateTime DateTimeStart;
+		public DateTime DateTimeStop;
 
 		public AsapComm Copy() {
 			return (AsapComm)MemberwiseClone();
