@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CodeBase;
 using DataConnectionBase;
 using WeldaNex.Crud;
 
@@ -56,30 +55,18 @@ namespace WeldaNex {
 				.Replace("[AsapURL]",asapUrl??"");
 		}
 
-		///<summary>Tells whether an appointment or recall fits an opening: nothing else booked in the operatory during it, and an appointment's
-		///length (its Pattern, five minutes a character) fits. Appointments are read once per day checked.</summary>
+		///<summary>Tells whether an appointment or recall fits an opening: nothing else booked in the operatory during it
+		///(Appointments.IsSlotAvailable), and an appointment's length (its Pattern, five minutes a character) fits.</summary>
 		public class ApptAvailabilityChecker {
-			private Dictionary<DateTime,List<Appointment>> _dictApptsByDate=new Dictionary<DateTime,List<Appointment>>();
-
 			public bool IsApptSlotAvailable(Appointment appt,long opNum,DateTime slotStart,DateTime slotEnd) {
 				if(slotStart.AddMinutes((appt.Pattern??"").Length*5)>slotEnd) {
 					return false;
 				}
-				return IsOpFree(opNum,slotStart,slotEnd,appt.AptNum);
+				return Appointments.IsSlotAvailable(slotStart,slotEnd,opNum,appt);
 			}
 
 			public bool IsApptSlotAvailable(Recall recall,long opNum,DateTime slotStart,DateTime slotEnd) {
-				return IsOpFree(opNum,slotStart,slotEnd,0);
-			}
-
-			///<summary>No scheduled appointment but aptNumIgnore in the operatory overlaps the time.</summary>
-			private bool IsOpFree(long opNum,DateTime slotStart,DateTime slotEnd,long aptNumIgnore) {
-				if(!_dictApptsByDate.ContainsKey(slotStart.Date)) {
-					_dictApptsByDate[slotStart.Date]=Appointments.GetForPeriod(slotStart.Date,slotStart.Date);
-				}
-				return !_dictApptsByDate[slotStart.Date].Any(x => x.AptNum!=aptNumIgnore && x.Op==opNum
-					&& x.AptStatus.In(ApptStatus.Scheduled,ApptStatus.Complete)
-					&& x.AptDateTime<slotEnd && x.AptDateTime.AddMinutes((x.Pattern??"").Length*5)>slotStart);
+				return Appointments.IsSlotAvailable(slotStart,slotEnd,opNum,null);
 			}
 		}
 	}
