@@ -144,6 +144,7 @@ namespace WeldaNex {
 		Confirmation,
 		RecallWebSched,
 		PatientPortalInvite,
+		WebSchedNewPatAppt,
 		WebSchedASAP
 	}
 
