@@ -2,7 +2,6 @@ using System.Data;
 using System.Linq;
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using DataConnectionBase;
 using WeldaNex.Crud;
 
@@ -12,8 +11,8 @@ namespace WeldaNex {
 		public static List<Schedule> GetByScheduleNum(List<long> listScheduleNums) {
 			List<Schedule> listSchedules=RowCrud.SelectMany<Schedule>(listScheduleNums);
 			foreach(Schedule schedule in listSchedules) {
-				schedule.Ops=RowCrud.SelectMany<Operatory>("Abbrev="+DbHelper.ParamChar+"abbrev",new OdSqlParameter("abbrev",OdDbType.Text,schedule.Note??""))
-					.Select(x => x.OperatoryNum).ToList();
+				schedule.Ops=DataCore.GetTable("SELECT OperatoryNum FROM scheduleop WHERE ScheduleNum="+SOut.Long(schedule.ScheduleNum)).Select()
+					.Select(x => SIn.Long(x["OperatoryNum"].ToString())).ToList();
 			}
 			return listSchedules;
 		}

@@ -16,7 +16,7 @@ namespace WeldaNex {
 		public long BlockoutType;
 		public string Note;
 		public long ClinicNum;
-		///<summary>The operatories of the schedule: those whose Abbrev is its Note. Not stored; filled by Schedules.GetByScheduleNum.</summary>
+		///<summary>The operatories of the schedule (its scheduleop rows). Not stored; filled by Schedules.GetByScheduleNum.</summary>
 		[CrudColumn(IsNotDbColumn=true)]
 		public List<long> Ops=new List<long>();
 	}
