@@ -144,7 +144,8 @@ namespace WeldaNex {
 		Confirmation,
 		RecallWebSched,
 		PatientPortalInvite,
-		WebSchedNewPatAppt
+		WebSchedNewPatAppt,
+		WebSchedASAP
 	}
 
 	///<summary>Whether a sent text message arrived, and whether it was charged.</summary>

@@ -9,7 +9,12 @@ namespace WeldaNex {
 	///<summary>Reads rows of the schedule table.</summary>
 	public class Schedules {
 		public static List<Schedule> GetByScheduleNum(List<long> listScheduleNums) {
-			return RowCrud.SelectMany<Schedule>(listScheduleNums);
+			List<Schedule> listSchedules=RowCrud.SelectMany<Schedule>(listScheduleNums);
+			foreach(Schedule schedule in listSchedules) {
+				schedule.Ops=DataCore.GetTable("SELECT OperatoryNum FROM scheduleop WHERE ScheduleNum="+SOut.Long(schedule.ScheduleNum)).Select()
+					.Select(x => SIn.Long(x["OperatoryNum"].ToString())).ToList();
+			}
+			return listSchedules;
 		}
 
 		///<summary>Every schedule of the day, in order of start.</summary>

@@ -45,6 +45,7 @@ namespace WeldaNex {
 
 	public enum CommItemTypeAuto {
 		MISC,
-		WEB
+		WEB,
+		APPT
 	}
 }
