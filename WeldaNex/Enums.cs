@@ -143,7 +143,9 @@ namespace WeldaNex {
 		Reminder,
 		Confirmation,
 		RecallWebSched,
-		PatientPortalInvite
+		PatientPortalInvite,
+		WebSchedNewPatAppt,
+		WebSchedASAP
 	}
 
 	///<summary>Whether a sent text message arrived, and whether it was charged.</summary>

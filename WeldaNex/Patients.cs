@@ -30,6 +30,19 @@ namespace WeldaNex {
 		}
 
 		///<summary>The patients, limited as GetLim; a number with no row gets an empty patient of that number when doIncludeMissingPats.</summary>
+		///<summary>How each patient can be reached by the clinic's automated messages: by text when the patient has a wireless phone and has not
+		///refused texts, by email when the patient has an address.</summary>
+		public static List<PatComm> GetPatComms(List<long> listPatNums,Clinic clinic) {
+			return RowCrud.SelectMany<Patient>(listPatNums).Select(x => new PatComm {
+				PatNum=x.PatNum,
+				FName=x.FName,
+				Email=x.Email,
+				SmsPhone=x.WirelessPhone,
+				IsSmsAnOption=!string.IsNullOrWhiteSpace(x.WirelessPhone) && x.TxtMsgOk!=YN.No,
+				IsEmailAnOption=!string.IsNullOrWhiteSpace(x.Email)
+			}).ToList();
+		}
+
 		public static List<Patient> GetLimForPats(List<long> listPatNums,bool doIncludeMissingPats=true) {
 			List<Patient> retVal=new List<Patient>();
 			if(listPatNums.Count>0) {
@@ -132,6 +145,30 @@ namespace WeldaNex {
 				+" AND PatStatus!="+SOut.Int((int)PatientStatus.Deleted),
 				new OdSqlParameter("lName",OdDbType.Text,lName),new OdSqlParameter("fName",OdDbType.Text,fName))
 				.Select(x => x.PatNum).ToList();
+		}
+
+		///<summary>Inserts a new patient, its own guarantor, with the name, birthdate, contact details, primary provider and clinic given, and logs the
+		///creation under the source with the note (e.g. "Patient" or "Guarantor") in front.</summary>
+		public static Patient CreateNewPatient(string lName,string fName,DateTime birthDate,long priProv,long clinicNum,string note,LogSources logSource,
+			string email="",string hmPhone="",string wirelessPhone="")
+		{
+			Patient patient=new Patient {
+				LName=lName,
+				FName=fName,
+				Birthdate=birthDate,
+				PriProv=priProv,
+				ClinicNum=clinicNum,
+				PatStatus=PatientStatus.Patient,
+				Email=email,
+				HmPhone=hmPhone,
+				WirelessPhone=wirelessPhone
+			};
+			Insert(patient,false);
+			Patient patientOld=patient.Copy();
+			patient.Guarantor=patient.PatNum;
+			Update(patient,patientOld);
+			SecurityLogs.MakeLogEntry(Permissions.PatientCreate,patient.PatNum,note+" created: "+patient.LName+", "+patient.FName,logSource);
+			return patient;
 		}
 	}
 }

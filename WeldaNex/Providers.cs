@@ -21,6 +21,11 @@ namespace WeldaNex {
 			return RowCrud.SelectOne<Provider>(provNum);
 		}
 
+		///<summary>The providers, hidden ones too, with the NPI or the Medicaid ID; an empty one matches nothing.</summary>
+		public static List<Provider> GetProvsByNpiOrMedicaidId(string npi,string medicaidId) {
+			return GetWhere(x => (npi!="" && x.NationalProvID==npi) || (medicaidId!="" && x.MedicaidID==medicaidId));
+		}
+
 		public static List<Provider> GetWhere(Func<Provider,bool> match,bool isShort=false) {
 			return GetDeepCopy(isShort).Where(match).ToList();
 		}
@@ -43,6 +48,13 @@ namespace WeldaNex {
 		public static string GetFormalName(long provNum) {
 			Provider provider=GetProv(provNum);
 			return provider==null ? "" : (provider.FName+" "+provider.LName).Trim();
+		}
+
+		///<summary>The clinic's default provider, else the practice default provider, else the first shown provider; null if there are none.</summary>
+		public static Provider GetDefaultProvider(long clinicNum=0) {
+			Clinic clinic=(clinicNum>0 ? Clinics.GetClinic(clinicNum) : null);
+			Provider provider=GetProv(clinic?.DefaultProv??0)??GetProv(PrefC.GetLong(PrefName.PracticeDefaultProv));
+			return provider??GetDeepCopy(true).FirstOrDefault();
 		}
 	}
 }

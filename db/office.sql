@@ -117,7 +117,8 @@ CREATE TABLE IF NOT EXISTS appointment (
 	DateTStamp timestamp NOT NULL DEFAULT CURRENT_TIMESTAMP ON UPDATE CURRENT_TIMESTAMP,
 	DateTimeArrived datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateTimeDismissed datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
-	DateTimeAskedToArrive datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+	DateTimeAskedToArrive datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	RecallNum bigint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS appointmenttype (
@@ -160,6 +161,7 @@ CREATE TABLE IF NOT EXISTS clinic (
 	Region bigint NOT NULL DEFAULT 0,
 	ItemOrder int NOT NULL DEFAULT 0,
 	Abbr varchar(255) NOT NULL DEFAULT '',
+	WebScope varchar(255) NOT NULL DEFAULT '',
 	MedLabAccountNum varchar(255) NOT NULL DEFAULT '',
 	ExternalID bigint NOT NULL DEFAULT 0,
 	SchedNote text NOT NULL DEFAULT '',
@@ -590,7 +592,17 @@ CREATE TABLE IF NOT EXISTS recall (
 	PatNum bigint NOT NULL DEFAULT 0,
 	DateDue datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateScheduled datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
-	IsDisabled tinyint NOT NULL DEFAULT 0
+	IsDisabled tinyint NOT NULL DEFAULT 0,
+	RescheduleOverPatNum bigint NOT NULL DEFAULT 0,
+	RescheduleDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	RecallDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DueDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Dateduedate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateDueCalc datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	IsWebSchedNew tinyint NOT NULL DEFAULT 0,
+	RecallTriggerNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	Note text NOT NULL DEFAULT ''
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS reseller (
@@ -875,7 +887,8 @@ CREATE TABLE IF NOT EXISTS webschedrecall (
 	PatNum bigint NOT NULL DEFAULT 0,
 	MsgTextToMobile text NOT NULL DEFAULT '',
 	EmailText text NOT NULL DEFAULT '',
-	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ApptNum bigint NOT NULL DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS clinicpref (
 	ClinicPrefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -911,7 +924,11 @@ CREATE TABLE IF NOT EXISTS pharmclinic (
 CREATE TABLE IF NOT EXISTS userod (
 	UserNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	UserName varchar(255) NOT NULL DEFAULT '',
-	ProvNum bigint NOT NULL DEFAULT 0
+	ProvNum bigint NOT NULL DEFAULT 0,
+	Password varchar(255) NOT NULL DEFAULT '',
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	IsHidden tinyint NOT NULL DEFAULT 0,
+	ClinicIsRestricted tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 CREATE TABLE IF NOT EXISTS alertitem (
 	AlertItemNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
@@ -1240,3 +1257,76 @@ CREATE TABLE IF NOT EXISTS erroralertsubscription (
 	ErrorAlertSubscriberNum bigint NOT NULL,
 	BroadcasterErrorCode int NOT NULL
 );
+CREATE TABLE IF NOT EXISTS webhostsynch (
+	WebHostSynchNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FKey bigint NOT NULL DEFAULT 0,
+	FKeyType tinyint NOT NULL DEFAULT 0,
+	IsAssociated tinyint NOT NULL DEFAULT 0
+);
+CREATE TABLE IF NOT EXISTS userodpref (
+	UserOdPrefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	UserNum bigint NOT NULL DEFAULT 0,
+	Fkey bigint NOT NULL DEFAULT 0,
+	FkeyType tinyint NOT NULL DEFAULT 0,
+	ValueString text NOT NULL DEFAULT ''
+);
+CREATE TABLE IF NOT EXISTS deflink (
+	DefLinkNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	DefNum bigint NOT NULL DEFAULT 0,
+	FKey bigint NOT NULL DEFAULT 0,
+	LinkType tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS commlog (
+	CommlogNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PatNum bigint NOT NULL DEFAULT 0,
+	CommDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	CommType bigint NOT NULL DEFAULT 0,
+	Note text NOT NULL DEFAULT '',
+	Mode_ tinyint NOT NULL DEFAULT 0,
+	SentOrReceived tinyint NOT NULL DEFAULT 0,
+	UserNum bigint NOT NULL DEFAULT 0,
+	DateTimeEnd datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	CommSource tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS recalltrigger (
+	RecallTriggerNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	RecallTypeNum bigint NOT NULL DEFAULT 0,
+	ItemOrder int NOT NULL DEFAULT 0,
+	DoNotScheduleBefore int NOT NULL DEFAULT 0,
+	DefaultInterval int NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS asapcomm (
+	AsapCommNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FKey bigint NOT NULL DEFAULT 0,
+	FKeyType tinyint NOT NULL DEFAULT 0,
+	ScheduleNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	ShortGUID varchar(255) NOT NULL DEFAULT '',
+	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeExpire datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeSmsScheduled datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	SmsSendStatus tinyint NOT NULL DEFAULT 0,
+	EmailSendStatus tinyint NOT NULL DEFAULT 0,
+	DateTimeSmsSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeEmailSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	EmailMessageNum bigint NOT NULL DEFAULT 0,
+	ResponseStatus tinyint NOT NULL DEFAULT 0,
+	GuidMessageToMobile varchar(255) NOT NULL DEFAULT '',
+	TemplateText text NOT NULL DEFAULT '',
+	TemplateEmail text NOT NULL DEFAULT '',
+	TemplateEmailSubj varchar(255) NOT NULL DEFAULT '',
+	Note text NOT NULL DEFAULT '',
+	Description varchar(255) NOT NULL DEFAULT '',
+	DateTimeStart datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeStop datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS scheduleop (
+	ScheduleOpNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ScheduleNum bigint NOT NULL DEFAULT 0,
+	OperatoryNum bigint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
