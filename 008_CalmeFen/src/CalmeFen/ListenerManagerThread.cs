@@ -402,7 +402,7 @@ namespace CalmeFen {
 			this._threadAdd(this._mainLoop_checkPayConnectMonitor,_payConnectThreadName,TimeSpan.FromMilliseconds(1));
 			this._threadAdd(this._mainLoop_runConfirmations,"RunConfirmations",TimeSpan.FromMinutes(10));
 			//run registered subscriptions
-			DateTime lastFhirSubscriptionCheck=DataConnectionBase.SIn.DateT(ProgramProperties.GetPropVal(Programs.GetCur(ProgramName.EHR).ProgramNum,"LastFhirSubscriptionCheck"));
+			DateTime lastFhirSubscriptionCheck=DataConnectionBase.SIn.DateT(WeldaNex.ProgramProperties.GetPropVal(Programs.GetCur(ProgramName.EHR).ProgramNum,"LastFhirSubscriptionCheck"));
 			this._threadAdd(this._runFhirSubscriptions,"FhirSubscriptions",TimeSpan.FromMinutes(1),lastFhirSubscriptionCheck);
 			this._threadAdd(this._mainLoop_B4688,"B4688_SendWebSchedsAsap",TimeSpan.FromSeconds(PrefC.GetInt(PrefName.ConfirmationEmailCheckFrequencySeconds)));
 			this._threadAdd(this._mainLoop_B5289,"B5289_SignalProcessing",TimeSpan.FromMinutes(10));
@@ -712,7 +712,7 @@ namespace CalmeFen {
 		#region Methods - FHIR
 		///<summary>Processes FHIR subscriptions at the frequency set in the EHR program properties.</summary>
 		private void _runFhirSubscriptions(WorkerThread w) {
-			double minutes=DataConnectionBase.SIn.Double(ProgramProperties.GetPropVal(Programs.GetCur(ProgramName.EHR).ProgramNum,"FhirSubscriptionFrequency"),false);
+			double minutes=DataConnectionBase.SIn.Double(WeldaNex.ProgramProperties.GetPropVal(Programs.GetCur(ProgramName.EHR).ProgramNum,"FhirSubscriptionFrequency"),false);
 			// The frequency is set again on every run so a change made in the front end takes
 			// effect without a restart. For example, a value of 2.5 gives a run every 150 seconds.
 			w.ThreadRunFrequency=TimeSpan.FromMinutes(minutes);//set in case the frequency was changed in front end
@@ -730,7 +730,7 @@ namespace CalmeFen {
 			// thread was added.
 			BrideZo.DataInterface.Subscriptions.ProcessSubscriptions(w.PreviousDateLastRan.AddSeconds(-5),writer);
 			//After processing all subscriptions, update the last time we processed subscriptions
-			ProgramProperties.UpdateProgramPropertyWithValue(ProgramProperties.GetPropByDesc("LastFhirSubscriptionCheck",ProgramProperties.GetForProgram(Programs.GetCur(ProgramName.EHR).ProgramNum)),
+			WeldaNex.ProgramProperties.UpdateProgramPropertyWithValue(WeldaNex.ProgramProperties.GetPropByDesc("LastFhirSubscriptionCheck",WeldaNex.ProgramProperties.GetForProgram(Programs.GetCur(ProgramName.EHR).ProgramNum)),
 				DataConnectionBase.SOut.DateT(DateTime.Now,false));
 		}
 		#endregion Methods - FHIR
