@@ -1,0 +1,142 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using CalmeFen;
+using DataConnectionBase;
+using WeldaNex;
+using Xunit;
+
+namespace Tests {
+	///<summary>ListenerManagerThread's own methods for the worker threads (private, so called by name), against the office database (db/start.sh first).</summary>
+	[Collection("AutoComm")]
+	public class ListenerManagerThreadTests {
+		private readonly ListenerManagerThread _manager=new ListenerManagerThread((o,e) => { });
+
+		private object Call(string method,params object[] args) {
+			return typeof(ListenerManagerThread).GetMethod(method,BindingFlags.Instance|BindingFlags.NonPublic).Invoke(_manager,args);
+		}
+
+		private static T Office<T>(Func<T> func) {
+			return DataAction.GetT(func,ConnectionNames.office);
+		}
+
+		private static void SetPref(PrefName prefName,string value) {
+			Office(() => {
+				DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
+					new OdSqlParameter("name",OdDbType.Text,prefName.ToString()),new OdSqlParameter("value",OdDbType.Text,value));
+				WeldaNex.Prefs.RefreshCache();
+				return true;
+			});
+		}
+
+		[Fact]
+		public void HandleWorkerThreadsAndMonitoring_StartsEachWorkerOnceUnderItsName() {
+			SetPref(PrefName.WebSchedRecallRequestPeriod,"3600");
+			SetPref(PrefName.ConfirmationEmailCheckFrequencySeconds,"3600");
+			SetPref(PrefName.IsODHQ,"1");
+			IList listWorkers=(IList)typeof(ListenerManagerThread).GetField("_workerThreads",BindingFlags.Instance|BindingFlags.NonPublic).GetValue(_manager);
+			try {
+				Office(() => { Call("_handleWorkerThreadsAndMonitoring"); Call("_handleWorkerThreadsAndMonitoring"); return true; });
+				List<string> listNames=listWorkers.Cast<object>().Select(x => ((CodeBase.ODThread)x.GetType().GetField("Thread").GetValue(x)).Name).ToList();
+				Assert.Equal(new[] { "ChangeSignalProcessing","RunReminders","PrepAutomaticWebSchedNotifications","WebSchedRecallReminders","XWebMain","PayConnectMain",
+					"RunConfirmations","FhirSubscriptions","B4688_SendWebSchedsAsap","B5289_SignalProcessing","B11013_ConfirmationRequests","EServiceAlertCheck","SendEmailAlerts" },listNames);
+				object recall=listWorkers[3];
+				Assert.Equal(TimeSpan.FromHours(1),(TimeSpan)recall.GetType().GetField("ThreadRunFrequency").GetValue(recall));
+			}
+			finally {
+				Call("_shutDownWorkerThreads");
+				SetPref(PrefName.IsODHQ,"0");
+				foreach(object worker in listWorkers) {
+					((CodeBase.ODThread)worker.GetType().GetField("Thread").GetValue(worker)).Join(30000);
+				}
+			}
+		}
+
+		///<summary>A worker thread of the manager whose own run is never due, to hand to a worker method.</summary>
+		private static object NewWorkerThread(string name) {
+			Type type=typeof(ListenerManagerThread).GetNestedType("WorkerThread",BindingFlags.NonPublic);
+			return type.GetConstructors()[0].Invoke(new object[] { null,name,TimeSpan.FromDays(1),DateTime.Now });
+		}
+
+		[Fact]
+		public void RunFhirSubscriptions_RunsAtThePropertyFrequencyAndStampsTheCheck() {
+			Program ehr=Office(() => Programs.GetCur(ProgramName.EHR));
+			if(ehr.ProgramNum==0) {
+				ehr.Enabled=true;
+				Office(() => WeldaNex.Crud.RowCrud.Insert(ehr));
+			}
+			ProgramProperty propFrequency=new ProgramProperty { ProgramNum=ehr.ProgramNum,PropertyDesc="FhirSubscriptionFrequency",PropertyValue="0" };
+			ProgramProperty propLastCheck=new ProgramProperty { ProgramNum=ehr.ProgramNum,PropertyDesc="LastFhirSubscriptionCheck",PropertyValue="" };
+			object worker=NewWorkerThread("FhirSubscriptionsTest");
+			worker.GetType().GetField("PreviousDateLastRan").SetValue(worker,DateTime.Now.AddMinutes(-1));//As after a first run.
+			try {
+				Office(() => {
+					DataCore.NonQ("DELETE FROM programproperty WHERE ProgramNum="+ehr.ProgramNum+" AND PropertyDesc IN('FhirSubscriptionFrequency','LastFhirSubscriptionCheck')");
+					WeldaNex.Crud.RowCrud.Insert(propFrequency);
+					WeldaNex.Crud.RowCrud.Insert(propLastCheck);
+					Call("_runFhirSubscriptions",worker);//Off: checks again in ten minutes, stamps nothing.
+					Assert.Equal(TimeSpan.FromMinutes(10),(TimeSpan)worker.GetType().GetField("ThreadRunFrequency").GetValue(worker));
+					Assert.Equal("",WeldaNex.ProgramProperties.GetPropVal(ehr.ProgramNum,"LastFhirSubscriptionCheck"));
+					DataCore.NonQ("UPDATE programproperty SET PropertyValue='2.5' WHERE ProgramPropertyNum="+propFrequency.ProgramPropertyNum);
+					Call("_runFhirSubscriptions",worker);
+					Assert.Equal(TimeSpan.FromSeconds(150),(TimeSpan)worker.GetType().GetField("ThreadRunFrequency").GetValue(worker));
+					Assert.True(SIn.DateT(WeldaNex.ProgramProperties.GetPropVal(ehr.ProgramNum,"LastFhirSubscriptionCheck"))>DateTime.Now.AddMinutes(-1));
+					return true;
+				});
+			}
+			finally {
+				((CodeBase.ODThread)worker.GetType().GetField("Thread").GetValue(worker)).QuitAsync();
+			}
+		}
+
+		[Fact]
+		public void CheckAlertNewClinicsFeatureEnabled_ReplacesTheTriggerWithAnOverview() {
+			Office(() => {
+				AlertItems.RefreshForType(AlertType.ClinicsChanged).ForEach(x => AlertItems.Delete(x.AlertItemNum));
+				AlertItems.Insert(new AlertItem { Type=AlertType.ClinicsChangedInternal,Description="",ItemValue="" });
+				Call("_mainLoop_checkAlertNewClinicsFeatureEnabled",new object[] { null });
+				Assert.Empty(AlertItems.RefreshForType(AlertType.ClinicsChangedInternal));
+				AlertItem alert=Assert.Single(AlertItems.RefreshForType(AlertType.ClinicsChanged));
+				Assert.Contains("eServices setup overview:",alert.Description);
+				Assert.Equal(FormType.FormEServicesSetup,alert.FormToOpen);
+				//No trigger: nothing more.
+				Call("_mainLoop_checkAlertNewClinicsFeatureEnabled",new object[] { null });
+				Assert.Single(AlertItems.RefreshForType(AlertType.ClinicsChanged));
+				return true;
+			});
+		}
+
+		[Fact]
+		public void LookForEmailKill_RestartsTheEmailProcessAfterAnHour() {
+			string pipeName="ListenerManagerThreadTests_"+Guid.NewGuid().ToString("N");
+			Environment.CurrentDirectory=AppDomain.CurrentDomain.BaseDirectory;
+			EmailManager manager=new EmailManager(true,pipeName);
+			EmailManager managerOld=EmailManager.Manager;
+			try {
+				EmailManager.Manager=manager;
+				SetPref(PrefName.AllowRestartListenerProcess,"1");
+				int[] arrPidsBefore=EmailFixture.HandlerPids(pipeName);
+				Assert.Single(arrPidsBefore);
+				Call("_lookForEmailKill");//Started less than an hour ago: left alone.
+				Thread.Sleep(500);
+				Assert.Equal(arrPidsBefore,EmailFixture.HandlerPids(pipeName));
+				typeof(EmailManager).GetField("_timeLastRestart",BindingFlags.Instance|BindingFlags.NonPublic).SetValue(manager,DateTime.Now.AddHours(-2));
+				Call("_lookForEmailKill");
+				//The old process is ended and a new one started (on a pipe of its own).
+				for(int i=0;i<300 && (EmailFixture.HandlerPids(pipeName).Length>0 || manager.TimeLastRestarted<DateTime.Now.AddMinutes(-1));i++) {
+					Thread.Sleep(100);
+				}
+				Assert.Empty(EmailFixture.HandlerPids(pipeName));
+				Assert.True(manager.TimeLastRestarted>DateTime.Now.AddMinutes(-1));
+			}
+			finally {
+				SetPref(PrefName.AllowRestartListenerProcess,"0");
+				manager.KillAndRestartProcess(false);
+				EmailManager.Manager=managerOld;
+			}
+		}
+	}
+}
