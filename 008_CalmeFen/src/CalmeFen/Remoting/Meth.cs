@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using WeldaNex;
 
 namespace CalmeFen.Remoting {
@@ -158,6 +159,20 @@ namespace CalmeFen.Remoting {
 			retVal.ObjectType=SerializeStringEscapes.EscapeForURL(objectType);
 			retVal.TransmissionNum=transmissionNum;
 			return retVal;
+		}
+
+		/// <summary>
+		/// For a Dto method (class XDto, method M): calls M on the server's class Xs. paramNames names the Dto method's parameters
+		/// that are sent, in the order of parameters; their types come from the method. The result is serialized as the attribute
+		/// names, or as "Object" when the Dto method has none.
+		/// </summary>
+		public static DtoGetObject GetObject(Credentials credentials,MethodBase methodBase,long transmissionNum,List<string> paramNames,SerializeMethodAttribute serializeMethod,params object[] parameters){
+			string className=methodBase.DeclaringType.Name;
+			if(className.EndsWith("Dto")) {
+				className=className.Substring(0,className.Length-3)+"s";
+			}
+			List<string> paramTypes=paramNames.Select(x => methodBase.GetParameters().First(y => y.Name==x).ParameterType.Name).ToList();
+			return GetObject(credentials,className+"."+methodBase.Name,transmissionNum,paramTypes,serializeMethod?.ObjectType??"Object",parameters);
 		}
 
 		#region GetVoid
