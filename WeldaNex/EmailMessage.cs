@@ -40,7 +40,8 @@ namespace WeldaNex {
 		Sent,
 		Received,
 		WebMailReceived,
-		WebMailSent
+		WebMailSent,
+		DirectSent
 	}
 
 	///<summary>The lists an email is hidden from; stored as the sum of the flags.</summary>

@@ -5,7 +5,17 @@ using WeldaNex.Crud;
 using WeldaNex.Email;
 
 namespace WeldaNex {
-	public class EmailMessages {
+	public partial class EmailMessages {
+		///<summary>The subject on one line: line breaks become spaces, and the ends are trimmed.</summary>
+		public static string SubjectTidy(string subject) {
+			return (subject??"").Replace("\r\n"," ").Replace("\r"," ").Replace("\n"," ").Trim();
+		}
+
+		///<summary>The body with every line break as \r\n, as email wants it.</summary>
+		public static string BodyTidy(string body) {
+			return (body??"").Replace("\r\n","\n").Replace("\r","\n").Replace("\n","\r\n");
+		}
+
 		///<summary>The patient's WebMail, sent and received, by time.</summary>
 		public static List<EmailMessage> GetWebMailForPat(long patNum) {
 			return RowCrud.SelectMany<EmailMessage>("PatNum="+SOut.Long(patNum)+" AND SentOrReceived IN ("+SOut.Int((int)EmailSentOrReceived.WebMailReceived)+","

@@ -16,6 +16,10 @@ namespace WeldaNex {
 			});
 		}
 
+		public static void MakeLogEntry(Permissions permType,long patNum,string logText,long fKey) {
+			MakeLogEntry(permType,patNum,logText,fKey,LogSources.None,DateTime.MinValue);
+		}
+
 		public static void MakeLogEntry(Permissions permType,long patNum,string logText,LogSources logSource) {
 			MakeLogEntry(permType,patNum,logText,0,logSource,DateTime.MinValue);
 		}

@@ -14,6 +14,7 @@ namespace WeldaNex {
 
 	///<summary>Stored as its number.</summary>
 	public enum EhrMeasureEventType {
-		SecureMessageFromPat
+		SecureMessageFromPat,
+		CCDProvidedToPatient2014
 	}
 }

@@ -33,7 +33,8 @@ namespace WeldaNex {
 		ProcComplCreate,
 		ProcComplEdit,
 		PortalLogOn,
-		ConnectionCheck
+		ConnectionCheck,
+		EhrCcdAudit
 	}
 
 	///<summary>The program that made a security log entry. Stored as its number.</summary>

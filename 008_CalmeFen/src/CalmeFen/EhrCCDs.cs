@@ -31,14 +31,14 @@ namespace CalmeFen {
 			if(!UserWebs.ValidatePatientCredentials(credentials,out userWeb)) {
 				throw new Exception("Invalid credentials.");
 			}
-			Patient patRegarding=Patients.GetPat(patNumRegarding);
+			Patient patRegarding=WeldaNex.Patients.GetPat(patNumRegarding);
 			string fileName=patRegarding.LName+"_"+patRegarding.FName+"_"+patRegarding.PatNum.ToString()+"CCD.xml";
 			DataTable result=aaShared.GetDataTable("1\tString\t"+ConvertWebCore.GetObfuscatedString(XslAsStringEmbedded())+
 				"\t2\tString\t"+ConvertWebCore.GetObfuscatedString("CCD")+
 				"\t3\tString\t"+ConvertWebCore.GetObfuscatedString(EhrCCD.GenerateElectronicCopy(patRegarding))+
 				"\t4\tString\t"+ConvertWebCore.GetObfuscatedString("text/xml")+
 				"\t5\tString\t"+ConvertWebCore.GetObfuscatedString(fileName)+CcdMessageStrings.A023a23b6c1f94ae8a2dd483604b70679(174150726,78928930,1841063329),"GetTable");
-			MakeSecurityLogEntry(Patients.GetPat(userWeb.FKey),patRegarding,CcdSecurityLogReason.Download,"Portal download. Filename: "+fileName);
+			MakeSecurityLogEntry(WeldaNex.Patients.GetPat(userWeb.FKey),patRegarding,CcdSecurityLogReason.Download,"Portal download. Filename: "+fileName);
 			//Since we are giving access to a CCD, we need to log the access in HCQMS
 			EhrMeasureEvents.CreateEventForPat(patNumRegarding,EhrMeasureEventType.CCDProvidedToPatient2014);
 			return result;
@@ -52,8 +52,8 @@ namespace CalmeFen {
 			}
 			string retVal;
 			try {
-				retVal=SerializeStringEscapes.EscapeForXmlCustom(EhrCCD.GenerateElectronicCopy(Patients.GetPat(patNumRegarding)).Replace("<?xml-stylesheet type=\"text/xsl\" href=\"CCD.xsl\"?>",""));
-				MakeSecurityLogEntry(Patients.GetPat(userWeb.FKey),Patients.GetPat(patNumRegarding),CcdSecurityLogReason.View,"");
+				retVal=SerializeStringEscapes.EscapeForXmlCustom(EhrCCD.GenerateElectronicCopy(WeldaNex.Patients.GetPat(patNumRegarding)).Replace("<?xml-stylesheet type=\"text/xsl\" href=\"CCD.xsl\"?>",""));
+				MakeSecurityLogEntry(WeldaNex.Patients.GetPat(userWeb.FKey),WeldaNex.Patients.GetPat(patNumRegarding),CcdSecurityLogReason.View,"");
 				//Since we are giving access to a CCD, we need to log the access in HCQMS
 				EhrMeasureEvents.CreateEventForPat(patNumRegarding,EhrMeasureEventType.CCDProvidedToPatient2014);
 			}
@@ -89,15 +89,15 @@ namespace CalmeFen {
 			if(listRefs==null || listRefs.Count<=0) {
 				throw new Exception("Email not found in address book.  Email was: "+toAddress);
 			}
-			if(!EmailMessages.TryAddTrustDirect(toAddress)) {
+			if(!WeldaNex.EmailMessages.TryAddTrustDirect(toAddress)) {
 				throw new Exception("Unable to add trust for email address. Email was: "+toAddress);
 			}
 			string fullLocalPathXML;
 			string fullLocalPathXSL;
 			string xmlFileName;
 			string xslFileName;
-			Patient patRegarding=Patients.GetPat(patNumRegarding);
-			Patient pat=Patients.GetPat(userWeb.FKey);
+			Patient patRegarding=WeldaNex.Patients.GetPat(patNumRegarding);
+			Patient pat=WeldaNex.Patients.GetPat(userWeb.FKey);
 			SaveCcdTempFilesAndGetLocalPaths(patRegarding,EhrCCD.GenerateSummaryOfCare(patRegarding),out fullLocalPathXML,out fullLocalPathXSL,out xmlFileName,out xslFileName);
 			EmailAddress emailAddress=EmailAddresses.GetByClinic(patRegarding.ClinicNum,doFallbackToDef:false);
 			if(emailAddress==null || emailAddress.EmailAddressNum==0 || emailAddress.EmailUsername==""
@@ -108,8 +108,8 @@ namespace CalmeFen {
 			EmailMessage email=new EmailMessage();
 			email.FromAddress=emailAddress.EmailUsername;
 			email.ToAddress=toAddress;
-			email.Subject=EmailMessages.SubjectTidy(subject);
-			email.BodyText=EmailMessages.BodyTidy(body);
+			email.Subject=WeldaNex.EmailMessages.SubjectTidy(subject);
+			email.BodyText=WeldaNex.EmailMessages.BodyTidy(body);
 			email.MsgDateTime=DateTime.Now;
 			email.PatNum=pat.PatNum;
 			email.PatNumSubj=patRegarding.PatNum;
@@ -126,11 +126,11 @@ namespace CalmeFen {
 			emailAttachXSL.DisplayedFileName=xslFileName;
 			emailAttachXSL.ActualFileName=storageName;
 			email.Attachments=new List<EmailAttach>{emailAttachXML,emailAttachXSL};
-			string result=EmailMessages.SendEmailDirect(email,emailAddress);
+			string result=WeldaNex.EmailMessages.SendEmailDirect(email,emailAddress);
 			if(result!="") {
 				throw new Exception("Email could not be sent.  "+result);
 			}
-			EmailMessages.Insert(email);
+			WeldaNex.EmailMessages.Insert(email);
 			MakeSecurityLogEntry(pat,patRegarding,CcdSecurityLogReason.Transmit,"To address: "+email.ToAddress);
 			//Since we are sending a CCD, we need to log the access in HCQMS
 			EhrMeasureEvents.CreateEventForPat(patNumRegarding,EhrMeasureEventType.CCDProvidedToPatient2014);
