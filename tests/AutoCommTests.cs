@@ -189,7 +189,8 @@ namespace Tests {
 			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(appPath,"ccd","empty"));
 			System.IO.Directory.CreateDirectory(System.IO.Path.Combine(appPath,"ccd","fresh"));
 			System.IO.File.WriteAllText(System.IO.Path.Combine(appPath,"ccd","fresh","ccd.xml"),"<ccd/>");
-			CalmeFen.InitWebCore.Init(appPath,appPath,true,false);
+			System.IO.File.Copy(System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"WebModules_QuareVia.config"),System.IO.Path.Combine(appPath,"WebModules_QuareVia.config"));
+			CalmeFen.InitWebCore.Init(appPath,appPath,true);//Connects to the office database as the listener tests' Init would, if it is the first.
 			Office(() => {
 				Signalods.RefreshForWeb();
 				System.Threading.Thread.Sleep(1100);
