@@ -36,5 +36,18 @@ namespace Tests {
 			Assert.Equal("Stopped by test",signupDb.Notes);
 			Assert.Equal(DateTime.MinValue,RegKey(() => EServiceSignups.GetByRegKeyNum(regKeyNum)).Single(x => x.ClinicNum==0).DateTimeStop);
 		}
+
+		[Fact]
+		public void ClinicErxs_AccountIdReadFromCustomers_NoneGeneratesOne() {
+			long patNum=DateTime.Now.Ticks%1000000000+1;
+			string accountId=patNum+"-ACCT";
+			DataAction.GetT(() => WeldaNex.ClinicErxs.Insert(new ClinicErx { PatNum=patNum,ClinicDesc="",ClinicId="C"+patNum,ClinicKey="K"+patNum,AccountId=accountId }),
+				ConnectionNames.CustomersHQ);
+			Assert.Equal(accountId,CalmeFen.ClinicErxs.GetAccountIdForPatNum(patNum));
+			//A customer with no clinicerx row gets a new account id from the DoseSpot stand-in (stubs/DoseSpot.cs).
+			string accountIdNew=CalmeFen.ClinicErxs.GetAccountIdForPatNum(patNum+1);
+			Assert.StartsWith((patNum+1)+"-",accountIdNew);
+			Assert.Contains("GenerateAccountId "+(patNum+1),DoseSpot.Sent);
+		}
 	}
 }
