@@ -150,3 +150,33 @@ CREATE TABLE IF NOT EXISTS eserviceaccount (
 	IsResellerCustomer tinyint NOT NULL DEFAULT 0,
 	HasEarlyAccess tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS monitoredservice (
+	MonitoredServiceNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	ServiceName varchar(255) NOT NULL DEFAULT '',
+	ServiceType varchar(255) NOT NULL DEFAULT '',
+	CheckSource varchar(255) NOT NULL DEFAULT '',
+	TroubleshootingSteps text NOT NULL,
+	LastCheck datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	LastGoodCheck datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	WebPage varchar(255) NOT NULL DEFAULT '',
+	MySQLServer varchar(255) NOT NULL DEFAULT '',
+	MySQLDatabase varchar(255) NOT NULL DEFAULT '',
+	MySQLUser varchar(255) NOT NULL DEFAULT '',
+	MySQLPasswordObf varchar(255) NOT NULL DEFAULT '',
+	Priority varchar(255) NOT NULL DEFAULT '',
+	ResponsibleEmployee bigint NOT NULL DEFAULT 0,
+	StatusUpdate text NOT NULL,
+	StatusUpdateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ServiceIsActive tinyint NOT NULL DEFAULT 1
+) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS monitoredstatus (
+	MonitoredStatuseNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	FKey bigint NOT NULL DEFAULT 0,
+	FKeyType varchar(255) NOT NULL DEFAULT '',
+	Status varchar(255) NOT NULL DEFAULT '',
+	StatusCode int NOT NULL DEFAULT 0,
+	ErrorDesc text NOT NULL,
+	DateTimeStatus datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
+) DEFAULT CHARSET=utf8mb4;

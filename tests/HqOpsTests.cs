@@ -2,12 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CalmeFen;
+using CalmeFen.Crud;
 using CalmeFen.TableTypes;
 using WeldaNex;
 using Xunit;
 
 namespace Tests {
+	[CollectionDefinition("HqOpsHeadmaster",DisableParallelization=true)]
+	public class HqOpsHeadmasterCollection {
+	}
+
 	///<summary>CalmeFen's HQ operations through their CalmeFen classes, on the databases of db/start.sh (run it first).</summary>
+	[Collection("HqOpsHeadmaster")]
 	public class HqOpsTests {
 		///<summary>eService signups live in the RegKey database (db/RegKey.sql).</summary>
 		private static T RegKey<T>(Func<T> func) {
@@ -48,6 +54,59 @@ namespace Tests {
 			string accountIdNew=CalmeFen.ClinicErxs.GetAccountIdForPatNum(patNum+1);
 			Assert.StartsWith((patNum+1)+"-",accountIdNew);
 			Assert.Contains("GenerateAccountId "+(patNum+1),DoseSpot.Sent);
+		}
+
+		///<summary>HeadmasterHMs.CheckAll sends to the Headmaster API at the fixed host the code names (no setting points it here), so it is not run.
+		///The monitored services are checked and their statuses recorded by MonitoredServices.CheckInternalServices, on the HQ database
+		///(db/HQ.sql). Its checks run on worker threads, which use the database set for all threads, so this class runs alone (its collection) and the test puts it back.</summary>
+		[Fact]
+		public void MonitoredServices_CheckInternal_RunningGoodStoppedDown() {
+			string dbOld=null;
+			try {
+				dbOld=DataConnectionBase.DataConnection.GetDatabaseName();
+			}
+			catch(Exception) {
+			}
+			using(System.Net.HttpListener listener=new System.Net.HttpListener()) {
+				listener.Prefixes.Add("http://127.0.0.1:18131/");
+				listener.Start();
+				AsyncCallback onRequest=null;
+				onRequest=ar => {
+					try {
+						System.Net.HttpListenerContext context=listener.EndGetContext(ar);
+						listener.BeginGetContext(onRequest,null);
+						byte[] arrayBytes=System.Text.Encoding.UTF8.GetBytes("OK");
+						context.Response.OutputStream.Write(arrayBytes,0,arrayBytes.Length);
+						context.Response.Close();
+					}
+					catch(Exception) {//the listener was closed at the end of the test
+					}
+				};
+				listener.BeginGetContext(onRequest,null);
+				string name="HqOps "+Guid.NewGuid().ToString("N").Substring(0,8);
+				MonitoredService running=new MonitoredService { ServiceName=name+" running",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.Internal,
+					WebPage="http://127.0.0.1:18131/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+				MonitoredService stopped=new MonitoredService { ServiceName=name+" stopped",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.Internal,
+					WebPage="http://127.0.0.1:18132/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+				try {
+					ConnectionStore.SetDb(ConnectionNames.HQ,false);
+					MonitoredServices.AddService(running);
+					MonitoredServices.AddService(stopped);
+					MonitoredServices.CheckInternalServices();
+					MonitoredStatus statusRunning=MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+running.MonitoredServiceNum).Single();
+					MonitoredStatus statusStopped=MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+stopped.MonitoredServiceNum).Single();
+					Assert.Equal(MonitoredStatusEnum.Good,statusRunning.Status);
+					Assert.Equal(MonitoredStatusEnum.Down,statusStopped.Status);
+					Assert.NotEqual("",statusStopped.ErrorDesc);
+					Assert.NotEqual(DateTime.MinValue,MonitoredServiceCrud.SelectOne(running.MonitoredServiceNum).LastGoodCheck);
+					Assert.Equal(DateTime.MinValue,MonitoredServiceCrud.SelectOne(stopped.MonitoredServiceNum).LastGoodCheck);
+				}
+				finally {
+					if(dbOld!=null) {
+						new DataConnectionBase.DataConnection().SetDb("127.0.0.1",dbOld,"root","","","",DataConnectionBase.DatabaseType.MySql,true);
+					}
+				}
+			}
 		}
 	}
 }

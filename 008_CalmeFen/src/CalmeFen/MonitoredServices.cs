@@ -227,7 +227,7 @@ namespace CalmeFen {
 
 		///<summary>Checks all internal services and logs the result.</summary>
 		public static void CheckInternalServices() {
-			List<MonitoredService> listInternalServices=MonitoredServiceCrud.SelectMany("WHERE ServiceIsActive=1 AND CheckSource='"+SOut.String(CheckSourceEnum.Internal.ToString())+"' ORDER BY ServiceType,LOWER(ServiceName)");
+			List<MonitoredService> listInternalServices=MonitoredServiceCrud.SelectMany("SELECT * FROM monitoredservice WHERE ServiceIsActive=1 AND CheckSource='"+SOut.String(CheckSourceEnum.Internal.ToString())+"' ORDER BY ServiceType,LOWER(ServiceName)");
 			// CheckServices calls this callback from worker threads. Each call touches only its
 			// own service object and rows.
 			Action<MonitoredStatusEnum,string,MonitoredService> onCheckComplete=new Action<MonitoredStatusEnum,string,MonitoredService>(
