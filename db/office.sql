@@ -1330,3 +1330,19 @@ CREATE TABLE IF NOT EXISTS scheduleop (
 	ScheduleNum bigint NOT NULL DEFAULT 0,
 	OperatoryNum bigint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS eservicesignup (
+	EServiceSignupNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	CustPatNum bigint NOT NULL DEFAULT 0,
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	ClinicNum bigint NOT NULL DEFAULT 0,
+	SignupSource varchar(255) NOT NULL DEFAULT '',
+	EService varchar(255) NOT NULL DEFAULT '',
+	DateTimeStart datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeStop datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeEntry datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Notes text NOT NULL,
+	DateTimeStartZipwhip datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeStopZipwhip datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTStamp timestamp NOT NULL DEFAULT CURRENT_TIMESTAMP ON UPDATE CURRENT_TIMESTAMP
+) DEFAULT CHARSET=utf8mb4;

@@ -108,5 +108,35 @@ namespace Tests {
 				}
 			}
 		}
+
+		///<summary>The reseller portal runs on HQ's own practice database (office here), where the customers are patients with registration keys.
+		///Its listing (GetCustomersForReseller) reads the names eServices and OpenDentRoot, which no database here answers, so the test lists the
+		///reseller's customers as the family the code makes of them. GenerateRegistrationKeyForCustomer is not called: the key maker is a stand-in
+		///that makes no key (""), which the code's own length check refuses again and again.</summary>
+		[Fact]
+		public void ResellerCustomers_AddedUnderResellerAndListed_KeyInUseRefused() {
+			T Office<T>(Func<T> func) {
+				return DataAction.GetT(func,ConnectionNames.office);
+			}
+			string unique=(DateTime.Now.Ticks%10000000000).ToString("D10");
+			Patient reseller=new Patient { LName="Reseller"+unique,FName="Rita" };
+			reseller.PatNum=Office(() => WeldaNex.Patients.Insert(reseller,false));
+			Patient resellerOld=reseller.Copy();
+			reseller.Guarantor=reseller.PatNum;
+			Office(() => { WeldaNex.Patients.Update(reseller,resellerOld);return 0; });
+			string regKey="AB"+unique+"CDEF";
+			Office(() => { ResellerCustomerRPs.AddNewCustomerForReseller(new Credentials(),1,reseller.PatNum,"Customer"+unique,"Carl",regKey.ToLower());return 0; });
+			Patient customer=Office(() => WeldaNex.Patients.GetFamily(reseller.PatNum)).ListPats.Single(x => x.PatNum!=reseller.PatNum);
+			Assert.Equal("Customer"+unique,customer.LName);
+			Assert.Equal(reseller.PatNum,customer.Guarantor);
+			RegistrationKey key=Office(() => RegistrationKeys.GetForPatient(customer.PatNum)).Single();
+			Assert.Equal(regKey,key.RegKey);
+			Assert.True(key.IsResellerCustomer);
+			//Once the key has a signup, another customer can't take it.
+			Office(() => WeldaNex.DataCore.NonQ("INSERT INTO eservicesignup (RegistrationKeyNum,Notes) VALUES ("+key.RegistrationKeyNum+",'')"));
+			Exception ex=Assert.ThrowsAny<Exception>(() => Office(() => {
+				ResellerCustomerRPs.AddNewCustomerForReseller(new Credentials(),1,reseller.PatNum,"Other"+unique,"Olga",regKey);return 0; }));
+			Assert.Equal("Registration key "+regKey+" is already in use by another customer.",ex.Message);
+		}
 	}
 }
