@@ -180,3 +180,9 @@ CREATE TABLE IF NOT EXISTS monitoredstatus (
 	ErrorDesc text NOT NULL,
 	DateTimeStatus datetime NOT NULL DEFAULT '0001-01-01 00:00:00'
 ) DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE IF NOT EXISTS employeecontact (
+	EmployeeContactNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Name varchar(255) NOT NULL DEFAULT '',
+	PhoneNumber varchar(255) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;

@@ -138,5 +138,23 @@ namespace Tests {
 				ResellerCustomerRPs.AddNewCustomerForReseller(new Credentials(),1,reseller.PatNum,"Other"+unique,"Olga",regKey);return 0; }));
 			Assert.Equal("Registration key "+regKey+" is already in use by another customer.",ex.Message);
 		}
+
+		///<summary>HQ's staff phone list, in the HQ database (db/HQ.sql). HQManagerHQMs' announcements are read and written by FTP at the fixed host
+		///the code names (its password a hidden string), so they are not run.</summary>
+		[Fact]
+		public void EmployeeContacts_AddedChangedAndDeleted() {
+			T HQ<T>(Func<T> func) {
+				return DataAction.GetT(func,ConnectionNames.HQ);
+			}
+			string name="Staff "+Guid.NewGuid().ToString("N").Substring(0,8);
+			EmployeeContact contact=new EmployeeContact { Name=name,PhoneNumber="5035550120" };
+			contact.EmployeeContactNum=HQ(() => EmployeeContacts.Insert(contact));
+			Assert.Equal("5035550120",HQ(() => EmployeeContacts.GetAll()).Single(x => x.Name==name).PhoneNumber);
+			contact.PhoneNumber="5035550121";
+			HQ(() => { EmployeeContacts.Update(contact);return 0; });
+			Assert.Equal("5035550121",HQ(() => EmployeeContacts.GetAll()).Single(x => x.EmployeeContactNum==contact.EmployeeContactNum).PhoneNumber);
+			HQ(() => { EmployeeContacts.Delete(contact.EmployeeContactNum);return 0; });
+			Assert.DoesNotContain(HQ(() => EmployeeContacts.GetAll()),x => x.EmployeeContactNum==contact.EmployeeContactNum);
+		}
 	}
 }
