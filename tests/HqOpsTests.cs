@@ -156,5 +156,15 @@ namespace Tests {
 			HQ(() => { EmployeeContacts.Delete(contact.EmployeeContactNum);return 0; });
 			Assert.DoesNotContain(HQ(() => EmployeeContacts.GetAll()),x => x.EmployeeContactNum==contact.EmployeeContactNum);
 		}
+
+		///<summary>A patient's CCD is given only to a portal user whose credentials check out, in the office database.</summary>
+		[Fact]
+		public void EhrCCDs_UnknownPortalUserRefused() {
+			Credentials credentials=new Credentials { Username="nobody"+Guid.NewGuid().ToString("N"),Password="secret" };
+			Exception ex=Assert.ThrowsAny<Exception>(() => DataAction.GetT(() => EhrCCDs.ViewedPatientCCD(credentials,1),ConnectionNames.office));
+			Assert.Equal("Invalid credentials.",ex.Message);
+			ex=Assert.ThrowsAny<Exception>(() => DataAction.GetT(() => EhrCCDs.GetDownloadCCDForPatient(credentials,1),ConnectionNames.office));
+			Assert.Equal("Invalid credentials.",ex.Message);
+		}
 	}
 }
