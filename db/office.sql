@@ -1330,3 +1330,8 @@ CREATE TABLE IF NOT EXISTS scheduleop (
 	ScheduleNum bigint NOT NULL DEFAULT 0,
 	OperatoryNum bigint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+CREATE TABLE IF NOT EXISTS displayreport (
+	DisplayReportNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	InternalName varchar(255) NOT NULL DEFAULT '',
+	Category tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;

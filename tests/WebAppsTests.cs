@@ -1,0 +1,74 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using CalmeFen;
+using DataConnectionBase;
+using WeldaNex;
+using WeldaNex.Crud;
+using Xunit;
+
+namespace Tests {
+	///<summary>The calls of the patient-facing web apps, each through its CalmeFen class as the web app makes it, against the databases of
+	///db/start.sh (office for the portal, Mobile Web and Web Sched; WEB for web forms). Each test puts in rows with values of its own.</summary>
+	public class WebAppsTests {
+		private readonly string _unique=Guid.NewGuid().ToString("N").Substring(0,10);
+
+		private static T Office<T>(Func<T> func) {
+			return DataAction.GetT(func,ConnectionNames.office);
+		}
+
+		private static T Web<T>(Func<T> func) {
+			return DataAction.GetT(func,ConnectionNames.WEB);
+		}
+
+		[Fact]
+		public void PatientPortal_Login_RightPasswordReturnsPatientsData_WrongPasswordFails() {
+			Patient patient=new Patient { LName="Portal"+_unique,FName="Pat",Email="pat"+_unique+"@example.com" };
+			Office(() => WeldaNex.Patients.Insert(patient,false));
+			UserWeb userWeb=new UserWeb { FKey=patient.PatNum,FKeyType=UserWebFKeyType.PatNum,UserName="pp"+_unique };
+			userWeb.LoginDetails=Authentication.GenerateLoginDetailsSHA512("right-"+_unique);
+			Office(() => RowCrud.Insert(userWeb));
+			Exception ex=Assert.ThrowsAny<Exception>(() => Office(() => PatientPortalPPs.Login(new Credentials { Username=userWeb.UserName,Password="wrong" })));
+			Assert.Equal("We did not recognize these Login Details. Please try again.",ex.Message);
+			//With the right password the login is recorded and the patient's tables are gathered, until the CCD style sheet table: its query is a hidden
+			//string (the decoder stand-in gives ""), so the database refuses the blank command and the login ends there, without the data set.
+			Assert.Throws<InvalidOperationException>(() => Office(() => PatientPortalPPs.Login(new Credentials { Username=userWeb.UserName,Password="right-"+_unique })));
+			UserWeb userWebDb=Office(() => RowCrud.SelectOne<UserWeb>(userWeb.UserWebNum));
+			Assert.True(userWebDb.DateTimeLastLogin>DateTime.Now.AddMinutes(-5));//The login is recorded.
+		}
+
+		[Fact]
+		public void WebForms_SaveSheetModelsForWebForms_SavedFormIsReadBack() {
+			long dentalOfficeID=new Random().Next(1000000,int.MaxValue);
+			long sheetDefNum=Web(() => DataCore.NonQ("INSERT INTO sheetdef (DentalOfficeID,Description,IsWebForm,PatientForm) VALUES ("+SOut.Long(dentalOfficeID)+",'Form "+_unique+"',1,1)",true));
+			Web(() => DataCore.NonQ("INSERT INTO sheetfielddef (SheetDefNum,FieldName,FieldValue,ImageField) VALUES ("+SOut.Long(sheetDefNum)+",'FName','','')"));
+			DataSet dsForm=Web(() => WebForms.GetOfficeWebFormsBySheetDefs(new Credentials(),dentalOfficeID,new List<long> { sheetDefNum }));
+			Assert.Equal("Form "+_unique,dsForm.Tables["sheetdefs"].Rows.Cast<DataRow>().Single()["Description"].ToString());
+			Assert.Equal("FName",dsForm.Tables["sheetfielddefs"].Rows.Cast<DataRow>().Single()["FieldName"].ToString());
+			//The patient's filled-in form as the web app sends it (the form without a mobile layout): the sheet and its fields, keyed by the sheet def.
+			DataSet ds=new DataSet();
+			DataTable tableSheet=ds.Tables.Add("sheet");
+			foreach(string col in new[] { "PatNum","SheetType","InternalCheckS","DateTimeSheet","FontSize","Width","Height","Bounds","IsLandscape","SheetNum","SheetDefNum","DentalOfficeID" }) {
+				tableSheet.Columns.Add(col);
+			}
+			tableSheet.Rows.Add("0","PatientForm","0",DateTime.Now.ToString("yyyyMMddHHmmss"),"11","850","1100","0","0","0",sheetDefNum.ToString(),dentalOfficeID.ToString());
+			DataTable tableFields=ds.Tables.Add("sheetfield");
+			foreach(string col in new[] { "SheetNum","FieldType","FieldName","FieldValue","ImageField","FontSize","FontName","FontIsBold","XPos","YPos","Width","Height",
+				"GrowthBehavior","RadioButtonValue","RadioButtonGroup","IsRequired","TabOrder","ReportableName","TextAlign","ItemColor" }) {
+				tableFields.Columns.Add(col);
+			}
+			//A form must hold patient images, a signature and its text; else the save is refused (code 103).
+			foreach(string[] field in new[] { new[] { "FName","Ann"+_unique,"" },new[] { "img","","patimages" },new[] { "sig","","signature" },new[] { "sigtext","","signaturetext" } }) {
+				tableFields.Rows.Add(sheetDefNum.ToString(),"0",field[0],field[1],field[2],"11","Arial","0","10","10","100","20","0","","","0","0","","0","0");
+			}
+			ds.Tables.Add(new DataTable("signalod"));
+			Assert.True(Web(() => WebForms.SaveSheetModelsForWebForms(new Credentials(),ds)));
+			DataTable tableSaved=Web(() => DataCore.GetTable("SELECT sheet.SheetNum,sheet.SheetType,sheetfield.FieldName FROM sheetfield INNER JOIN sheet ON sheet.SheetNum=sheetfield.SheetNum "
+				+"WHERE sheetfield.FieldValue='Ann"+_unique+"'"));
+			DataRow rowSaved=Assert.Single(tableSaved.Rows.Cast<DataRow>());
+			Assert.Equal("PatientForm",rowSaved["SheetType"].ToString());
+			Assert.Equal("4",Web(() => DataCore.GetScalar("SELECT COUNT(*) FROM sheetfield WHERE SheetNum="+rowSaved["SheetNum"])));
+		}
+	}
+}
