@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.Linq;
 using DataConnectionBase;
@@ -50,7 +51,7 @@ namespace WeldaNex {
 		}
 
 		internal MySqlParameter GetMySqlParameter() {
-			MySqlParameter param=new MySqlParameter(DbHelper.ParamChar+_name,_value is byte[] ? MySqlDbType.LongBlob : MySqlDbType.LongText);
+			MySqlParameter param=new MySqlParameter(DbHelper.ParamChar+_name,_value is byte[] ? MySqlDbType.LongBlob : (_value is DateTime ? MySqlDbType.DateTime : MySqlDbType.LongText));
 			param.Value=_value;
 			return param;
 		}

@@ -70,5 +70,27 @@ namespace Tests {
 			Assert.Equal("PatientForm",rowSaved["SheetType"].ToString());
 			Assert.Equal("4",Web(() => DataCore.GetScalar("SELECT COUNT(*) FROM sheetfield WHERE SheetNum="+rowSaved["SheetNum"])));
 		}
+		[Fact]
+		public void WebSched_GetAvailableWebSchedTimeSlots_ReturnsProvidersOpenSlot_ChooseTimeSlotBooksIt() {
+			long provNum=Office(() => DataCore.NonQ("INSERT INTO provider (LName,Abbr) VALUES ('WS"+_unique+"','WS"+_unique+"')",true));
+			long opNum=Office(() => DataCore.NonQ("INSERT INTO operatory (OpName,ProvDentist,IsWebSched) VALUES ('Op"+_unique+"',"+SOut.Long(provNum)+",1)",true));
+			DateTime date=DateTime.Today.AddDays(30);
+			Office(() => DataCore.NonQ("INSERT INTO schedule (SchedDate,StartTime,StopTime,ProvNum) VALUES ("+SOut.Date(date)+",'09:00:00','10:00:00',"+SOut.Long(provNum)+")"));
+			Patient patient=new Patient { LName="Sched"+_unique,FName="Sam" };
+			Office(() => WeldaNex.Patients.Insert(patient,false));
+			long recallNum=Office(() => DataCore.NonQ("INSERT INTO recall (PatNum) VALUES ("+SOut.Long(patient.PatNum)+")",true));
+			//The provider's hour holds one slot of the default appointment length (60 minutes).
+			List<WeldaNex.WebTypes.WebSched.TimeSlot.TimeSlot> listSlots=Office(() => TimeSlots.GetAvailableWebSchedTimeSlots(new Credentials(),recallNum,date,date,provNum,false));
+			WeldaNex.WebTypes.WebSched.TimeSlot.TimeSlot slot=Assert.Single(listSlots);
+			Assert.Equal(date.AddHours(9),slot.DateTimeStart);
+			Assert.Equal(date.AddHours(10),slot.DateTimeStop);
+			Assert.Equal(opNum,slot.OperatoryNum);
+			Office(() => { TimeSlots.ChooseTimeSlot(new Credentials(),recallNum,slot.DateTimeStart,slot.DateTimeStop,false,provNum,false); return true; });
+			Appointment appt=Assert.Single(Office(() => RowCrud.SelectMany<Appointment>("RecallNum="+SOut.Long(recallNum))));
+			Assert.Equal(patient.PatNum,appt.PatNum);
+			Assert.Equal(slot.DateTimeStart,appt.AptDateTime);
+			Assert.Equal(opNum,appt.Op);
+			Assert.Empty(Office(() => TimeSlots.GetAvailableWebSchedTimeSlots(new Credentials(),recallNum,date,date,provNum,false)));//The slot is taken.
+		}
 	}
 }
