@@ -92,5 +92,31 @@ namespace Tests {
 			Assert.Equal(opNum,appt.Op);
 			Assert.Empty(Office(() => TimeSlots.GetAvailableWebSchedTimeSlots(new Credentials(),recallNum,date,date,provNum,false)));//The slot is taken.
 		}
+		[Fact]
+		public void MobileWeb_ValidateUserCredentials_AppointmentList_LoginRefusedByHQStandIn() {
+			Office(() => DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES ('EnterpriseIsRestricted','1') ON DUPLICATE KEY UPDATE ValueString='1'"));
+			string userName="mw"+_unique;
+			string password=Authentication.EncodePass(Authentication.GenerateLoginDetailsSHA512("pw-"+_unique));
+			long userNum=Office(() => DataCore.NonQ("INSERT INTO userod (UserName,Password,IsHidden) VALUES ('"+userName+"','"+SOut.String(password)+"',1)",true));
+			Office(() => DataCore.NonQ("INSERT INTO webhostsynch (FKey,FKeyType,IsAssociated) VALUES ("+SOut.Long(userNum)+","
+				+SOut.Int((int)WebServer_WebHostSynchs.WebHostSynchType.Userod)+",1)"));
+			Credentials credentials=new Credentials { Username=userName,Password="pw-"+_unique };
+			Assert.Equal(userNum,Office(() => MobileWebMWs.ValidateUserCredentials(credentials)).UserNum);
+			Exception ex=Assert.ThrowsAny<Exception>(() => Office(() => MobileWebMWs.ValidateUserCredentials(new Credentials { Username=userName,Password="wrong" })));
+			Assert.Equal("Invalid username/password.",ex.Message);
+			//The appointment list of a day for a provider.
+			long provNum=Office(() => DataCore.NonQ("INSERT INTO provider (LName,Abbr) VALUES ('MW"+_unique+"','MW"+_unique+"')",true));
+			Patient patient=new Patient { LName="Mobile"+_unique,FName="Mo" };
+			Office(() => WeldaNex.Patients.Insert(patient,false));
+			DateTime date=DateTime.Today.AddDays(40);
+			Appointment appt=new Appointment { PatNum=patient.PatNum,ProvNum=provNum,AptStatus=ApptStatus.Scheduled,AptDateTime=date.AddHours(11),Pattern="//XX//" };
+			Office(() => WeldaNex.Appointments.Insert(appt));
+			CalmeFen.TableTypes.AppointmentSelectActMW apptSelect=Office(() => AppointmentSelectActMWs.GetForDate(credentials,date,provNum,0));
+			Assert.Equal(appt.AptNum,Assert.Single(apptSelect.ListAppointments).AptNum);
+			Assert.Equal(patient.PatNum,Assert.Single(apptSelect.ListPatients).PatNum);
+			//Login asks HQ which clinics have Mobile Web: the HQ stand-in (stubs/WebServiceMainHQProxy.cs) allows none, so the login ends as the code says.
+			ex=Assert.Throws<ApplicationException>(() => Office(() => MobileWebMWs.Login(credentials)));
+			Assert.Equal("No clinics records found with dental office to cloud communication enabled.",ex.Message);
+		}
 	}
 }
