@@ -88,8 +88,10 @@ namespace Tests {
 					WebPage="http://127.0.0.1:18131/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
 				MonitoredService stopped=new MonitoredService { ServiceName=name+" stopped",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.Internal,
 					WebPage="http://127.0.0.1:18132/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+				DataConnectionBase.CentralConnection threadConnectionOld=DataConnectionBase.DataConnection.ThreadConnection;
 				try {
 					ConnectionStore.SetDb(ConnectionNames.HQ,false);
+					DataConnectionBase.DataConnection.ThreadConnection=null;//This thread too goes to HQ, whatever an earlier test left on it.
 					MonitoredServices.AddService(running);
 					MonitoredServices.AddService(stopped);
 					MonitoredServices.CheckInternalServices();
@@ -102,6 +104,7 @@ namespace Tests {
 					Assert.Equal(DateTime.MinValue,MonitoredServiceCrud.SelectOne(stopped.MonitoredServiceNum).LastGoodCheck);
 				}
 				finally {
+					DataConnectionBase.DataConnection.ThreadConnection=threadConnectionOld;
 					if(dbOld!=null) {
 						new DataConnectionBase.DataConnection().SetDb("127.0.0.1",dbOld,"root","","","",DataConnectionBase.DatabaseType.MySql,true);
 					}
