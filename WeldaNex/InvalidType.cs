@@ -10,5 +10,9 @@ namespace WeldaNex {
 		Providers,
 		///<summary>Schedules (openings) changed.</summary>
 		Schedules,
+		///<summary>The office hours changed (HQ phones).</summary>
+		Hours,
+		///<summary>A phone extension changed (HQ phones); signalod.FKey names it, FKeyType says what it is.</summary>
+		Extension,
 	}
 }

@@ -771,8 +771,8 @@ namespace BelraRo
 				return;
 			}
 			string target="";
-			if(from==MessageFrom.Negotiator)        target=this._negotiatorStatus;
-			else if(from==MessageFrom.Listener)     target=this._listenerStatus;
+			if(from==MessageFrom.client)        target=this._negotiatorStatus;
+			else if(from==MessageFrom.server)     target=this._listenerStatus;
 			if(!String.IsNullOrEmpty(target))	target+="\r\n";
 			target+=status;
 			//Check max buffer size
@@ -787,8 +787,8 @@ namespace BelraRo
 				target=target.Substring(j,target.Length-j);//Ensure trimmed full lines only
 			}
 			//Update target...
-			if(from==MessageFrom.Negotiator) this._negotiatorStatus=target;
-			else if(from==MessageFrom.Listener) this._listenerStatus=target;
+			if(from==MessageFrom.client) this._negotiatorStatus=target;
+			else if(from==MessageFrom.server) this._listenerStatus=target;
 			Logger.WriteLine(status,from.ToString());
 		}
 
@@ -1141,7 +1141,7 @@ namespace BelraRo
 			{
 				this._end=DateTime.Now;
 				string path=ODFileUtils.CombinePaths(
-					Logger.GetDirectory(MessageFrom.Negotiator.ToString()),
+					Logger.GetDirectory(MessageFrom.client.ToString()),
 					"Negotiator Test Results "+this._start.ToString("MM-dd-yyyy HH-mm-ss")+" to "+this._end.ToString("MM-dd-yyyy HH-mm-ss")+"-- "+this._threadNum.ToString("D3")+" -- .txt");
 				try
 				{
@@ -1177,7 +1177,7 @@ namespace BelraRo
 				NumberFormatInfo nfi=new NumberFormatInfo();
 				nfi.PercentDecimalDigits=4;
 				msg.AppendLine("Test Range: "+this._start.ToString("dd/MM/yyyy h:mm:ss tt").ToUpper()+" - "+this._end.ToString("dd/MM/yyyy h:mm:ss tt").ToUpper()+" ("+this._end.Subtract(this._start).TotalHours.ToString("N3")+" hours)");
-				msg.AppendLine("Log Output: "+Logger.GetDirectory(MessageFrom.Negotiator.ToString()));
+				msg.AppendLine("Log Output: "+Logger.GetDirectory(MessageFrom.client.ToString()));
 				msg.AppendLine();
 				msg.AppendLine("Test Inputs:");
 				msg.AppendLine(Separator);

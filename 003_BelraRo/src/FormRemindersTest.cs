@@ -63,14 +63,14 @@ namespace BelraRo
 					AddStatus(data);
 				});
 				// Refreshes preferences before each run so the run reads current values.
-				Prefs.RefreshCache();
+				WeldaNex.Prefs.RefreshCache();
 				switch (runType)
 				{
 					case RunType.reminderNew:
-						AutoComm.RunReminders(odLogger, new TimeSpan(0, 10, 0), DateTime.MinValue, null);
+						AutoComm.RunReminders(odLogger, new TimeSpan(0, 10, 0));
 						break;
 					case RunType.confirmNew:
-						AutoComm.RunConfirmations(odLogger, new TimeSpan(0, 10, 0), DateTime.MinValue, false, null);
+						AutoComm.RunConfirmations(odLogger, new TimeSpan(0, 10, 0));
 						break;
 				}
 			}
@@ -160,7 +160,7 @@ namespace BelraRo
 				string log = listUnsent.Count.ToString() + "MO messages\r\n";
 				DataAction.RunPractice(() =>
 				{
-					Prefs.RefreshCache();
+					WeldaNex.Prefs.RefreshCache();
 				});
 				DataAction.RunEServices(() =>
 				{
@@ -289,7 +289,7 @@ namespace BelraRo
 				string log = listReadyToSend.Count.ToString() + "MO messages\r\n";
 				DataAction.RunPractice(() =>
 				{
-					Prefs.RefreshCache();
+					WeldaNex.Prefs.RefreshCache();
 				});
 				DataAction.RunEServices(() =>
 				{
@@ -404,7 +404,7 @@ namespace BelraRo
 		{
 			string command = "SELECT SigDateTime,FKey,FKeyType,IType FROM signalod "
 				+ "WHERE SigDateTime>" + SOut.DateT(_signalLastRefreshed)
-				+ " AND (IType=" + SOut.Int((int)InvalidTypes.Hours) + " OR IType=" + SOut.Int((int)InvalidTypes.Extension) + ") "
+				+ " AND (IType=" + SOut.Int((int)InvalidType.Hours) + " OR IType=" + SOut.Int((int)InvalidType.Extension) + ") "
 				+ "ORDER BY SigDateTime";
 			DataConnection dcon=new DataConnection();
 			DataTable table=dcon.GetTable(command,true);
@@ -416,7 +416,7 @@ namespace BelraRo
 			// first and leaves the watermark unchanged.
 			_signalLastRefreshed=table.Select().Select(x=>SIn.DateT(x["SigDateTime"].ToString())).Max();
 			foreach(DataRow row in table.Rows) {
-				if(row["IType"].ToString()==SOut.Int((int)InvalidTypes.Extension)) {
+				if(row["IType"].ToString()==SOut.Int((int)InvalidType.Extension)) {
 					if(row["FKeyType"].ToString()==KeyType.Extension.ToString()) {
 						string eventConnectorEx=row["FKey"].ToString();
 						// FKey passes through a long before it goes into the SQL text.
@@ -429,7 +429,7 @@ namespace BelraRo
 						continue;
 					}
 				}
-				if(row["IType"].ToString()==SOut.Int((int)InvalidTypes.Extension)) {
+				if(row["IType"].ToString()==SOut.Int((int)InvalidType.Extension)) {
 					if(row["FKeyType"].ToString()==KeyType.ConfRoom.ToString()) {
 						string roomNumber=row["FKey"].ToString();
 						try{
@@ -478,7 +478,7 @@ namespace BelraRo
 				textStatus.AppendText(string.Join("\r\n", errors) + "\r\n");
 				return;
 			}
-			AutoComm.RunWebSchedRecallReminders(odLogger, new TimeSpan(0, 10, 0), DateTime.MinValue, false,null);
+			AutoComm.RunWebSchedRecallReminders(odLogger, new TimeSpan(0, 10, 0));
 		}
 
 		private System.ComponentModel.IContainer components = null;
