@@ -9,7 +9,11 @@ using CalmeFen;
 namespace BelraRo {
 	static class Program {
 		
-		static void Main() {
+		static void Main(string[] args) {
+			if(args.Length>0) {//The debug screens by name, e.g. "BelraRo.exe FormDebugListener"; with no argument the service starts.
+				System.Windows.Forms.Application.Run(args[0]=="FormRemindersTest" ? (System.Windows.Forms.Form)new FormRemindersTest() : new FormDebugListener());
+				return;
+			}
 			JsonSerialize jsonSerialize=new JsonSerialize();
 			Logger.IWriteLine log=new ClinicLogger(
 				new LogWriter(LogWeb.LogLevelOfApplication,"EConnector"),
