@@ -17,6 +17,15 @@ namespace Tests {
 				Assert.StartsWith("VelreTix -- Listener Running: NO",form.Text);
 				Field<Button>(form,"butMakeWebSchedQueryString").PerformClick();
 				Assert.Equal("?RSID=31363732&RID=31&C=1264",Field<TextBox>(form,"textQueryStringArgs").Text);
+				TextBox textOutput=Field<TextBox>(form,"textQueryStringOutput");
+				Field<Button>(form,"butQueryStringGenerate").PerformClick();//made on a worker thread, posted back to the form
+				for(int i=0;i<100 && textOutput.Text=="";i++) {
+					Application.DoEvents();
+					System.Threading.Thread.Sleep(50);
+				}
+				Assert.Equal(WeldaNex.ParseWebCore.CreateQueryString("?RSID=31363732&RID=31&C=1264",new WeldaNex.RegistrationKey(),out string version,
+					out WeldaNex.eServiceCode eService,"",WeldaNex.eServiceCode.Undefined),textOutput.Text);
+				Assert.Equal(WeldaNex.eServiceCode.WebSched,eService);
 			}
 		}
 
