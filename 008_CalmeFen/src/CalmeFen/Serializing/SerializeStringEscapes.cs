@@ -1,5 +1,5 @@
 namespace CalmeFen.Serializing {
-	///<summary>Serializing.ESignupClinicFP names the text escapes as CalmeFen.Serializing.SerializeStringEscapes; they are WeldaNex's.</summary>
-	public class SerializeStringEscapes:WeldaNex.SerializeStringEscapes {
+	///<summary>Serializing.ESignupClinicFP names the text escapes as CalmeFen.Serializing.SerializeStringEscapes; they are CalmeFen's.</summary>
+	public class SerializeStringEscapes:CalmeFen.SerializeStringEscapes {
 	}
 }
