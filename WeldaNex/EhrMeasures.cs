@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Text.RegularExpressions;
 using DataConnectionBase;
-using MySql.Data.MySqlClient;
 
 namespace WeldaNex {
 	///<summary>Reads the ehrmeasure table: each row holds one measure's counts for one provider, day and stage.</summary>
@@ -34,18 +33,16 @@ namespace WeldaNex {
 			string command="SELECT MeasureType,MAX(Objective) Objective,MAX(Measure) Measure,IF(MIN(Numerator)<0,-1,SUM(Numerator)) Numerator,"
 				+"IF(MIN(Denominator)<0,-1,SUM(Denominator)) Denominator,MAX(PercentThreshold) PercentThreshold FROM ehrmeasure "
 				+"WHERE Stage=@Stage AND ProvNum=@ProvNum AND DateMeasure BETWEEN @DateStart AND @DateEnd GROUP BY MeasureType ORDER BY MeasureType";
-			using(DataConnection dcon=new DataConnection()) {
-				DataTable table=dcon.GetTable(command,true,new MySqlParameter("@Stage",stage),new MySqlParameter("@ProvNum",provNum),
-					new MySqlParameter("@DateStart",dateStart.Date),new MySqlParameter("@DateEnd",dateEnd.Date));
-				return table.Rows.OfType<DataRow>().Select(x => new EhrMeasure {
-					MeasureType=SIn.Enum<EhrMeasureType>(x["MeasureType"].ToString()),
-					Objective=x["Objective"].ToString(),
-					Measure=x["Measure"].ToString(),
-					Numerator=SIn.Int(x["Numerator"].ToString()),
-					Denominator=SIn.Int(x["Denominator"].ToString()),
-					PercentThreshold=SIn.Int(x["PercentThreshold"].ToString())
-				}).ToList();
-			}
+			DataTable table=DataCore.GetTable(command,new OdSqlParameter("Stage",OdDbType.Text,stage),new OdSqlParameter("ProvNum",OdDbType.Text,provNum),
+				new OdSqlParameter("DateStart",OdDbType.Text,dateStart.Date),new OdSqlParameter("DateEnd",OdDbType.Text,dateEnd.Date));
+			return table.Rows.OfType<DataRow>().Select(x => new EhrMeasure {
+				MeasureType=SIn.Enum<EhrMeasureType>(x["MeasureType"].ToString()),
+				Objective=x["Objective"].ToString(),
+				Measure=x["Measure"].ToString(),
+				Numerator=SIn.Int(x["Numerator"].ToString()),
+				Denominator=SIn.Int(x["Denominator"].ToString()),
+				PercentThreshold=SIn.Int(x["PercentThreshold"].ToString())
+			}).ToList();
 		}
 	}
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using DataConnectionBase;
-using MySql.Data.MySqlClient;
 
 namespace WeldaNex {
 	public class Signalods {
@@ -20,12 +19,10 @@ namespace WeldaNex {
 		///<summary>Reads the signals sent since the last refresh and moves the mark to now. The web layer here keeps no caches (every read goes to the database), so the types are only kept.</summary>
 		public static void RefreshForWeb() {
 			DateTime dateTimeNow=MiscData.GetNowDateTime();
-			using(DataConnection dcon=new DataConnection()) {
-				DataTable table=dcon.GetTable("SELECT DISTINCT IType FROM signalod WHERE SigDateTime>@Last AND SigDateTime<=@Now",true,
-					new MySqlParameter("@Last",SignalLastRefreshedWeb),new MySqlParameter("@Now",dateTimeNow));
-				ListITypesLastRefresh=table.Rows.OfType<DataRow>().Select(x => SIn.Int(x["IType"].ToString())).ToList();
-				SignalLastRefreshedWeb=dateTimeNow;
-			}
+			DataTable table=DataCore.GetTable("SELECT DISTINCT IType FROM signalod WHERE SigDateTime>@Last AND SigDateTime<=@Now",
+				new OdSqlParameter("Last",OdDbType.Text,SignalLastRefreshedWeb),new OdSqlParameter("Now",OdDbType.Text,dateTimeNow));
+			ListITypesLastRefresh=table.Rows.OfType<DataRow>().Select(x => SIn.Int(x["IType"].ToString())).ToList();
+			SignalLastRefreshedWeb=dateTimeNow;
 		}
 
 		///<summary>Inserts the signals, each dated now by the database's clock (the time RefreshForWeb compares with).</summary>
