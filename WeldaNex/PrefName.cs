@@ -58,6 +58,8 @@ namespace WeldaNex {
 		UpdateWebProxyAddress,
 		UpdateWebProxyPassword,
 		UpdateWebProxyUserName,
+		///<summary>True while HQ allows Web Sched ASAP for a clinic of this office (HqValidator keeps it).</summary>
+		WebSchedAsapEnabled,
 		WebSchedConfirmMsgEmailBody,
 		WebSchedConfirmMsgTextToMobile,
 		WebSchedDaysNextAvailableMin,

@@ -4,6 +4,7 @@ CREATE TABLE IF NOT EXISTS preference (
 	PrefName varchar(255) NOT NULL UNIQUE,
 	ValueString text NOT NULL
 );
+INSERT IGNORE INTO preference (PrefName,ValueString) VALUES ('WebSchedAsapEnabled','0');
 CREATE TABLE IF NOT EXISTS provider (
 	ProvNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	LName varchar(255) NOT NULL DEFAULT '',

@@ -1,6 +1,6 @@
 // Stand-in for HQ's main web service (WebServiceMainHQ) and the client the office uses for it, which are not part of this code.
 // No call leaves this machine: each one is recorded in Sent. HQ's answer to which clinics are allowed an eService (a paid
-// subscription) is none. Compiled into WeldaNex/WeldaNex.csproj.
+// subscription) is none unless a test sets ListClinicsAllowed. Compiled into WeldaNex/WeldaNex.csproj.
 using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
@@ -23,12 +23,15 @@ namespace WeldaNex {
 			}
 		}
 
-		///<summary>The clinics among listClinicNums that HQ allows the eService: none, as for an office without the subscription.</summary>
+		///<summary>The clinics signed up for an eService: none, as for an office without the subscription, unless a test sets them.</summary>
+		public static List<long> ListClinicsAllowed=new List<long>();
+
+		///<summary>The clinics that HQ allows the eService: those of ListClinicsAllowed.</summary>
 		public static List<long> GetEServiceClinicsAllowed(List<long> listClinicNums,eServiceCode eService) {
 			lock(Sent) {
 				Sent.Add("GetEServiceClinicsAllowed "+string.Join(",",listClinicNums)+" "+eService);
 			}
-			return new List<long>();
+			return new List<long>(ListClinicsAllowed);
 		}
 
 		///<summary>HQ's web service tests its connection to the named database and answers "Success" or the error. No HQ web service
@@ -78,22 +81,24 @@ namespace WeldaNex {
 			return new EServiceSetup.SignupOut { EServices=new List<EServiceSetup.SignupOut.SignupOutEService>() };
 		}
 
-		///<summary>Whether HQ's web service answers. No HQ web service runs here, so it does not.</summary>
+		///<summary>Whether HQ's web service answers: this stand-in does, in process.</summary>
 		public static bool CanReachWebService() {
 			Record("CanReachWebService");
-			return false;
+			return true;
 		}
 
-		///<summary>HQ texts the Web Sched ASAP messages of the payload and answers the list as listAsapCommsToSendResult. No gateway is reached
-		///from here: each entry comes back unsent (DoSendText false) with a Note saying so.</summary>
+		///<summary>HQ texts the Web Sched ASAP messages of the payload and answers the list as listAsapCommsToSendResult: each entry to text
+		///comes back with the SmsToMobile sent, under a new GUID.</summary>
 		public string WebSchedAsapSend(string payload) {
 			Record("WebSchedAsapSend "+payload);
 			XElement list=XElement.Parse(payload).Descendants("listAsapCommsToSend").FirstOrDefault()??new XElement("listAsapCommsToSend");
 			XElement result=new XElement("listAsapCommsToSendResult",list.Nodes());
 			foreach(XElement asapCommLite in result.Elements().Elements()) {
 				if(asapCommLite.Element("DoSendText")?.Value=="true") {
-					asapCommLite.SetElementValue("DoSendText","false");
-					asapCommLite.SetElementValue("Note","Text not sent: the HQ web service could not be reached.");
+					asapCommLite.Add(new XElement("SmsToMobileMsg",new XElement("PatNum",(string)asapCommLite.Element("PatNum")),
+						new XElement("GuidMessage",System.Guid.NewGuid().ToString()),new XElement("MobilePhoneNumber",(string)asapCommLite.Element("PhonePat")),
+						new XElement("MsgType",SmsMessageSource.WebSchedASAP),new XElement("MsgText",(string)asapCommLite.Element("SmsText")),
+						new XElement("ClinicNum",(string)asapCommLite.Element("ClinicNum"))));
 				}
 			}
 			return result.ToString();

@@ -6,6 +6,8 @@ using DataConnectionBase;
 using WeldaNex;
 using WeldaNex.Crud;
 using Xunit;
+using AutoCommWebSchedASAP=CalmeFen.AutoCommWebSchedASAP;
+using EmailManager=CalmeFen.EmailManager;
 
 namespace Tests {
 	///<summary>The jobs of the eConnector's worker threads (ListenerManagerThread's _mainLoop_ methods), through the classes they call, against the
@@ -140,6 +142,45 @@ namespace Tests {
 			Assert.NotNull(mail);
 			Assert.Contains("\nSubject: Time for your recall\n",mail);
 			Assert.Contains(sent.EmailText,mail);
+		}
+
+		[Fact]
+		public void WebSchedAsap_Send_MailsAndTextsTheOpeningOnceWhenHQAllowsTheClinic() {
+			Patient ivy=Pat("Ivy","ivy"+_clinicNum+"@example.com","5035550"+_clinicNum%1000);
+			string subject="Opening "+Guid.NewGuid();
+			AsapComm asapComm=Office(() => {
+				Recall recall=new Recall { PatNum=ivy.PatNum,DateDue=DateTime.Today };
+				RowCrud.Insert(recall);
+				Schedule schedule=new Schedule { SchedDate=DateTime.Today.AddDays(1),StartTime=TimeSpan.FromHours(9),StopTime=TimeSpan.FromHours(10),ClinicNum=_clinicNum };
+				RowCrud.Insert(schedule);
+				DataCore.NonQ("INSERT INTO scheduleop (ScheduleNum,OperatoryNum) VALUES ("+SOut.Long(schedule.ScheduleNum)+","+SOut.Long(_clinicNum)+")");
+				AsapComm row=new AsapComm { FKey=recall.RecallNum,FKeyType=AsapCommFKeyType.Recall,ScheduleNum=schedule.ScheduleNum,PatNum=ivy.PatNum,ClinicNum=_clinicNum,
+					ShortGUID="asap"+_clinicNum,DateTimeExpire=DateTime.Now.AddDays(1),DateTimeSmsScheduled=DateTime.Now.AddMinutes(-1),ResponseStatus=AsapRSVPStatus.WebSchedPending,SmsSendStatus=AutoCommStatus.SendNotAttempted,EmailSendStatus=AutoCommStatus.SendNotAttempted,
+					TemplateText="[NameF], an opening at [Date] [Time]",TemplateEmailSubj=subject,TemplateEmail="Dear [NameF], an opening at [Time]." };
+				RowCrud.Insert(row);
+				return row;
+			});
+			EmailManager emailManagerOld=EmailManager.Manager;
+			EmailManager.Manager=_fixture.Manager;
+			try {
+				WebServiceMainHQProxy.ListClinicsAllowed=new List<long> { 0 };//The clinic is HQ's practice, clinic 0.
+				Office(() => {
+					new AutoCommWebSchedASAP(_log,false).Send();
+					new AutoCommWebSchedASAP(_log,false).Send();
+					return true;
+				});
+			}
+			finally {
+				WebServiceMainHQProxy.ListClinicsAllowed=new List<long>();
+				EmailManager.Manager=emailManagerOld;
+			}
+			AsapComm sent=Office(() => RowCrud.SelectOne<AsapComm>(asapComm.AsapCommNum));
+			Assert.Equal(AutoCommStatus.SendSuccessful,sent.EmailSendStatus);
+			Assert.Equal(AutoCommStatus.SendSuccessful,sent.SmsSendStatus);
+			Assert.Equal(AsapRSVPStatus.WebSched,sent.ResponseStatus);
+			Assert.Single(Office(() => RowCrud.SelectMany<SmsToMobile>("GuidMessage='"+SOut.String(sent.GuidMessageToMobile)+"'")));
+			Assert.Single(Office(() => RowCrud.SelectMany<Commlog>("PatNum="+SOut.Long(ivy.PatNum))));
+			_fixture.AssertReceived(ivy.Email,subject,"Dear Ivy, an opening at "+DateTime.Today.AddHours(9).ToShortTimeString()+".");
 		}
 
 		[Fact]

@@ -15,7 +15,7 @@ namespace CalmeFen {
 			set { _dtNow = value; }
 		}
 		private DateTime _dtNow;
-		private static HqValidator _hqValidator = new HqValidator();
+		private static HqValidator _hqValidator = new HqValidator(new LogWriter(LogWeb.LogLevelOfApplication,LOG_FILE_BEGINS),TimeSpan.FromMinutes(1),eServiceCode.WebSchedASAP,PrefName.WebSchedAsapEnabled);
 		private const string LOG_FILE_BEGINS = "WebSchedASAP";
 
 		/// <summary>

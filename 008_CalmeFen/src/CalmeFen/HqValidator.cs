@@ -15,6 +15,15 @@ namespace CalmeFen {
         private PrefName _eConnectorAllowedPref;
         private List<long> _listClinicsAllowed;
 
+        ///<summary>Validates eServiceCode, kept in eConnectorAllowedPref, asking HQ again once refreshRate has passed.</summary>
+        public HqValidator(Logger.IWriteLine logger,TimeSpan refreshRate,eServiceCode eServiceCode,PrefName eConnectorAllowedPref) {
+            _logger=logger;
+            _refreshRate=refreshRate;
+            _eServiceCode=eServiceCode;
+            _eConnectorAllowedPref=eConnectorAllowedPref;
+            _listClinicsAllowed=new List<long>();
+        }
+
         /// <summary>Queries HQ when the refresh rate has elapsed or when the pref does not match the allowed clinics.
         /// Returns false if there is an error querying the data or if the pref is false, otherwise true.</summary>
         public bool PerformValidation(DateTime dtNow) {
