@@ -136,6 +136,28 @@ namespace Tests {
 			Assert.True(ShortGuidHQ.ValidateChecksum(guid,out string err),err);
 		}
 
+		///<summary>TextingHMs (Headmaster's texts about monitors that are down) starts from the saved statuses of MonitoredServiceHMs and MonitoredDeviceHMs
+		///under the web app's folder, which Mono's System.Web takes from the AppDomain's ".appPath" without a web host. The saved-status file's name is a
+		///hidden string (""), so the path is the folder itself: the job stops at that first read, before Headmaster is asked or any file is written.
+		///It runs in a domain of its own: under Mono, System.Web once started puts its own settings in place of App.config's for the whole domain.</summary>
+		[Fact]
+		public void TextingHMs_SavedStatusNameHidden_StopsAtFolder() {
+			string appPath=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"TextingHMs_"+Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(appPath);
+			AppDomain domain=AppDomain.CreateDomain("TextingHMs",null,AppDomain.CurrentDomain.SetupInformation);
+			try {
+				domain.SetData(".appPath",appPath);
+				UnauthorizedAccessException ex=Assert.Throws<UnauthorizedAccessException>(() => domain.DoCallBack(TextingHMs.SendTextsForDown));
+				Assert.Contains(appPath,ex.Message);
+				Assert.Contains("MonitoredServiceHMs.GetSavedServices",ex.StackTrace);
+				Assert.Empty(System.IO.Directory.GetFileSystemEntries(appPath));
+			}
+			finally {
+				AppDomain.Unload(domain);
+				System.IO.Directory.Delete(appPath,true);
+			}
+		}
+
 		[Fact]
 		public void ArchivesAndMetrics_InsertAndRead() {
 			long regKeyNum=DateTime.Now.Ticks%1000000000;
