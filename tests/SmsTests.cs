@@ -169,8 +169,9 @@ namespace Tests {
 			Assert.ThrowsAny<Exception>(() => Portal(() => SMSMOArchives.GetMany(DateTime.Today,DateTime.Today.AddDays(1),regKeyNum)));
 			long logNum=DataAction.GetT(() => SMSLogArchives.Insert(new SMSLogArchive()),ConnectionNames.HQ);
 			Assert.Contains(DataAction.GetT(() => SMSLogArchives.GetAll(),ConnectionNames.HQ),x => x.SMSLogArchiveNum==logNum);
-			long metricNum=Portal(() => SMSMetrics.Insert(new SMSMetric { RegistrationKeyNum=regKeyNum }));
-			Assert.True(metricNum>0);
+			SMSMetric.Metrics metrics=new SMSMetric.Metrics { MessageCounts={ new CacheMessageCount { MtMsgType=SmsMessageSource.Reminder,MtMsgCount=3 } } };
+			Portal(() => SMSMetrics.Insert(new SMSMetric { RegistrationKeyNum=regKeyNum,DateUsage=DateTime.Today,MetricsJson=SMSMetric.Metrics.Serialize(metrics) }));
+			Assert.Equal(3,Portal(() => SMSMetrics.GetSingleRegKeyCache(regKeyNum)).Single().MetricsInst.MessageCounts.Single().MtMsgCount);
 		}
 	}
 }

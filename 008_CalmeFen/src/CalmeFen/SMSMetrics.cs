@@ -28,10 +28,10 @@ namespace CalmeFen {
 			// yields "IN()", which MySQL rejects, so callers must pass at least one key.
 			List<SMSMetric> retVal = SMSMetricCrud.SelectMany(
 				"SELECT * FROM smsmetric "
-				+ "WHERE DateTimeMetric>=" + SOut.Date(dateFrom, true) + " "
-				+ "AND DateTimeMetric<=" + SOut.Date(dateTo, true) + " "
+				+ "WHERE DateUsage>=" + SOut.Date(dateFrom, true) + " "
+				+ "AND DateUsage<=" + SOut.Date(dateTo, true) + " "
 				+ "AND RegistrationKeyNum IN(" + string.Join(",", regKeyNums) + ") "
-				+ "ORDER BY DateTimeMetric");
+				+ "ORDER BY DateUsage");
 			// MetricsInst is populated only here; rows from SMSMetricCrud used directly carry only
 			// the raw JSON.
 			retVal.ForEach(x => x.MetricsInst = SMSMetric.Metrics.Deserialize(x.MetricsJson));
