@@ -136,6 +136,28 @@ namespace Tests {
 			Assert.True(ShortGuidHQ.ValidateChecksum(guid,out string err),err);
 		}
 
+		///<summary>TextingHMs (Headmaster's texts about monitors that are down) starts from the saved statuses of MonitoredServiceHMs and MonitoredDeviceHMs
+		///under the web app's folder, which Mono's System.Web takes from the AppDomain's ".appPath" without a web host. The saved-status file's name is a
+		///hidden string (""), so the path is the folder itself: the job stops at that first read, before Headmaster is asked or any file is written.
+		///It runs in a domain of its own: under Mono, System.Web once started puts its own settings in place of App.config's for the whole domain.</summary>
+		[Fact]
+		public void TextingHMs_SavedStatusNameHidden_StopsAtFolder() {
+			string appPath=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"TextingHMs_"+Guid.NewGuid().ToString("N"));
+			System.IO.Directory.CreateDirectory(appPath);
+			AppDomain domain=AppDomain.CreateDomain("TextingHMs",null,AppDomain.CurrentDomain.SetupInformation);
+			try {
+				domain.SetData(".appPath",appPath);
+				UnauthorizedAccessException ex=Assert.Throws<UnauthorizedAccessException>(() => domain.DoCallBack(TextingHMs.SendTextsForDown));
+				Assert.Contains(appPath,ex.Message);
+				Assert.Contains("MonitoredServiceHMs.GetSavedServices",ex.StackTrace);
+				Assert.Empty(System.IO.Directory.GetFileSystemEntries(appPath));
+			}
+			finally {
+				AppDomain.Unload(domain);
+				System.IO.Directory.Delete(appPath,true);
+			}
+		}
+
 		[Fact]
 		public void ArchivesAndMetrics_InsertAndRead() {
 			long regKeyNum=DateTime.Now.Ticks%1000000000;
@@ -147,8 +169,9 @@ namespace Tests {
 			Assert.ThrowsAny<Exception>(() => Portal(() => SMSMOArchives.GetMany(DateTime.Today,DateTime.Today.AddDays(1),regKeyNum)));
 			long logNum=DataAction.GetT(() => SMSLogArchives.Insert(new SMSLogArchive()),ConnectionNames.HQ);
 			Assert.Contains(DataAction.GetT(() => SMSLogArchives.GetAll(),ConnectionNames.HQ),x => x.SMSLogArchiveNum==logNum);
-			long metricNum=Portal(() => SMSMetrics.Insert(new SMSMetric { RegistrationKeyNum=regKeyNum }));
-			Assert.True(metricNum>0);
+			SMSMetric.Metrics metrics=new SMSMetric.Metrics { MessageCounts={ new CacheMessageCount { MtMsgType=SmsMessageSource.Reminder,MtMsgCount=3 } } };
+			Portal(() => SMSMetrics.Insert(new SMSMetric { RegistrationKeyNum=regKeyNum,DateUsage=DateTime.Today,MetricsJson=SMSMetric.Metrics.Serialize(metrics) }));
+			Assert.Equal(3,Portal(() => SMSMetrics.GetSingleRegKeyCache(regKeyNum)).Single().MetricsInst.MessageCounts.Single().MtMsgCount);
 		}
 	}
 }
