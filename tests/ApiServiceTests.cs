@@ -21,11 +21,6 @@ namespace Tests {
 			}
 		}
 
-		private static void SetPref(string prefName,string value) {
-			Db("INSERT INTO preference (PrefName,ValueString) VALUES (@Name,@Value) ON DUPLICATE KEY UPDATE ValueString=@Value",
-				new MySqlParameter("@Name",prefName),new MySqlParameter("@Value",value));
-		}
-
 		///<summary>Starts the service under mono-service and returns its process, found by the pid in the lock file.</summary>
 		private static Process StartService(string pathLock) {
 			Process.Start(new ProcessStartInfo("mono-service",$"-l:{pathLock} {_pathExe}") { UseShellExecute=false,WorkingDirectory=Path.GetDirectoryName(_pathExe) }).WaitForExit();
@@ -59,8 +54,8 @@ namespace Tests {
 
 		[Fact]
 		public void Service_AnswersWithRows_RefusesBadPathAndWrongKey() {
-			SetPref("ProgramVersion",AssemblyName.GetAssemblyName(_pathExe).Version.ToString());
-			SetPref("ApiServiceMiddleTierKey",KEY);
+			PrefsTests.SetPref("ProgramVersion",AssemblyName.GetAssemblyName(_pathExe).Version.ToString());
+			PrefsTests.SetPref("ApiServiceMiddleTierKey",KEY);
 			string fName="Api"+Guid.NewGuid().ToString("N").Substring(0,8);
 			long provNum=Db("INSERT INTO provider (LName,FName) VALUES ('Test',@FName)",new MySqlParameter("@FName",fName));
 			string pathLock=Path.GetTempFileName();
@@ -92,7 +87,7 @@ namespace Tests {
 		[Fact]
 		public void Service_OtherProgramVersion_StopsAtStart() {
 			string version="0.0.0.1-"+Guid.NewGuid().ToString("N").Substring(0,8);
-			SetPref("ProgramVersion",version);
+			PrefsTests.SetPref("ProgramVersion",version);
 			string pathLog=Path.Combine(Path.GetDirectoryName(_pathExe),"Logger","APIService",DateTime.Now.ToString("yyyy-MM-dd")+".log");
 			string pathLock=Path.GetTempFileName();
 			File.Delete(pathLock);

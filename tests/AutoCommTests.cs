@@ -24,8 +24,7 @@ namespace Tests {
 			AutoComm.GetEmailSender=() => _fixture.Manager;
 			Office(() => {
 				long emailAddressNum=RowCrud.Insert(new EmailAddress { SMTPserver="127.0.0.1",ServerPort=_fixture.Port,EmailUsername="office",SenderAddress="office@example.com" });
-				DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
-					new OdSqlParameter("name",OdDbType.Text,PrefName.EmailDefaultAddressNum.ToString()),new OdSqlParameter("value",OdDbType.Text,emailAddressNum.ToString()));
+				PrefsTests.SetPref(PrefName.EmailDefaultAddressNum.ToString(),emailAddressNum.ToString());
 				Prefs.RefreshCache();
 				return true;
 			});
@@ -121,8 +120,7 @@ namespace Tests {
 			Office(() => {
 				RowCrud.Insert(due);
 				RowCrud.Insert(notDue);
-				DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
-					new OdSqlParameter("name",OdDbType.Text,PrefName.WebSchedRecallMsgEmailBody.ToString()),new OdSqlParameter("value",OdDbType.Text,"[NameF], book your recall: [URL]"));
+				PrefsTests.SetPref(PrefName.WebSchedRecallMsgEmailBody.ToString(),"[NameF], book your recall: [URL]");
 				Prefs.RefreshCache();
 				for(int i=0;i<2;i++) {
 					Assert.Empty(AutoComm.PrepAutomaticWebSchedNotifications(_log));

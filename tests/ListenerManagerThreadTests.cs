@@ -24,12 +24,8 @@ namespace Tests {
 		}
 
 		private static void SetPref(PrefName prefName,string value) {
-			Office(() => {
-				DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
-					new OdSqlParameter("name",OdDbType.Text,prefName.ToString()),new OdSqlParameter("value",OdDbType.Text,value));
-				WeldaNex.Prefs.RefreshCache();
-				return true;
-			});
+			PrefsTests.SetPref(prefName.ToString(),value);
+			Office(() => { WeldaNex.Prefs.RefreshCache(); return true; });
 		}
 
 		[Fact]

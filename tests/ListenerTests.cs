@@ -23,11 +23,6 @@ namespace Tests {
 			return new DtoGetTable { MethodName="Prefs.GetPrefByName",Params=new List<DtoObject> { new DtoObject(prefName,"string") } }.Serialize();
 		}
 
-		private static void SetPref(string prefName,string value) {
-			DataAction.GetT(() => DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
-				new OdSqlParameter("name",OdDbType.Text,prefName),new OdSqlParameter("value",OdDbType.Text,value)),ConnectionNames.office);
-		}
-
 		private static string Root(string xml) {
 			XmlDocument doc=new XmlDocument();
 			doc.LoadXml(xml);
@@ -38,8 +33,8 @@ namespace Tests {
 		public void DtoNegotiator_GetsRowsFromDatabase_MalformedGetsErrorAndListenerGoesOn() {
 			string prefName="ListenerTest"+Guid.NewGuid().ToString("N").Substring(0,8);
 			string value=Guid.NewGuid().ToString("N");
-			SetPref(PrefName.ListenerPort.ToString(),_port.ToString());
-			SetPref(prefName,value);
+			PrefsTests.SetPref(PrefName.ListenerPort.ToString(),_port.ToString());
+			PrefsTests.SetPref(prefName,value);
 			ListenerThread.ValidateListenerWithHQ=false;
 			List<string> listStatus=new List<string>();
 			ManualResetEvent done=new ManualResetEvent(false);
@@ -80,7 +75,7 @@ namespace Tests {
 			string prefName="ProxyTest"+Guid.NewGuid().ToString("N").Substring(0,8);
 			string value=Guid.NewGuid().ToString("N");
 			long regKeyNum=4242;
-			SetPref(prefName,value);
+			PrefsTests.SetPref(prefName,value);
 			string machineName=Environment.MachineName;
 			DataAction.GetT(() => DataCore.NonQ("DELETE FROM proxyinstance WHERE MachineName=@name; INSERT INTO proxyinstance (MachineName,IsActive,IPImmortalListener,"
 				+"IPResponseListener,IPRequestListener,PortImmortalListener,PortResponseListener,PortRequestListener,SocketTimeoutMS,TransmissionTimeoutMS,AckFrequencyMS,"
@@ -93,7 +88,7 @@ namespace Tests {
 			}
 			InitWebCore.InitListener("",AppDomain.CurrentDomain.BaseDirectory);
 			string regKeyOld=DataCore.GetScalar("SELECT ValueString FROM preference WHERE PrefName='RegistrationKey'");
-			SetPref(PrefName.RegistrationKey.ToString(),"Mock:"+regKeyNum);
+			PrefsTests.SetPref(PrefName.RegistrationKey.ToString(),"Mock:"+regKeyNum);
 			WeldaNex.Prefs.RefreshCache();
 			HQProxyMonitor monitor=new HQProxyMonitor();
 			ManualResetEvent validated=new ManualResetEvent(false);
@@ -114,7 +109,7 @@ namespace Tests {
 			finally {
 				office?.Stop();
 				monitor.Stop();
-				SetPref(PrefName.RegistrationKey.ToString(),regKeyOld??"");
+				PrefsTests.SetPref(PrefName.RegistrationKey.ToString(),regKeyOld??"");
 				WeldaNex.Prefs.RefreshCache();
 			}
 		}

@@ -10,10 +10,10 @@ namespace Tests {
 			string valueOld="A"+Guid.NewGuid().ToString("N");
 			string valueNew="B"+Guid.NewGuid().ToString("N");
 			DataAction.GetT(() => {
-				SetPref(PrefName.WebSchedNewPatApptMessage,valueOld);
+				SetPref(PrefName.WebSchedNewPatApptMessage.ToString(),valueOld);
 				Prefs.RefreshCache();
 				Assert.Equal(valueOld,PrefC.GetString(PrefName.WebSchedNewPatApptMessage));
-				SetPref(PrefName.WebSchedNewPatApptMessage,valueNew);
+				SetPref(PrefName.WebSchedNewPatApptMessage.ToString(),valueNew);
 				Assert.Equal(valueOld,PrefC.GetString(PrefName.WebSchedNewPatApptMessage));
 				Prefs.RefreshCache();
 				Assert.Equal(valueNew,PrefC.GetString(PrefName.WebSchedNewPatApptMessage));
@@ -21,9 +21,10 @@ namespace Tests {
 			},ConnectionNames.office);
 		}
 
-		private static void SetPref(PrefName prefName,string value) {
-			DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
-				new OdSqlParameter("name",OdDbType.Text,prefName.ToString()),new OdSqlParameter("value",OdDbType.Text,value));
+		///<summary>Writes the preference in the office database; PrefC sees it after Prefs.RefreshCache.</summary>
+		internal static void SetPref(string prefName,string value) {
+			DataAction.GetT(() => DataCore.NonQ("INSERT INTO preference (PrefName,ValueString) VALUES (@name,@value) ON DUPLICATE KEY UPDATE ValueString=@value",
+				new OdSqlParameter("name",OdDbType.Text,prefName),new OdSqlParameter("value",OdDbType.Text,value)),ConnectionNames.office);
 		}
 	}
 }
