@@ -164,7 +164,7 @@ namespace CalmeFen {
               Meth.GetVoid(MethodBase.GetCurrentMethod(),proxyInstanceNum,dateTimeHeartbeat);
               return;
           }
-          DataCore.NonQ("UPDATE proxyinstance set LastHeartbeat="+SOut.DateT(dateTimeHeartbeat)+" WHERE ProxyInstanceNum="+SOut.Long(proxyInstanceNum));
+          DataCore.NonQ("UPDATE proxyinstance set DateTimeHeartbeat="+SOut.DateT(dateTimeHeartbeat)+" WHERE ProxyInstanceNum="+SOut.Long(proxyInstanceNum));
       }
 
       ///<summary>Updates the ServiceDirectory and ServiceName of the proxy instance.</summary>
