@@ -46,8 +46,15 @@ namespace CodeBase {
 			get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"Logger"); }
 		}
 
-		///<summary>The folder of the given log name. A rooted path is used as it is; a leading backslash counts as relative.</summary>
+		///<summary>The folder of the given log name, made if it doesn't exist yet: callers write their own files into it (FormDebugListener's test reports).</summary>
 		public static string GetDirectory(string subDirectory) {
+			string directory=GetPath(subDirectory);
+			Directory.CreateDirectory(directory);
+			return directory;
+		}
+
+		///<summary>The folder of the given log name. A rooted path is used as it is; a leading backslash counts as relative.</summary>
+		private static string GetPath(string subDirectory) {
 			if(!string.IsNullOrEmpty(subDirectory) && subDirectory[0]!='\\' && Path.IsPathRooted(subDirectory)) {
 				return subDirectory;
 			}
@@ -87,11 +94,11 @@ namespace CodeBase {
 		}
 
 		private static string GetSingleFilePath(string subDirectory) {
-			return GetDirectory(subDirectory).TrimEnd(Path.DirectorySeparatorChar)+".log";
+			return GetPath(subDirectory).TrimEnd(Path.DirectorySeparatorChar)+".log";
 		}
 
 		private static void Write(string data,string subDirectory,LogLevel? logLevel,bool isSingleFile,bool includeTimestamp,int daysToKeep) {
-			string directory=GetDirectory(subDirectory);
+			string directory=GetPath(subDirectory);
 			string path=(isSingleFile ? GetSingleFilePath(subDirectory) : Path.Combine(directory,DateTime.Now.ToString("yyyy-MM-dd")+".log"));
 			string key=(isSingleFile ? path : directory);
 			string line=(logLevel==null ? "" : logLevel.ToString()+"\t")+data;

@@ -77,7 +77,6 @@ namespace WeldaNex {
 		WebSchedVerifyEmailFrom,
 		WebSchedVerifySubject,
 		WebSchedVerifyUsernameFrom,
-		WebServiceServerPort,
 		SalesTaxPercentage,
 		///<summary>Procedures dated on or before this date cannot be made or changed.</summary>
 		SecurityLockDate,

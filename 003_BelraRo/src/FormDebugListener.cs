@@ -541,7 +541,7 @@ namespace BelraRo
 			try
 			{
 				CalmeFen.InitWebCore.InitListener(ODFileUtils.CombinePaths(AppDomain.CurrentDomain.BaseDirectory,"EHR.dll"),AppDomain.CurrentDomain.BaseDirectory);
-				this.textBoxListenerPort.Text=PrefC.GetInt(PrefName.WebServiceServerPort).ToString();
+				this.textBoxListenerPort.Text=PrefC.GetInt(PrefName.ListenerPort).ToString();
 			}
 			catch(Exception ex)
 			{
