@@ -1,6 +1,12 @@
+using System;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using BelraRo;
+using CalmeFen;
+using CodeBase;
+using WeldaNex;
 using Xunit;
 
 namespace Tests {
@@ -26,6 +32,48 @@ namespace Tests {
 				Assert.Equal(WeldaNex.ParseWebCore.CreateQueryString("?RSID=31363732&RID=31&C=1264",new WeldaNex.RegistrationKey(),out string version,
 					out WeldaNex.eServiceCode eService,"",WeldaNex.eServiceCode.Undefined),textOutput.Text);
 				Assert.Equal(WeldaNex.eServiceCode.WebSched,eService);
+			}
+		}
+
+		private static void Pump(Func<bool> isDone) {
+			for(int i=0;i<300 && !isDone();i++) {
+				Application.DoEvents();
+				System.Threading.Thread.Sleep(50);
+			}
+		}
+
+		///<summary>Send 1 against the form's own listener (HQ's check off, its port from the database) counts a pass, with encryption, compression and echo on
+		///(the listener echoes what it decrypted); once the listener is stopped it counts a failure. Each run writes its report under Logger/client.</summary>
+		[Fact]
+		public void FormDebugListener_NegotiatorTest_CountsPassAgainstItsListenerAndFailWhenStopped() {
+			PrefsTests.SetPref(PrefName.ListenerPort.ToString(),"18021");
+			bool validateOld=ListenerThread.ValidateListenerWithHQ;
+			int reportsOld=Directory.GetFiles(Logger.GetDirectory("client")).Length;
+			using(FormDebugListener form=new FormDebugListener()) {
+				form.Show();
+				try {
+					Field<CheckBox>(form,"checkBoxHqHeartbeat").Checked=false;
+					Field<ComboBox>(form,"comboBoxLogLevel").SelectedItem=LogLevel.Verbose;
+					Field<Button>(form,"butGetListenerPortFromDB").PerformClick();
+					Assert.Equal("18021",Field<TextBox>(form,"textBoxListenerPort").Text);
+					Field<Button>(form,"butRunListener").PerformClick();
+					Pump(() => Field<TextBox>(form,"textBoxListenerStatus").Text.Contains("Listening on port: 18021"));
+					Field<CheckBox>(form,"checkBoxEncrypt").Checked=true;
+					Field<CheckBox>(form,"checkBoxCompress").Checked=true;
+					Field<CheckBox>(form,"checkBoxRequireEcho").Checked=true;
+					Field<Button>(form,"butSend1").PerformClick();
+					Pump(() => form.Text.Contains("Negotiator Running: NO"));
+					Assert.Equal(new[] { "1","0","0" },new[] { "textBoxPassed","textBoxFailed","textBoxEchoFailed" }.Select(x => Field<TextBox>(form,x).Text));
+					Field<Button>(form,"butRunListener").PerformClick();
+					Pump(() => Field<Button>(form,"butRunListener").Text=="Run Listener");
+					Field<Button>(form,"butSend1").PerformClick();
+					Pump(() => form.Text.Contains("Negotiator Running: NO"));
+					Assert.Equal(new[] { "1","1" },new[] { "textBoxPassed","textBoxFailed" }.Select(x => Field<TextBox>(form,x).Text));
+					Assert.Equal(reportsOld+2,Directory.GetFiles(Logger.GetDirectory("client")).Length);
+				}
+				finally {
+					ListenerThread.ValidateListenerWithHQ=validateOld;
+				}
 			}
 		}
 
