@@ -48,7 +48,7 @@ namespace Tests {
 		public void FormDebugListener_NegotiatorTest_CountsPassAgainstItsListenerAndFailWhenStopped() {
 			PrefsTests.SetPref(PrefName.ListenerPort.ToString(),"18021");
 			bool validateOld=ListenerThread.ValidateListenerWithHQ;
-			int reportsOld=Directory.GetFiles(Logger.GetDirectory("client")).Length;
+			int reportsOld=Directory.GetFiles(Logger.GetDirectory("client"),"Negotiator Test Results*").Length;
 			using(FormDebugListener form=new FormDebugListener()) {
 				form.Show();
 				try {
@@ -69,7 +69,7 @@ namespace Tests {
 					Field<Button>(form,"butSend1").PerformClick();
 					Pump(() => form.Text.Contains("Negotiator Running: NO"));
 					Assert.Equal(new[] { "1","1" },new[] { "textBoxPassed","textBoxFailed" }.Select(x => Field<TextBox>(form,x).Text));
-					Assert.Equal(reportsOld+2,Directory.GetFiles(Logger.GetDirectory("client")).Length);
+					Assert.Equal(reportsOld+2,Directory.GetFiles(Logger.GetDirectory("client"),"Negotiator Test Results*").Length);
 				}
 				finally {
 					ListenerThread.ValidateListenerWithHQ=validateOld;
