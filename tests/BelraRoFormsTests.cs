@@ -47,6 +47,7 @@ namespace Tests {
 		[Fact]
 		public void FormDebugListener_NegotiatorTest_CountsPassAgainstItsListenerAndFailWhenStopped() {
 			PrefsTests.SetPref(PrefName.ListenerPort.ToString(),"18021");
+			DataAction.GetT(() => { WeldaNex.Prefs.RefreshCache(); return true; },ConnectionNames.office);//An earlier test may have cached another port.
 			bool validateOld=ListenerThread.ValidateListenerWithHQ;
 			int reportsOld=Directory.GetFiles(Logger.GetDirectory("client"),"Negotiator Test Results*").Length;
 			using(FormDebugListener form=new FormDebugListener()) {
