@@ -112,6 +112,51 @@ namespace Tests {
 			}
 		}
 
+		///<summary>HeadmasterHMs.CheckAll asks Headmaster (stubs/HeadmasterServer.cs, at the setting HeadmasterApiRoot) for the services, checks the External ones
+		///and puts each status to Headmaster, which records it in the HQ database. The saved-status file's name is a hidden string (""), so CheckAll then
+		///stops where TextingHMs reads that file (the folder). It runs in a domain of its own, as TextingHMs does in SmsTests.</summary>
+		[Fact]
+		public void HeadmasterCheckAll_ExternalRunningGoodStoppedDown_StopsAtSavedStatusFile() {
+			string dir=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"HqOps_"+Guid.NewGuid().ToString("N"));
+			string appPath=System.IO.Path.Combine(dir,"app");//the devices' files go one folder above
+			System.IO.Directory.CreateDirectory(appPath);
+			string name="HqOps "+Guid.NewGuid().ToString("N").Substring(0,8);
+			MonitoredService running=new MonitoredService { ServiceName=name+" running",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.External,
+				WebPage="http://127.0.0.1:18133/HeadmasterService/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+			MonitoredService stopped=new MonitoredService { ServiceName=name+" stopped",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.External,
+				WebPage="http://127.0.0.1:18134/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+			T HQ<T>(Func<T> func) {
+				return DataAction.GetT(func,ConnectionNames.HQ);
+			}
+			AppDomain domain=AppDomain.CreateDomain("HeadmasterHMs",null,AppDomain.CurrentDomain.SetupInformation);
+			using(Stubs.HeadmasterServer headmaster=new Stubs.HeadmasterServer(18133)) {
+				try {
+					HQ(() => MonitoredServices.AddService(running));
+					HQ(() => MonitoredServices.AddService(stopped));
+					domain.SetData(".appPath",appPath);
+					UnauthorizedAccessException ex=Assert.Throws<UnauthorizedAccessException>(() => domain.DoCallBack(CheckAll));
+					Assert.True(ex.StackTrace.Contains("TextingHMs.SendTextsForDown"),ex.StackTrace+string.Join("\n",headmaster.Sent));
+					MonitoredStatus statusRunning=HQ(() => MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+running.MonitoredServiceNum)).Single();
+					MonitoredStatus statusStopped=HQ(() => MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+stopped.MonitoredServiceNum)).Single();
+					Assert.Equal(MonitoredStatusEnum.Good,statusRunning.Status);
+					Assert.Equal(MonitoredStatusEnum.Down,statusStopped.Status);
+					Assert.NotEqual(DateTime.MinValue,HQ(() => MonitoredServiceCrud.SelectOne(running.MonitoredServiceNum)).LastGoodCheck);
+					Assert.Equal(DateTime.MinValue,HQ(() => MonitoredServiceCrud.SelectOne(stopped.MonitoredServiceNum)).LastGoodCheck);
+				}
+				finally {
+					AppDomain.Unload(domain);
+					System.IO.Directory.Delete(dir,true);
+					HQ(() => { MonitoredServices.DeleteService(running.MonitoredServiceNum);MonitoredServices.DeleteService(stopped.MonitoredServiceNum);return 0; });
+				}
+			}
+		}
+
+		///<summary>HeadmasterAPI reads its setting before HeadmasterHMs starts System.Web, which puts its own settings in place of App.config's.</summary>
+		private static void CheckAll() {
+			Assert.False(CalmeFen.Headmaster.HeadmasterAPI.IsApiSecretSet);
+			HeadmasterHMs.CheckAll();
+		}
+
 		///<summary>The reseller portal runs on HQ's own practice database (office here), where the customers are patients with registration keys.
 		///Its listing (GetCustomersForReseller) reads the names eServices and OpenDentRoot, which no database here answers, so the test lists the
 		///reseller's customers as the family the code makes of them. GenerateRegistrationKeyForCustomer is not called: the key maker is a stand-in

@@ -16,7 +16,7 @@ namespace CalmeFen {
 	public class MonitoredDevices {
 
 		public static List<MonitoredDevice> GetAll() {
-			return MonitoredDeviceCrud.SelectMany("");
+			return MonitoredDeviceCrud.SelectMany("SELECT * FROM monitoreddevice");
 		}
 
 		public static List<MonitoredDevice> GetStatuses() {

@@ -24,7 +24,7 @@ namespace CalmeFen {
 		private static object _lockObjectForCheck = new object();
 
 		public static List<MonitoredService> GetAll() {
-			return MonitoredServiceCrud.SelectMany("WHERE ServiceIsActive=1 ORDER BY ServiceType,LOWER(ServiceName)");
+			return MonitoredServiceCrud.SelectMany("SELECT * FROM monitoredservice WHERE ServiceIsActive=1 ORDER BY ServiceType,LOWER(ServiceName)");
 		}
 
 		public static List<MonitoredService> GetStatuses() {
@@ -48,7 +48,7 @@ namespace CalmeFen {
 			// This fetches the exact last-check status of each service, plus every status newer
 			// than the oldest of those checks. Matching on FKey and DateTimeStatus below then
 			// picks the one status per service.
-			List<MonitoredStatus> listAllStatus=MonitoredStatusCrud.SelectMany("WHERE ("+string.Join(" OR ",listLastStatusClauses)+") OR DateTimeStatus > "+SOut.DateT(dateTimeMin));
+			List<MonitoredStatus> listAllStatus=MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE ("+string.Join(" OR ",listLastStatusClauses)+") OR DateTimeStatus > "+SOut.DateT(dateTimeMin));
 			foreach (MonitoredService service in listServicesWithPossibleLastStatus) {
 				MonitoredStatus lastStatus=listAllStatus.FirstOrDefault(x => x.FKey==service.MonitoredServiceNum && x.DateTimeStatus==service.LastCheck);
 				// A service keeps the LastStatus set by _SetUrls when no matching status row

@@ -22,7 +22,7 @@ namespace CalmeFen.Headmaster {
 		}
 
 		///<summary>HTTPS root of the Headmaster Server (HMS), which is an online API.</summary>
-		private const string APIRoot="https://hmapi.practicesite.example:49996/HeadmasterService/";
+		private static string APIRoot=System.Configuration.ConfigurationManager.AppSettings["HeadmasterApiRoot"]??"http://127.0.0.1/HeadmasterService/";
 		private static string _apiSecret;
 
 		public HeadmasterAPI() { }
