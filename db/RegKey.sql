@@ -71,7 +71,8 @@ CREATE TABLE IF NOT EXISTS eserviceaccount (
 	IsOnlyForTesting tinyint NOT NULL DEFAULT 0,
 	VotesAllotted int NOT NULL DEFAULT 0,
 	IsResellerCustomer tinyint NOT NULL DEFAULT 0,
-	HasEarlyAccess tinyint NOT NULL DEFAULT 0
+	HasEarlyAccess tinyint NOT NULL DEFAULT 0,
+	IsDoneDevComp tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS eservicesignup (
@@ -87,7 +88,9 @@ CREATE TABLE IF NOT EXISTS eservicesignup (
 	Notes text NOT NULL,
 	DateTimeStartZipwhip datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateTimeStopZipwhip datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
-	DateTStamp timestamp NOT NULL DEFAULT CURRENT_TIMESTAMP ON UPDATE CURRENT_TIMESTAMP
+	DateTStamp timestamp NOT NULL DEFAULT CURRENT_TIMESTAMP ON UPDATE CURRENT_TIMESTAMP,
+	PatNum bigint NOT NULL DEFAULT 0,
+	SuperFamily bigint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
 
 CREATE TABLE IF NOT EXISTS eservicesignalhq (

@@ -1353,3 +1353,11 @@ CREATE TABLE IF NOT EXISTS displayreport (
 	InternalName varchar(255) NOT NULL DEFAULT '',
 	Category tinyint NOT NULL DEFAULT 0
 ) DEFAULT CHARSET=utf8mb4;
+
+-- HQ's preferences, read by the reseller portal's listing on the eServices database (ResellerCustomerRPs)
+CREATE TABLE IF NOT EXISTS preferencehq (
+	PrefHQNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	PrefName varchar(255) NOT NULL,
+	ValueString text NOT NULL,
+	Comments text NOT NULL
+);

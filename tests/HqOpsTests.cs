@@ -56,8 +56,7 @@ namespace Tests {
 			Assert.Contains("GenerateAccountId "+(patNum+1),DoseSpot.Sent);
 		}
 
-		///<summary>HeadmasterHMs.CheckAll sends to the Headmaster API at the fixed host the code names (no setting points it here), so it is not run.
-		///The monitored services are checked and their statuses recorded by MonitoredServices.CheckInternalServices, on the HQ database
+		///<summary>The Internal monitored services are checked and their statuses recorded by MonitoredServices.CheckInternalServices, on the HQ database
 		///(db/HQ.sql). Its checks run on worker threads, which use the database set for all threads, so this class runs alone (its collection) and the test puts it back.</summary>
 		[Fact]
 		public void MonitoredServices_CheckInternal_RunningGoodStoppedDown() {
@@ -157,10 +156,8 @@ namespace Tests {
 			HeadmasterHMs.CheckAll();
 		}
 
-		///<summary>The reseller portal runs on HQ's own practice database (office here), where the customers are patients with registration keys.
-		///Its listing (GetCustomersForReseller) reads the names eServices and OpenDentRoot, which no database here answers, so the test lists the
-		///reseller's customers as the family the code makes of them. GenerateRegistrationKeyForCustomer is not called: the key maker is a stand-in
-		///that makes no key (""), which the code's own length check refuses again and again.</summary>
+		///<summary>The reseller portal runs on HQ's own practice database (office here), where the customers are patients with registration keys; its listing
+		///reads them from "eServices" and their eService accounts from "OpenDentRoot" (tests/ConnectionStore.xml: office and RegKey).</summary>
 		[Fact]
 		public void ResellerCustomers_AddedUnderResellerAndListed_KeyInUseRefused() {
 			T Office<T>(Func<T> func) {
@@ -174,11 +171,12 @@ namespace Tests {
 			Office(() => { WeldaNex.Patients.Update(reseller,resellerOld);return 0; });
 			string regKey="AB"+unique+"CDEF";
 			Office(() => { ResellerCustomerRPs.AddNewCustomerForReseller(new Credentials(),1,reseller.PatNum,"Customer"+unique,"Carl",regKey.ToLower());return 0; });
-			Patient customer=Office(() => WeldaNex.Patients.GetFamily(reseller.PatNum)).ListPats.Single(x => x.PatNum!=reseller.PatNum);
-			Assert.Equal("Customer"+unique,customer.LName);
-			Assert.Equal(reseller.PatNum,customer.Guarantor);
+			ResellerCustomerRP customer=ResellerCustomerRPs.GetCustomersForReseller(new Credentials(),reseller.PatNum).Single();
+			Assert.Equal(regKey,customer.RegKey);
+			Patient patCustomer=Office(() => WeldaNex.Patients.GetPat(customer.PatNum));
+			Assert.Equal("Customer"+unique,patCustomer.LName);
+			Assert.Equal(reseller.PatNum,patCustomer.Guarantor);
 			RegistrationKey key=Office(() => RegistrationKeys.GetForPatient(customer.PatNum)).Single();
-			Assert.Equal(regKey,key.RegKey);
 			Assert.True(key.IsResellerCustomer);
 			//Once the key has a signup, another customer can't take it.
 			Office(() => WeldaNex.DataCore.NonQ("INSERT INTO eservicesignup (RegistrationKeyNum,Notes) VALUES ("+key.RegistrationKeyNum+",'')"));

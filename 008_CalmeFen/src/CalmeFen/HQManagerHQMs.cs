@@ -7,7 +7,7 @@ using CodeBase;
 
 namespace CalmeFen {
 	public class HQManagerHQMs {
-		private const string HOST = "ftp://www.practicesite.example";
+		private static string HOST = System.Configuration.ConfigurationManager.AppSettings["HqFtpHost"]??"ftp://127.0.0.1";
 		private const string PATH = "index.html";
 
 		private static Credentials GetFTPCredentials {

@@ -37,7 +37,7 @@ namespace CalmeFen {
 		}
 
 		private static List<ResellerCustomerRP> GetCustomersForReseller(long resellerPatNum,long registrationKeyNum=0) {
-			return WeldaNex.DataCore.GetTable($@"SELECT fk.* FROM registrationkey fk
+			return WeldaNex.DataCore.GetTable($@"SELECT fk.*,pat.LName,pat.FName,(SELECT r.ResellerNum FROM reseller r WHERE r.PatNum=reseller.PatNum) ResellerNum FROM registrationkey fk
 								INNER JOIN patient pat ON fk.PatNum=pat.PatNum
 								INNER JOIN patient reseller ON reseller.Guarantor=pat.Guarantor
 								WHERE reseller.PatNum={SOut.Long(resellerPatNum)} {(registrationKeyNum>0 ? $@"AND fk.RegistrationKeyNum={SOut.Long(registrationKeyNum)}" : "") }")
