@@ -1361,3 +1361,32 @@ CREATE TABLE IF NOT EXISTS preferencehq (
 	ValueString text NOT NULL,
 	Comments text NOT NULL
 );
+
+-- IxneTec's members (IxneTecs): an email, its password hash or confirmation code, its patient and its login and reset times
+CREATE TABLE IF NOT EXISTS emailcryopreservations (
+	EmailCryopreservationNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	Email varchar(255) NOT NULL DEFAULT '',
+	Pass varchar(255) NOT NULL DEFAULT '',
+	IsEmailConfirmed int NOT NULL DEFAULT 0,
+	PassResetCode varchar(255) NOT NULL DEFAULT '',
+	PassResetCodeExpireDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimePassReset datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeLoginAttempt datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeInsert datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	PatNum bigint NOT NULL DEFAULT 0,
+	FromEmail date NOT NULL DEFAULT '0001-01-01',
+	ToEmail date NOT NULL DEFAULT '0001-01-01'
+) DEFAULT CHARSET=utf8mb4;
+
+-- IxneTec's signed documents (attestation, HIPAA) of a member
+CREATE TABLE IF NOT EXISTS ixnetecpreservation (
+	DocNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	EmailCryopreservationNum bigint NOT NULL DEFAULT 0,
+	PatNum bigint NOT NULL DEFAULT 0,
+	DateTimeStart datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Text text NOT NULL,
+	DocType varchar(255) NOT NULL DEFAULT '',
+	IsAttested tinyint NOT NULL DEFAULT 0,
+	Signature text NOT NULL,
+	FileName varchar(255) NOT NULL DEFAULT ''
+) DEFAULT CHARSET=utf8mb4;

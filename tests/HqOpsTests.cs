@@ -185,8 +185,39 @@ namespace Tests {
 			Assert.Equal("Registration key "+regKey+" is already in use by another customer.",ex.Message);
 		}
 
-		///<summary>HQ's staff phone list, in the HQ database (db/HQ.sql). HQManagerHQMs' announcements are read and written by FTP at the fixed host
-		///the code names (its password a hidden string), so they are not run.</summary>
+		///<summary>An IxneTec member signs up with an email: the code is kept as the member's password and mailed through the SMTP server at the setting
+		///IxneTecSmtpServer (tests/App.config: 127.0.0.1) on the code's port 1025, where aiosmtpd runs for the test. Office database.</summary>
+		[Fact]
+		public void IxneTecs_MemberInsert_CodeSavedAndMailed() {
+			string mailDir=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"IxneTecs_"+Guid.NewGuid().ToString("N"));
+			System.Diagnostics.Process smtp=System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/usr/bin/python3",
+				"-m aiosmtpd -n -l 127.0.0.1:1025 -c aiosmtpd.handlers.Mailbox "+mailDir) { UseShellExecute=false });
+			try {
+				string email="member"+Guid.NewGuid().ToString("N").Substring(0,8)+"@ixnetec.example";
+				for(int i=0;i<100;i++) {//Until the server listens.
+					try {
+						new System.Net.Sockets.TcpClient("127.0.0.1",1025).Close();
+						break;
+					}
+					catch(System.Net.Sockets.SocketException) {
+						System.Threading.Thread.Sleep(100);
+					}
+				}
+				Assert.Equal("Success",DataAction.GetT(() => IxneTecs.MemberInsert(new Credentials { Username=email }),ConnectionNames.office));
+				string code=DataAction.GetT(() => WeldaNex.DataCore.GetScalar("SELECT Pass FROM EmailCryopreservations WHERE Email='"+email+"'"),ConnectionNames.office);
+				Assert.Matches("^[0-9]{6}$",code);
+				string mail=System.IO.File.ReadAllText(System.IO.Directory.GetFiles(System.IO.Path.Combine(mailDir,"new")).Single());
+				Assert.Contains("To: "+email,mail);
+				Assert.Contains("Your email membership confirmation code is: "+code,mail);
+			}
+			finally {
+				smtp.Kill();
+				smtp.WaitForExit();
+				System.IO.Directory.Delete(mailDir,true);
+			}
+		}
+
+		///<summary>HQ's staff phone list, in the HQ database (db/HQ.sql).</summary>
 		[Fact]
 		public void EmployeeContacts_AddedChangedAndDeleted() {
 			T HQ<T>(Func<T> func) {

@@ -24,7 +24,7 @@ namespace CalmeFen {
 				SELECT EmailCryopreservations.EmailCryopreservationnum,EmailCryopreservations.Pass,
 				EmailCryopreservations.IsEmailConfirmed 
 				FROM EmailCryopreservations 
-				WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+" ");
+				WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+"' ");
 			if(table.Rows.Count==0) { //No rows returned, don't send an exact error.
 				throw new Exception("Could not validate User. Please contact your office.");
 			}
@@ -46,7 +46,7 @@ namespace CalmeFen {
 			int isEmailConfirmed=SIn.Int(DataCore.GetScalar(@"
 						SELECT EmailCryopreservations.IsEmailConfirmed
 						FROM EmailCryopreservations
-						WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+"")
+						WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+"'")
 						,true);
 			//Gen Random 6 digits
 			string securityCode=SecurityCodeGenerator();
@@ -79,7 +79,7 @@ namespace CalmeFen {
 				DataCore.NonQ(@"UPDATE EmailCryopreservations 
 												SET EmailCryopreservations.PassResetCode = '"+SOut.String(securityCode)+@"',
 												EmailCryopreservations.PassResetCodeExpireDate = NOW()
-												WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+"");
+												WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+"'");
 			}
 			ResetUpdateResetPassMaxCount(credentials.Username);
 			return "Success";
@@ -116,7 +116,7 @@ namespace CalmeFen {
 			DataTable resetTable=DataCore.GetTable(@"
 				SELECT EmailCryopreservations.PassResetCode,EmailCryopreservations.PassResetCodeExpireDate
 				FROM EmailCryopreservations
-				WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+@"");
+				WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+@"'");
 			if(resetTable.Rows.Count==0) { //No rows returned, don't send an exact error.
 				LoginUpdateLoginMaxCount(credentials.Username);
 				throw new Exception("Could not validate User. You may cancel this request at any time by visiting patientportal.example in a browser.");
@@ -157,7 +157,7 @@ namespace CalmeFen {
 			string hashPass=HashPassword(credentials.Password,false);//encrypt the new password
 			DataCore.NonQ(@"UPDATE EmailCryopreservations 
 												SET EmailCryopreservations.Pass = '"+SOut.String(hashPass)+@"'
-												WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+"");
+												WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+"'");
 		}
 
 		private static void ValidateResetPassReq(string email) {	//client initiated the lost password request
@@ -187,20 +187,20 @@ namespace CalmeFen {
 		private static void ResetUpdateResetPassMaxCount(string email) {
 			DataCore.NonQ(@"UPDATE EmailCryopreservations 
 										SET EmailCryopreservations.DateTimePassReset = NOW()
-										WHERE EmailCryopreservations.Email = "+SOut.String(email)+"");
+										WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"'");
 		}
 
 		private static void LoginUpdateLoginMaxCount(string email) {
 			DataCore.NonQ(@"UPDATE EmailCryopreservations 
 										SET EmailCryopreservations.DateTimeLoginAttempt = NOW()
-										WHERE EmailCryopreservations.Email = "+SOut.String(email)+"");
+										WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"'");
 		}
 
 		private static void MemberUpdateMaxCount(string email) {
 			DataCore.NonQ(@"UPDATE EmailCryopreservations 
 										SET EmailCryopreservations.DateTimePassReset = NOW(),
 										EmailCryopreservations.DateTimeLoginAttempt = NOW()
-										WHERE EmailCryopreservations.Email = "+SOut.String(email)+"");
+										WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"'");
 		}
 
 		[DtoIgnoreWebCore(Ignore=DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]
@@ -228,7 +228,7 @@ namespace CalmeFen {
 			DataTable dataTable=DataCore.GetTable(@"
 				SELECT *
 				FROM EmailCryopreservations
-				WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+@"");
+				WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+@"'");
 			bool isInserted=false;
 			bool isPassBlank=false;
 			if(dataTable.Rows.Count>0) {//found an email
@@ -265,13 +265,13 @@ namespace CalmeFen {
 					DataCore.NonQ(@"UPDATE EmailCryopreservations 
 														SET EmailCryopreservations.Pass = '"+SOut.String(securityCode)+@"',
 														EmailCryopreservations.DateTimeInsert = NOW()
-														WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+"");
+														WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+"'");
 				}
 				else  {//haven't been inserted into the DB yet.
 					DataCore.NonQ(@"INSERT INTO EmailCryopreservations 
 													(Email,Pass,DateTimeInsert) 
 													VALUES 
-													("+SOut.String(credentials.Username)+","+SOut.String(securityCode)+",NOW())");
+													('"+SOut.String(credentials.Username)+"','"+SOut.String(securityCode)+"',NOW())");
 				}
 			}
 			MemberUpdateMaxCount(credentials.Username);//to also cool the resetpass and the login
@@ -283,7 +283,7 @@ namespace CalmeFen {
 				EmailUsername="patientportal@portal.example",
 				EmailPassword=EmailPass,
 				UseSSL=false,
-				SMTPserver="172.16.210.2",
+				SMTPserver=System.Configuration.ConfigurationManager.AppSettings["IxneTecSmtpServer"]??"127.0.0.1",
 				ServerPort=1025,
 				SenderAddress="noreply@portal.example"
 			};
@@ -303,7 +303,7 @@ namespace CalmeFen {
 			row["name"]="Patient Status";
 			row["color"]="black";
 			string val="";
-			Patient patient=GetPatient(SIn.Long(DataCore.GetScalar("SELECT PatNum FROM EmailCryopreservations WHERE Email="+SOut.String(credentials.Username)+""),true));
+			Patient patient=GetPatient(SIn.Long(DataCore.GetScalar("SELECT PatNum FROM EmailCryopreservations WHERE Email='"+SOut.String(credentials.Username)+"'"),true));
 			List<string> errors=new List<string>();
 			List<string> patMissingInfo=GetMinimaInfo(patient);
 			val="N/A";
@@ -446,7 +446,7 @@ namespace CalmeFen {
 			//info loaded for all types
 			Patient patient=GetPatient(SIn.Long(DataCore.GetScalar(@"
 				SELECT PatNum FROM EmailCryopreservations 
-				WHERE Email = "+SOut.String(credentials.Username)+@""),true));
+				WHERE Email = '"+SOut.String(credentials.Username)+@"'"),true));
 			//Validate patient
 			if(GetMinimaInfo(patient).Count>0) {
 				throw new Exception("Please fill in patient data.");
@@ -518,8 +518,8 @@ namespace CalmeFen {
 			DataCore.NonQ(@"INSERT INTO IxneTecpreservation 
 				(EmailCryopreservationNum,DateTimeStart,Text,DocType,IsAttested,Signature) 
 				VALUES("+SOut.Long(email)+","+SOut.DateT(DateTime.Now)+@",
-				"+SOut.String(docText)+@","+SOut.String(docType)+@",
-				"+SOut.Int(docNum)+","+SOut.String(signature)+")");
+				'"+SOut.String(docText)+@"','"+SOut.String(docType)+@"',
+				"+SOut.Int(docNum)+",'"+SOut.String(signature)+"')");
 			return "Success";
 		}
 
@@ -569,7 +569,7 @@ End of attestation.";
 			DataTable cryosTable=DataCore.GetTable(@"
 				SELECT EmailCryopreservations.PatNum,EmailCryopreservations.FromEmail,EmailCryopreservations.ToEmail
 				FROM EmailCryopreservations 
-				WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+@"");
+				WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+@"'");
 			Patient patient=GetPatient(SIn.Long(cryosTable.Rows[0]["PatNum"].ToString(),true));
 			DataTable retTable=new DataTable {
 				Columns = {"name","value"}
@@ -671,7 +671,7 @@ End of attestation.";
 			DataTable cryosTable=DataCore.GetTable(@"
 				SELECT EmailCryopreservations.PatNum,EmailCryopreservations.FromEmail,EmailCryopreservations.ToEmail
 				FROM EmailCryopreservations 
-				WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+@"");
+				WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+@"'");
 			Patient patient=GetPatient(SIn.Long(cryosTable.Rows[0]["PatNum"].ToString(),true));
 			DataTable retTable=new DataTable {
 				Columns = {"name","value","prompt"}
@@ -836,7 +836,7 @@ End of attestation.";
 			patient.AddrNote=table.Rows[18]["value"].ToString();
 			//pat num info
 			long patNum=SIn.Long(DataCore.GetTable(@"SELECT EmailCryopreservations.PatNum FROM EmailCryopreservations 
-				WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+@"").Rows[0]["PatNum"].ToString(),true);
+				WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+@"'").Rows[0]["PatNum"].ToString(),true);
 			if(patNum==0) {//if no patient file associated with this email
 				if(patient.LName!="NULL" || patient.FName!="NULL" || patient.MiddleI!="" || 
 					patient.Preferred!="" || patient.Birthdate.Year>=1880 || 
@@ -855,8 +855,8 @@ End of attestation.";
 			if(password!="NULL") {
 				string hashedPassword=HashPassword(password,false);
 				DataCore.NonQ(@"UPDATE EmailCryopreservations 
-											SET EmailCryopreservations.Pass = "+SOut.String(hashedPassword)+@"
-											WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username)+@"");
+											SET EmailCryopreservations.Pass = '"+SOut.String(hashedPassword)+@"'
+											WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+@"'");
 			}
 			//Change email
 			if(credentials.Username!=emailValidation) {//if user changed the email
@@ -864,8 +864,8 @@ End of attestation.";
 				DataCore.NonQ(@"
 					UPDATE EmailCryopreservations
 					SET EmailCryopreservations.IsEmailConfirmed = 0,
-					EmailCryopreservations.Email = "+SOut.String(emailValidation)+@"
-					WHERE EmailCryopreservations.Email = "+SOut.String(credentials.Username));
+					EmailCryopreservations.Email = '"+SOut.String(emailValidation)+@"'
+					WHERE EmailCryopreservations.Email = '"+SOut.String(credentials.Username)+"'");
 			}
 			return "Your information was updated! Your email will need to be revalidated before you can login again.";
 		}
@@ -876,34 +876,34 @@ End of attestation.";
 			long patNum=DataCore.NonQ(@"
 						INSERT INTO patient (LName,FName,MiddleI,Preferred,Birthdate,Email,HmPhone,WkPhone,Address, 
              Address2,City,State,Zip,Country,AddrNote,PriProv,BillingType,PatStatus) 
-						VALUES("+SOut.String(patient.LName)+","+SOut.String(patient.FName)+","+SOut.String(patient.MiddleI)+@",
-            "+SOut.String(patient.Preferred)+","+SOut.Date(patient.Birthdate)+","+SOut.String(patient.Email)+@",
-            "+SOut.String(patient.HmPhone)+","+SOut.String(patient.WirelessPhone)+","+SOut.String(patient.Address)+@", 
-             "+SOut.String(patient.Address2)+","+SOut.String(patient.City)+","+SOut.String(patient.State)+@",
-            "+SOut.String(patient.Zip)+","+SOut.String(patient.Country)+","+SOut.String(patient.AddrNote)+","+SOut.Long(priProv)+
+						VALUES('"+SOut.String(patient.LName)+"','"+SOut.String(patient.FName)+"','"+SOut.String(patient.MiddleI)+@"',
+            '"+SOut.String(patient.Preferred)+"',"+SOut.Date(patient.Birthdate)+",'"+SOut.String(patient.Email)+@"',
+            '"+SOut.String(patient.HmPhone)+"','"+SOut.String(patient.WirelessPhone)+"','"+SOut.String(patient.Address)+@"', 
+             '"+SOut.String(patient.Address2)+"','"+SOut.String(patient.City)+"','"+SOut.String(patient.State)+@"',
+            '"+SOut.String(patient.Zip)+"','"+SOut.String(patient.Country)+"','"+SOut.String(patient.AddrNote)+"',"+SOut.Long(priProv)+
 						","+SOut.Long(billingType)+","+SOut.Int(3)+")",true);
 			DataCore.NonQ(@"UPDATE patient SET Guarantor = "+SOut.Long(patNum)+" WHERE patNum = "+SOut.Long(patNum)+"");//new patient has no guarantor
-			DataCore.NonQ(@"UPDATE EmailCryopreservations SET PatNum = "+SOut.Long(patNum)+" WHERE Email = "+SOut.String(memberEmail)+"");//link email to that patient.
+			DataCore.NonQ(@"UPDATE EmailCryopreservations SET PatNum = "+SOut.Long(patNum)+" WHERE Email = '"+SOut.String(memberEmail)+"'");//link email to that patient.
 		}
 
 		private static void PatientUpdate(Patient patient,long patNum) {
 			DataCore.NonQ(@"UPDATE patient 
 						SET
-						LName = "+SOut.String(patient.LName)+@",
-            FName = "+SOut.String(patient.FName)+@",
-            MiddleI = "+SOut.String(patient.MiddleI)+@",
-            Preferred = "+SOut.String(patient.Preferred)+@",
+						LName = '"+SOut.String(patient.LName)+@"',
+            FName = '"+SOut.String(patient.FName)+@"',
+            MiddleI = '"+SOut.String(patient.MiddleI)+@"',
+            Preferred = '"+SOut.String(patient.Preferred)+@"',
             Birthdate = "+SOut.Date(patient.Birthdate)+@",
-            Email = "+SOut.String(patient.Email)+@",
-            HmPhone = "+SOut.String(patient.HmPhone)+@",
-            WkPhone = "+SOut.String(patient.WirelessPhone)+@",
-            Address = "+SOut.String(patient.Address)+@",
-            Address2 = "+SOut.String(patient.Address2)+@",
-            City = "+SOut.String(patient.City)+@",
-            State = "+SOut.String(patient.State)+@",
-            Zip = "+SOut.String(patient.Zip)+@",
-            Country = "+SOut.String(patient.Country)+@",
-            AddrNote = "+SOut.String(patient.AddrNote)+@"
+            Email = '"+SOut.String(patient.Email)+@"',
+            HmPhone = '"+SOut.String(patient.HmPhone)+@"',
+            WkPhone = '"+SOut.String(patient.WirelessPhone)+@"',
+            Address = '"+SOut.String(patient.Address)+@"',
+            Address2 = '"+SOut.String(patient.Address2)+@"',
+            City = '"+SOut.String(patient.City)+@"',
+            State = '"+SOut.String(patient.State)+@"',
+            Zip = '"+SOut.String(patient.Zip)+@"',
+            Country = '"+SOut.String(patient.Country)+@"',
+            AddrNote = '"+SOut.String(patient.AddrNote)+@"'
 						WHERE patNum = "+SOut.Long(patNum)+"");
 		}
 
@@ -919,7 +919,7 @@ End of attestation.";
 
 		public static DataTable DocumentsGetList(Credentials credentials) {
 			ValidateLogin(credentials);
-			long patNum=SIn.Long(DataCore.GetScalar("SELECT PatNum FROM EmailCryopreservations WHERE Email="+SOut.String(credentials.Username)+""),true);
+			long patNum=SIn.Long(DataCore.GetScalar("SELECT PatNum FROM EmailCryopreservations WHERE Email='"+SOut.String(credentials.Username)+"'"),true);
 			return aaShared.GetDataTable(@"SELECT docnum,
 				DocType,
 				IF(IsAttested=1,'Yes','No') AS IsAttested,
@@ -931,7 +931,7 @@ End of attestation.";
 
 		public static BlobFileST DocumentGet(Credentials credentials,long docNum) {
 			ValidateLogin(credentials);
-			long patNum=SIn.Long(DataCore.GetScalar("SELECT PatNum FROM EmailCryopreservations WHERE Email="+SOut.String(credentials.Username)+""),true);
+			long patNum=SIn.Long(DataCore.GetScalar("SELECT PatNum FROM EmailCryopreservations WHERE Email='"+SOut.String(credentials.Username)+"'"),true);
 			string patName=DataCore.GetScalar(@"SELECT Concat(FName, LName) AS Name 
 				FROM patient WHERE patNum = "+SOut.Long(patNum));
 			if(patName=="") {
