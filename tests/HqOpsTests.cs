@@ -103,6 +103,8 @@ namespace Tests {
 					Assert.Equal(DateTime.MinValue,MonitoredServiceCrud.SelectOne(stopped.MonitoredServiceNum).LastGoodCheck);
 				}
 				finally {
+					MonitoredServices.DeleteService(running.MonitoredServiceNum);
+					MonitoredServices.DeleteService(stopped.MonitoredServiceNum);
 					DataConnectionBase.DataConnection.ThreadConnection=threadConnectionOld;
 					if(dbOld!=null) {
 						new DataConnectionBase.DataConnection().SetDb("127.0.0.1",dbOld,"root","","","",DataConnectionBase.DatabaseType.MySql,true);
