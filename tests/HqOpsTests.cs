@@ -56,8 +56,7 @@ namespace Tests {
 			Assert.Contains("GenerateAccountId "+(patNum+1),DoseSpot.Sent);
 		}
 
-		///<summary>HeadmasterHMs.CheckAll sends to the Headmaster API at the fixed host the code names (no setting points it here), so it is not run.
-		///The monitored services are checked and their statuses recorded by MonitoredServices.CheckInternalServices, on the HQ database
+		///<summary>The Internal monitored services are checked and their statuses recorded by MonitoredServices.CheckInternalServices, on the HQ database
 		///(db/HQ.sql). Its checks run on worker threads, which use the database set for all threads, so this class runs alone (its collection) and the test puts it back.</summary>
 		[Fact]
 		public void MonitoredServices_CheckInternal_RunningGoodStoppedDown() {
@@ -104,6 +103,8 @@ namespace Tests {
 					Assert.Equal(DateTime.MinValue,MonitoredServiceCrud.SelectOne(stopped.MonitoredServiceNum).LastGoodCheck);
 				}
 				finally {
+					MonitoredServices.DeleteService(running.MonitoredServiceNum);
+					MonitoredServices.DeleteService(stopped.MonitoredServiceNum);
 					DataConnectionBase.DataConnection.ThreadConnection=threadConnectionOld;
 					if(dbOld!=null) {
 						new DataConnectionBase.DataConnection().SetDb("127.0.0.1",dbOld,"root","","","",DataConnectionBase.DatabaseType.MySql,true);
@@ -112,10 +113,53 @@ namespace Tests {
 			}
 		}
 
-		///<summary>The reseller portal runs on HQ's own practice database (office here), where the customers are patients with registration keys.
-		///Its listing (GetCustomersForReseller) reads the names eServices and OpenDentRoot, which no database here answers, so the test lists the
-		///reseller's customers as the family the code makes of them. GenerateRegistrationKeyForCustomer is not called: the key maker is a stand-in
-		///that makes no key (""), which the code's own length check refuses again and again.</summary>
+		///<summary>HeadmasterHMs.CheckAll asks Headmaster (stubs/HeadmasterServer.cs, at the setting HeadmasterApiRoot) for the services, checks the External ones
+		///and puts each status to Headmaster, which records it in the HQ database. The saved-status file's name is a hidden string (""), so CheckAll then
+		///stops where TextingHMs reads that file (the folder). It runs in a domain of its own, as TextingHMs does in SmsTests.</summary>
+		[Fact]
+		public void HeadmasterCheckAll_ExternalRunningGoodStoppedDown_StopsAtSavedStatusFile() {
+			string dir=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"HqOps_"+Guid.NewGuid().ToString("N"));
+			string appPath=System.IO.Path.Combine(dir,"app");//the devices' files go one folder above
+			System.IO.Directory.CreateDirectory(appPath);
+			string name="HqOps "+Guid.NewGuid().ToString("N").Substring(0,8);
+			MonitoredService running=new MonitoredService { ServiceName=name+" running",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.External,
+				WebPage="http://127.0.0.1:18133/HeadmasterService/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+			MonitoredService stopped=new MonitoredService { ServiceName=name+" stopped",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.External,
+				WebPage="http://127.0.0.1:18134/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+			T HQ<T>(Func<T> func) {
+				return DataAction.GetT(func,ConnectionNames.HQ);
+			}
+			AppDomain domain=AppDomain.CreateDomain("HeadmasterHMs",null,AppDomain.CurrentDomain.SetupInformation);
+			using(Stubs.HeadmasterServer headmaster=new Stubs.HeadmasterServer(18133)) {
+				try {
+					HQ(() => MonitoredServices.AddService(running));
+					HQ(() => MonitoredServices.AddService(stopped));
+					domain.SetData(".appPath",appPath);
+					UnauthorizedAccessException ex=Assert.Throws<UnauthorizedAccessException>(() => domain.DoCallBack(CheckAll));
+					Assert.True(ex.StackTrace.Contains("TextingHMs.SendTextsForDown"),ex.StackTrace+string.Join("\n",headmaster.Sent));
+					MonitoredStatus statusRunning=HQ(() => MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+running.MonitoredServiceNum)).Single();
+					MonitoredStatus statusStopped=HQ(() => MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+stopped.MonitoredServiceNum)).Single();
+					Assert.Equal(MonitoredStatusEnum.Good,statusRunning.Status);
+					Assert.Equal(MonitoredStatusEnum.Down,statusStopped.Status);
+					Assert.NotEqual(DateTime.MinValue,HQ(() => MonitoredServiceCrud.SelectOne(running.MonitoredServiceNum)).LastGoodCheck);
+					Assert.Equal(DateTime.MinValue,HQ(() => MonitoredServiceCrud.SelectOne(stopped.MonitoredServiceNum)).LastGoodCheck);
+				}
+				finally {
+					AppDomain.Unload(domain);
+					System.IO.Directory.Delete(dir,true);
+					HQ(() => { MonitoredServices.DeleteService(running.MonitoredServiceNum);MonitoredServices.DeleteService(stopped.MonitoredServiceNum);return 0; });
+				}
+			}
+		}
+
+		///<summary>HeadmasterAPI reads its setting before HeadmasterHMs starts System.Web, which puts its own settings in place of App.config's.</summary>
+		private static void CheckAll() {
+			Assert.False(CalmeFen.Headmaster.HeadmasterAPI.IsApiSecretSet);
+			HeadmasterHMs.CheckAll();
+		}
+
+		///<summary>The reseller portal runs on HQ's own practice database (office here), where the customers are patients with registration keys; its listing
+		///reads them from "eServices" and their eService accounts from "OpenDentRoot" (tests/ConnectionStore.xml: office and RegKey).</summary>
 		[Fact]
 		public void ResellerCustomers_AddedUnderResellerAndListed_KeyInUseRefused() {
 			T Office<T>(Func<T> func) {
@@ -129,11 +173,12 @@ namespace Tests {
 			Office(() => { WeldaNex.Patients.Update(reseller,resellerOld);return 0; });
 			string regKey="AB"+unique+"CDEF";
 			Office(() => { ResellerCustomerRPs.AddNewCustomerForReseller(new Credentials(),1,reseller.PatNum,"Customer"+unique,"Carl",regKey.ToLower());return 0; });
-			Patient customer=Office(() => WeldaNex.Patients.GetFamily(reseller.PatNum)).ListPats.Single(x => x.PatNum!=reseller.PatNum);
-			Assert.Equal("Customer"+unique,customer.LName);
-			Assert.Equal(reseller.PatNum,customer.Guarantor);
+			ResellerCustomerRP customer=ResellerCustomerRPs.GetCustomersForReseller(new Credentials(),reseller.PatNum).Single();
+			Assert.Equal(regKey,customer.RegKey);
+			Patient patCustomer=Office(() => WeldaNex.Patients.GetPat(customer.PatNum));
+			Assert.Equal("Customer"+unique,patCustomer.LName);
+			Assert.Equal(reseller.PatNum,patCustomer.Guarantor);
 			RegistrationKey key=Office(() => RegistrationKeys.GetForPatient(customer.PatNum)).Single();
-			Assert.Equal(regKey,key.RegKey);
 			Assert.True(key.IsResellerCustomer);
 			//Once the key has a signup, another customer can't take it.
 			Office(() => WeldaNex.DataCore.NonQ("INSERT INTO eservicesignup (RegistrationKeyNum,Notes) VALUES ("+key.RegistrationKeyNum+",'')"));
@@ -142,8 +187,39 @@ namespace Tests {
 			Assert.Equal("Registration key "+regKey+" is already in use by another customer.",ex.Message);
 		}
 
-		///<summary>HQ's staff phone list, in the HQ database (db/HQ.sql). HQManagerHQMs' announcements are read and written by FTP at the fixed host
-		///the code names (its password a hidden string), so they are not run.</summary>
+		///<summary>An IxneTec member signs up with an email: the code is kept as the member's password and mailed through the SMTP server at the setting
+		///IxneTecSmtpServer (tests/App.config: 127.0.0.1) on the code's port 1025, where aiosmtpd runs for the test. Office database.</summary>
+		[Fact]
+		public void IxneTecs_MemberInsert_CodeSavedAndMailed() {
+			string mailDir=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"IxneTecs_"+Guid.NewGuid().ToString("N"));
+			System.Diagnostics.Process smtp=System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/usr/bin/python3",
+				"-m aiosmtpd -n -l 127.0.0.1:1025 -c aiosmtpd.handlers.Mailbox "+mailDir) { UseShellExecute=false });
+			try {
+				string email="member"+Guid.NewGuid().ToString("N").Substring(0,8)+"@ixnetec.example";
+				for(int i=0;i<100;i++) {//Until the server listens.
+					try {
+						new System.Net.Sockets.TcpClient("127.0.0.1",1025).Close();
+						break;
+					}
+					catch(System.Net.Sockets.SocketException) {
+						System.Threading.Thread.Sleep(100);
+					}
+				}
+				Assert.Equal("Success",DataAction.GetT(() => IxneTecs.MemberInsert(new Credentials { Username=email }),ConnectionNames.office));
+				string code=DataAction.GetT(() => WeldaNex.DataCore.GetScalar("SELECT Pass FROM EmailCryopreservations WHERE Email='"+email+"'"),ConnectionNames.office);
+				Assert.Matches("^[0-9]{6}$",code);
+				string mail=System.IO.File.ReadAllText(System.IO.Directory.GetFiles(System.IO.Path.Combine(mailDir,"new")).Single());
+				Assert.Contains("To: "+email,mail);
+				Assert.Contains("Your email membership confirmation code is: "+code,mail);
+			}
+			finally {
+				smtp.Kill();
+				smtp.WaitForExit();
+				System.IO.Directory.Delete(mailDir,true);
+			}
+		}
+
+		///<summary>HQ's staff phone list, in the HQ database (db/HQ.sql).</summary>
 		[Fact]
 		public void EmployeeContacts_AddedChangedAndDeleted() {
 			T HQ<T>(Func<T> func) {
