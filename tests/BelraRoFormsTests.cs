@@ -79,6 +79,23 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void FormDebugListener_EncryptionTestUnit_RoundTripsTheNegotiatorData() {
+			string path=Path.GetFullPath("ecryption-res.txt");
+			File.Delete(path);
+			using(FormDebugListener form=new FormDebugListener())
+			using(Timer timer=new Timer { Interval=200 }) {
+				form.Show();
+				Field<TextBox>(form,"textBoxNegotiatorData").Text="Negotiator Data ÅØ\r\n"+new string('x',5000);
+				timer.Tick+=(o,e) => Application.OpenForms.Cast<Form>().Where(x => x!=form).ToList().ForEach(x => x.Close());
+				timer.Start();
+				Field<Button>(form,"butEncryptionTestUnit").PerformClick();
+			}
+			string[] lines=File.ReadAllLines(path);
+			Assert.InRange(lines.Length,11,100);//the header and one line each
+			Assert.All(lines.Skip(1),x => Assert.Equal("False,True,5020,5020,"+x.Split(',')[4]+",5020,5020",x));
+		}
+
+		[Fact]
 		public void FormRemindersTest_Opens_ClearLogEmptiesTheLog() {
 			using(FormRemindersTest form=new FormRemindersTest()) {
 				form.Show();
