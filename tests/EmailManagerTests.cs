@@ -23,19 +23,25 @@ namespace Tests {
 			tcpListener.Start();
 			Port=((IPEndPoint)tcpListener.LocalEndpoint).Port;
 			tcpListener.Stop();
-			_smtp=Process.Start(new ProcessStartInfo("/usr/bin/python3",$"-m aiosmtpd -n -l 127.0.0.1:{Port} -c aiosmtpd.handlers.Mailbox {MailDir}") { UseShellExecute=false });
+			_smtp=StartSmtpServer(Port,MailDir);
+			//EmailManager starts CalsaLioHandler.exe from the current directory; the build copies it next to the tests.
+			Environment.CurrentDirectory=AppDomain.CurrentDomain.BaseDirectory;
+			Manager=new EmailManager(true,PipeName);
+		}
+
+		///<summary>Starts aiosmtpd on 127.0.0.1:port, keeping each message it gets in mailDir, and waits until it listens.</summary>
+		public static Process StartSmtpServer(int port,string mailDir) {
+			Process smtp=Process.Start(new ProcessStartInfo("/usr/bin/python3",$"-m aiosmtpd -n -l 127.0.0.1:{port} -c aiosmtpd.handlers.Mailbox {mailDir}") { UseShellExecute=false });
 			for(int i=0;i<100;i++) {//Until the server listens.
 				try {
-					new TcpClient("127.0.0.1",Port).Close();
+					new TcpClient("127.0.0.1",port).Close();
 					break;
 				}
 				catch(SocketException) {
 					Thread.Sleep(100);
 				}
 			}
-			//EmailManager starts CalsaLioHandler.exe from the current directory; the build copies it next to the tests.
-			Environment.CurrentDirectory=AppDomain.CurrentDomain.BaseDirectory;
-			Manager=new EmailManager(true,PipeName);
+			return smtp;
 		}
 
 		///<summary>Sends through the EmailManager with the SMTP settings of an office email address that point at the local server.</summary>

@@ -192,19 +192,9 @@ namespace Tests {
 		[Fact]
 		public void IxneTecs_MemberInsert_CodeSavedAndMailed() {
 			string mailDir=System.IO.Path.Combine(System.IO.Path.GetTempPath(),"IxneTecs_"+Guid.NewGuid().ToString("N"));
-			System.Diagnostics.Process smtp=System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("/usr/bin/python3",
-				"-m aiosmtpd -n -l 127.0.0.1:1025 -c aiosmtpd.handlers.Mailbox "+mailDir) { UseShellExecute=false });
+			System.Diagnostics.Process smtp=EmailFixture.StartSmtpServer(1025,mailDir);
 			try {
 				string email="member"+Guid.NewGuid().ToString("N").Substring(0,8)+"@ixnetec.example";
-				for(int i=0;i<100;i++) {//Until the server listens.
-					try {
-						new System.Net.Sockets.TcpClient("127.0.0.1",1025).Close();
-						break;
-					}
-					catch(System.Net.Sockets.SocketException) {
-						System.Threading.Thread.Sleep(100);
-					}
-				}
 				Assert.Equal("Success",DataAction.GetT(() => IxneTecs.MemberInsert(new Credentials { Username=email }),ConnectionNames.office));
 				string code=DataAction.GetT(() => WeldaNex.DataCore.GetScalar("SELECT Pass FROM EmailCryopreservations WHERE Email='"+email+"'"),ConnectionNames.office);
 				Assert.Matches("^[0-9]{6}$",code);
