@@ -24,7 +24,7 @@ namespace Tests {
 			Port=((IPEndPoint)tcpListener.LocalEndpoint).Port;
 			tcpListener.Stop();
 			_smtp=StartSmtpServer(Port,MailDir);
-			//EmailManager starts CalsaLioHandler.exe from the current directory; the build copies it next to the tests.
+			//EmailManager starts CalsaLioHandler.exe from the current directory; the eConnector's build (BelraRo.csproj) brings it, here as beside BelraRo.exe.
 			Environment.CurrentDirectory=AppDomain.CurrentDomain.BaseDirectory;
 			Manager=new EmailManager(true,PipeName);
 		}
