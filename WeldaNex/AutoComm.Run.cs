@@ -8,7 +8,7 @@ using WeldaNex.Crud;
 
 namespace WeldaNex {
 	public partial class AutoComm {
-		///<summary>What sends the messages' email; the eConnector points it at its email process.</summary>
+		///<summary>What sends the messages' email; the eConnector points it at its email process. With none, TrySend sends it directly.</summary>
 		public static Func<ISendEmail> GetEmailSender=() => null;
 		///<summary>The Web Sched recall messages made by PrepAutomaticWebSchedNotifications that RunWebSchedRecallReminders sends.</summary>
 		private static ConcurrentDictionary<long,WebSchedAgg> _dictWebSchedAggsByRecallNum=new ConcurrentDictionary<long,WebSchedAgg>();
@@ -195,8 +195,15 @@ namespace WeldaNex {
 			if(!string.IsNullOrEmpty(emailText) && !string.IsNullOrEmpty(patient.Email)) {
 				try {
 					EmailAddress emailAddress=EmailAddresses.GetByClinic(clinicNum);
-					GetEmailSender().SendEmail(new EmailMessage { PatNum=patient.PatNum,FromAddress=emailAddress?.SenderAddress??"",ToAddress=patient.Email,
-						Subject=emailSubj,BodyText=emailText },emailAddress,clinicNum);
+					EmailMessage emailMessage=new EmailMessage { PatNum=patient.PatNum,FromAddress=emailAddress?.SenderAddress??"",ToAddress=patient.Email,
+						Subject=emailSubj,BodyText=emailText };
+					ISendEmail emailSender=GetEmailSender();
+					if(emailSender==null) {//No email process, as outside the service: sent here, as EmailManager sends without one.
+						EmailMessages.SendEmailUnsecure(emailMessage,emailAddress);
+					}
+					else {
+						emailSender.SendEmail(emailMessage,emailAddress,clinicNum);
+					}
 					isEmailSent=true;
 				}
 				catch(Exception ex) {

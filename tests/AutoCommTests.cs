@@ -78,6 +78,21 @@ namespace Tests {
 		}
 
 		[Fact]
+		public void FormRemindersTest_ReminderNew_MailsWithoutTheEmailProcess() {
+			AutoComm.GetEmailSender=() => null;//As on the screen: no service, so no email process.
+			string subject="Screen reminder "+Guid.NewGuid();
+			Rule(ApptReminderType.Reminder,subject);
+			Patient ida=Pat("Ida","ida"+_clinicNum+"@example.com","");
+			Appointment appt=Appt(ida,DateTime.Now.AddHours(10));
+			using(BelraRo.FormRemindersTest form=new BelraRo.FormRemindersTest()) {
+				form.Show();
+				BelraRoFormsTests.Field<System.Windows.Forms.Button>(form,"butReminderNew").PerformClick();
+			}
+			_fixture.AssertReceived(ida.Email,subject,"Dear Ida, your appointment is at "+appt.AptDateTime.ToShortTimeString()+".");
+			Assert.True(Assert.Single(Office(() => RowCrud.SelectMany<ApptReminderSent>("ClinicNum="+SOut.Long(_clinicNum)))).IsEmailSent);
+		}
+
+		[Fact]
 		public void RunConfirmations_RecordsPendingRequestOnce_HandleConfirmationsApptChanged_ExpiresItWhenMoved() {
 			string subject="Confirm "+Guid.NewGuid();
 			Rule(ApptReminderType.ConfirmationFutureDay,subject);

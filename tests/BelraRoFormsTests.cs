@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests {
 	///<summary>The eConnector's debug screens. Need a display (Xvfb).</summary>
 	public class BelraRoFormsTests {
-		private static T Field<T>(Form form,string name) {
+		internal static T Field<T>(Form form,string name) {
 			return (T)form.GetType().GetField(name,BindingFlags.NonPublic|BindingFlags.Instance).GetValue(form);
 		}
 
