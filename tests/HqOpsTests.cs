@@ -56,6 +56,26 @@ namespace Tests {
 			Assert.Contains("GenerateAccountId "+(patNum+1),DoseSpot.Sent);
 		}
 
+		///<summary>An HttpListener on the prefix that hands each request to answer and closes the response, until it is disposed.</summary>
+		public static System.Net.HttpListener StartListener(string prefix,Action<System.Net.HttpListenerContext> answer) {
+			System.Net.HttpListener listener=new System.Net.HttpListener();
+			listener.Prefixes.Add(prefix);
+			listener.Start();
+			AsyncCallback onRequest=null;
+			onRequest=ar => {
+				try {
+					System.Net.HttpListenerContext context=listener.EndGetContext(ar);
+					listener.BeginGetContext(onRequest,null);
+					answer(context);
+					context.Response.Close();
+				}
+				catch(Exception) {//the listener was closed at the end of the test
+				}
+			};
+			listener.BeginGetContext(onRequest,null);
+			return listener;
+		}
+
 		///<summary>The Internal monitored services are checked and their statuses recorded by MonitoredServices.CheckInternalServices, on the HQ database
 		///(db/HQ.sql). Its checks run on worker threads, which use the database set for all threads, so this class runs alone (its collection) and the test puts it back.</summary>
 		[Fact]
@@ -66,22 +86,10 @@ namespace Tests {
 			}
 			catch(Exception) {
 			}
-			using(System.Net.HttpListener listener=new System.Net.HttpListener()) {
-				listener.Prefixes.Add("http://127.0.0.1:18131/");
-				listener.Start();
-				AsyncCallback onRequest=null;
-				onRequest=ar => {
-					try {
-						System.Net.HttpListenerContext context=listener.EndGetContext(ar);
-						listener.BeginGetContext(onRequest,null);
-						byte[] arrayBytes=System.Text.Encoding.UTF8.GetBytes("OK");
-						context.Response.OutputStream.Write(arrayBytes,0,arrayBytes.Length);
-						context.Response.Close();
-					}
-					catch(Exception) {//the listener was closed at the end of the test
-					}
-				};
-				listener.BeginGetContext(onRequest,null);
+			using(StartListener("http://127.0.0.1:18131/",context => {
+				byte[] arrayBytes=System.Text.Encoding.UTF8.GetBytes("OK");
+				context.Response.OutputStream.Write(arrayBytes,0,arrayBytes.Length);
+			})) {
 				string name="HqOps "+Guid.NewGuid().ToString("N").Substring(0,8);
 				MonitoredService running=new MonitoredService { ServiceName=name+" running",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.Internal,
 					WebPage="http://127.0.0.1:18131/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };

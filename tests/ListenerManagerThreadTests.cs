@@ -88,6 +88,41 @@ namespace Tests {
 			}
 		}
 
+		///<summary>The FhirSubscriptions worker's run: of the active subscriptions, one whose criteria match a patient changed since the last check
+		///posts to its endpoint (an HttpListener here), one whose patient was last changed before it does not, one whose endpoint refuses gets its ErrorNote.</summary>
+		[Fact]
+		public void ProcessSubscriptions_PostsForChangedMatchesAndNotesARefusingEndpoint() {
+			string family="FhirSub"+Guid.NewGuid().ToString("N").Substring(0,8);
+			List<string> listPaths=new List<string>();
+			List<string> listLines=new List<string>();
+			List<FHIRSubscription> listSubs=new[] { ("New","18141"),("Old","18141"),("New","18142") }.Select(x => new FHIRSubscription {
+				Criteria="Patient?age&family="+family+x.Item1,ChannelEndpoint="http://127.0.0.1:"+x.Item2+"/"+x.Item1,APIKeyHash="none" }).ToList();
+			using(HqOpsTests.StartListener("http://127.0.0.1:18141/",context => listPaths.Add(context.Request.HttpMethod+" "+context.Request.Url.AbsolutePath))) {
+				try {
+					Office(() => {
+						listSubs.ForEach(x => FHIRSubscriptions.Insert(x));
+						DataCore.NonQ("INSERT INTO patient (LName,FName,DateTStamp) VALUES ('"+family+"Old','Ann','2020-01-01')");
+						DateTime lastProcessed=DateTime.Now.AddSeconds(-5);//As the worker passes the start of its previous run.
+						DataCore.NonQ("INSERT INTO patient (LName,FName) VALUES ('"+family+"New','Ann')");
+						BrideZo.DataInterface.Subscriptions.ProcessSubscriptions(lastProcessed,new CodeBase.LogDelegate((data,level) => listLines.Add(data)));
+						return true;
+					});
+					Assert.Equal(new[] { "POST /New" },listPaths);
+					Assert.Contains("1 subscriptions were published.",listLines);
+					List<string> listNotes=listSubs.Select(x => Office(() => FHIRSubscriptions.GetOne(x.FHIRSubscriptionNum)).ErrorNote).ToList();
+					Assert.Equal(new[] { "","" },listNotes.Take(2));
+					Assert.StartsWith("FHIR Subscription Processing Error on ",listNotes[2]);
+				}
+				finally {
+					Office(() => {
+						listSubs.ForEach(x => FHIRSubscriptions.Delete(x.FHIRSubscriptionNum));
+						DataCore.NonQ("DELETE FROM patient WHERE LName LIKE '"+family+"%'");
+						return true;
+					});
+				}
+			}
+		}
+
 		[Fact]
 		public void CheckAlertNewClinicsFeatureEnabled_ReplacesTheTriggerWithAnOverview() {
 			Office(() => {

@@ -220,7 +220,7 @@ namespace BrideZo.DataInterface {
 			bool hasWhere=false;
 			foreach(KeyValuePair<string,string> kv in urlParams) {
 				if(kv.Key.ToLower()=="status") {
-					command+="INNER JOIN fhirsubscriptionstatusexpander ON (fhirsubscriptionstatusexpander.SubStatus=fhirsubscription.SubStatus ";
+					command+="INNER JOIN fhirsubscriptionstatusexpander ON (fhirsubscriptionstatusexpander.SubStatus=fhirsubscription.SubStatus AND (";
 					hasWhere=true;
 					int countSubStatus=0;
 					//Split up on commas
@@ -229,7 +229,7 @@ namespace BrideZo.DataInterface {
 						if(countSubStatus>1) {
 							command+="OR ";
 						}
-						command+="(";
+						command+="(TRUE";
 						SearchToken token=new SearchToken(status);
 						//Parse status
 						if(token.IsSystemSpecified) {
@@ -246,9 +246,9 @@ namespace BrideZo.DataInterface {
 							command+=" AND fhirsubscriptionstatusexpander.value="+SOut.Int((int)subStatus);
 						}
 						//Parse token
-						command+=" AND fhirsubscriptionstatusexpander.code='"+SOut.String(token.Code)+"'"; 
+						command+=" AND fhirsubscriptionstatusexpander.code='"+SOut.String(token.Code)+"')";
 					}
-					command+=") )";
+					command+=")";
 				}
 				else if(kv.Key.ToLower()=="contact") {
 					whereClause+="AND "+QueryHelper.ConstructEqualsClause(kv.Value,"fhirsubscription.FHIRSubscriptionNum");	
@@ -287,7 +287,7 @@ namespace BrideZo.DataInterface {
 					whereClause+="AND ChannelEndpoint LIKE '"+SOut.String("%"+kv.Value+"%")+"'";
 				}
 				else if(kv.Key.ToLower()=="type") {
-					whereClause+="AND ChannelType="+SOut.Int((int)PIn.Enum<SubscriptionChannelType>(kv.Value,true));
+					whereClause+="AND ChannelType="+SOut.Int((int)PIn.Enum<SubscriptionChannelType>(kv.Value,true))+" ";
 				}
 				else if(kv.Key.ToLower()=="apikeyhash") {
 					if(kv.Value!="none") {
@@ -299,7 +299,7 @@ namespace BrideZo.DataInterface {
 						IssueSeverity.error,IssueType.not_supported,HttpStatusCode.BadRequest);					
 				}
 			}
-			command+=whereClause;
+			command+=(hasWhere?"":"WHERE TRUE ")+whereClause;
 			if(hasWhere) {
 				command+=")";
 			}
