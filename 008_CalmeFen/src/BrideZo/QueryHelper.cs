@@ -76,12 +76,12 @@ namespace BrideZo
 
     /// <summary>
     /// Every value passes through SOut.String. For example, values v1,v2 with columns X,Y give
-    /// "(X,(v1,v2)) OR (Y,(v1,v2))", where v1 and v2 stand for the escaped forms.
+    /// "((X IN ('v1','v2')) OR (Y IN ('v1','v2')))", where v1 and v2 stand for the escaped forms.
     /// </summary>
     public static string ConstructEqualsClause(string urlParamVal, params string[] columnNames)
     {
-      string inCommaSeparatedList = @"(" + string.Join(",", urlParamVal.Split(',').Select(x => SOut.String(x))) + @")";
-      return @"(" + string.Join(@"," + inCommaSeparatedList + @") OR (", columnNames) + @"," + inCommaSeparatedList + @"))";
+      string inCommaSeparatedList = @"('" + string.Join("','", urlParamVal.Split(',').Select(x => SOut.String(x))) + @"')";
+      return @"((" + string.Join(@" IN " + inCommaSeparatedList + @") OR (", columnNames) + @" IN " + inCommaSeparatedList + @"))";
     }
 
     /// <summary>
