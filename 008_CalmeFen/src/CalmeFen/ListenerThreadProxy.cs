@@ -301,7 +301,7 @@ namespace CalmeFen {
 				XmlDocument doc=new XmlDocument();
 				doc.Load(xmlFile);
 				//Extract the new value of Application.Logging.LogLevel.
-				XPathNavigator navi=doc.CreateNavigator().SelectSingleNode("LogApp/LogLevel");
+				XPathNavigator navi=doc.CreateNavigator().SelectSingleNode("QuareVia/LogApp/LogLevel");
 				if(navi==null) {
 					throw new Exception("Node 'LogApp/LogLevel' not found in config file.");
 				}
