@@ -86,7 +86,7 @@ CREATE TABLE IF NOT EXISTS proxyinstance (
 CREATE TABLE IF NOT EXISTS proxysummary (
 	ProxySummaryNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	ProxyInstanceNum varchar(255) NOT NULL,
-	ConnectionSummary varchar(255) NOT NULL
+	ConnectionSummary text NOT NULL
 );
 
 CREATE TABLE IF NOT EXISTS smsaccount (

@@ -950,7 +950,7 @@ namespace CalmeFen
                         throw new Exception("Proxy instance not found.  MachineName: " + machineName);
                     }
 
-                    ProxySummary proxySummary = ProxySummaryCrud.SelectOne("WHERE ProxyInstanceNum = " + SOut.Long(proxyInstance.ProxyInstanceNum) + " LIMIT 1");
+                    ProxySummary proxySummary = ProxySummaryCrud.SelectOne("SELECT * FROM proxysummary WHERE ProxyInstanceNum = " + SOut.Long(proxyInstance.ProxyInstanceNum) + " LIMIT 1");
                     if (proxySummary == null)
                     {
                         throw new Exception("ProxySummary not found for machine " + machineName);
@@ -959,7 +959,7 @@ namespace CalmeFen
                     {
                         throw new Exception("No data for proxysummary.");
                     }
-                    summary = JsonConvert.DeserializeObject<ProxyConnectionSummary>(proxySummary.ConnectionSummary);
+                    summary = JsonConvert.DeserializeObject<ProxyConnectionSummary>(proxySummary.ConnectionSummary, new JsonSerializerSettings { DateFormatString = "yyyy-MM-dd HH:mm:ss fff" });
                 }
                 catch (Exception ex)
                 {
