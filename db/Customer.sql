@@ -243,7 +243,29 @@ CREATE TABLE IF NOT EXISTS eserviceaccounthq (
 	ProxyInstanceNum bigint NOT NULL DEFAULT 0
 );
 
+-- HQProxy reads HQ's accounts from eserviceaccounthq and writes their proxy instance, heartbeat and version back through EServiceAccounts (eserviceaccount).
+CREATE OR REPLACE VIEW eserviceaccount AS SELECT * FROM eserviceaccounthq;
+
 CREATE TABLE IF NOT EXISTS registrationkeyhq (
 	RegistrationKeyNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	IsValid tinyint NOT NULL DEFAULT 0
 );
+
+-- HQ's eService signals, where HQProxy records its listeners' heartbeats and exits (EServiceSignalHQs).
+CREATE TABLE IF NOT EXISTS eservicesignalhq (
+	EServiceSignalHQNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	CustPatNum bigint NOT NULL DEFAULT 0,
+	ServiceCode int NOT NULL DEFAULT 0,
+	ReasonCategory int NOT NULL DEFAULT 0,
+	ReasonCode int NOT NULL DEFAULT 0,
+	Severity int NOT NULL DEFAULT 0,
+	Description varchar(255) NOT NULL DEFAULT '',
+	SigDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Tag varchar(255) NOT NULL DEFAULT '',
+	IsProcessed tinyint NOT NULL DEFAULT 0,
+	DateTimeErrorEmailSent datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	RegistrationKeyNum bigint NOT NULL DEFAULT 0,
+	DateTimeTransmit datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	DateTimeExpired datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	Ignored tinyint NOT NULL DEFAULT 0
+) DEFAULT CHARSET=utf8mb4;
