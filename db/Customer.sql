@@ -80,7 +80,10 @@ CREATE TABLE IF NOT EXISTS proxyinstance (
 	InitRequestThrottleMS int NOT NULL,
 	DateTimeHeartbeat datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	ServiceName varchar(255) NOT NULL,
-	ServiceDirectory varchar(255) NOT NULL
+	ServiceDirectory varchar(255) NOT NULL,
+	ProxyLoad int NOT NULL DEFAULT 0,
+	MaximumLoad int NOT NULL DEFAULT 0,
+	ProxyInstanceAction tinyint NOT NULL DEFAULT 0
 );
 
 CREATE TABLE IF NOT EXISTS proxysummary (

@@ -1362,6 +1362,30 @@ CREATE TABLE IF NOT EXISTS preferencehq (
 	Comments text NOT NULL
 );
 
+-- HQ's proxy instances, read on the eServices database by MonitoredServices' check of a proxy service (ProxyInstances.GetAll, GetLeastUsedProxyInstance)
+CREATE TABLE IF NOT EXISTS proxyinstance (
+	ProxyInstanceNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
+	MachineName varchar(255) NOT NULL,
+	IsActive tinyint NOT NULL,
+	IPImmortalListener varchar(255) NOT NULL,
+	IPResponseListener varchar(255) NOT NULL,
+	IPRequestListener varchar(255) NOT NULL,
+	PortImmortalListener int NOT NULL,
+	PortResponseListener int NOT NULL,
+	PortRequestListener int NOT NULL,
+	SocketTimeoutMS int NOT NULL,
+	TransmissionTimeoutMS int NOT NULL,
+	AckFrequencyMS int NOT NULL,
+	KeepAliveFrequencyMS int NOT NULL,
+	InitRequestThrottleMS int NOT NULL,
+	DateTimeHeartbeat datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	ServiceName varchar(255) NOT NULL,
+	ServiceDirectory varchar(255) NOT NULL,
+	ProxyLoad int NOT NULL DEFAULT 0,
+	MaximumLoad int NOT NULL DEFAULT 0,
+	ProxyInstanceAction tinyint NOT NULL DEFAULT 0
+);
+
 -- IxneTec's members (IxneTecs): an email, its password hash or confirmation code, its patient and its login and reset times
 CREATE TABLE IF NOT EXISTS emailcryopreservations (
 	EmailCryopreservationNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,

@@ -151,7 +151,7 @@ namespace CalmeFen {
           }
           // Picks the instance with the newest heartbeat among those under their load limit and
           // with no pending action, not the one with the lowest load.
-          TableTypes.ProxyInstance proxyInst=Crud.ProxyInstanceCrud.SelectOne("SELECT * FROM proxyinstance WHERE ProxyLoad<MaximumLoad AND ProxyInstanceAction=0 ORDER BY LastHeartbeat DESC LIMIT 1");
+          TableTypes.ProxyInstance proxyInst=Crud.ProxyInstanceCrud.SelectOne("SELECT * FROM proxyinstance WHERE ProxyLoad<MaximumLoad AND ProxyInstanceAction=0 ORDER BY DateTimeHeartbeat DESC LIMIT 1");
           if(proxyInst==null) {
               throw new ApplicationException("Not possible, all proxy instances at maximum load.");
           }
