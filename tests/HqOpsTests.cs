@@ -57,7 +57,8 @@ namespace Tests {
 		}
 
 		///<summary>The Internal monitored services are checked and their statuses recorded by MonitoredServices.CheckInternalServices, on the HQ database
-		///(db/HQ.sql). Its checks run on worker threads, which use the database set for all threads, so this class runs alone (its collection) and the test puts it back.</summary>
+		///(db/HQ.sql). Its checks run on worker threads, which use the database set for all threads, so this class runs alone (its collection) and the test puts it back.
+		///A proxy service is checked at the request listener of each proxyinstance row of the eServices database (office here), here the running page's port.</summary>
 		[Fact]
 		public void MonitoredServices_CheckInternal_RunningGoodStoppedDown() {
 			string dbOld=null;
@@ -87,12 +88,19 @@ namespace Tests {
 					WebPage="http://127.0.0.1:18131/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
 				MonitoredService stopped=new MonitoredService { ServiceName=name+" stopped",ServiceType=ServiceTypeEnum.StaticWebPage,CheckSource=CheckSourceEnum.Internal,
 					WebPage="http://127.0.0.1:18132/",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+				MonitoredService proxy=new MonitoredService { ServiceName=name+" proxy",ServiceType=ServiceTypeEnum.ProxyService,CheckSource=CheckSourceEnum.Internal,
+					WebPage="",TroubleshootingSteps="",StatusUpdate="",MySQLServer="",MySQLDatabase="",MySQLUser="",MySQLPasswordObf="" };
+				long proxyInstanceNum=DataAction.GetEServices(() => WeldaNex.DataCore.NonQ("INSERT INTO proxyinstance (MachineName,IsActive,IPImmortalListener,IPResponseListener,"
+					+"IPRequestListener,PortImmortalListener,PortResponseListener,PortRequestListener,SocketTimeoutMS,TransmissionTimeoutMS,AckFrequencyMS,KeepAliveFrequencyMS,"
+					+"InitRequestThrottleMS,ServiceName,ServiceDirectory,MaximumLoad) VALUES (@name,1,'','','127.0.0.1',0,0,18131,0,0,0,0,0,'','',1)",true,
+					new WeldaNex.OdSqlParameter("name",WeldaNex.OdDbType.Text,name)));
 				DataConnectionBase.CentralConnection threadConnectionOld=DataConnectionBase.DataConnection.ThreadConnection;
 				try {
 					ConnectionStore.SetDb(ConnectionNames.HQ,false);
 					DataConnectionBase.DataConnection.ThreadConnection=null;//This thread too goes to HQ, whatever an earlier test left on it.
 					MonitoredServices.AddService(running);
 					MonitoredServices.AddService(stopped);
+					MonitoredServices.AddService(proxy);
 					MonitoredServices.CheckInternalServices();
 					MonitoredStatus statusRunning=MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+running.MonitoredServiceNum).Single();
 					MonitoredStatus statusStopped=MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+stopped.MonitoredServiceNum).Single();
@@ -101,10 +109,14 @@ namespace Tests {
 					Assert.NotEqual("",statusStopped.ErrorDesc);
 					Assert.NotEqual(DateTime.MinValue,MonitoredServiceCrud.SelectOne(running.MonitoredServiceNum).LastGoodCheck);
 					Assert.Equal(DateTime.MinValue,MonitoredServiceCrud.SelectOne(stopped.MonitoredServiceNum).LastGoodCheck);
+					MonitoredStatus statusProxy=MonitoredStatusCrud.SelectMany("SELECT * FROM monitoredstatus WHERE FKey="+proxy.MonitoredServiceNum).Single();
+					Assert.True(statusProxy.Status==MonitoredStatusEnum.Good,statusProxy.Status+": "+statusProxy.ErrorDesc);
 				}
 				finally {
 					MonitoredServices.DeleteService(running.MonitoredServiceNum);
 					MonitoredServices.DeleteService(stopped.MonitoredServiceNum);
+					MonitoredServices.DeleteService(proxy.MonitoredServiceNum);
+					DataAction.GetEServices(() => WeldaNex.DataCore.NonQ("DELETE FROM proxyinstance WHERE ProxyInstanceNum="+proxyInstanceNum));
 					DataConnectionBase.DataConnection.ThreadConnection=threadConnectionOld;
 					if(dbOld!=null) {
 						new DataConnectionBase.DataConnection().SetDb("127.0.0.1",dbOld,"root","","","",DataConnectionBase.DatabaseType.MySql,true);

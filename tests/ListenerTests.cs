@@ -68,19 +68,24 @@ namespace Tests {
 			}
 		}
 			///<summary>Proxy mode on loopback: HQProxyMonitor starts HQ's listeners from a proxyinstance row of this machine (tests/ConnectionStore.xml), the office end
-		///(ProxyRemoteImmortal, as ListenerThreadProxy makes it) keeps its connection to them, and a ProxyRemoteRequest with UseHqProxy comes back through both with rows of the
-		///office database. The office end begins behind HQ's check of its registration key the way the code's own tests do (UseDatabase off, a "Mock:NUM" key).</summary>
+		///(ProxyRemoteImmortal, as ListenerThreadProxy makes it) keeps its connection to them with a registration key HQ's accounts hold (eserviceaccounthq, registrationkeyhq),
+		///and a ProxyRemoteRequest with UseHqProxy comes back through both with rows of the office database. HQProxy's cache refresh (every 10 seconds at first) records the
+		///connection on the account and in the day's summary, which the next refresh keeps, and its listeners' heartbeats in eservicesignalhq.</summary>
 		[Fact]
 		public void HQProxy_ProxyRemoteRequestWithUseHqProxy_GetsRowsFromOffice() {
 			string prefName="ProxyTest"+Guid.NewGuid().ToString("N").Substring(0,8);
 			string value=Guid.NewGuid().ToString("N");
 			long regKeyNum=4242;
+			string regKey="PROXYTEST"+regKeyNum;
+			string start=DateTime.Now.AddSeconds(-1).ToString("yyyy-MM-dd HH:mm:ss");
 			PrefsTests.SetPref(prefName,value);
 			string machineName=Environment.MachineName;
 			DataAction.GetT(() => DataCore.NonQ("DELETE FROM proxyinstance WHERE MachineName=@name; INSERT INTO proxyinstance (MachineName,IsActive,IPImmortalListener,"
 				+"IPResponseListener,IPRequestListener,PortImmortalListener,PortResponseListener,PortRequestListener,SocketTimeoutMS,TransmissionTimeoutMS,AckFrequencyMS,"
 				+"KeepAliveFrequencyMS,InitRequestThrottleMS,ServiceName,ServiceDirectory) VALUES (@name,1,'127.0.0.1','127.0.0.1','127.0.0.1',18041,18043,18042,10000,10000,"
-				+"5000,5000,100,'HQProxyService','')",new OdSqlParameter("name",OdDbType.Text,machineName)),ConnectionNames.Customer);
+				+"5000,5000,100,'HQProxyService',''); DELETE FROM eserviceaccounthq WHERE RegistrationKeyNum="+regKeyNum+"; INSERT INTO eserviceaccounthq (RegistrationKeyNum,RegKey) "
+				+"VALUES ("+regKeyNum+",@key); REPLACE INTO registrationkeyhq (RegistrationKeyNum,IsValid) VALUES ("+regKeyNum+",1)",new OdSqlParameter("name",OdDbType.Text,machineName),
+				new OdSqlParameter("key",OdDbType.Text,regKey)),ConnectionNames.Customer);
 			foreach(string prefHQ in new[] { "TransmissionTimeoutMilliseconds=10000","FrequencyCacheUpdateMinutes=1","LocalHeartbeatIntervalMinutes=5","HqProxyLogLevel=2" }) {//HQ's settings of its proxy
 				DataAction.GetT(() => DataCore.NonQ("INSERT INTO preferencehq (PrefName,ValueString,Comments) SELECT @name,@value,'' FROM DUAL "
 					+"WHERE NOT EXISTS (SELECT * FROM preferencehq WHERE PrefName=@name)",new OdSqlParameter("name",OdDbType.Text,prefHQ.Split('=')[0]),
@@ -88,7 +93,7 @@ namespace Tests {
 			}
 			InitWebCore.InitListener("",AppDomain.CurrentDomain.BaseDirectory);
 			string regKeyOld=DataCore.GetScalar("SELECT ValueString FROM preference WHERE PrefName='RegistrationKey'");
-			PrefsTests.SetPref(PrefName.RegistrationKey.ToString(),"Mock:"+regKeyNum);
+			PrefsTests.SetPref(PrefName.RegistrationKey.ToString(),regKey);
 			WeldaNex.Prefs.RefreshCache();
 			HQProxyMonitor monitor=new HQProxyMonitor();
 			ManualResetEvent validated=new ManualResetEvent(false);
@@ -97,7 +102,7 @@ namespace Tests {
 				Assert.True(monitor.Start());
 				office=new ProxyRemoteImmortal(10000,10000,"ProxyRemoteImmortal",(socket,level,status,context) => { },socket => { },(socket,localEP,remoteEP) => { },
 					(o,e) => { },"127.0.0.1",18041,"127.0.0.1",18043,5000,TimeSpan.FromSeconds(30),TimeSpan.FromSeconds(30),5000,(socket,localEP,remoteEP) => { },
-					socket => { },(o,e) => { },socket => validated.Set(),false);
+					socket => { },(o,e) => { },socket => validated.Set(),true);
 				office.Start();
 				Assert.True(validated.WaitOne(TimeSpan.FromSeconds(30)));
 				Assert.Equal(regKeyNum,office.RegistrationKeyNum);
@@ -105,6 +110,23 @@ namespace Tests {
 					(o,e) => { },"127.0.0.1",18042,10000,true,regKeyNum,PrefRequest(prefName)).ProcessOrThrow(false);
 				Assert.Equal("DataTable",Root(response));
 				Assert.Contains(value,response);
+				string Customer(string command) {
+					return DataAction.GetT(() => DataCore.GetScalar(command,new OdSqlParameter("name",OdDbType.Text,machineName),new OdSqlParameter("start",OdDbType.Text,start)),
+						ConnectionNames.Customer);
+				}
+				string proxyInstanceNum=Customer("SELECT ProxyInstanceNum FROM proxyinstance WHERE MachineName=@name");
+				string accountProxyInstanceNum="";
+				for(int i=0;i<60 && accountProxyInstanceNum!=proxyInstanceNum;i++) {
+					Thread.Sleep(500);
+					accountProxyInstanceNum=Customer("SELECT ProxyInstanceNum FROM eserviceaccounthq WHERE RegistrationKeyNum="+regKeyNum+" AND DateTimeLastHeartbeatProxy>=@start");
+				}
+				Assert.Equal(proxyInstanceNum,accountProxyInstanceNum);
+				string dateTimeHeartbeat=Customer("SELECT DateTimeHeartbeat FROM proxyinstance WHERE MachineName=@name");
+				for(int i=0;i<60 && Customer("SELECT DateTimeHeartbeat FROM proxyinstance WHERE MachineName=@name")==dateTimeHeartbeat;i++) {
+					Thread.Sleep(500);
+				}
+				Assert.Contains("\"EstablsihedConnections\":[{\"A\":"+regKeyNum+",",Customer("SELECT ConnectionSummary FROM proxysummary WHERE ProxyInstanceNum="+proxyInstanceNum));
+				Assert.NotEqual("0",Customer("SELECT COUNT(*) FROM eservicesignalhq WHERE ServiceCode="+(int)eServiceCode.HQProxyService+" AND SigDateTime>=@start"));
 			}
 			finally {
 				office?.Stop();
