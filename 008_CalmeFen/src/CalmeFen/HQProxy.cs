@@ -930,6 +930,8 @@ namespace CalmeFen
         {
 
             private const bool _isRemoveFalse = false;
+            ///<summary>The dates' format in the saved summary: SaveToDb writes it, GetFromDb reads it.</summary>
+            private const string DateFormat = "yyyy-MM-dd HH:mm:ss fff";
             public DateTime DateTimeUpdate;
             public List<ProxyConnection> EstablsihedConnections = new List<ProxyConnection>();
             public List<ProxyConnection> BrokenConnections = new List<ProxyConnection>();
@@ -959,7 +961,7 @@ namespace CalmeFen
                     {
                         throw new Exception("No data for proxysummary.");
                     }
-                    summary = JsonConvert.DeserializeObject<ProxyConnectionSummary>(proxySummary.ConnectionSummary, new JsonSerializerSettings { DateFormatString = "yyyy-MM-dd HH:mm:ss fff" });
+                    summary = JsonConvert.DeserializeObject<ProxyConnectionSummary>(proxySummary.ConnectionSummary, new JsonSerializerSettings { DateFormatString = DateFormat });
                 }
                 catch (Exception ex)
                 {
@@ -1001,7 +1003,7 @@ namespace CalmeFen
                         {
                             NullValueHandling = NullValueHandling.Ignore,
                             DefaultValueHandling = DefaultValueHandling.IgnoreAndPopulate,
-                            DateFormatString = "yyyy-MM-dd HH:mm:ss fff",
+                            DateFormatString = DateFormat,
                         };
 
                         string serialized = JsonConvert.SerializeObject(summary, Formatting.None, settings);
