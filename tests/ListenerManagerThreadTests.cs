@@ -89,33 +89,46 @@ namespace Tests {
 		}
 
 		///<summary>The FhirSubscriptions worker's run: of the active subscriptions, one whose criteria match a patient changed since the last check
-		///posts to its endpoint (an HttpListener here), one whose patient was last changed before it does not, one whose endpoint refuses gets its ErrorNote.</summary>
+		///posts to its endpoint (an HttpListener here), one whose patient was last changed before it does not, one whose endpoint refuses gets its ErrorNote.
+		///Appointment criteria post for a changed appointment and not for one unchanged since, reference criteria (organization, patient) give valid SQL,
+		///and an ended subscription is deleted while subscription number 3 is kept and posted to.</summary>
 		[Fact]
 		public void ProcessSubscriptions_PostsForChangedMatchesAndNotesARefusingEndpoint() {
 			string family="FhirSub"+Guid.NewGuid().ToString("N").Substring(0,8);
 			List<string> listPaths=new List<string>();
 			List<string> listLines=new List<string>();
-			List<FHIRSubscription> listSubs=new[] { ("New","18141"),("Old","18141"),("New","18142") }.Select(x => new FHIRSubscription {
-				Criteria="Patient?age&family="+family+x.Item1,ChannelEndpoint="http://127.0.0.1:"+x.Item2+"/"+x.Item1,APIKeyHash="none" }).ToList();
 			using(HqOpsTests.StartListener("http://127.0.0.1:18141/",context => listPaths.Add(context.Request.HttpMethod+" "+context.Request.Url.AbsolutePath))) {
+				List<FHIRSubscription> listSubs=null;
 				try {
 					Office(() => {
+						FHIRSubscriptions.Delete(3);
+						long patNumOld=DataCore.NonQ("INSERT INTO patient (LName,FName,DateTStamp) VALUES ('"+family+"Old','Ann','2020-01-01')",true);
+						DataCore.NonQ("INSERT INTO appointment (PatNum,AptStatus,AptDateTime,DateTStamp) VALUES ("+patNumOld+",1,NOW(),'2020-01-01')");
+						listSubs=new[] { ("Patient?age&family="+family+"New","18141/Three"),("Patient?age&family="+family+"New","18141/New"),
+							("Patient?age&family="+family+"Old","18141/Old"),("Patient?age&family="+family+"New","18142/New"),("Appointment?active","18141/Apt"),
+							("Appointment?active&patient=Patient/"+patNumOld,"18141/AptOld"),("Patient?age&organization=Organization/0&family="+family+"New","18141/Org"),
+							("Patient?age&family="+family+"New","18141/Ended") }
+							.Select(x => new FHIRSubscription { Criteria=x.Item1,ChannelEndpoint="http://127.0.0.1:"+x.Item2,APIKeyHash="none" }).ToList();
+						listSubs[0].FHIRSubscriptionNum=3;//Inserted first, so that no other takes the number.
+						listSubs[7].DateEnd=DateTime.Now.AddDays(-5);
 						listSubs.ForEach(x => FHIRSubscriptions.Insert(x));
-						DataCore.NonQ("INSERT INTO patient (LName,FName,DateTStamp) VALUES ('"+family+"Old','Ann','2020-01-01')");
 						DateTime lastProcessed=DateTime.Now.AddSeconds(-5);//As the worker passes the start of its previous run.
-						DataCore.NonQ("INSERT INTO patient (LName,FName) VALUES ('"+family+"New','Ann')");
+						long patNumNew=DataCore.NonQ("INSERT INTO patient (LName,FName) VALUES ('"+family+"New','Ann')",true);
+						DataCore.NonQ("INSERT INTO appointment (PatNum,AptStatus,AptDateTime) VALUES ("+patNumNew+",1,NOW())");
 						BrideZo.DataInterface.Subscriptions.ProcessSubscriptions(lastProcessed,new CodeBase.LogDelegate((data,level) => listLines.Add(data)));
 						return true;
 					});
-					Assert.Equal(new[] { "POST /New" },listPaths);
-					Assert.Contains("1 subscriptions were published.",listLines);
-					List<string> listNotes=listSubs.Select(x => Office(() => FHIRSubscriptions.GetOne(x.FHIRSubscriptionNum)).ErrorNote).ToList();
-					Assert.Equal(new[] { "","" },listNotes.Take(2));
-					Assert.StartsWith("FHIR Subscription Processing Error on ",listNotes[2]);
+					Assert.Equal(new[] { "POST /Apt","POST /New","POST /Org","POST /Three" },listPaths.OrderBy(x => x));
+					Assert.Contains("4 subscriptions were published.",listLines);
+					List<FHIRSubscription> listAfter=listSubs.Select(x => Office(() => FHIRSubscriptions.GetOne(x.FHIRSubscriptionNum))).ToList();
+					Assert.Null(listAfter[7]);
+					Assert.Equal(new[] { "","","","","","" },listAfter.Where((x,i) => i!=3 && i!=7).Select(x => x.ErrorNote));
+					Assert.StartsWith("FHIR Subscription Processing Error on ",listAfter[3].ErrorNote);
 				}
 				finally {
 					Office(() => {
-						listSubs.ForEach(x => FHIRSubscriptions.Delete(x.FHIRSubscriptionNum));
+						listSubs?.ForEach(x => FHIRSubscriptions.Delete(x.FHIRSubscriptionNum));
+						DataCore.NonQ("DELETE FROM appointment WHERE PatNum IN (SELECT PatNum FROM patient WHERE LName LIKE '"+family+"%')");
 						DataCore.NonQ("DELETE FROM patient WHERE LName LIKE '"+family+"%'");
 						return true;
 					});

@@ -7,9 +7,9 @@ namespace WeldaNex.Crud {
 			return RowCrud.SelectOne<Appointment>(aptNum);
 		}
 
-		///<summary>The appointments the command selects.</summary>
+		///<summary>The appointments the command selects; a command that is only a WHERE clause selects from appointment.</summary>
 		public static List<Appointment> SelectMany(string command) {
-			return RowCrud.TableToList<Appointment>(DataCore.GetTable(command));
+			return RowCrud.TableToList<Appointment>(DataCore.GetTable((command.TrimStart().StartsWith("WHERE") ? "SELECT * FROM appointment " : "")+command));
 		}
 	}
 }

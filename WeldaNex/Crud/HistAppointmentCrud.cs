@@ -4,9 +4,9 @@ using System.Linq;
 
 namespace WeldaNex.Crud {
 	public class HistAppointmentCrud {
-		///<summary>The rows the command selects.</summary>
+		///<summary>The rows the command selects; a command that is only a WHERE clause selects from histappointment.</summary>
 		public static List<HistAppointment> SelectMany(string command) {
-			return TableToList(DataCore.GetTable(command));
+			return TableToList(DataCore.GetTable((command.TrimStart().StartsWith("WHERE") ? "SELECT * FROM histappointment " : "")+command));
 		}
 
 		///<summary>One row object per row of the table, in row order.</summary>

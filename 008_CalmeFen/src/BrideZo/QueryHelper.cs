@@ -105,7 +105,7 @@ namespace BrideZo
 
     /// <summary>
     /// A reference with no type is accepted. A reference naming a type other than resourceType
-    /// throws BadRequest. Each id is wrapped in its own parentheses.
+    /// throws BadRequest. The ids are matched as ConstructEqualsClause matches its values.
     /// </summary>
     public static string ConstructReferenceEqualsClause(string urlParamKey, string urlParamVal, ResourceType resourceType, params string[] columnNames)
     {
@@ -121,13 +121,14 @@ namespace BrideZo
         {
           valuesInCommaSeparatedList += ",";
         }
-        valuesInCommaSeparatedList += "(" + SOut.String(searchRef.Id) + ")";
+        valuesInCommaSeparatedList += searchRef.Id;
       }
-      return @"(" + string.Join(@",(" + valuesInCommaSeparatedList + @") OR (", columnNames) + @",(" + valuesInCommaSeparatedList + @")))";
+      return ConstructEqualsClause(valuesInCommaSeparatedList, columnNames);
     }
 
     /// <summary>
-    /// Only the code part of each token is used, so any system part never narrows the match.
+    /// Only the code part of each token is used, so any system part never narrows the match. The
+    /// codes are matched as ConstructEqualsClause matches its values.
     /// </summary>
     public static string ConstructTokenEqualsClause(string urlParamVal, params string[] columnNames)
     {
@@ -139,9 +140,9 @@ namespace BrideZo
         {
           valuesInCommaSeparatedList += ",";
         }
-        valuesInCommaSeparatedList += "(" + SOut.String(searchToken.Code) + ")";
+        valuesInCommaSeparatedList += searchToken.Code;
       }
-      return @"(" + string.Join(@",(" + valuesInCommaSeparatedList + @") OR (", columnNames) + @",(" + valuesInCommaSeparatedList + @")))";
+      return ConstructEqualsClause(valuesInCommaSeparatedList, columnNames);
     }
 
     /// <summary>

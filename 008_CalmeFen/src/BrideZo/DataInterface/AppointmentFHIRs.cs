@@ -109,6 +109,9 @@ namespace BrideZo.DataInterface {
 				else if(pair.Key.ToLower()=="datetimearrived") { //datetime
 					retval+=" AND "+QueryHelper.ContructDateClause(pair.Key,pair.Value,"DateTimeArrived");
 				}
+				else if(pair.Key.ToLower()=="_lastupdated") { //date
+					retval+=" AND "+QueryHelper.ContructDateClause(pair.Key,pair.Value,"DateTStamp");
+				}
 				else {
 					// Any unknown key rejects the whole search instead of being ignored.
 					throw new FHIRException("Cannot search by: "+pair.Key+".",IssueSeverity.error,IssueType.not_supported,HttpStatusCode.BadRequest);
@@ -186,6 +189,9 @@ namespace BrideZo.DataInterface {
 				}
 				else if(pair.Key.ToLower()=="datetimearrived") { //datetime
 					command+=" AND "+QueryHelper.ContructDateClause(pair.Key,pair.Value,"DateTimeArrived");
+				}
+				else if(pair.Key.ToLower()=="_lastupdated") { //date
+					command+=" AND "+QueryHelper.ContructDateClause(pair.Key,pair.Value,"DateTStamp");
 				}
 				else {
 					throw new FHIRException("Cannot search by: "+pair.Key+".",IssueSeverity.error,IssueType.not_supported,HttpStatusCode.BadRequest);

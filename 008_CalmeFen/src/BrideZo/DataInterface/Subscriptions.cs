@@ -381,9 +381,8 @@ namespace BrideZo.DataInterface {
 			if(subs.Count==0) {
 				return;//No forgotten subscriptions
 			}
-			//Subscriptions to delete are those which are "forgotten", meaning their end dates have passed, and 
-			//have existed more than 3 days.
-			DataCore.NonQ("DELETE FROM fhirsubscription WHERE FHIRSubscriptionNum IN ("+SOut.Int(3)+","
+			//Subscriptions to delete are those which are "forgotten", meaning their end dates have passed.
+			DataCore.NonQ("DELETE FROM fhirsubscription WHERE FHIRSubscriptionNum IN ("
 				+string.Join(",",subs.Select(x=>SOut.Long(SIn.Long(x.id,true))))+")",new OdSqlParameter[0]);
 		}
 
