@@ -9,7 +9,7 @@ namespace WeldaNex.Crud {
 
 		///<summary>The appointments the command selects; a command that is only a WHERE clause selects from appointment.</summary>
 		public static List<Appointment> SelectMany(string command) {
-			return RowCrud.TableToList<Appointment>(DataCore.GetTable((command.TrimStart().StartsWith("WHERE") ? "SELECT * FROM appointment " : "")+command));
+			return RowCrud.SelectCommand<Appointment>(command);
 		}
 	}
 }

@@ -6,7 +6,7 @@ namespace WeldaNex.Crud {
 	public class HistAppointmentCrud {
 		///<summary>The rows the command selects; a command that is only a WHERE clause selects from histappointment.</summary>
 		public static List<HistAppointment> SelectMany(string command) {
-			return TableToList(DataCore.GetTable((command.TrimStart().StartsWith("WHERE") ? "SELECT * FROM histappointment " : "")+command));
+			return RowCrud.SelectCommand<HistAppointment>(command);
 		}
 
 		///<summary>One row object per row of the table, in row order.</summary>

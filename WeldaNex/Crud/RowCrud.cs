@@ -133,6 +133,11 @@ namespace WeldaNex.Crud {
 			return TableToList<T>(DataCore.GetTable(command,parameters));
 		}
 
+		///<summary>The rows the command selects; a command that is only a WHERE clause selects from the table of the row type.</summary>
+		public static List<T> SelectCommand<T>(string command) where T:new() {
+			return TableToList<T>(DataCore.GetTable((command.TrimStart().StartsWith("WHERE") ? "SELECT * FROM "+TableName(typeof(T))+" " : "")+command));
+		}
+
 		///<summary>The row with the key, or null.</summary>
 		public static T SelectOne<T>(long key) where T:class,new() {
 			return SelectMany<T>(GetPriKey(typeof(T)).Name+"="+DbHelper.ParamChar+"key",new OdSqlParameter("key",OdDbType.Text,SOut.Long(key))).FirstOrDefault();
