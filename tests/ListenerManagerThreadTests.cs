@@ -96,7 +96,7 @@ namespace Tests {
 		public void ProcessSubscriptions_PostsForChangedMatchesAndNotesARefusingEndpoint() {
 			string family="FhirSub"+Guid.NewGuid().ToString("N").Substring(0,8);
 			List<string> listPaths=new List<string>();
-			List<string> listLines=new List<string>();
+			DateTime lastProcessed=DateTime.MinValue;
 			using(HqOpsTests.StartListener("http://127.0.0.1:18141/",context => listPaths.Add(context.Request.HttpMethod+" "+context.Request.Url.AbsolutePath))) {
 				List<FHIRSubscription> listSubs=null;
 				try {
@@ -112,12 +112,12 @@ namespace Tests {
 						listSubs[0].FHIRSubscriptionNum=3;//Inserted first, so that no other takes the number.
 						listSubs[7].DateEnd=DateTime.Now.AddDays(-5);
 						listSubs.ForEach(x => FHIRSubscriptions.Insert(x));
-						DateTime lastProcessed=DateTime.Now.AddSeconds(-5);//As the worker passes the start of its previous run.
+						lastProcessed=DateTime.Now.AddSeconds(-5);//As the worker passes the start of its previous run.
 						long patNumNew=DataCore.NonQ("INSERT INTO patient (LName,FName) VALUES ('"+family+"New','Ann')",true);
 						DataCore.NonQ("INSERT INTO appointment (PatNum,AptStatus,AptDateTime) VALUES ("+patNumNew+",1,NOW())");
-						BrideZo.DataInterface.Subscriptions.ProcessSubscriptions(lastProcessed,new CodeBase.LogDelegate((data,level) => listLines.Add(data)));
 						return true;
 					});
+					List<string> listLines=ProcessSubscriptionsInADomainOfItsOwn(lastProcessed);
 					Assert.Equal(new[] { "POST /Apt","POST /New","POST /Org","POST /Three" },listPaths.OrderBy(x => x));
 					Assert.Contains("4 subscriptions were published.",listLines);
 					List<FHIRSubscription> listAfter=listSubs.Select(x => Office(() => FHIRSubscriptions.GetOne(x.FHIRSubscriptionNum))).ToList();
@@ -134,6 +134,27 @@ namespace Tests {
 					});
 				}
 			}
+		}
+
+		///<summary>Runs ProcessSubscriptions in a domain of its own and returns what it logs: under Mono, the HttpUtility it parses the criteria with starts
+		///System.Web, which puts its own settings in place of App.config's for the whole domain, where the tests that run after it read theirs.</summary>
+		private static List<string> ProcessSubscriptionsInADomainOfItsOwn(DateTime lastProcessed) {
+			AppDomain domain=AppDomain.CreateDomain("FhirSubscriptions",null,AppDomain.CurrentDomain.SetupInformation);
+			try {
+				domain.SetData("lastProcessed",lastProcessed);
+				domain.DoCallBack(ProcessSubscriptions);
+				return (List<string>)domain.GetData("lines");
+			}
+			finally {
+				AppDomain.Unload(domain);
+			}
+		}
+
+		private static void ProcessSubscriptions() {
+			List<string> listLines=new List<string>();
+			Office(() => { BrideZo.DataInterface.Subscriptions.ProcessSubscriptions((DateTime)AppDomain.CurrentDomain.GetData("lastProcessed"),
+				new CodeBase.LogDelegate((data,level) => listLines.Add(data)));return true; });
+			AppDomain.CurrentDomain.SetData("lines",listLines);
 		}
 
 		[Fact]
