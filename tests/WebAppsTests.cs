@@ -46,23 +46,7 @@ namespace Tests {
 			DataSet dsForm=Web(() => WebForms.GetOfficeWebFormsBySheetDefs(new Credentials(),dentalOfficeID,new List<long> { sheetDefNum }));
 			Assert.Equal("Form "+_unique,dsForm.Tables["sheetdefs"].Rows.Cast<DataRow>().Single()["Description"].ToString());
 			Assert.Equal("FName",dsForm.Tables["sheetfielddefs"].Rows.Cast<DataRow>().Single()["FieldName"].ToString());
-			//The patient's filled-in form as the web app sends it (the form without a mobile layout): the sheet and its fields, keyed by the sheet def.
-			DataSet ds=new DataSet();
-			DataTable tableSheet=ds.Tables.Add("sheet");
-			foreach(string col in new[] { "PatNum","SheetType","InternalCheckS","DateTimeSheet","FontSize","Width","Height","Bounds","IsLandscape","SheetNum","SheetDefNum","DentalOfficeID" }) {
-				tableSheet.Columns.Add(col);
-			}
-			tableSheet.Rows.Add("0","PatientForm","0",DateTime.Now.ToString("yyyyMMddHHmmss"),"11","850","1100","0","0","0",sheetDefNum.ToString(),dentalOfficeID.ToString());
-			DataTable tableFields=ds.Tables.Add("sheetfield");
-			foreach(string col in new[] { "SheetNum","FieldType","FieldName","FieldValue","ImageField","FontSize","FontName","FontIsBold","XPos","YPos","Width","Height",
-				"GrowthBehavior","RadioButtonValue","RadioButtonGroup","IsRequired","TabOrder","ReportableName","TextAlign","ItemColor" }) {
-				tableFields.Columns.Add(col);
-			}
-			//A form must hold patient images, a signature and its text; else the save is refused (code 103).
-			foreach(string[] field in new[] { new[] { "FName","Ann"+_unique,"" },new[] { "img","","patimages" },new[] { "sig","","signature" },new[] { "sigtext","","signaturetext" } }) {
-				tableFields.Rows.Add(sheetDefNum.ToString(),"0",field[0],field[1],field[2],"11","Arial","0","10","10","100","20","0","","","0","0","","0","0");
-			}
-			ds.Tables.Add(new DataTable("signalod"));
+			DataSet ds=WebAppsExample.PatientForm.Filled(sheetDefNum,dentalOfficeID,"Ann"+_unique);
 			Assert.True(Web(() => WebForms.SaveSheetModelsForWebForms(new Credentials(),ds)));
 			DataTable tableSaved=Web(() => DataCore.GetTable("SELECT sheet.SheetNum,sheet.SheetType,sheetfield.FieldName FROM sheetfield INNER JOIN sheet ON sheet.SheetNum=sheetfield.SheetNum "
 				+"WHERE sheetfield.FieldValue='Ann"+_unique+"'"));

@@ -95,22 +95,7 @@ namespace WebAppsExample {
 			DataSet dsForm=Web(() => WebForms.GetOfficeWebFormsBySheetDefs(new Credentials(),dentalOfficeID,new List<long> { sheetDefNum }));
 			Console.WriteLine("Web forms: office "+dentalOfficeID+", form \""+dsForm.Tables["sheetdefs"].Rows[0]["Description"]+"\" with fields "
 				+string.Join(", ",dsForm.Tables["sheetfielddefs"].Rows.Cast<DataRow>().Select(x => x["FieldName"])));
-			DataSet dsSheet=new DataSet();
-			DataTable tableSheet=dsSheet.Tables.Add("sheet");
-			foreach(string col in new[] { "PatNum","SheetType","InternalCheckS","DateTimeSheet","FontSize","Width","Height","Bounds","IsLandscape","SheetNum","SheetDefNum","DentalOfficeID" }) {
-				tableSheet.Columns.Add(col);
-			}
-			tableSheet.Rows.Add("0","PatientForm","0",DateTime.Now.ToString("yyyyMMddHHmmss"),"11","850","1100","0","0","0",sheetDefNum.ToString(),dentalOfficeID.ToString());
-			DataTable tableFields=dsSheet.Tables.Add("sheetfield");
-			foreach(string col in new[] { "SheetNum","FieldType","FieldName","FieldValue","ImageField","FontSize","FontName","FontIsBold","XPos","YPos","Width","Height",
-				"GrowthBehavior","RadioButtonValue","RadioButtonGroup","IsRequired","TabOrder","ReportableName","TextAlign","ItemColor" }) {
-				tableFields.Columns.Add(col);
-			}
-			//A form holds patient images, a signature and its text beside the patient's fields.
-			foreach(string[] field in new[] { new[] { "FName","Ann"+unique,"" },new[] { "img","","patimages" },new[] { "sig","","signature" },new[] { "sigtext","","signaturetext" } }) {
-				tableFields.Rows.Add(sheetDefNum.ToString(),"0",field[0],field[1],field[2],"11","Arial","0","10","10","100","20","0","","","0","0","","0","0");
-			}
-			dsSheet.Tables.Add(new DataTable("signalod"));
+			DataSet dsSheet=PatientForm.Filled(sheetDefNum,dentalOfficeID,"Ann"+unique);
 			Console.WriteLine("  SaveSheetModelsForWebForms: "+Web(() => WebForms.SaveSheetModelsForWebForms(new Credentials(),dsSheet)));
 			//The saved sheet keeps no sheet def or office: it is found by the patient's value, then read with all its fields.
 			string sheetNum=Web(() => DataCore.GetScalar("SELECT SheetNum FROM sheetfield WHERE FieldValue="+DbHelper.ParamChar+"value",
