@@ -93,7 +93,9 @@ namespace Tests {
 			}
 			InitWebCore.InitListener("",AppDomain.CurrentDomain.BaseDirectory);
 			string regKeyOld=DataCore.GetScalar("SELECT ValueString FROM preference WHERE PrefName='RegistrationKey'");
+			string programVersionOld=DataCore.GetScalar("SELECT ValueString FROM preference WHERE PrefName='ProgramVersion'");
 			PrefsTests.SetPref(PrefName.RegistrationKey.ToString(),regKey);
+			PrefsTests.SetPref(PrefName.ProgramVersion.ToString(),typeof(ProxyRemoteImmortal).Assembly.GetName().Version.ToString());//the office sends it, as the eConnector's start sets it
 			WeldaNex.Prefs.RefreshCache();
 			HQProxyMonitor monitor=new HQProxyMonitor();
 			ManualResetEvent validated=new ManualResetEvent(false);
@@ -132,6 +134,7 @@ namespace Tests {
 				office?.Stop();
 				monitor.Stop();
 				PrefsTests.SetPref(PrefName.RegistrationKey.ToString(),regKeyOld??"");
+				PrefsTests.SetPref(PrefName.ProgramVersion.ToString(),programVersionOld??"");
 				WeldaNex.Prefs.RefreshCache();
 			}
 		}
