@@ -485,6 +485,10 @@ namespace BelraRo
 				// texts set here and in Listener_ThreadDoneUnsafe exactly.
 				if(buttonText=="Run Listener")
 				{
+					int listenerPort=this._listenerPort;
+					string listenerTestData=this._listenerTestData;
+					string spoofListenerIP=this._spoofListenerIP;
+					int socketTimeoutMS=this._socketTimeoutMS;
 					this.butRunListener.Text="Stop Listener";
 					if(this._listenerThread!=null)
 					{
@@ -493,10 +497,10 @@ namespace BelraRo
 					this._listenerThread=new ListenerThread(new ListenerStatusArgs(NewStatusSafe),new EventHandler(Listener_ThreadDoneSafe));
 					// The listener reads these static settings, so they are set before its thread
 					// starts.
-					ListenerThread.ListenerPort=this._listenerPort;
-					ListenerThread.ListenerTestData=this._listenerTestData;
-					ListenerThread.SpoofListenerIP = this._spoofListenerIP;
-					ListenerThread.SocketTimeoutMS=this._socketTimeoutMS;
+					ListenerThread.ListenerPort=listenerPort;
+					ListenerThread.ListenerTestData=listenerTestData;
+					ListenerThread.SpoofListenerIP = spoofListenerIP;
+					ListenerThread.SocketTimeoutMS=socketTimeoutMS;
 					ListenerThread.ValidateListenerWithHQ=this.checkBoxHqHeartbeat.Checked;
 					Thread thread=new Thread(new ThreadStart(this._listenerThread.Run));
 					thread.Name="Listener Thread";
@@ -559,6 +563,13 @@ namespace BelraRo
 				}
 				this._startTestTime=DateTime.Now;
 				int negotiatorThreads=this._concurrentTestThreads;
+				string testData=this._negotiatorTestData;
+				string ip=this._publicListenerIP;
+				int port=this._listenerPort;
+				int connectionRequestTimeoutMS=this._connectionRequestTimeoutMS;
+				int socketTimeoutMS=this._socketTimeoutMS;
+				int transmissionTimeoutMS=this._transmissionTimeoutMS;
+				int threadFreqMS=this._testThreadFeqMS;
 				this.textBoxTestThreadFeqMS.ReadOnly=true;
 				this.comboBoxListenerPublicIP.Enabled=false;
 				this.textBoxListenerPort.ReadOnly=true;
@@ -570,16 +581,15 @@ namespace BelraRo
 				checkBoxRequireEcho.Enabled=false;
 				for(int i=0;i<negotiatorThreads;i++)
 				{
-					// Every getter re-validates its box and may throw. The catch below shows the
-					// message.
+					// Every value was validated above, before the inputs were locked.
 					var data=new NegotiatorTestInputs(
-						testData:this._negotiatorTestData,
-						ip:this._publicListenerIP,
-						port:this._listenerPort,
-						connectionRequestTimeoutMS:this._connectionRequestTimeoutMS,
-						socketTimeoutMS:this._socketTimeoutMS,
-						transmissionTimeoutMS:this._transmissionTimeoutMS,
-						threadFreqMS:this._testThreadFeqMS,
+						testData:testData,
+						ip:ip,
+						port:port,
+						connectionRequestTimeoutMS:connectionRequestTimeoutMS,
+						socketTimeoutMS:socketTimeoutMS,
+						transmissionTimeoutMS:transmissionTimeoutMS,
+						threadFreqMS:threadFreqMS,
 						encrypt:this._encryptTransmission,
 						compress:this._compressTransmission,
 						requireEcho:this._requireEcho,
