@@ -200,7 +200,11 @@ namespace DrameVex
 		}
 		public DateTime NextAckDue {
 			get {
-				return LastAck.Add(AckFrequency);
+				TimeSpan ackFrequency = AckFrequency;
+				if(ackFrequency==TimeSpan.MaxValue) {
+					return DateTime.MaxValue;
+				}
+				return LastAck.Add(ackFrequency);
 			}
 		}
 
@@ -233,11 +237,11 @@ namespace DrameVex
 					//
 					if(_remoteSettings!=null) {
 						_remoteSettings.LastAckTime    = value;
-						_remoteSettings.NextAckDueTime = value.Add(AckFrequency);
+						_remoteSettings.NextAckDueTime = NextAckDue;
 					}
 					if(_localSettings!=null) { 
 						_localSettings.LastAckTime    = value;
-						_localSettings.NextAckDueTime =	value.Add(AckFrequency);
+						_localSettings.NextAckDueTime =	NextAckDue;
 					}
 				}
 				Status(LogLevel.Verbose,status);
