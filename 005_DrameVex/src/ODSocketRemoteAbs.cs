@@ -243,6 +243,7 @@ namespace DrameVex {
             }
             //Still here? Then the main thread allowed us to continue and we were able to connect to the remote end point.
             if(!connectionResults.Success) {//Connection failed
+                newTcpClient.Close();
                 // Rethrowing the stored exception resets its stack trace to this line.
                 throw connectionResults.Err;
             }
