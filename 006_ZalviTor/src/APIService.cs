@@ -69,24 +69,29 @@ namespace ZalviTor {
 			catch(Exception ex) {
 				_log.WriteLine("Malformed API request. "+ex.Message,LogLevel.Error);
 			}
-			Signalods.RefreshForWeb();
-			ODApi.ApiReturnResult returnData;
 			try {
-				returnData=ODApi.ApiMain.PassRequestToODApi(apiRequest,middleTierKey);
+				Signalods.RefreshForWeb();
+				ODApi.ApiReturnResult returnData;
+				try {
+					returnData=ODApi.ApiMain.PassRequestToODApi(apiRequest,middleTierKey);
+				}
+				catch(Exception ex) {
+					returnData=new ODApi.ApiReturnResult(ODApi.ReturnStatusCode.ServerError,"API Service. Unable to process request.","","");
+					_log.WriteLine("Unable to process request. "+ex.Message,LogLevel.Error);
+				}
+				HttpListenerResponse response=context.Response;
+				response.StatusCode=(int)returnData.GetHttpStatusCode();
+				string responseString=returnData.ResourceSerialized;
+				byte[] buffer=Encoding.UTF8.GetBytes(responseString);
+				response.ContentLength64=buffer.Length;
+				response.ContentType="application/json";
+				Stream output=response.OutputStream;
+				output.Write(buffer,0,buffer.Length);
+				output.Close();
 			}
-			catch(Exception ex) {
-				returnData=new ODApi.ApiReturnResult(ODApi.ReturnStatusCode.ServerError,"API Service. Unable to process request.","","");
-				_log.WriteLine("Unable to process request. "+ex.Message,LogLevel.Error);
+			catch(Exception e) {
+				_log.WriteLine("Error handling API request. "+e.Message,LogLevel.Error);
 			}
-			HttpListenerResponse response=context.Response;
-			response.StatusCode=(int)returnData.GetHttpStatusCode();
-			string responseString=returnData.ResourceSerialized;
-			byte[] buffer=Encoding.UTF8.GetBytes(responseString);
-			response.ContentLength64=buffer.Length;
-			response.ContentType="application/json";
-			Stream output=response.OutputStream;
-			output.Write(buffer,0,buffer.Length);
-			output.Close();
 			_httpListenerApi.BeginGetContext(new AsyncCallback(HttpListenerApiCallback),_httpListenerApi);//Prepare for next
 		}
 
