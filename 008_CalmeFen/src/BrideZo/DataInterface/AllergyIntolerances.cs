@@ -191,7 +191,7 @@ namespace BrideZo.DataInterface {
 		private static string String_AllergyIntolerance_Allergy(string parameter,string paramVal) {
 			// Accepts the values "allergy" or "intolerance", comma separated. A system, when
 			// given, must equal the allergy code system, compared without regard to case.
-			string command = " AND allergy.IsCustomReaction = '1' ";
+			string command = " AND allergy.IsCustomReaction = '1' AND (FALSE ";
 			foreach(string paramValSegment in paramVal.Split(',')) {
 				SearchToken token = new SearchToken(paramValSegment);
 				if(token.IsSystemSpecified) {
@@ -205,11 +205,11 @@ namespace BrideZo.DataInterface {
 					case FhirSearchParameters.AllergyIntoleranceAllergySearchParam_AllergyVal:
 						// These groups match the allergy/intolerance split of the type mapping in
 						// AllergyToAllergyIntolerance. Keep both in step.
-						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.AllergyToSubstance,SnomedAllergy.DrugAllergy,SnomedAllergy.FoodAllergy}.Select(x=>SOut.Int((int)x)));
+						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.AllergyToSubstance,SnomedAllergy.DrugAllergy,SnomedAllergy.FoodAllergy}.Select(x=>SOut.Int((int)x)))+") ";
 						break;
 					case FhirSearchParameters.AllergyIntoleranceAllergySearchParam_IntoleranceVal:
 						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.DrugIntolerance,SnomedAllergy.FoodIntolerance,SnomedAllergy.AdverseReactions,
-							SnomedAllergy.AdverseReactionsToDrug,SnomedAllergy.AdverseReactionsToFood,SnomedAllergy.AdverseReactionsToSubstance}.Select(x=>SOut.Int((int)x)));
+							SnomedAllergy.AdverseReactionsToDrug,SnomedAllergy.AdverseReactionsToFood,SnomedAllergy.AdverseReactionsToSubstance}.Select(x=>SOut.Int((int)x)))+") ";
 						break;
 					default:
 						throw new FHIRException("Unrecognized value passed in with the search parameter.",IssueSeverity.error,IssueType.structure,
@@ -224,9 +224,9 @@ namespace BrideZo.DataInterface {
 
 		private static string String_AllergyIntolerance_Category(string parameter,string paramVal) {
 			// Both the category and allergy filters also require allergy.IsCustomReaction = '1'.
-			// Each accepted value then appends an "OR SnomedAllergyTo in(" list, and the single
-			// closing parenthesis is added after the loop.
-			string command = " AND allergy.IsCustomReaction = '1' ";
+			// Each accepted value then appends an "OR SnomedAllergyTo in(...)" list inside a
+			// FALSE-seeded group, and the group's closing parenthesis is added after the loop.
+			string command = " AND allergy.IsCustomReaction = '1' AND (FALSE ";
 			foreach(string paramValSegment in paramVal.Split(',')) {
 				SearchToken token = new SearchToken(paramValSegment);
 				if(token.IsSystemSpecified) {
@@ -241,13 +241,13 @@ namespace BrideZo.DataInterface {
 						// The SnomedType groups here match the category mapping in
 						// AllergyToAllergyIntolerance. Keep the two in step, or a search will
 						// return records whose category differs from the one searched.
-						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.FoodAllergy,SnomedAllergy.FoodIntolerance,SnomedAllergy.AdverseReactionsToFood}.Select(x=>SOut.Int((int)x)));
+						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.FoodAllergy,SnomedAllergy.FoodIntolerance,SnomedAllergy.AdverseReactionsToFood}.Select(x=>SOut.Int((int)x)))+") ";
 						break;
 					case FhirSearchParameters.AllergyIntoleranceCategorySearchParam_MedicationVal:
-						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.DrugAllergy,SnomedAllergy.DrugIntolerance,SnomedAllergy.AdverseReactionsToDrug}.Select(x=>SOut.Int((int)x)));
+						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.DrugAllergy,SnomedAllergy.DrugIntolerance,SnomedAllergy.AdverseReactionsToDrug}.Select(x=>SOut.Int((int)x)))+") ";
 						break;
 					case FhirSearchParameters.AllergyIntoleranceCategorySearchParam_EnvironmentVal:
-						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.AllergyToSubstance,SnomedAllergy.AdverseReactions,SnomedAllergy.AdverseReactionsToSubstance}.Select(x=>SOut.Int((int)x)));
+						command+=" OR allergy.SnomedAllergyTo in("+String.Join(",",new List<SnomedAllergy>() { SnomedAllergy.AllergyToSubstance,SnomedAllergy.AdverseReactions,SnomedAllergy.AdverseReactionsToSubstance}.Select(x=>SOut.Int((int)x)))+") ";
 						break;
 					// Biologic has no matching SnomedType group, so this value adds no condition.
 					case FhirSearchParameters.AllergyIntoleranceCategorySearchParam_BiologicVal:
