@@ -35,10 +35,10 @@ namespace BrideZo.DataInterface {
 					retval+=" AND "+QueryHelper.ConstructReferenceEqualsClause(pair.Key,pair.Value,ResourceType.Location,"Op");
 				}
 				else if(pair.Key.ToLower()=="partstatus" || pair.Key.ToLower()=="status") {
-					// Each comma-separated value is quoted as a string and compared with AptStatus
-					// as given; the value is not mapped from FHIR status names here, so "booked"
-					// only matches if the column holds that text.
-					retval+=" AND AptStatus IN("+string.Join(",",pair.Value.Split(',').Select(x => "'"+SOut.String(x)+"'"))+")";
+					// Each comma-separated FHIR status name is mapped to the AptStatus numbers that
+					// are reported with that name; names with no live match match nothing.
+					List<int> listAptStatusNums=GetAptStatusNums(pair.Value);
+					retval+=(listAptStatusNums.Count==0 ? " AND FALSE" : " AND AptStatus IN("+string.Join(",",listAptStatusNums.Select(x => SOut.Int(x)))+")");
 				}
 				else if(pair.Key.ToLower()=="practitioner") {
 					retval+=" AND "+QueryHelper.ConstructReferenceEqualsClause(pair.Key,pair.Value,ResourceType.Practitioner,"ProvNum","ProvHyg");
@@ -68,16 +68,15 @@ namespace BrideZo.DataInterface {
 								Lans.g("FHIR","With search criteria")+": "+pair.Key+"="+pair.Value+". "+Lans.g("FHIR","Invalid Appointment code entered."),
 								HttpStatusCode.BadRequest);
 						}
-						// Cancelled maps to an unscheduled-status value instead of an ApptStatus,
-						// so this IN list mixes numbers from two enums. Pending maps to
-						// UnschedList, which the base clause always excludes, so it matches
-						// nothing here.
+						// Live appointments are never reported as cancelled, so cancelled maps to
+						// UnschedList, like pending; the base clause always excludes it, so both
+						// match nothing here.
 						switch(aptStatus) {
 							case AppointmentStatus.booked:
 								defNumStr+=SOut.Int((int)ApptStatus.Scheduled);
 								break;
 							case AppointmentStatus.cancelled:
-								defNumStr+=SOut.Int((int)ApptUnschedStatus.PreScheduled);
+								defNumStr+=SOut.Int((int)ApptStatus.UnschedList);
 								break;
 							case AppointmentStatus.noshow:
 								defNumStr+=SOut.Int((int)ApptStatus.Broken);
@@ -169,9 +168,11 @@ namespace BrideZo.DataInterface {
 					command+=" AND "+QueryHelper.ConstructReferenceEqualsClause(pair.Key,pair.Value,ResourceType.Location,"Op");
 				}
 				else if(pair.Key.ToLower()=="partstatus" || pair.Key.ToLower()=="status") {
-					// This matches the stored status of the deleted row, not "cancelled", even
-					// though every deleted row is reported as cancelled.
-					command+=" AND AptStatus IN("+string.Join(",",pair.Value.Split(',').Select(x => "'"+SOut.String(x)+"'"))+")";
+					// Every deleted row is reported as cancelled, so only a search that includes
+					// "cancelled" can match any of them.
+					if(!pair.Value.ToLower().Split(',').Select(x => x.Trim()).Contains(AppointmentStatus.cancelled.ToString())) {
+						return new List<AppointmentFHIR>();
+					}
 				}
 				else if(pair.Key.ToLower()=="practitioner") {
 					command+=" AND "+QueryHelper.ConstructReferenceEqualsClause(pair.Key,pair.Value,ResourceType.Practitioner,"ProvNum","ProvHyg");
@@ -202,7 +203,34 @@ namespace BrideZo.DataInterface {
 			return HistAppointmentCrud.SelectMany(command).Select(x => AppointmentToAppointmentFHIR(x)).ToList();
 		}
 
-		///<summary>Returns a copy of the passed in appointment, or a new appointment if null, with the values from the AppointmentFHIR.
+		///<summary>Returns the AptStatus numbers of live appointments reported with any of the comma-separated FHIR status names.</summary>
+		private static List<int> GetAptStatusNums(string statuses) {
+			List<int> listNums=new List<int>();
+			foreach(string status in statuses.ToLower().Split(',').Select(x => x.Trim())) {
+				AppointmentStatus aptStatus;
+				if(!Enum.TryParse(status,out aptStatus)) {
+					continue;
+				}
+				switch(aptStatus) {
+					case AppointmentStatus.arrived:
+					case AppointmentStatus.booked:
+						listNums.Add((int)ApptStatus.Scheduled);
+						break;
+					case AppointmentStatus.fulfilled:
+						listNums.Add((int)ApptStatus.Complete);
+						break;
+					case AppointmentStatus.noshow:
+						listNums.Add((int)ApptStatus.Broken);
+						break;
+					case AppointmentStatus.proposed:
+						listNums.Add((int)ApptStatus.Planned);
+						break;
+				}
+			}
+			return listNums;
+		}
+
+		///<summary>Returns a copy of the passed in appointment, or a new appointment if null, with the values from the AppointmentFHIR.</summary>
 		///Returns a HistAppointment when the status is cancelled.</summary>
 		public static Appointment AppointmentFHIRToAppointment(AppointmentFHIR aptF,Appointment apt) {
 			// The caller's appointment is never changed; all edits go to a copy or a new instance.
@@ -385,7 +413,7 @@ namespace BrideZo.DataInterface {
 			if(apt.PatNum==0) {
 				// A patient reference that has an id but left PatNum at 0 was not numeric or was
 				// 0, so it is reported as an invalid reference rather than a missing one.
-				if(aptF.participant.Any(x => x.actor.ReferenceType==ResourceType.Patient && !String.IsNullOrEmpty(x.actor.Id))) {//invalid patient reference.
+				if(aptF.participant!=null && aptF.participant.Any(x => x.actor!=null && x.actor.ReferenceType==ResourceType.Patient && !String.IsNullOrEmpty(x.actor.Id))) {//invalid patient reference.
 					issue=new Issue(IssueSeverity.error,IssueType.business_rule,
 						Lans.g("FHIR","Appointment.Participant.Actor.Patient invalid: failed to locate patient document with specified FHIR id."));
 					listIssues.Add(issue);
@@ -403,7 +431,7 @@ namespace BrideZo.DataInterface {
 			}
 			//Location must be specified and must exist in database unless status is either proposed or cancelled so that user is able to schedule appointment.
 			if(apt.Op==0) {
-				if(aptF.participant.Any(x => x.actor.ReferenceType==ResourceType.Location && !String.IsNullOrEmpty(x.actor.Id))) {//invalid operatory reference.
+				if(aptF.participant!=null && aptF.participant.Any(x => x.actor!=null && x.actor.ReferenceType==ResourceType.Location && !String.IsNullOrEmpty(x.actor.Id))) {//invalid operatory reference.
 					issue=new Issue(IssueSeverity.error,IssueType.business_rule,
 						Lans.g("FHIR","Appointment.Participant.Actor.Location invalid: failed to locate location document with specified FHIR id."));
 					listIssues.Add(issue);
@@ -467,7 +495,7 @@ namespace BrideZo.DataInterface {
 				listIssues.Add(issue);
 			}
 			//At least one participant must be a patient. The patient must be accepted or need action.
-			AppointmentParticipant participant=aptF.participant.FirstOrDefault(x=>x.actor.ReferenceType==ResourceType.Patient);
+			AppointmentParticipant participant=aptF.participant?.FirstOrDefault(x=>x.actor!=null && x.actor.ReferenceType==ResourceType.Patient);
 			if(participant==null) {
 				issue=new Issue(IssueSeverity.error,IssueType.business_rule,
 					Lans.g("FHIR","Appointment.Participant.Actor.Patient must be specified in the list of participants of this appointment."));
@@ -614,13 +642,12 @@ namespace BrideZo.DataInterface {
 				participant=new AppointmentParticipant();
 				participant.type=new List<CodeableConcept> { new CodeableConcept() };
 				participant.type[0].coding=new List<Coding>();
-				// For a hygiene appointment the roles swap: ProvNum is written as secondary and
-				// the hygienist as primary. Reading it back sets ProvNum from the primary code, so
-				// the round trip swaps the providers.
+				// ProvNum is always written as primary and the hygienist as secondary, matching
+				// how the codes are read back.
 				participant.type[0].coding.Add(new Coding() {
-					code=apt.IsHygiene?Identifier.PARTICIPANT_TYPE_CODE_FHIR_SECONDARY_APPT_PROVIDER:Identifier.PARTICIPANT_TYPE_CODE_FHIR_PRIMARY_APPT_PROVIDER,
+					code=Identifier.PARTICIPANT_TYPE_CODE_FHIR_PRIMARY_APPT_PROVIDER,
 					system=Identifier.PARTICIPANT_TYPE_CODE_SYSTEM_STANDARD,
-					display=(apt.IsHygiene?"Secondary":"Primary")+" performer"
+					display="Primary performer"
 				});
 				participant.actor=new Reference(ResourceType.Practitioner,apt.ProvNum.ToString(),Providers.GetFormalName(apt.ProvNum));
 				participant.required=ParticipantRequired.required;
@@ -632,9 +659,9 @@ namespace BrideZo.DataInterface {
 				participant.type=new List<CodeableConcept> { new CodeableConcept() };
 				participant.type[0].coding=new List<Coding>();
 				participant.type[0].coding.Add(new Coding() {
-					code=apt.IsHygiene?Identifier.PARTICIPANT_TYPE_CODE_FHIR_PRIMARY_APPT_PROVIDER:Identifier.PARTICIPANT_TYPE_CODE_FHIR_SECONDARY_APPT_PROVIDER,
+					code=Identifier.PARTICIPANT_TYPE_CODE_FHIR_SECONDARY_APPT_PROVIDER,
 					system=Identifier.PARTICIPANT_TYPE_CODE_SYSTEM_STANDARD,
-					display=(apt.IsHygiene?"Primary":"Secondary")+" performer"
+					display="Secondary performer"
 				});
 				participant.actor=new Reference(ResourceType.Practitioner,apt.ProvHyg.ToString(),Providers.GetFormalName(apt.ProvHyg));
 				participant.required=ParticipantRequired.required;
