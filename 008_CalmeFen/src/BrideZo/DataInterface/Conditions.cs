@@ -53,7 +53,7 @@ namespace BrideZo.DataInterface {
 			// Unless the client filters on clinical-status, rows whose ProbStatus is 0 or 2 are
 			// left out. When clinical-status is given, that filter alone decides which statuses
 			// come back.
-			string whereStr=isPrimaryResultReference ? "WHERE " : "WHERE ProbStatus != 0 AND ProbStatus != 2 ";
+			string whereStr=isPrimaryResultReference ? "WHERE 1=1 " : "WHERE ProbStatus != 0 AND ProbStatus != 2 ";
 			whereStr+=(listWhereSearchParams.Count>0 ? ("AND " + String.Join(" AND ",listWhereSearchParams)+" ") : "");
 			//Query to get the DB Table
 			DataTable diseaseTable=DataCore.GetTable(selectStr+whereStr);
@@ -122,7 +122,7 @@ namespace BrideZo.DataInterface {
 			}
 			// Tokens within one code parameter are alternatives and are joined with OR. Separate
 			// parameters are joined with AND by the caller.
-			return String.Join(" OR ",listSearchClauses);
+			return "("+String.Join(" OR ",listSearchClauses)+")";
 		}
 
 		//Process the clinical status parameter. This is only mapped to the Disease.
@@ -169,7 +169,7 @@ namespace BrideZo.DataInterface {
 			}
 			// Several comma-separated statuses are alternatives, so "active,resolved" yields two
 			// ProbStatus clauses joined by OR.
-			return String.Join(" OR ",listSearchClauses);
+			return "("+String.Join(" OR ",listSearchClauses)+")";
 		}
 
 		//Convert a dental Disease object to a Condition Object.
