@@ -88,6 +88,19 @@ namespace BrideZo.DataInterface
 			return OpToLocation(OperatoryCrud.SelectOne(SIn.Long(id, true)));
 		}
 
+		private static string StatusCodeToIsHidden(string code)
+		{
+			switch (code.ToUpper())
+			{
+				case "I":
+					return "1";
+				case "A":
+					return "0";
+				default:
+					return code;
+			}
+		}
+
 		public static List<Location> GetLocationsFromSearch(IEnumerable<KeyValuePair<string, string>> urlParams)
 		{
 			// "1 = 1" lets each parameter append its own " AND ..." clause without tracking
@@ -118,14 +131,14 @@ namespace BrideZo.DataInterface
 				else if (kvp.Key.ToLower() == "operational-status")
 				{
 					command += " AND "
-						+ QueryHelper.ConstructEqualsClause(kvp.Value, "IsHidden");
+						+ QueryHelper.ConstructEqualsClause(StatusCodeToIsHidden(kvp.Value), "IsHidden");
 					// Operatories whose id appears in the appointment subquery are excluded. The
 					// subquery compares AptDateTime with today's date.
 					command += (" AND operatory.OperatoryNum NOT IN ")
 						+ ("(SELECT DISTINCT operatory.OperatoryNum FROM appointment INNER JOIN")
 						+ (" operatory ON operatory.OperatoryNum = appointment.Op OR operatory.OperatoryNum = appointment.Op2")
-						+ (" WHERE operatory.OperatoryNum = appointment.Op OR operatory.OperatoryNum = appointment.Op2")
-						+ (" AND appointment.AptDateTime =")
+						+ (" WHERE (operatory.OperatoryNum = appointment.Op OR operatory.OperatoryNum = appointment.Op2)")
+						+ (" AND DATE(appointment.AptDateTime) =")
 						+ DbHelper.Date(DateTime.Now)
 						+ ("))");
 				}
@@ -159,10 +172,10 @@ namespace BrideZo.DataInterface
 						{
 							case "ro":
 								// "ro" selects visible operatories and "wi" selects hidden ones.
-								command += QueryHelper.ConstructEqualsClause("false", "operatory.IsHidden");
+								command += QueryHelper.ConstructEqualsClause("0", "operatory.IsHidden");
 								break;
 							case "wi":
-								command += QueryHelper.ConstructEqualsClause("true", "operatory.IsHidden");
+								command += QueryHelper.ConstructEqualsClause("1", "operatory.IsHidden");
 								break;
 							case "si":
 								// "si" skips straight to the next code without adding " OR ", so
