@@ -89,9 +89,8 @@ namespace BrideZo.DataInterface
 		public static List<MedicationFHIR> GetMedicationFHIRsFromSearch(IEnumerable<KeyValuePair<string, string>> urlParams)
 		{
 			// "1 = 1" lets each parameter append its own " AND ..." clause.
-			string command = ("SELECT medication.* FROM medication "
-						+ "INNER JOIN medicationpat ON medicationpat.MedicationNum = medication.MedicationNum "
-						+ "INNER JOIN ") + DbHelper.CastToChar("medication.MedName") + " WHERE 1 = 1";
+			string command = ("SELECT medication.*, rxnorm.Description RxDescript FROM medication "
+						+ "LEFT JOIN rxnorm ON rxnorm.RxCui = ") + DbHelper.CastToChar("medication.RxCui") + " WHERE 1 = 1";
 			foreach (KeyValuePair<string, string> kvp in urlParams)
 			{
 				string parameter = kvp.Key.ToLower();
