@@ -178,11 +178,9 @@ namespace BrideZo.DataInterface{
 				DateQueryParam dateTime;
 				switch (currentTok.Code.ToLower()) {
 					case "active":
-						// Searching for active compares DateStart against today at day precision.
-						// It does not use the stop-date rule that sets status during conversion,
-						// so the two can disagree.
-						dateTime=new DateQueryParam(DateTime.Today,"Today",DatePrecision.Day);
-						sqlClauses.Add(QueryHelper.ConstructDateComparison("DATE(medicationpat.DateStart)","TIME(medicationpat.DateStart)",dateTime));
+						// Mirrors the active rule in the conversion: a stop date of today or later,
+						// or a stop date with a year of 1880 or earlier.
+						sqlClauses.Add("(medicationpat.DateStop>="+DbHelper.Curdate()+" OR "+DbHelper.Year("medicationpat.DateStop")+"<=1880)");
 						break;
 					case "completed":
 						// Mirrors the completed rule in the conversion: a stop date before today
