@@ -566,14 +566,13 @@ namespace BrideZo.DataInterface{
                 // The PatientNumber identifier is only used when the base patient has no PatNum,
                 // so an update cannot change which patient is edited.
                 if(pat.PatNum==0) {
-                    // A missing type on any identifier throws here, because x.type is dereferenced
-                    // without a null check.
-                    if(patF.identifier.Count(x => x.type.text=="PatientNumber")>0) {
-                        pat.PatNum=PIn.Long(patF.identifier.FirstOrDefault(x => x.type.text=="PatientNumber").value);
+                    // Identifiers without a type are skipped when matching by type text.
+                    if(patF.identifier.Count(x => x.type?.text=="PatientNumber")>0) {
+                        pat.PatNum=PIn.Long(patF.identifier.FirstOrDefault(x => x.type?.text=="PatientNumber").value);
                     }
                 }
-                if(patF.identifier.Count(x => x.type.text=="ChartNumber")>0) {
-                    pat.ChartNumber=patF.identifier.FirstOrDefault(x => x.type.text=="ChartNumber").value;
+                if(patF.identifier.Count(x => x.type?.text=="ChartNumber")>0) {
+                    pat.ChartNumber=patF.identifier.FirstOrDefault(x => x.type?.text=="ChartNumber").value;
                 }
                 if(patF.identifier.Count(x => x.system=="http://hl7.org/fhir/sid/us-ssn")>0) {
                     pat.SSN=patF.identifier.FirstOrDefault(x => x.system=="http://hl7.org/fhir/sid/us-ssn").value;
@@ -723,9 +722,8 @@ namespace BrideZo.DataInterface{
             //If we have base64 encoded data, we should just attempt to use that.
             Bitmap bitmapDoc;
             // Invalid base64 or image data throws here, before any document row is written.
-            using(MemoryStream ms=new MemoryStream(Convert.FromBase64String(listPhotos[0].data))) {
-                bitmapDoc=(Bitmap)System.Drawing.Image.FromStream(ms);
-            }
+            MemoryStream ms=new MemoryStream(Convert.FromBase64String(listPhotos[0].data));
+            bitmapDoc=(Bitmap)System.Drawing.Image.FromStream(ms);
             Document docPat=new Document();
             // With no patient-picture category nothing is stored, and the method returns without a
             // message.
@@ -760,6 +758,7 @@ namespace BrideZo.DataInterface{
             finally {
                 bitmapDoc.Dispose();
                 bitmapDoc=null;
+                ms.Dispose();
             }
             return;
         }
