@@ -83,51 +83,58 @@ namespace BrideZo.DataInterface {
 
 		public static List<Practitioner> GetPractitionersFromSearch(IEnumerable<KeyValuePair<string,string>> urlParams){
 			string command = "SELECT * FROM provider ";
-			// Each recognized parameter appends its own WHERE or ORDER BY text with no AND joining
-			// them, so the command is built only from the order and number of parameters received.
+			string whereClause = "";
+			string orderByClause = "";
+			int countLimit = int.MaxValue;
+			// Each recognized parameter adds its condition to the WHERE text, joined with AND, or adds
+			// to the ORDER BY text; both are appended to the command after all parameters are read.
 			foreach(KeyValuePair<string,string> param in urlParams) {
 				if(param.Key.ToLower() == "active") {
-					command += "WHERE "+QueryHelper.ConstructLikeClause(param.Value,new[] { "isHidden" });
+					string deletedStatus = ((int)WeldaNex.ProviderStatus.Deleted).ToString();
+					whereClause += (whereClause == "" ? "WHERE " : "AND ")+(param.Value.ToLower() == "true" ? "IsHidden=0 AND ProvStatus!="+deletedStatus+" " : "(IsHidden=1 OR ProvStatus="+deletedStatus+") ");
 				}
 				else if(param.Key.ToLower() == "name") {//name string A portion of either family or given name using some kind of "like" search.
-					command += "WHERE "+QueryHelper.ConstructLikeClause(param.Value, new[] { "LName|FName","LName","FName" });
+					whereClause += (whereClause == "" ? "WHERE " : "AND ")+QueryHelper.ConstructLikeClause(param.Value, new[] { "LName|FName","LName","FName" })+" ";
 				}
 				else if(param.Key.ToLower() == "given") {
-					command += "WHERE "+QueryHelper.ConstructLikeClause(param.Value,new[] { "FName","MI" });
+					whereClause += (whereClause == "" ? "WHERE " : "AND ")+QueryHelper.ConstructLikeClause(param.Value,new[] { "FName","MI" })+" ";
 				}
-				else if(param.Key.ToLower() == "_lastupdated" || param.Key.ToLower() == "_count"){//This parameter might come with < or > and instructs the db to get either updates greater than or less than the specified date
-					// The value is lowercased and placed inside quotes, so any leading < or >
-					// stays part of the compared text; both _lastupdated and _count produce this
-					// same date clause.
-					command += "WHERE DateTStamp>'"+DataConnectionBase.SOut.String(param.Value.ToLower())+"' ";
+				else if(param.Key.ToLower() == "_lastupdated"){//This parameter might come with < or > and instructs the db to get either updates greater than or less than the specified date
+					// A leading < or > (optionally followed by =) selects the comparison; without a
+					// prefix the comparison is greater than. The rest is lowercased and quoted.
+					string dateOperator = (param.Value.StartsWith("<") ? "<" : ">")+(param.Value.TrimStart('<','>').StartsWith("=") ? "=" : "");
+					whereClause += (whereClause == "" ? "WHERE " : "AND ")+"DateTStamp"+dateOperator+"'"+DataConnectionBase.SOut.String(param.Value.TrimStart('<','>','=').ToLower())+"' ";
+				}
+				else if(param.Key.ToLower() == "_count") {
+					countLimit = (int)DataConnectionBase.SIn.Long(param.Value);
 				}
 				else if(param.Key.ToLower() == "_sortare" || param.Key.ToLower() == "_sort") {
-					command += "ORDER BY ";
+					orderByClause += (orderByClause == "" ? "ORDER BY " : ",");
 					int orderByCount = 0;
 					foreach(string sortParm in param.Value.Split(',')) {
 						// A comma goes before every sort field except the first, so
 						// "name,_lastupdated" becomes "LName,DateTStamp".
 						if(++orderByCount>1)
-							command+=",";
+							orderByClause+=",";
 						SearchToken sortToken = new SearchToken(sortParm);
 						if(sortToken.Code.ToLower()=="name"){
 							// Only the token type "desc" reverses the order; every other type
 							// sorts ascending.
-							command+="LName"+(sortToken.Type.ToLower()=="desc"?" desc":"");
+							orderByClause+="LName"+(sortToken.Type.ToLower()=="desc"?" desc":"");
 						}
 						else if(sortToken.Code.ToLower()=="_lastupdated"){
-							command+="DateTStamp"+(sortToken.Type.ToLower()=="desc"?" desc":"");
+							orderByClause+="DateTStamp"+(sortToken.Type.ToLower()=="desc"?" desc":"");
 						}
 						else {//currently the only Practitioner search parameters available are name and _lastupdated
-							command += "ProvNum" + (sortToken.Type.ToLower() == "desc" ? " desc" : "");
+							orderByClause += "ProvNum" + (sortToken.Type.ToLower() == "desc" ? " desc" : "");
 						}
 					}
 					// The trailing space keeps any text appended after the ORDER BY list from
 					// running into the last column name.
-					command += " ";
+					orderByClause += " ";
 				}
 				else if(param.Key.ToLower() == "_id") {
-					command += "WHERE "+QueryHelper.ConstructTokenEqualsClause(param.Value,new[] { "ProvNum" });
+					whereClause += (whereClause == "" ? "WHERE " : "AND ")+QueryHelper.ConstructTokenEqualsClause(param.Value,new[] { "ProvNum" })+" ";
 				}
 				else {
 					// Unrecognized parameter names end the search with a BadRequest instead of
@@ -137,7 +144,8 @@ namespace BrideZo.DataInterface {
 			}
 			// Every row returned goes through ProviderToPractitioner; an empty result gives an
 			// empty list, not null.
-			return WeldaNex.Crud.ProviderCrud.SelectMany(command).Select(x=>ProviderToPractitioner(x)).ToList();
+			command += whereClause+orderByClause;
+			return WeldaNex.Crud.ProviderCrud.SelectMany(command).Select(x=>ProviderToPractitioner(x)).Take(countLimit).ToList();
 		}
 
 		///<summary>See the following: http://hl7.org/fhir/R4/http.html#search]</summary>
