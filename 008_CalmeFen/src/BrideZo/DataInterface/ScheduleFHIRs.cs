@@ -13,14 +13,14 @@ namespace BrideZo.DataInterface
     {
         public static ScheduleFHIR FindOneScheduleFHIR(string id) {
             // Searches by identifier and returns the first match, or null when nothing matches.
-            return GetScheduleFHIRFromSearch(new Dictionary<string, string>() { { "id", id } }).FirstOrDefault();
+            return GetScheduleFHIRFromSearch(new Dictionary<string, string>() { { "_id", id } }).FirstOrDefault();
         }
 
         public static List<ScheduleFHIR> GetScheduleFHIRFromSearch(IEnumerable<KeyValuePair<string, string>> urlParams)
         {
             List<ScheduleFHIR> listScheduleFHIRs = new List<ScheduleFHIR>();
             List<string> listIdentifiers = new List<string>(); //From query params of relative url
-            string sqlPractitioners = "SELECT ProvNum FROM provider WHERE IsSecondary=0 AND IsHidden=0";
+            string sqlPractitioners = "SELECT * FROM schedule WHERE ProvNum IN(SELECT ProvNum FROM provider WHERE IsSecondary=0 AND IsHidden=0)";
             string sqlLocations = "SELECT OperatoryNum FROM operatory WHERE IsHidden=0";
             List<DateQueryParam> listDateParams = new List<DateQueryParam>();
 
