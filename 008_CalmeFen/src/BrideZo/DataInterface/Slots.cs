@@ -12,7 +12,7 @@ namespace BrideZo.DataInterface {
 	public class Slots {
 		#region Methods - Get
 		public static Slot FindOneSlot(String id) {
-			return GetSlotsFromSearch(new Dictionary<string, string>() { { "id", id } }).FirstOrDefault();
+			return GetSlotsFromSearch(new Dictionary<string, string>() { { "schedule", id.Substring(0,Math.Max(0,id.Length-24)) }, { "_id", id } }).FirstOrDefault();
 		}
 
 		public static List<Slot> GetSlotsFromSearch(IEnumerable<KeyValuePair<string, string>> urlParams) {
@@ -83,7 +83,7 @@ namespace BrideZo.DataInterface {
 								throw new FHIRException("The system is not supported for the 'status' search param.",
 									IssueSeverity.error, IssueType.structure, HttpStatusCode.BadRequest);
 							}
-							switch (status.ToLower()) {
+							switch (sToken.Code.ToLower()) {
 								case "busy":
 									listStatuses.Add(SlotStatus.busy);
 									break;
@@ -146,6 +146,7 @@ namespace BrideZo.DataInterface {
 							break;
 						}
 						else if (kvp.Key.ToLower() == "_id") {
+							listSlots = listSlots.FindAll(x => x.id == kvp.Value);
 							break;
 						}
 						else {
@@ -188,10 +189,10 @@ namespace BrideZo.DataInterface {
 					// A slot is overbooked only when two or more appointments overlap it; a single
 					// appointment makes it busy but not overbooked.
 					slot.overbooked = aptCount>1;
-					// The id joins the schedule id with the start and end day digits only
-					// (yyyyMMdd), not the time of day. The identifier repeats the id so that
+					// The id joins the schedule id with the start and end date and time digits
+					// (yyyyMMddHHmm). The identifier repeats the id so that
 					// 'identifier' searches can match it.
-					slot.id = sched.id + slot.start.ToString("yyyyMMdd") + slot.end.ToString("yyyyMMdd");
+					slot.id = sched.id + slot.start.ToString("yyyyMMddHHmm") + slot.end.ToString("yyyyMMddHHmm");
 					slot.identifier = new List<Identifier>() {new Identifier(){ value =  slot.id}};
 					listSlots.Add(slot);
 				}
@@ -206,7 +207,7 @@ namespace BrideZo.DataInterface {
 			// that start inside the range and whose end, computed from the pattern length, falls
 			// after the range start. Only statuses 1, 2 and 5 are returned.
 			return AppointmentCrud.SelectMany("WHERE Op !=0 AND ProvNum ="+SOut.Long(provNum)+" AND AptDateTime >= "+SOut.DateT(start)+" AND AptDateTime <= "+SOut.DateT(end)+
-				" AND "+DbHelper.DateAddMinute("AptDateTime","(Pattern.length*5)")+" > "+ SOut.DateT(start) + " AND AptDateTime < "+SOut.DateT(end)+//This end of this appointment must overlap our potential slot.
+				" AND "+DbHelper.DateAddMinute("AptDateTime","(LENGTH(Pattern)*5)")+" > "+ SOut.DateT(start) + " AND AptDateTime < "+SOut.DateT(end)+//This end of this appointment must overlap our potential slot.
 				" AND AptStatus IN("+string.Join(",",new object[] { 1,2,5 })+")");
 		}
 
@@ -216,7 +217,7 @@ namespace BrideZo.DataInterface {
 			// The operatory query uses inclusive comparisons where the provider query uses strict
 			// ones. Statuses are limited to 1, 2 and 5 here as well.
 			return AppointmentCrud.SelectMany("WHERE Op ="+SOut.Long(operatoryNum)+" AND AptDateTime >= "+SOut.DateT(start)+" AND AptDateTime <= "+SOut.DateT(end)+
-				" AND "+DbHelper.DateAddMinute("AptDateTime","Pattern.length*5")+" >= "+ SOut.DateT(start) + " AND AptDateTime <= "+SOut.DateT(end)+//This end of this appointment must overlap our potential slot.
+				" AND "+DbHelper.DateAddMinute("AptDateTime","LENGTH(Pattern)*5")+" >= "+ SOut.DateT(start) + " AND AptDateTime <= "+SOut.DateT(end)+//This end of this appointment must overlap our potential slot.
 				" AND AptStatus IN("+string.Join(",",new object[] { 1,2,5 })+")");
 		}
 
