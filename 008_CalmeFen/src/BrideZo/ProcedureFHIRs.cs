@@ -28,13 +28,16 @@ namespace BrideZo {
 			// with a null OpNum.
 			string command="SELECT procedurelog.*,appointment.Op OpNum FROM procedurelog "
 				+"LEFT JOIN appointment ON appointment.AptNum=procedurelog.AptNum WHERE "
-				+(urlParams.ContainsKey("_id") ? "procedurelog.ProcNum>0 AND " : "")
+				+(urlParams.ContainsKey("_id") ? "procedurelog.ProcNum="+SOut.Long(SIn.Long(urlParams["_id"],false))+" AND " : "")
 				+"procedurelog.ProcStatus IN ("+SOut.Int((int)ProcStat.C)+","+SOut.Int((int)ProcStat.EC)+") ";
 			List<ProcNote> listProcNotes=null;
 			SerializableDictionary<long,List<Procedure>> dictGroupProcs;
 			SerializableDictionary<long,long> dictProcNumOpNum;
 			foreach(KeyValuePair<string,string> searchParam in urlParams) {
-				if(searchParam.Key.ToLower()=="code") {
+				if(searchParam.Key=="_id") {
+					//Already applied to the WHERE clause above.
+				}
+				else if(searchParam.Key.ToLower()=="code") {
 					command+="AND "+ProcedureRequests.ConstructCodeClause(searchParam.Key,searchParam.Value,ResourceType.Procedure)+" ";
 				}
 				else if(searchParam.Key.ToLower()=="patient") {
