@@ -74,12 +74,12 @@ namespace BrideZo
 				//http://hl7.org/fhir/2015May/procedurerequest.html#3.7.5.2.2.4,
 
 				//SearchParam: orderer 
-				else if (paramEntry.Key.ToLower() == "orderer" || paramEntry.Key.ToLower() == "performer")
+				else if (paramEntry.Key.ToLower() == "orderer")
 				{
 					//Reference: <order_i>|<perf_i>
 					//in 2.0, orderer[x]; in 2.1 just orderer
 
-					command += " AND (" + string.Join("OR", paramEntry.Value.Split(',').Select((x) => { return " ProvNum = '" + SOut.String(x) + "' "; })) + ")";
+					command += " AND " + QueryHelper.ConstructReferenceEqualsClause(paramEntry.Key, paramEntry.Value, ResourceType.Practitioner, "ProvNum");
 
 				}
 				//SearchParam: requester (excluded)
@@ -92,7 +92,11 @@ namespace BrideZo
 				else if (paramEntry.Key.ToLower() == "performer")
 				{
 					//reference type: 3.11.3.2.3.34
-					command += " AND " + QueryHelper.ConstructReferenceEqualsClause(paramEntry.Key, paramEntry.Value, ResourceType.Practitioner, "PatNum");
+					command += " AND " + QueryHelper.ConstructReferenceEqualsClause(paramEntry.Key, paramEntry.Value, ResourceType.Practitioner, "ProvNum");
+				}
+				else if (paramEntry.Key.ToLower() == "_id")
+				{
+					command += " AND ProcNum IN (" + string.Join(",", paramEntry.Value.Split(',').Select(x => SOut.Long(SIn.Long(x, false)))) + ")";
 				}
 				else
 				{
@@ -130,9 +134,9 @@ namespace BrideZo
 				SearchToken val = new SearchToken(token);
 				// The system part is optional. When it is given, it must be exactly this OID,
 				// compared without regard to case.
-				if (val.IsSystemSpecified && val.System.ToLower() != "urn:oid:2.16.840.1.113883.6.12".ToLower())
+				if (val.IsSystemSpecified && val.System.ToLower() != FHIRNamingSystem.URNCDT.ToLower())
 				{
-					throw new FHIRException("System for queries on " + type.ToString() + " resource must be " + "urn:oid:2.16.840.1.113883.6.12", IssueSeverity.error, IssueType.structure, HttpStatusCode.BadRequest);
+					throw new FHIRException("System for queries on " + type.ToString() + " resource must be " + FHIRNamingSystem.URNCDT, IssueSeverity.error, IssueType.structure, HttpStatusCode.BadRequest);
 				}
 				tokens.Add(" ProcCode = '" + SOut.String(val.Code) + "' ");
 			}
@@ -446,7 +450,10 @@ namespace BrideZo
 				}
 			}
 			//surfaces for the specific tooth
-			proc.Surf = ConvertFHIRSurfaceCodesToDisplay(listSurfaceCodingCodes, proc.ToothNum);
+			if (!listSurfaceCodingCodes.IsNullOrEmpty())
+			{
+				proc.Surf = ConvertFHIRSurfaceCodesToDisplay(listSurfaceCodingCodes, proc.ToothNum);
+			}
 		}
 
 		private static List<Coding> GetSurfaceSiteCode(string surf, string toothNum)
