@@ -44,19 +44,19 @@ namespace BrideZo
         }
         else if (dateParam.Prefix == "lt")
         {
-          whereClause += "<=" + SOut.DateT(dateParam.ToEndOfPeriod());
+          whereClause += "<" + SOut.DateT(dateParam.ToBeginningOfPeriod());
         }
         else if (dateParam.Prefix == "gt")
         {
-          whereClause += ">=" + SOut.DateT(dateParam.ToBeginningOfPeriod());
+          whereClause += ">" + SOut.DateT(dateParam.ToEndOfPeriod());
         }
         else if (dateParam.Prefix == "le")
         {
-          whereClause += "<=" + SOut.DateT(dateParam.ToBeginningOfPeriod());
+          whereClause += "<=" + SOut.DateT(dateParam.ToEndOfPeriod());
         }
         else if (dateParam.Prefix == "ge")
         {
-          whereClause += ">=" + SOut.DateT(dateParam.ToEndOfPeriod());
+          whereClause += ">=" + SOut.DateT(dateParam.ToBeginningOfPeriod());
         }
         else
         {
