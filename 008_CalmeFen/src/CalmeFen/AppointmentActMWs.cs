@@ -47,6 +47,7 @@ namespace CalmeFen {
 
 		///<summary>Gets all appointments for defined date and clinic.</summary>
 		public static List<CalmeFen.TableTypes.AppointmentActMW> GetAppointmentActMWsForDate(Credentials credentials,DateTime date,long clinicNum) {
+			MobileWebMWs.ValidateUserCredentials(credentials);
 			List<CalmeFen.TableTypes.AppointmentActMW> listAppointmentActMW=new List<CalmeFen.TableTypes.AppointmentActMW>();
 			List<Appointment> listAppointments=WeldaNex.Appointments.GetForPeriodList(date.Date,date.AddDays(1).Date,clinicNum).FindAll(x=>x.AptStatus!=ApptStatus.Broken
 				&&x.AptStatus!=ApptStatus.Planned);
@@ -71,11 +72,11 @@ namespace CalmeFen {
 		///<summary></summary>
 		internal static List<CalmeFen.TableTypes.BlockoutMW> GetBlockoutMWsForDate(DateTime date,long clinicNum) {
 			DataTable table=DataCore.GetTable($@"
-				SELECT scheduleop.OperatoryNum,schedule.BlockoutType,schedule.Note,schedule.SchedDate,schedule.StartTime,schedule.StopTime 
+				SELECT schedule.ScheduleNum,scheduleop.OperatoryNum,schedule.BlockoutType,schedule.Note,schedule.SchedDate,schedule.StartTime,schedule.StopTime 
 				FROM schedule LEFT JOIN scheduleop ON schedule.ScheduleNum=scheduleop.ScheduleNum 
 				WHERE SchedDate={SOut.Date(date)} AND ClinicNum={SOut.Long(clinicNum)} AND SchedType={SOut.Int((int)ScheduleType.Blockout)}");
 			List<Def> listDefs=WeldaNex.Defs.GetDefsForCategory(DefCat.BlockoutTypes,false);
-			return table.Select().GroupBy(x => SIn.Long(x["BlockoutType"].ToString(),true)).Select(x=>{ 
+			return table.Select().GroupBy(x => SIn.Long(x["ScheduleNum"].ToString(),true)).Select(x=>{ 
 				DataRow row=x.First();
 				long blockOutType=SIn.Long(row["BlockoutType"].ToString(),true);
 				Def def=WeldaNex.Defs.GetDef(DefCat.BlockoutTypes, blockOutType, listDefs);
