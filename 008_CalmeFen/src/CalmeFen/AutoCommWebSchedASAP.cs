@@ -451,7 +451,9 @@ namespace CalmeFen {
 			public void SaveAsapComm() {
 				// Copies the ShortGUID back from the value held in AsapCommLite, which was taken
 				// from the AsapComm when it was built.
-				_asapCommNew.ShortGUID=AsapCommLite.ShortGUID;
+				if(AsapCommLite!=null) {
+					_asapCommNew.ShortGUID=AsapCommLite.ShortGUID;
+				}
 				// The original is passed alongside the new copy so the update can compare the two.
 				AsapComms.Update(_asapCommNew,_asapComm);
 				AsapComms.UpdateSchedule(_asapCommNew.ScheduleNum);
