@@ -70,8 +70,11 @@ namespace CalmeFen {
 			alertItem.Severity = WeldaNex.SeverityType.Low;
 			alertItem.ClinicNum = clinicNum;
 			WeldaNex.Appointment apt = WeldaNex.Appointments.GetOneApt(alertItem.FKey);
+			if(apt == null) {
+				return;
+			}
 			WeldaNex.Patient pat = WeldaNex.Patients.GetPat(apt.PatNum);
-			// Throws if the appointment or its patient no longer exists.
+			// Throws if the patient no longer exists.
 			alertItem.Description = pat.GetNameFL() + " " + WeldaNex.Lans.g("Recall", "recalled") + " " + apt.AptDateTime.ToShortDateString();
 			WeldaNex.AlertItems.Insert(alertItem);
 		}
