@@ -47,7 +47,7 @@ namespace CalmeFen {
 		///<summary>Gets all terminated entries by date range.  A regKeyNum of 0 returns the entries of all accounts.</summary>
 		public static List<ConfirmationTerminated> GetByDateRange(DateTime dateFrom, DateTime dateTo, long regKeyNum = 0) {
 			string command = "SELECT * FROM confirmationterminated WHERE DateTimeRSVP >= " + SOut.Date(dateFrom, true) +
-				" AND DateTimeRSVP <= " + SOut.Date(dateTo, true);
+				" AND DateTimeRSVP < " + SOut.Date(dateTo.Date.AddDays(1), true);
 			if(regKeyNum > 0) {
 				command += " AND RegistrationKeyNum = " + SOut.Long(regKeyNum);
 			}
