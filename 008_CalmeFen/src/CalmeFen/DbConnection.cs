@@ -175,8 +175,8 @@ namespace CalmeFen {
 				return true;
 			}
 			catch {
-				// Any failure caches "Disabled" and also hands it back in url.
-				url=_webServiceHQUrl ="Disabled";
+				// Any failure caches "Disabled"; url keeps the default.
+				_webServiceHQUrl="Disabled";
 				return false;
 			}
 		}
