@@ -45,54 +45,55 @@ namespace CalmeFen {
 					return false;
 				}
 				publicListenerIP=node.InnerText;
-				node=node.SelectSingleNode("PortNumber");
+				XmlNode dataRow=node;
+				node=dataRow.SelectSingleNode("PortNumber");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					return false;
 				}
 				if(!int.TryParse(node.InnerText,out portNumber)) {
 					return false;
 				}
-				node=node.SelectSingleNode("ConnectionRequestTimeoutMS");
+				node=dataRow.SelectSingleNode("ConnectionRequestTimeoutMS");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					return false;
 				}
 				if(!int.TryParse(node.InnerText,out connectionRequestTimeoutMS)) {
 					return false;
 				}
-				node=node.SelectSingleNode("SocketTimeoutMS");
+				node=dataRow.SelectSingleNode("SocketTimeoutMS");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					return false;
 				}
 				if(!int.TryParse(node.InnerText,out socketTimeoutMS)) {
 					return false;
 				}
-				node=node.SelectSingleNode("TransmissionTimeoutMS");
+				node=dataRow.SelectSingleNode("TransmissionTimeoutMS");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					return false;
 				}
 				if(!int.TryParse(node.InnerText,out transmissionTimeoutMS)) {
 					return false;
 				}
-				node=node.SelectSingleNode("PortalVersion");
+				node=dataRow.SelectSingleNode("PortalVersion");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					return false;
 				}
 				portalVersion=node.InnerText;
-				node=node.SelectSingleNode("PatNum");
+				node=dataRow.SelectSingleNode("PatNum");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					return false;
 				}
 				if(!int.TryParse(node.InnerText,out patNum)) {
 					return false;
 				}
-				node=node.SelectSingleNode("RegistrationKeyNum");
+				node=dataRow.SelectSingleNode("RegistrationKeyNum");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					return false;
 				}
 				if(!int.TryParse(node.InnerText,out regKeyNum)) {
 					return false;
 				}
-				node=node.SelectSingleNode("UseHqProxy");
+				node=dataRow.SelectSingleNode("UseHqProxy");
 				if(node==null || string.IsNullOrEmpty(node.InnerText)) {
 					useProxy=false;
 				}
