@@ -13,11 +13,14 @@ namespace CalmeFen {
 
     private static DateTime _dateTimeOfLastTransmissionClean = DateTime.Now;
 
+    private static object _lockReceivedTransmissions = new object();
+
     ///<summary>Checks if the given transmission has previously been processed. If the transmission has not previously been processed, ReceivedTransmissionDict is updated to include the given transmission and it returns otherwise it throws an exception. Note that the transmission must have a transmissionNum not equal to 0 for this check to have any effect otherwise it will return.</summary>
     public static void CheckReceivedTransmissions(DataTransferObject dto) {
       if(dto.TransmissionNum == 0) {
         return;
       }
+      lock(_lockReceivedTransmissions) {
       //Periodically check for old entries in the _dictReceivedTransmissions and remove them.
       if((DateTime.Now - _dateTimeOfLastTransmissionClean).TotalHours >= 1) {
         foreach(var kvp in _dictReceivedTransmissions.Where(kvp => (DateTime.Now - kvp.Value).TotalHours >= 24).ToList()) {
@@ -33,6 +36,7 @@ namespace CalmeFen {
       }
       //The transmission has already been received so inform HQ and throw an exception.
       _dictReceivedTransmissions[dto.TransmissionNum] = DateTime.Now;
+      }
       StringBuilder strbuild = new StringBuilder();
       using(XmlWriter writer = XmlWriter.Create(strbuild,WeldaNex.WebServiceSerializer.WebSerializer.CreateXmlWriterSettings(true))) {
         writer.WriteStartElement("ReceivedTransmission");
