@@ -79,7 +79,7 @@ namespace CalmeFen
             return StringToXmlDocument(
                     string.Concat(
                         "<WebLanderException>",
-                            error,
+                            System.Security.SecurityElement.Escape(error),
                         "</WebLanderException>"));
         }
 
