@@ -107,7 +107,7 @@ namespace CalmeFen {
 			List<FeaturePortalFP> features=new List<FeaturePortalFP>();
 			//Get all eServiceFeatures
 			List<EServiceFeature> listEServiceFeatures=EServiceFeatureCrud.SelectMany("SELECT * FROM eservicefeature WHERE CustPatNum="+SOut.Long(eServiceAccount.PatNum)
-				+" AND RegistrationKeyNum="+SOut.Long(eServiceAccount.RegistrationKeyNum)+" AND (EService="+SOut.Int((int)eServiceCode.QuareViaApps)+")");
+				+" AND RegistrationKeyNum="+SOut.Long(eServiceAccount.RegistrationKeyNum)+" AND (EService="+SOut.Int((int)eServiceCode.PatientPortal)+")");
 			// Every listed feature is always returned, so the portal shows a fixed set even when
 			// the customer has no rows saved.
 			features.Add(ConvertToFeaturePortalResult(listEServiceFeatures,Features.MakePayments));
