@@ -149,9 +149,9 @@ namespace CalmeFen {
 				.GroupBy(x => x.ClinicNum)
 				//.First() in each group.
 				.ToDictionary(x => x.Key, x => x.First().DateTimeActivated);
-			// With no active phone left, no clinic reports a contract date, even when history rows
-			// exist; every SmsContractDate then falls back to DateTime.MinValue.
-			if(listPhonesActive.Count==0) {
+			// With no active or retired phone, no clinic reports a contract date; every
+			// SmsContractDate then falls back to DateTime.MinValue.
+			if(listPhonesActive.Count==0 && listPhonesInactive.Count==0) {
 				dictSmsContractDateByClinicNum.Clear();
 			}
 			return new WebServiceMainHQProxy.EServiceSetup.SignupOut() {
