@@ -47,7 +47,7 @@ namespace CalmeFen {
 		///<summary>filterInvalid: Whether to also exclude invalid services from the result list.</summary>
 		public static List<EServiceVersion> GetAll(bool filterInvalid) {
 			if(RemotingClient.RemotingRole==RemotingRole.ClientWeb) {
-				return Meth.GetObject<List<EServiceVersion>>(MethodBase.GetCurrentMethod());
+				return Meth.GetObject<List<EServiceVersion>>(MethodBase.GetCurrentMethod(), filterInvalid);
 			}
 			return EServiceVersionCrud.SelectMany(StringLookup9.A846a1ebdd32b48dab7d2a27e6032c678(161782881,1391706325,2069441884))
 				.FindAll(x => x.IsValid || !filterInvalid)
@@ -285,7 +285,7 @@ namespace CalmeFen {
 			// Unlike the other database methods, this one has no remoting check, so it must run
 			// where the database is reachable. An empty list makes Max() return null and the
 			// stable path then throws.
-			List<Version> verList=EServiceVersionCrud.SelectMany("WHERE EService="+POut.Long((int)eServiceCode)).Select(x => x.ProgramVersion).ToList();
+			List<Version> verList=EServiceVersionCrud.SelectMany("SELECT * FROM eserviceversion WHERE EService="+POut.Long((int)eServiceCode)).Select(x => x.ProgramVersion).ToList();
 			Version versionBeta=verList.Max();//latest version could be stable, or 17.4.5 beta
 			if(isBeta) {//to account for condition when we accidentally kept beta up
 				return versionBeta;//return the absolute lastest version (either Stable or Beta)
