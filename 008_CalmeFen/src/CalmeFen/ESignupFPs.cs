@@ -154,7 +154,7 @@ namespace CalmeFen {
 						eSignupRet.SpecialNote="Note: If the clinic has a contract already, it will continue to run the same recurring monthly charges. ";
 						break;
 					case eServiceCode.Bundle:
-						eSignupRet.ProcCode="ESV_10";
+						eSignupRet.ProcCode="ESV_Free_Bundle";
 						eSignupRet.EServiceLabel="Bundling";
 						eSignupRet.MarketingDescription="Turn ON ANY selected combination service(s) today on: "+eClinic.ClinicTitle+"\r\n"
 							+"- SMS Text Messaging" +"- Patient Reputation Manager" +"- Patient Intake Forms" +"- Missed Appointment Recall Campaign Manager\r\n"
