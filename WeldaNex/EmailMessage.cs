@@ -41,7 +41,8 @@ namespace WeldaNex {
 		Received,
 		WebMailReceived,
 		WebMailSent,
-		DirectSent
+		DirectSent,
+		WebMailSentRead
 	}
 
 	///<summary>The lists an email is hidden from; stored as the sum of the flags.</summary>

@@ -19,7 +19,7 @@ namespace WeldaNex {
 		///<summary>The patient's WebMail, sent and received, by time.</summary>
 		public static List<EmailMessage> GetWebMailForPat(long patNum) {
 			return RowCrud.SelectMany<EmailMessage>("PatNum="+SOut.Long(patNum)+" AND SentOrReceived IN ("+SOut.Int((int)EmailSentOrReceived.WebMailReceived)+","
-				+SOut.Int((int)EmailSentOrReceived.WebMailSent)+")").OrderBy(x => x.MsgDateTime).ToList();
+				+SOut.Int((int)EmailSentOrReceived.WebMailSent)+","+SOut.Int((int)EmailSentOrReceived.WebMailSentRead)+")").OrderBy(x => x.MsgDateTime).ToList();
 		}
 
 		///<summary>Puts the clinic's postal address (the practice's for clinic 0) in place of [PostalAddress].</summary>

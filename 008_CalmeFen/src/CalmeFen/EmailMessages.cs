@@ -87,12 +87,17 @@ namespace CalmeFen {
 				throw new Exception("Invalid Credentials");
 			}
 			EmailMessage emailMessage=Serializing.EmailMessage.FromDataTable(dataTable)[0];
+			EmailMessage emailMessageDb=WeldaNex.EmailMessages.GetWebMailForPat(userWeb.FKey).FirstOrDefault(x => x.EmailMessageNum==emailMessage.EmailMessageNum);
 			if(emailMessage.PatNum!=userWeb.FKey
-				|| !WeldaNex.EmailMessages.GetWebMailForPat(userWeb.FKey).Any(x => x.EmailMessageNum==emailMessage.EmailMessageNum))
+				|| emailMessageDb==null)
 			{
 				throw new Exception("Invalid Credentials");
 			}
-			WeldaNex.EmailMessages.Update(emailMessage,null,false);
+			//Only the read status of a message sent by the office may be changed by the patient.
+			if(emailMessageDb.SentOrReceived==EmailSentOrReceived.WebMailSent && emailMessage.SentOrReceived==EmailSentOrReceived.WebMailSentRead) {
+				emailMessageDb.SentOrReceived=EmailSentOrReceived.WebMailSentRead;
+			}
+			WeldaNex.EmailMessages.Update(emailMessageDb,null,false);
 			return GetWebMailForPatientPortal(credentials,userWeb.FKey);
 		}
 		
