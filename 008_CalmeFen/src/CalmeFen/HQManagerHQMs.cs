@@ -26,7 +26,7 @@ namespace CalmeFen {
 			if(startIndex==-1) {
 				throw new Exception("Sorry, there were no urgent customer announcements found on the website.");
 			}
-			startIndex+=30;
+			startIndex=index.IndexOf(">",startIndex)+1;
 			int endIndex=index.IndexOf("</div>",startIndex);
 			return index.Substring(startIndex,endIndex-startIndex)
 				.Replace("<div>","")
@@ -38,7 +38,11 @@ namespace CalmeFen {
 			//download the index.
 			string newFileContents=Encoding.ASCII.GetString(FtpDownload("/","index.html",HOST,GetFTPCredentials.Username,GetFTPCredentials.Password));
 			//Grab urgentcustomerannoucements (location)
-			int startIndex=newFileContents.IndexOf("id=\"urgent_customer_announcements\"")+30;
+			int startIndex=newFileContents.IndexOf("id=\"urgent_customer_announcements\"");
+			if(startIndex==-1) {
+				throw new Exception("Sorry, there were no urgent customer announcements found on the website.");
+			}
+			startIndex=newFileContents.IndexOf(">",startIndex)+1;
 			int endIndex=newFileContents.IndexOf("</div>",startIndex);
 			//Build the new contents for urgentcustomerannoucements.
 			//Break apart our text into lines.
