@@ -29,7 +29,7 @@ namespace CalmeFen.Headmaster {
 
 		public static T SendRequest<T>(ApiEndpoint endpoint,HttpMethod httpMethod,string body,T responseType,string id="",string queryString="") {
 			using(WebClient webClient=new WebClient()) {
-				webClient.Headers[HttpRequestHeader.ContentType]="application/yaml;charset=utf-8";
+				webClient.Headers[HttpRequestHeader.ContentType]="application/json;charset=utf-8";
 				webClient.Encoding=Encoding.UTF8;
 				//The API server's own certificate is accepted even without a trusted chain.
 				ServicePointManager.ServerCertificateValidationCallback=(RemoteCertificateValidationCallback)((sender,certificate,chain,sslPolicyErrors) => {
