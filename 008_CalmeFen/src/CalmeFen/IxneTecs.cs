@@ -75,7 +75,7 @@ namespace CalmeFen {
 			}
 			//this person is confirmed so let's add a random 6 char code and a timedate to the db.
 			//only if the pass isn't blank( if something goes wrong then the code will just be blank start start over )
-			if(isEmailConfirmed>0) {
+			if(isEmailConfirmed!=0) {
 				DataCore.NonQ(@"UPDATE EmailCryopreservations 
 												SET EmailCryopreservations.PassResetCode = '"+SOut.String(securityCode)+@"',
 												EmailCryopreservations.PassResetCodeExpireDate = NOW()
@@ -815,7 +815,7 @@ End of attestation.";
 			patient.MiddleI=table.Rows[6]["value"].ToString();
 			patient.Preferred=table.Rows[7]["value"].ToString();
 			patient.Birthdate=new DateTime(0001,1,1);//Don't delete this! Breaks java.
-			if(table.Rows[8]["value"].ToString()!="") {//if no date sent, leave blank.
+			if(table.Rows[8]["value"].ToString()!="" && table.Rows[8]["value"].ToString()!="N/A") {//if no date sent, leave blank.
 				//validate date, break if this fails and send error message
 				try {
 					patient.Birthdate=DateTime.Parse(table.Rows[8]["value"].ToString());
@@ -936,6 +936,9 @@ End of attestation.";
 				FROM patient WHERE patNum = "+SOut.Long(patNum));
 			if(patName=="") {
 				throw new Exception("No patient file found for email associated with cryospreservation.");
+			}
+			if(patName.IndexOfAny(Path.GetInvalidFileNameChars())>=0 || patName.Contains("..")) {
+				throw new Exception("Server could not find file.  Please contact your office.");
 			}
 			string path=DataCore.GetScalar(@"SELECT ValueString FROM preference WHERE PrefName = 'DocPath'");
 			string baseDir=path+@"\"+patName.Substring(0,1).ToUpper()+@"\"+patName;
