@@ -584,6 +584,7 @@ namespace CalmeFen {
 		///<summary>Requests have been made by the main thread to close down all started worker threads.</summary>
 		private void _shutDownWorkerThreads(){
 			this._workerThreads.ForEach(x=>x.Thread.QuitAsync());
+			this._workerThreads.Clear();
 		}
 
 		///<summary>If the pref to restart the email process is on, kills and restarts the email process once an hour on a separate thread.</summary>
