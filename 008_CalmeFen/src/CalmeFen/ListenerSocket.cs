@@ -79,6 +79,7 @@ namespace CalmeFen {
 				_tcpClientConnection.GetStream().Write(outTransmission,0,outTransmission.Length);
 				OnStatusChanged(LogLevel.Verbose,MessageFrom.server,"Response: "+responseStr);
 				OnStatusChanged(LogLevel.Info,MessageFrom.server,"Response length "+outTransmission.Length.ToString()+" sent to "+DtoNegotiator.SocketAsString(_tcpClientConnection.Client));
+				CloseRemoteConnection();
 			}
 			catch(Exception ex) {
 				OnStatusChanged(LogLevel.Error,MessageFrom.server,"Error: "+ex.Message);
