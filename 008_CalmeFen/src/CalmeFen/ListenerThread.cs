@@ -238,6 +238,7 @@ namespace CalmeFen {
 									if(forceExit) {
 										InsertListenerEServiceSignal(eServiceSignalSeverity.Error,
 											"ListenerService IS NO LONGER SUPPORTED\r\nListener service version too low.  Please update","ListenerServiceOutOfDate");
+										break;//Stop listener
 									}
 								}
 								catch(Exception ex) {
