@@ -43,7 +43,8 @@ namespace CalmeFen.Nexmo {
 		/// </summary>
 		public void JsonDeserialize(string json) {
 			//The Nexmo dll class they threw at us doesn't have any of these attributes, so we have to do some renaming ourselves before we deserialize.
-			json=json.Replace("-","");
+			json=json.Replace("\"message-timestamp\"","\"message_timestamp\"");
+			json=json.Replace("\"message-id\"","\"messageId\"");
 			SMSInbound inboundProperties=Newtonsoft.Json.JsonConvert.DeserializeObject<SMSInbound>(json);
 			// The concat, binary and udh fields are never copied, so they stay null after
 			// deserializing.
