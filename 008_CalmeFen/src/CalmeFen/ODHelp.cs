@@ -29,10 +29,9 @@ namespace CalmeFen {
 			string[] arrayMainAndRevisionVersions=version.Split('.');
 			string mainAndRevisionVersion=arrayMainAndRevisionVersions[0]+arrayMainAndRevisionVersions[1];//"14.3.1.0" becomes "143"
 			string manualPage="";
-			// Keys are the short version followed by the form name, for example "143FormX", but
-			// this lookup builds the form name followed by the version, so the two orders must
-			// agree for a match.
-			if(!_dictFormsToPages.TryGetValue(formName+mainAndRevisionVersion,out manualPage)) {
+			// Keys are the short version followed by the form name, for example "143FormX", and
+			// this lookup builds the key in the same order.
+			if(!_dictFormsToPages.TryGetValue(mainAndRevisionVersion+formName,out manualPage)) {
 				return getHelpUrl("https://www.meldarel.com/site/programhelpnotfound.html",mainAndRevisionVersion);
 			}
 			return getHelpUrl(manualPage,mainAndRevisionVersion);
