@@ -21,7 +21,7 @@ namespace CalmeFen {
 			string ssplitCommand=@"
 				SELECT * FROM (
 				SELECT * FROM paysplit
-				WHERE PatNum="+DataConnectionBase.SOut.Long(pat.Guarantor)+@" 
+				WHERE PatNum="+DataConnectionBase.SOut.Long(patNum)+@" 
 				UNION ALL"
 				+@" ("+"SELECT * FROM paysplit WHERE PatNum=0 "+"AND KeepTrack="+DataConnectionBase.SOut.Int(10)+@")
 				) ss "
@@ -30,11 +30,11 @@ namespace CalmeFen {
 				ssplitCommand = @"
 					SELECT * FROM (
 					SELECT * FROM paysplit
-					WHERE PatNum in ("+string.Join(",", listDependents)+@") 
+					WHERE PatNum in ("+string.Join(",", listDependents.Concat(new[] { patNum }))+@") 
 					UNION ALL"
 					+@" ("+"SELECT * FROM paysplit WHERE PatNum=0 "+"AND KeepTrack="+DataConnectionBase.SOut.Int(10)+@")
 					) ss "
-					+@"WHERE PatNum="+DataConnectionBase.SOut.Long(patNum);
+					+@"WHERE PatNum in ("+string.Join(",", listDependents.Concat(new[] { patNum }))+@")";
 				}
 			DataTable ssplitTable=aaShared.GetDataTable(ssplitCommand,"");
 			return Serializing.PaySplitPP.FromDataTable(ssplitTable);
