@@ -21,16 +21,16 @@ namespace CalmeFen {
 			return Serializing.PaymentPP.FromDataTable(aaShared.GetDataTable(@"
 				SELECT * "
 				+"FROM payment "
-				+"WHERE PayNum IN (SELECT v.colNum FROM ("+DbHelperWebCore.DateFormatColumnForMySql(@"SELECT 0 colNum, CURRENT_DATE() colDate ")+
+				+"WHERE PayNum IN (SELECT v.PayNum FROM ("+DbHelperWebCore.DateFormatColumnForMySql(@"SELECT 0 colNum, CURRENT_DATE() colDate ")+
 					"UNION ALL SELECT " + DataConnectionBase.SOut.Int(10)+" colNum, "+@"(SELECT DATE_FORMAT(DATE_ADD(CURRENT_DATE(),INTERVAL -1 YEAR),'%Y-%m-01')) colDate"+
 					@") ITEMS JOIN ( "
 					+@"SELECT ROW_NUMBER() "
 						+"OVER ( ORDER BY CURRENT_DATE() DESC ) AS RowIndex, "
 						+"CURRENT_DATE() "
 						+"AS Header, PayNum "
-						+"FROM ("+string.Join(@"
-					UNION ALL ",listPayNums)+") X) v "
-						+"ON v.colDate BETWEEN (CASE WHEN RowIndex>1 THEN Header ELSE DATE_FORMAT(DATE_ADD(CURRENT_DATE(),INTERVAL -1 YEAR),'%Y-%m-01') END) AND NOW())",
+						+"FROM (SELECT "+string.Join(@" PayNum
+					UNION ALL SELECT ",listPayNums)+" PayNum) X) v "
+						+"ON ITEMS.colDate BETWEEN (CASE WHEN RowIndex>1 THEN Header ELSE DATE_FORMAT(DATE_ADD(CURRENT_DATE(),INTERVAL -1 YEAR),'%Y-%m-01') END) AND NOW())",
 				"")
 				);
 		}
