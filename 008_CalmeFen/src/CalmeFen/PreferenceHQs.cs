@@ -49,6 +49,13 @@ namespace CalmeFen {
 		
 		private static bool TryGetPref(PrefNameHQ prefName,out PreferenceHQ pref) {
 			pref = new PreferenceHQ();
+			bool isEmpty;
+			lock(_lockObj) {
+				isEmpty=_listt.IsNullOrEmpty();
+			}
+			if(isEmpty) {
+				RefreshCache();
+			}
 			lock(_lockObj) {
 				PreferenceHQ prefOut=_listt.FirstOrDefault(x => x.PrefName==PreferenceHQs.GetDbPrefName(prefName));
 				if(prefOut==null) {
@@ -222,7 +229,7 @@ namespace CalmeFen {
 		public static List<PreferenceHQ> GetPrefsFromDb(List<PrefNameHQ> prefsIn) {
 			List<string> prefStrings=prefsIn.Select(x => GetDbPrefName(x)).ToList();
 			prefStrings.Add("{ RANDOM_PREF_TO_ADD_COMMA }");
-			return PreferenceHQCrud.TableToList(DataCore.GetTable("SELECT * FROM preferenceHQ WHERE PrefName IN ("+string.Join(",",prefStrings)+")"));
+			return PreferenceHQCrud.TableToList(DataCore.GetTable("SELECT * FROM preferenceHQ WHERE PrefName IN ("+string.Join(",",prefStrings.Select(x => "'"+x+"'"))+")"));
 		}
 
 		#endregion
