@@ -343,9 +343,10 @@ namespace CalmeFen {
 		///<summary>Returns dictionary of RegistrationKeyNum: List Terminated.</summary>
 		public static Dictionary<long,List<SMSMTTerminated>> GetMessagesForListener() {
 			Dictionary<long,List<SMSMTTerminated>> dictReturn=new Dictionary<long,List<SMSMTTerminated>>();
-			// This loads the whole table. Messages are grouped by registration key, and each key
+			// This loads only rows not yet transmitted or expired. Messages are grouped by registration key, and each key
 			// maps to the list of its messages.
-			dictReturn=SMSMTTerminatedCrud.SelectMany("SELECT * FROM smsmtterminated")
+			dictReturn=SMSMTTerminatedCrud.SelectMany("SELECT * FROM smsmtterminated "
+				+"WHERE DateTimeTransmit<="+SOut.Date(DateTime.MinValue,true)+" AND DateTimeExpired<="+SOut.Date(DateTime.MinValue,true))
 				.GroupBy(x=>x.RegistrationKeyNum)
 				.ToDictionary(o=>o.Key,o=>o.ToList());
 			return dictReturn;
