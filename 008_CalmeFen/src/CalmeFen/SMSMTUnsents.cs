@@ -58,8 +58,8 @@ namespace CalmeFen {
 									"@prev:=RegistrationKeyNum " +
 								"FROM (SELECT @rn:=0) rn, (SELECT @prev:=0) prev, " +
 								"(SELECT * FROM smsmtunsent WHERE RegistrationKeyNum IN (" +string.Join(",",regKeyClinicNums.Select((x) => { return DataConnectionBase.SOut.Long(x.RegKeyNum); }).Distinct())+") " +
-								" AND CONCAT(RegistrationKeyNum,':',ClinicNum) NOT IN ("+string.Join(",",regKeyClinicNums.Select((x) => {
-									return DataConnectionBase.SOut.Long(x.RegKeyNum)+":"+DataConnectionBase.SOut.Long(x.ClinicNum);
+								" AND CONCAT(RegistrationKeyNum,':',ClinicNum) IN ("+string.Join(",",regKeyClinicNums.Select((x) => {
+									return "'"+DataConnectionBase.SOut.Long(x.RegKeyNum)+":"+DataConnectionBase.SOut.Long(x.ClinicNum)+"'";
 								}))+")) as smsmtunsent " +
 								"ORDER BY RegistrationKeyNum, smsmtunsent.DateTimeEntry " +
 							") t";
@@ -69,11 +69,11 @@ namespace CalmeFen {
 				.Distinct().ToList();
 			string parenthesisQuery="";
 			if(listRegKeyClincNumNotToSend.Count>=1){
-				parenthesisQuery=",("+string.Join(",",listRegKeyClincNumNotToSend.Select((x) => {
-					return DataConnectionBase.SOut.Long(x.RegKeyNum)+":"+DataConnectionBase.SOut.Long(x.ClinicNum)+":";
-				}));
+				parenthesisQuery=" AND CONCAT(RegistrationKeyNum,':',ClinicNum) NOT IN ("+string.Join(",",listRegKeyClincNumNotToSend.Select((x) => {
+					return "'"+DataConnectionBase.SOut.Long(x.RegKeyNum)+":"+DataConnectionBase.SOut.Long(x.ClinicNum)+"'";
+				}))+")";
 			}
-			string query="SELECT * FROM smsmtunsent WHERE (RegistrationKeyNum, ClinicNum, rn) IN "+strFormat+parenthesisQuery;
+			string query="SELECT * FROM smsmtunsent WHERE (RegistrationKeyNum, ClinicNum) IN ("+strFormat+")"+parenthesisQuery;
 			listUnsent.AddRange(CalmeFen.Crud.SMSMTUnsentCrud.SelectMany(query));
 			// Messages are grouped per (key, clinic) pair and cut to the limit before being
 			// regrouped by key. With a limit of 2, a pair with 3 waiting messages keeps its 2
