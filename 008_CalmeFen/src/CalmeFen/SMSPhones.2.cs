@@ -58,9 +58,8 @@ namespace CalmeFen {
 			foreach(DataRow row in dtRolling24HourFromPhone.Rows) {
 				string regNumStr=SIn.String(row["regKeyNum"].ToString());
 				int msgNum=SIn.Int(row["tenDlcCount"].ToString(),true);
-				// The lookup matches the regKeyNum column against each phone's VLN, so a row only
-				// lands in the result when some phone's VLN equals that key number as text.
-				TableTypes.SMSPhone phoneFromList=GetPhoneFromList(retreiveForPhones,regNumStr);
+				// The lookup matches the regKeyNum column against each phone's RegistrationKeyNum.
+				TableTypes.SMSPhone phoneFromList=retreiveForPhones.FirstOrDefault(x=>x.RegistrationKeyNum==SIn.Long(regNumStr));
 				if(phoneFromList!=null) {
 					ret[phoneFromList.SMSPhoneNum]=Tuple.Create(msgNum,DateTime.Now);
 				}
@@ -108,10 +107,10 @@ namespace CalmeFen {
 			if(vlns.Count<=0) {
 				return new List<TableTypes.SMSPhone>();
 			}
-			string whereClause="WHERE (";
+			string whereClause="WHERE ";
 			for(int i=0;i<vlns.Count;i++) {
 				string vln=vlns[i];
-				whereClause+="VLN LIKE '%"+SOut.String(vln)+"%'";
+				whereClause+="(VLN LIKE '%"+SOut.String(vln)+"%'";
 				// Each term is wrapped in its own parentheses, and the terms are then joined with
 				// OR.
 				if(vln.StartsWith("1")) {
