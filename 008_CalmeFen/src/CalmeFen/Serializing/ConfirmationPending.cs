@@ -19,7 +19,7 @@ namespace CalmeFen.Serializing {
             if(confirmationpending==null) {
                 // A null record becomes a self-closing nil element; Deserialize turns any empty
                 // root back into null.
-                strbuild.Append("<ConfirmationPending xsi:nil=\"true\" />");
+                strbuild.Append("<ConfirmationPending xmlns:xsi=\"http://www.w3.org/2001/XMLSchema-instance\" xsi:nil=\"true\" />");
                 return strbuild.ToString();
             }
             strbuild.Append("<ConfirmationPending>");
