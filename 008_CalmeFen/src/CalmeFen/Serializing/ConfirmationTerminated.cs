@@ -193,36 +193,36 @@ namespace CalmeFen.Serializing {
 			for(int i=0;i<dataTable.Rows.Count;i++) {
 				try {
 					TableTypes.ConfirmationTerminated confirmationterminatedCur=new TableTypes.ConfirmationTerminated();
-					confirmationterminatedCur.ConfirmationTerminatedNum=          Convert.ToInt64(dataTable.Rows[i]["item"]);
-					confirmationterminatedCur.ClinicNum=                          Convert.ToInt64(dataTable.Rows[i]["item"]);
-					confirmationterminatedCur.IsForSms=                           Convert.ToBoolean(Convert.ToInt16(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.IsForEmail=                         Convert.ToBoolean(Convert.ToInt16(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.ApptNum=                            Convert.ToInt64(dataTable.Rows[i]["item"]);
-					confirmationterminatedCur.PhonePat=                           SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
+					confirmationterminatedCur.ConfirmationTerminatedNum=          Convert.ToInt64(dataTable.Rows[i]["ConfirmationTerminatedNum"]);
+					confirmationterminatedCur.ClinicNum=                          Convert.ToInt64(dataTable.Rows[i]["ClinicNum"]);
+					confirmationterminatedCur.IsForSms=                           Convert.ToBoolean(Convert.ToInt16(dataTable.Rows[i]["IsForSms"]));
+					confirmationterminatedCur.IsForEmail=                         Convert.ToBoolean(Convert.ToInt16(dataTable.Rows[i]["IsForEmail"]));
+					confirmationterminatedCur.ApptNum=                            Convert.ToInt64(dataTable.Rows[i]["ApptNum"]);
+					confirmationterminatedCur.PhonePat=                           SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["PhonePat"]));
 					// Dates here are parsed by SIn.DateT, not by the fixed XML format, so the
 					// table's date text follows whatever SOut.DateT wrote.
-					confirmationterminatedCur.DateTimeConfirmExpire=              SIn.DateT(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.SecondsFromEntryToExpire=           Convert.ToInt32(dataTable.Rows[i]["item"]);
-					confirmationterminatedCur.ShortGUID=                          SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.ConfirmCode=                        SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.MsgTextToMobileTemplate=            SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.MsgTextToMobile=                    SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.DateTimePendingEntryHQ=             SIn.DateT(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.DateTimeRSVP=                       SIn.DateT(Convert.ToString(dataTable.Rows[i]["item"]));
+					confirmationterminatedCur.DateTimeConfirmExpire=              SIn.DateT(Convert.ToString(dataTable.Rows[i]["DateTimeConfirmExpire"]));
+					confirmationterminatedCur.SecondsFromEntryToExpire=           Convert.ToInt32(dataTable.Rows[i]["SecondsFromEntryToExpire"]);
+					confirmationterminatedCur.ShortGUID=                          SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["ShortGUID"]));
+					confirmationterminatedCur.ConfirmCode=                        SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["ConfirmCode"]));
+					confirmationterminatedCur.MsgTextToMobileTemplate=            SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["MsgTextToMobileTemplate"]));
+					confirmationterminatedCur.MsgTextToMobile=                    SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["MsgTextToMobile"]));
+					confirmationterminatedCur.DateTimePendingEntryHQ=             SIn.DateT(Convert.ToString(dataTable.Rows[i]["DateTimePendingEntryHQ"]));
+					confirmationterminatedCur.DateTimeRSVP=                       SIn.DateT(Convert.ToString(dataTable.Rows[i]["DateTimeRSVP"]));
 					// Status is stored as an int ordinal in the table, matching ListToTable.
-					confirmationterminatedCur.RSVPStatus=                         Convert.ToInt32(dataTable.Rows[i]["item"]).ToEnumFromOrdinal<RSVPStatusCodes>();
-					confirmationterminatedCur.ResponseDescript=                   SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.GuidMessageToMobile=                SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.EmailSubjTemplate=                  SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.EmailSubj=                          SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.EmailTextTemplate=                  SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.EmailText=                          SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.GuidMessageFromMobile=              SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.DateTimeTerminatedEntryHQ=          SIn.DateT(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.MsgTextFromMobile=                  SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.RegistrationKeyNum=                 Convert.ToInt64(dataTable.Rows[i]["item"]);
-					confirmationterminatedCur.DateTimeTransmit=                   SIn.DateT(Convert.ToString(dataTable.Rows[i]["item"]));
-					confirmationterminatedCur.DateTimeExpired=                    SIn.DateT(Convert.ToString(dataTable.Rows[i]["item"]));
+					confirmationterminatedCur.RSVPStatus=                         Convert.ToInt32(dataTable.Rows[i]["RSVPStatus"]).ToEnumFromOrdinal<RSVPStatusCodes>();
+					confirmationterminatedCur.ResponseDescript=                   SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["ResponseDescript"]));
+					confirmationterminatedCur.GuidMessageToMobile=                SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["GuidMessageToMobile"]));
+					confirmationterminatedCur.EmailSubjTemplate=                  SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["EmailSubjTemplate"]));
+					confirmationterminatedCur.EmailSubj=                          SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["EmailSubj"]));
+					confirmationterminatedCur.EmailTextTemplate=                  SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["EmailTextTemplate"]));
+					confirmationterminatedCur.EmailText=                          SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["EmailText"]));
+					confirmationterminatedCur.GuidMessageFromMobile=              SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["GuidMessageFromMobile"]));
+					confirmationterminatedCur.DateTimeTerminatedEntryHQ=          SIn.DateT(Convert.ToString(dataTable.Rows[i]["DateTimeTerminatedEntryHQ"]));
+					confirmationterminatedCur.MsgTextFromMobile=                  SerializeStringEscapes.ReplaceEscapes(Convert.ToString(dataTable.Rows[i]["MsgTextFromMobile"]));
+					confirmationterminatedCur.RegistrationKeyNum=                 Convert.ToInt64(dataTable.Rows[i]["RegistrationKeyNum"]);
+					confirmationterminatedCur.DateTimeTransmit=                   SIn.DateT(Convert.ToString(dataTable.Rows[i]["DateTimeTransmit"]));
+					confirmationterminatedCur.DateTimeExpired=                    SIn.DateT(Convert.ToString(dataTable.Rows[i]["DateTimeExpired"]));
 					listObjects.Add(confirmationterminatedCur);
 				}
 				catch(Exception) {
