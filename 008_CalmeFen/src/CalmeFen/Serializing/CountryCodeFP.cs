@@ -21,8 +21,8 @@ namespace CalmeFen.Serializing {
 		#region Methods - Public
 		public static string Serialize(CalmeFen.TableTypes.CountryCodeFP countrycodefp) {
 			StringBuilder strBuild=new StringBuilder();
-			// A null entry becomes a fixed marker rather than XML; the same marker read back by
-			// Deserialize is not well-formed XML and makes XmlReader throw.
+			// A null entry becomes a fixed marker rather than XML; Deserialize recognises the same
+			// marker and returns null.
 			if(countrycodefp==null) {
 				strBuild.Append("CountryCodeFPNull");
 				return strBuild.ToString();
@@ -37,6 +37,9 @@ namespace CalmeFen.Serializing {
 		}
 
 		public static CalmeFen.TableTypes.CountryCodeFP Deserialize(string xml) {
+			if(xml=="CountryCodeFPNull") {
+				return null;
+			}
 			CalmeFen.TableTypes.CountryCodeFP countrycodefp=new CalmeFen.TableTypes.CountryCodeFP();
 			using(XmlReader reader=XmlReader.Create(new StringReader(xml))) {
 				reader.MoveToContent();
