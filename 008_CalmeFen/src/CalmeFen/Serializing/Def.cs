@@ -42,6 +42,9 @@ namespace CalmeFen.Serializing {
 		}
 
 		public static WeldaNex.Def Deserialize(string xml) {
+			if(xml=="DefNull") {
+				return null;
+			}
 			WeldaNex.Def def=new WeldaNex.Def();
 			using(XmlReader reader=XmlReader.Create(new StringReader(xml))) {
 				reader.MoveToContent();
