@@ -23,7 +23,7 @@ namespace CalmeFen.Serializing
 			StringBuilder strBuild=new StringBuilder();
 			// Null is written as a nil element so that Deserialize can give back null.
 			if(eservicefeature==null) {
-				strBuild.Append("<EServiceFeature xsi:nil=\"true\" />");
+				strBuild.Append("<EServiceFeature xsi:nil=\"true\" xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" />");
 				return strBuild.ToString();
 			}
 			strBuild.Append("<EServiceFeature>");
