@@ -20,7 +20,7 @@ namespace CalmeFen.Serializing{
             // object" from malformed text.
             System.Text.StringBuilder strbuild = new System.Text.StringBuilder();
             if (eservicesignup==null) {
-                strbuild.Append(@"<EServiceSignup></EServiceSignup>");
+                strbuild.Append(@"<EServiceSignup/>");
                 return strbuild.ToString();
             }
             // Element order matters only for readability. Deserialize matches by name, so
@@ -55,8 +55,8 @@ namespace CalmeFen.Serializing{
             CalmeFen.TableTypes.EServiceSignup eservicesignup=new CalmeFen.TableTypes.EServiceSignup();
             using(XmlReader reader=XmlReader.Create(new StringReader(xml))) {
                 // An empty root such as "<EServiceSignup/>" means no object and returns null. The
-                // explicit pair "<EServiceSignup></EServiceSignup>" that Serialize writes for null
-                // is not an empty element, so it yields a default object instead.
+                // explicit pair "<EServiceSignup></EServiceSignup>" is not an empty element, so it
+                // yields a default object instead.
                 reader.MoveToContent();//Moves to root node.
                 if(reader.IsEmptyElement) {
                     //don't read any further
