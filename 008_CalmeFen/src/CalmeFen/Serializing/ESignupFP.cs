@@ -128,7 +128,7 @@ namespace CalmeFen.Serializing {
                             esignupfp.IsFreeWithSupport=reader.ReadContentAsString()!="0";
                             break;
                         case "ChargeAmt":
-                            esignupfp.ChargeAmt=Convert.ToDouble(reader.ReadContentAsString());
+                            esignupfp.ChargeAmt=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
                             break;
                         case "EServiceLabel":
                             esignupfp.EServiceLabel=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
@@ -161,7 +161,7 @@ namespace CalmeFen.Serializing {
                             esignupfp.IsSignupDesired=reader.ReadContentAsString()!="0";
                             break;
                         case "ChargeAmtZipwhip":
-                            esignupfp.ChargeAmtZipwhip=Convert.ToDouble(reader.ReadContentAsString());
+                            esignupfp.ChargeAmtZipwhip=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
                             break;
                     }
                 }
