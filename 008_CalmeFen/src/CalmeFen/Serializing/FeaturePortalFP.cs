@@ -21,7 +21,7 @@ namespace CalmeFen.Serializing {
             }
             // The opening tag carries an xsi attribute with an empty quoted value. Deserialize
             // only reads child element names, so nothing here depends on that attribute.
-            strb.Append(@"<FeaturePortalFP xsi="+"\"");
+            strb.Append(@"<FeaturePortalFP xsi="+"\"\"");
             //Feature
             strb.Append(@">"+@"<Feature>");
             // Enums are written as ordinals, not names. Reordering members of Features,
