@@ -12,10 +12,10 @@ namespace CalmeFen.Serializing {
 		///<summary></summary>
 		public static string Serialize(TableTypes.HQManagerHQM hqmanagerhqm){
       StringBuilder strbuild=new StringBuilder();
-      // The element is written the same way whether or not the record is null, since the type has
-      // no fields to write.
+      // A null record is written as a self-closed element so that Deserialize returns null for it;
+      // the type has no fields to write.
       if(hqmanagerhqm==null) {
-        strbuild.Append(@"<HQManagerHQM></HQManagerHQM>");
+        strbuild.Append(@"<HQManagerHQM />");
         return strbuild.ToString();
       }
       strbuild.Append(@"<HQManagerHQM>");
@@ -28,7 +28,7 @@ namespace CalmeFen.Serializing {
 			TableTypes.HQManagerHQM hqmanagerhqm=new TableTypes.HQManagerHQM();
 			using(XmlReader reader=XmlReader.Create(new StringReader(xml))) {
 				reader.MoveToContent();
-				// Only a self-closed root returns null; the element Serialize writes has open and
+				// Only a self-closed root returns null; the element Serialize writes for a record has open and
 				// close tags, so it comes back as a new, empty record.
 				if(reader.IsEmptyElement) {
 			    return null;
