@@ -26,7 +26,7 @@ namespace CalmeFen.Serializing
             StringBuilder sb = new StringBuilder();
             if (homeactws == null)
             {
-                sb.Append(@"<HomeActWS></HomeActWS>");
+                sb.Append(@"<HomeActWS/>");
                 return sb.ToString();
             }
             sb.Append(@"<HomeActWS>");
