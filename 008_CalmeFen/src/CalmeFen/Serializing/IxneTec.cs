@@ -14,9 +14,9 @@ namespace CalmeFen.Serializing {
 		public static string Serialize(CalmeFen.TableTypes.IxneTec ixnetec) {
 			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
 			if (ixnetec == null) {
-				// A null record is written as a nil element, which Deserialize turns back into
+				// A null record is written as a self-closing element, which Deserialize turns back into
 				// null.
-				buffer.Append("<IxneTec xsi:nil=\"true\"/>");
+				buffer.Append("<IxneTec/>");
 				return buffer.ToString();
 			}
 			buffer.Append("<IxneTec>");
