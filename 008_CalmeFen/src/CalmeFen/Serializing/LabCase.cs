@@ -110,7 +110,7 @@ namespace CalmeFen.Serializing {
 							labcase.Instructions=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 							break;
 						case "LabFee":
-							labcase.LabFee=Convert.ToDouble(reader.ReadContentAsString());
+							labcase.LabFee=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "DateTStamp":
 							labcase.DateTStamp=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMddHHmmss",null);
