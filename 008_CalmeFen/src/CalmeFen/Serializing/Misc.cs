@@ -8,7 +8,7 @@ using System.Xml;
 namespace CalmeFen.Serializing {
 	public class Misc {
 		/// <summary>
-		/// Misc has no fields, so a non-null record is only the type name followed by "/&gt;".
+		/// Misc has no fields, so a non-null record is only "&lt;", the type name and "/&gt;".
 		/// </summary>
 		public static string Serialize(CalmeFen.TableTypes.Misc misc) {
 			StringBuilder strbuild=new StringBuilder();
@@ -16,7 +16,7 @@ namespace CalmeFen.Serializing {
 				strbuild.Append(nameof(CalmeFen.TableTypes.Misc)+" null");
 				return strbuild.ToString();
 			}
-			strbuild.Append(nameof(CalmeFen.TableTypes.Misc)+" ");
+			strbuild.Append("<"+nameof(CalmeFen.TableTypes.Misc)+" ");
 			strbuild.Append("/>");
 			return strbuild.ToString();
 		}
