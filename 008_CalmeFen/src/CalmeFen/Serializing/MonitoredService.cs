@@ -38,8 +38,8 @@ namespace CalmeFen.Serializing{
 			strbuild.Append("<CheckSource>")
 				.Append(SerializeStringEscapes.EscapeForXml(monitoredservice.CheckSource.ToString()))
 				.Append("</CheckSource>");
-			strbuild.Append("<LastCheck>").Append(monitoredservice.LastCheck.ToString("yyyy-MM-dd hh:mm:ss")).Append("</LastCheck>");
-			strbuild.Append("<LastGoodCheck>").Append(monitoredservice.LastGoodCheck.ToString("yyyy-MM-dd hh:mm:ss")).Append("</LastGoodCheck>");
+			strbuild.Append("<LastCheck>").Append(monitoredservice.LastCheck.ToString("yyyy-MM-dd HH:mm:ss")).Append("</LastCheck>");
+			strbuild.Append("<LastGoodCheck>").Append(monitoredservice.LastGoodCheck.ToString("yyyy-MM-dd HH:mm:ss")).Append("</LastGoodCheck>");
 			strbuild.Append("<WebPage>").Append(SerializeStringEscapes.EscapeForXml(monitoredservice.WebPage)).Append("</WebPage>");
 			strbuild.Append("<MySQLServer>").Append(SerializeStringEscapes.EscapeForXml(monitoredservice.MySQLServer)).Append("</MySQLServer>");
 			strbuild.Append("<MySQLDatabase>").Append(SerializeStringEscapes.EscapeForXml(monitoredservice.MySQLDatabase)).Append("</MySQLDatabase>");
@@ -57,7 +57,7 @@ namespace CalmeFen.Serializing{
 			strbuild.Append("<ResponsibleEmployee>").Append(monitoredservice.ResponsibleEmployee).Append("</ResponsibleEmployee>");
 			strbuild.Append("<StatusUpdate>").Append(SerializeStringEscapes.EscapeForXml(monitoredservice.StatusUpdate)).Append("</StatusUpdate>");
 			strbuild.Append("<StatusUpdateTime>")
-				.Append(monitoredservice.StatusUpdateTime.ToString("yyyy-MM-dd hh:mm:ss"))
+				.Append(monitoredservice.StatusUpdateTime.ToString("yyyy-MM-dd HH:mm:ss"))
 				.Append("</StatusUpdateTime>");
 			strbuild.Append("<LastStatus>").Append(MonitoredStatus.Serialize(monitoredservice.LastStatus)).Append("</LastStatus>");
 			strbuild.Append("<ResponsibleEmployeeName>")
@@ -102,10 +102,10 @@ namespace CalmeFen.Serializing{
 							case "LastCheck":
 								// This format string must stay identical to the one Serialize
 								// writes, or ParseExact throws.
-								monitoredservice.LastCheck=DateTime.ParseExact(reader.ReadContentAsString(),"yyyy-MM-dd hh:mm:ss",null);
+								monitoredservice.LastCheck=DateTime.ParseExact(reader.ReadContentAsString(),"yyyy-MM-dd HH:mm:ss",null);
 								break;
 							case "LastGoodCheck":
-								monitoredservice.LastGoodCheck=DateTime.ParseExact(reader.ReadContentAsString(),"yyyy-MM-dd hh:mm:ss",null);
+								monitoredservice.LastGoodCheck=DateTime.ParseExact(reader.ReadContentAsString(),"yyyy-MM-dd HH:mm:ss",null);
 								break;
 							case "WebPage":
 								monitoredservice.WebPage=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
@@ -141,7 +141,7 @@ namespace CalmeFen.Serializing{
 								monitoredservice.StatusUpdate=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 								break;
 							case "StatusUpdateTime":
-								monitoredservice.StatusUpdateTime=DateTime.ParseExact(reader.ReadContentAsString(),"yyyy-MM-dd hh:mm:ss",null);
+								monitoredservice.StatusUpdateTime=DateTime.ParseExact(reader.ReadContentAsString(),"yyyy-MM-dd HH:mm:ss",null);
 								break;
 							case "LastStatus":
 								// The nested status element is passed whole to MonitoredStatus,
