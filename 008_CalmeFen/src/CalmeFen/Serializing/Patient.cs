@@ -220,7 +220,7 @@ namespace CalmeFen.Serializing {
 								patient.Salutation=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 								break;
 							case "EstBalance":
-								patient.EstBalance=Convert.ToDouble(reader.ReadContentAsString());
+								patient.EstBalance=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "PriProv":
 								patient.PriProv=Convert.ToInt64(reader.ReadContentAsString());
