@@ -87,10 +87,10 @@ namespace CalmeFen.Serializing
 								paysplitpp.SplitNum=Convert.ToInt64(reader.ReadContentAsString());
 								break;
 							case "SplitAmt":
-								paysplitpp.SplitAmt=Convert.ToDouble(reader.ReadContentAsString());
+								paysplitpp.SplitAmt=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "PayAmt":
-								paysplitpp.PayAmt=Convert.ToDouble(reader.ReadContentAsString());
+								paysplitpp.PayAmt=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "PayDate":
 								// Expects exactly eight digits in the form Serialize writes, with
