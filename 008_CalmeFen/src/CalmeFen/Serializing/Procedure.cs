@@ -41,7 +41,7 @@ namespace CalmeFen.Serializing {
 			// morning from afternoon. For example, a quarter past three in the afternoon is
 			// written as "03:15:00 PM". Deserialize parses with this exact pattern, so the two
 			// format strings must stay identical.
-			stringBuilder.Append("<ProcDate isDateTime=\"true\">").Append(procedure.ProcDate.ToString("yyyyMMdd hh:mm:ss tt")).Append("</ProcDate>");
+			stringBuilder.Append("<ProcDate isDateTime=\"true\">").Append(procedure.ProcDate.ToString("yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture)).Append("</ProcDate>");
 			// Doubles are written with the en-US number format, so the decimal separator is always
 			// a period regardless of the server culture. For example, 12.5 is written as "12.5",
 			// not "12,5".
@@ -59,9 +59,9 @@ namespace CalmeFen.Serializing {
 			stringBuilder.Append("<PlannedAptNum isNull=\"false\">").Append(procedure.PlannedAptNum).Append("</PlannedAptNum>");
 			stringBuilder.Append("<PlaceService isNull=\"false\">").Append(procedure.PlaceService.ToOrdinalFromEnum()).Append("</PlaceService>");
 			stringBuilder.Append("<Prosthesis isString=\"true\">").Append(SerializeStringEscapes.EscapeForXml(procedure.Prosthesis)).Append("</Prosthesis>");
-			stringBuilder.Append("<DateOriginalProsth isDateTime=\"true\">").Append(procedure.DateOriginalProsth.ToString("yyyyMMdd hh:mm:ss tt")).Append("</DateOriginalProsth>");
+			stringBuilder.Append("<DateOriginalProsth isDateTime=\"true\">").Append(procedure.DateOriginalProsth.ToString("yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture)).Append("</DateOriginalProsth>");
 			stringBuilder.Append("<ClaimNote isString=\"true\">").Append(SerializeStringEscapes.EscapeForXml(procedure.ClaimNote)).Append("</ClaimNote>");
-			stringBuilder.Append("<DateEntryC isDateTime=\"true\">").Append(procedure.DateEntryC.ToString("yyyyMMdd hh:mm:ss tt")).Append("</DateEntryC>");
+			stringBuilder.Append("<DateEntryC isDateTime=\"true\">").Append(procedure.DateEntryC.ToString("yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture)).Append("</DateEntryC>");
 			stringBuilder.Append("<ClinicNum isNull=\"false\">").Append(procedure.ClinicNum).Append("</ClinicNum>");
 			stringBuilder.Append("<MedicalCode isString=\"true\">").Append(SerializeStringEscapes.EscapeForXml(procedure.MedicalCode)).Append("</MedicalCode>");
 			stringBuilder.Append("<DiagnosticCode isString=\"true\">").Append(SerializeStringEscapes.EscapeForXml(procedure.DiagnosticCode)).Append("</DiagnosticCode>");
@@ -81,7 +81,7 @@ namespace CalmeFen.Serializing {
 			stringBuilder.Append("<BaseUnits isNull=\"false\">").Append(procedure.BaseUnits).Append("</BaseUnits>");
 			stringBuilder.Append("<StartTime isNull=\"false\">").Append(procedure.StartTime).Append("</StartTime>");
 			stringBuilder.Append("<StopTime isNull=\"false\">").Append(procedure.StopTime).Append("</StopTime>");
-			stringBuilder.Append("<DateTP isDateTime=\"true\">").Append(procedure.DateTP.ToString("yyyyMMdd hh:mm:ss tt")).Append("</DateTP>");
+			stringBuilder.Append("<DateTP isDateTime=\"true\">").Append(procedure.DateTP.ToString("yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture)).Append("</DateTP>");
 			stringBuilder.Append("<SiteNum isNull=\"false\">").Append(procedure.SiteNum).Append("</SiteNum>");
 			stringBuilder.Append("<HideGraphics isBool=\"true\">").Append((procedure.HideGraphics?1:0)).Append("</HideGraphics>");
 			stringBuilder.Append("<CanadianTypeCodes isString=\"true\">").Append(SerializeStringEscapes.EscapeForXml(procedure.CanadianTypeCodes)).Append("</CanadianTypeCodes>");
@@ -89,7 +89,7 @@ namespace CalmeFen.Serializing {
 			// it back with TimeSpan.TryParse.
 			stringBuilder.Append("<ProcTime isString=\"true\">").Append(procedure.ProcTime.ToString()).Append("</ProcTime>");
 			stringBuilder.Append("<ProcTimeEnd isString=\"true\">").Append(procedure.ProcTimeEnd.ToString()).Append("</ProcTimeEnd>");
-			stringBuilder.Append("<DateTStamp isDateTime=\"true\">").Append(procedure.DateTStamp.ToString("yyyyMMdd hh:mm:ss tt")).Append("</DateTStamp>");
+			stringBuilder.Append("<DateTStamp isDateTime=\"true\">").Append(procedure.DateTStamp.ToString("yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture)).Append("</DateTStamp>");
 			stringBuilder.Append("<Prognosis isNull=\"false\">").Append(procedure.Prognosis).Append("</Prognosis>");
 			stringBuilder.Append("<DrugUnit isNull=\"false\">").Append(procedure.DrugUnit.ToOrdinalFromEnum()).Append("</DrugUnit>");
 			// DrugQty is a float and goes through the same en-US formatting as the doubles, so the
@@ -110,8 +110,8 @@ namespace CalmeFen.Serializing {
 			stringBuilder.Append("<IcdVersion isNull=\"false\">").Append(procedure.IcdVersion).Append("</IcdVersion>");
 			stringBuilder.Append("<IsCpoe isBool=\"true\">").Append((procedure.IsCpoe?1:0)).Append("</IsCpoe>");
 			stringBuilder.Append("<SecUserNumEntry isNull=\"false\">").Append(procedure.SecUserNumEntry).Append("</SecUserNumEntry>");
-			stringBuilder.Append("<SecDateEntry isDateTime=\"true\">").Append(procedure.SecDateEntry.ToString("yyyyMMdd hh:mm:ss tt")).Append("</SecDateEntry>");
-			stringBuilder.Append("<DateComplete isDateTime=\"true\">").Append(procedure.DateComplete.ToString("yyyyMMdd hh:mm:ss tt")).Append("</DateComplete>");
+			stringBuilder.Append("<SecDateEntry isDateTime=\"true\">").Append(procedure.SecDateEntry.ToString("yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture)).Append("</SecDateEntry>");
+			stringBuilder.Append("<DateComplete isDateTime=\"true\">").Append(procedure.DateComplete.ToString("yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture)).Append("</DateComplete>");
 			stringBuilder.Append("<OrderingReferralNum isNull=\"false\">").Append(procedure.OrderingReferralNum).Append("</OrderingReferralNum>");
 			stringBuilder.Append("<Note isString=\"true\">").Append(SerializeStringEscapes.EscapeForXml(procedure.Note)).Append("</Note>");
 			stringBuilder.Append("<UserNum isNull=\"false\">").Append(procedure.UserNum).Append("</UserNum>");
@@ -178,10 +178,10 @@ namespace CalmeFen.Serializing {
 						case "ProcDate":
 							// ParseExact throws if the text does not match the pattern that
 							// Serialize writes, including the AM/PM designator.
-							procClass.ProcDate=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",null);
+							procClass.ProcDate=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture);
 							break;
 						case "ProcFee":
-							procClass.ProcFee=Convert.ToDouble(reader.ReadContentAsString());
+							procClass.ProcFee=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "Surf":
 							procClass.Surf=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
@@ -216,13 +216,13 @@ namespace CalmeFen.Serializing {
 							procClass.Prosthesis=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 							break;
 						case "DateOriginalProsth":
-							procClass.DateOriginalProsth=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",null);
+							procClass.DateOriginalProsth=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture);
 							break;
 						case "ClaimNote":
 							procClass.ClaimNote=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 							break;
 						case "DateEntryC":
-							procClass.DateEntryC=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",null);
+							procClass.DateEntryC=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture);
 							break;
 						case "ClinicNum":
 							procClass.ClinicNum=Convert.ToInt64(reader.ReadContentAsString());
@@ -277,7 +277,7 @@ namespace CalmeFen.Serializing {
 							procClass.StopTime=Convert.ToInt32(reader.ReadContentAsString());
 							break;
 						case "DateTP":
-							procClass.DateTP=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",null);
+							procClass.DateTP=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture);
 							break;
 						case "SiteNum":
 							procClass.SiteNum=Convert.ToInt64(reader.ReadContentAsString());
@@ -300,7 +300,7 @@ namespace CalmeFen.Serializing {
 							procClass.ProcTimeEnd=procTimeEnd;
 							break;
 						case "DateTStamp":
-							procClass.DateTStamp=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",null);
+							procClass.DateTStamp=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture);
 							break;
 						case "Prognosis":
 							procClass.Prognosis=Convert.ToInt64(reader.ReadContentAsString());
@@ -309,7 +309,7 @@ namespace CalmeFen.Serializing {
 							procClass.DrugUnit=(WeldaNex.EnumProcDrugUnit)Convert.ToInt32(reader.ReadContentAsString()).ToEnumFromOrdinal<WeldaNex.EnumProcDrugUnit>();
 							break;
 						case "DrugQty":
-							procClass.DrugQty=Convert.ToSingle(reader.ReadContentAsString());
+							procClass.DrugQty=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "UnitQtyType":
 							procClass.UnitQtyType=(WeldaNex.ProcUnitQtyType)Convert.ToInt32(reader.ReadContentAsString()).ToEnumFromOrdinal<WeldaNex.ProcUnitQtyType>();
@@ -336,7 +336,7 @@ namespace CalmeFen.Serializing {
 							procClass.DiagnosticCode4=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 							break;
 						case "Discount":
-							procClass.Discount=Convert.ToDouble(reader.ReadContentAsString());
+							procClass.Discount=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "SnomedBodySite":
 							procClass.SnomedBodySite=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
@@ -359,10 +359,10 @@ namespace CalmeFen.Serializing {
 							procClass.SecUserNumEntry=Convert.ToInt64(reader.ReadContentAsString());
 							break;
 						case "SecDateEntry":
-							procClass.SecDateEntry=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",null);
+							procClass.SecDateEntry=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture);
 							break;
 						case "DateComplete":
-							procClass.DateComplete=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",null);
+							procClass.DateComplete=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMdd hh:mm:ss tt",CultureInfo.InvariantCulture);
 							break;
 						case "OrderingReferralNum":
 							procClass.OrderingReferralNum=Convert.ToInt64(reader.ReadContentAsString());
@@ -383,7 +383,7 @@ namespace CalmeFen.Serializing {
 							procClass.IsAdditional=(reader.ReadContentAsString()!="0");
 							break;
 						case "TaxAmt":
-							procClass.TaxAmt=Convert.ToDouble(reader.ReadContentAsString());
+							procClass.TaxAmt=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 					}
 				}
