@@ -165,7 +165,7 @@ namespace CalmeFen.Serializing
                                 rxpat.ProcNum = Convert.ToInt64(reader.ReadContentAsString());
                                 break;
                             case "DaysOfSupply":
-                                rxpat.DaysOfSupply = Convert.ToDouble(reader.ReadContentAsString());
+                                rxpat.DaysOfSupply = Convert.ToDouble(reader.ReadContentAsString(), CultureInfo.GetCultureInfo("en-US").NumberFormat);
                                 break;
                             case "PatientInstruction":
                                 rxpat.PatientInstruction = SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
