@@ -132,11 +132,11 @@ namespace CalmeFen.Serializing
 							break;
 						case "MsgCostEuro":
 							reader.Read();
-							smsnexmomtterminated.MsgCostEuro=Convert.ToSingle(reader.ReadContentAsString());
+							smsnexmomtterminated.MsgCostEuro=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "MsgChargeUSD":
 							reader.Read();
-							smsnexmomtterminated.MsgChargeUSD=Convert.ToSingle(reader.ReadContentAsString());
+							smsnexmomtterminated.MsgChargeUSD=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "DateTimeEntry":
 							reader.Read();
@@ -172,7 +172,7 @@ namespace CalmeFen.Serializing
 							break;
 						case "MsgDiscountUSD":
 							reader.Read();
-							smsnexmomtterminated.MsgDiscountUSD=Convert.ToSingle(reader.ReadContentAsString());
+							smsnexmomtterminated.MsgDiscountUSD=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "RegistrationKeyNum":
 							reader.Read();
