@@ -70,21 +70,21 @@ namespace CalmeFen.Serializing {
 							smsrate.SMSRateNum=Convert.ToInt64(reader.ReadContentAsString());
 							break;
 						case "VlnMonthlyCostEuro":
-							// Convert.ToSingle parses with the current culture, so a comma-decimal
-							// culture can misread the period-formatted values Serialize writes.
-							smsrate.VlnMonthlyCostEuro=Convert.ToSingle(reader.ReadContentAsString());
+							// Floats are parsed with en-US number formatting to match the
+							// period-formatted values Serialize writes.
+							smsrate.VlnMonthlyCostEuro=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "MsgCostEuro":
-							smsrate.MsgCostEuro=Convert.ToSingle(reader.ReadContentAsString());
+							smsrate.MsgCostEuro=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "MsgChargeUSD":
-							smsrate.MsgChargeUSD=Convert.ToSingle(reader.ReadContentAsString());
+							smsrate.MsgChargeUSD=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "ExchangeRateEuroToUS":
-							smsrate.ExchangeRateEuroToUS=Convert.ToSingle(reader.ReadContentAsString());
+							smsrate.ExchangeRateEuroToUS=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "MsgSurchargeUSD":
-							smsrate.MsgSurchargeUSD=Convert.ToSingle(reader.ReadContentAsString());
+							smsrate.MsgSurchargeUSD=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "CountryCode":
 							smsrate.CountryCode=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
@@ -100,10 +100,10 @@ namespace CalmeFen.Serializing {
 							smsrate.DateTStamp=DateTime.ParseExact(reader.ReadContentAsString(),"yyyyMMddHHmmss",null);
 							break;
 						case "VlnMonthlyChargeUSD":
-							smsrate.VlnMonthlyChargeUSD=Convert.ToSingle(reader.ReadContentAsString());
+							smsrate.VlnMonthlyChargeUSD=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 						case "ZipwhipMonthlyChargeUSD":
-							smsrate.ZipwhipMonthlyChargeUSD=Convert.ToSingle(reader.ReadContentAsString());
+							smsrate.ZipwhipMonthlyChargeUSD=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 							break;
 					}
 					#pragma warning restore CS0472
