@@ -108,7 +108,7 @@ namespace CalmeFen.Serializing {
 							sheetfield.FieldValue=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());;
 							break;
 						case "FontSize":
-							sheetfield.FontSize=Convert.ToSingle(reader.ReadContentAsString());;
+							sheetfield.FontSize=Convert.ToSingle(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);;
 							break;
 						case "FontName":
 							sheetfield.FontName=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());;
