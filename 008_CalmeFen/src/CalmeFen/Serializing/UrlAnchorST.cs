@@ -19,7 +19,7 @@ namespace CalmeFen.Serializing {
 			if(urlanchorst==null) {
 				// A null record becomes a self-closing element, which Deserialize turns back into
 				// null.
-				strbuild.Append(@"<UrlAnchorST xsi:nil=""true"" />");
+				strbuild.Append(@"<UrlAnchorST xmlns:xsi=""http://www.w3.org/2001/XMLSchema-instance"" xsi:nil=""true"" />");
 				return strbuild.ToString();
 			}
 			strbuild.Append(@"<UrlAnchorST>");
