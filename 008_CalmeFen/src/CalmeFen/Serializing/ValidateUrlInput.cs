@@ -21,7 +21,7 @@ namespace CalmeFen.Serializing {
 			if(validateurlinput==null) {
 				// A null record becomes a self-closing nil element, which Deserialize turns back
 				// into null through its IsEmptyElement check.
-				strbuild.Append("<ValidateUrlInput xsi:nil=\"true\"/>");
+				strbuild.Append("<ValidateUrlInput xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\"/>");
 				return strbuild.ToString();
 			}
 			strbuild.Append("<ValidateUrlInput>");
