@@ -19,7 +19,7 @@ namespace CalmeFen.Serializing {
 		public static string Serialize(TableTypes.ViewStatementPP viewstatementpp) {
 			StringBuilder strbuild=new StringBuilder();
 			if(viewstatementpp==null) {
-				strbuild.Append("<ViewStatementPP xsi:nil=\"true\"/>");
+				strbuild.Append("<ViewStatementPP xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\"/>");
 				return strbuild.ToString();
 			}
 			strbuild.Append("<ViewStatementPP>");
@@ -28,9 +28,7 @@ namespace CalmeFen.Serializing {
 			strbuild.Append("<PatFName>").Append(SerializeStringEscapes.EscapeForXml(viewstatementpp.PatFName)).Append("</PatFName>");
 			strbuild.Append("<DocNum>").Append(viewstatementpp.DocNum).Append("</DocNum>");
 			// BalanceEst is formatted with the number format of the MsgText.LangISOTag culture,
-			// while Deserialize parses it with the current thread culture. If the two cultures use
-			// different decimal separators, a value such as 12.5 written as "12,5" can fail to
-			// parse or be read as a different number.
+			// and Deserialize parses it with the same culture.
 			strbuild.Append("<BalanceEst>").Append(viewstatementpp.BalanceEst.ToString(CultureInfo.GetCultureInfo(MsgText.LangISOTag).NumberFormat)).Append("</BalanceEst>");
 			strbuild.Append("<ShortGUID>").Append(SerializeStringEscapes.EscapeForXml(viewstatementpp.ShortGUID)).Append("</ShortGUID>");
 			strbuild.Append("</ViewStatementPP>");
@@ -64,7 +62,7 @@ namespace CalmeFen.Serializing {
 								viewstatementpp.DocNum=Convert.ToInt64(reader.ReadContentAsString());
 								break;
 							case "BalanceEst": 
-								viewstatementpp.BalanceEst=Convert.ToDouble(reader.ReadContentAsString());
+								viewstatementpp.BalanceEst=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo(MsgText.LangISOTag).NumberFormat);
 								break;
 							case "ShortGUID": 
 								viewstatementpp.ShortGUID=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
