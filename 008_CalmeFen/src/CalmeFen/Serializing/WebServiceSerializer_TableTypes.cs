@@ -92,13 +92,13 @@ namespace CalmeFen.Serializing {
 								statementheaderpp.Desc=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 								break;
 							case "BalTotal":
-								statementheaderpp.BalTotal=Convert.ToDouble(reader.ReadContentAsString());
+								statementheaderpp.BalTotal=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "InsEst":
-								statementheaderpp.InsEst=Convert.ToDouble(reader.ReadContentAsString());
+								statementheaderpp.InsEst=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "BalanceEst":
-								statementheaderpp.BalanceEst=Convert.ToDouble(reader.ReadContentAsString());
+								statementheaderpp.BalanceEst=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							// After the Read above, the reader sits on the nested Document
 							// element. ReadOuterXml passes that whole subtree to
