@@ -49,6 +49,9 @@ namespace CalmeFen {
 				Logger.WriteException(e,ODFileUtils.CombinePaths(HostingEnvironment.ApplicationPhysicalPath,"Logs","FileLogger.log"));
 				// The cached files are read only when the server cannot be used. Each one holds
 				// whatever the last successful fetch wrote.
+				if(!File.Exists(pathText) || !File.Exists(pathPrefs)) {
+					return;
+				}
 				listResponseGroups=GetSavedResponseGroups();
 				prefs=GetPreferences();
 			}
@@ -92,8 +95,7 @@ namespace CalmeFen {
 				List<TableTypes.ResponseGroup> listNextGroups=listGroups.Where(x => x.ResponseOrder > responseOrderLastTime)
 						.GroupBy(x => x.ResponseOrder)
 						.OrderBy(x => x.Key)
-						.First()
-						.ToList();
+						.FirstOrDefault()?.ToList()??new List<TableTypes.ResponseGroup>();
 				//Add all response groups for this down item
 				listToTextAbout.AddRange(listNextGroups);
 			}
@@ -151,7 +153,7 @@ namespace CalmeFen {
 
 		private class LastTexted {
 			public DateTime DateTimeLastTexted;
-			public List<TableTypes.ResponseGroup> ListGroupsLastTexted;
+			public List<TableTypes.ResponseGroup> ListGroupsLastTexted=new List<TableTypes.ResponseGroup>();
 		}
 	}
 }
