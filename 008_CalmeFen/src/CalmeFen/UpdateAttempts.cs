@@ -26,7 +26,7 @@ namespace CalmeFen
 		public static List<UpdateAttempt> GetAllForDuplicateChecking(DateTime dtNoOlderThan)
 		{
 			
-			string command="SELECT * FROM update_attempt";
+			string command="SELECT * FROM socketinfo";
 			// Years of 1880 or earlier, including DateTime.MinValue, disable the filter and return
 			// every row.
 			if(dtNoOlderThan.Year>1880) {
