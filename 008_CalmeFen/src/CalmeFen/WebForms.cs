@@ -29,7 +29,7 @@ namespace CalmeFen {
 			DataTable tableSheetFields=DataCore.GetTable("SELECT * FROM sheetfielddef WHERE SheetDefNum IN ("+string.Join(",",webSheetDefIDs)+")");
 			tableSheetFields.TableName="sheetfielddefs";
 			for(int i = 0; i < tableSheetFields.Rows.Count;i++) {
-				if(tableSheetFields.Rows[i]["ImageField"].ToString()=="" || tableSheetFields.Rows[i]["FieldValue"].ToString()=="") {
+				if(tableSheetFields.Rows[i]["ImageField"].ToString()!="" && tableSheetFields.Rows[i]["FieldValue"].ToString()!="") {
 					try {
 						//throws a format exception if we are trying to convert a non-base64 string.
 						byte[] img=Convert.FromBase64String(tableSheetFields.Rows[i]["FieldValue"].ToString());
