@@ -594,7 +594,6 @@ CREATE TABLE IF NOT EXISTS recall (
 	DateDue datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateScheduled datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	IsDisabled tinyint NOT NULL DEFAULT 0,
-	RescheduleOverPatNum bigint NOT NULL DEFAULT 0,
 	RescheduleDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	RecallDateTime datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DueDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',

@@ -22,14 +22,14 @@ namespace CalmeFen {
 				DataTable tableRecall=DataCore.GetTable("SELECT * FROM recall WHERE RecallNum="+DataConnectionBase.SOut.Long(recallNum)+"");
 				// Row 0 is read without a count check, which relies on the validation above having
 				// confirmed that the recall exists.
-				long rescheduleNum=DataConnectionBase.SIn.Long(tableRecall.Rows[0]["RescheduleOverPatNum"].ToString());
+				long rescheduleNum=DataConnectionBase.SIn.Long(tableRecall.Rows[0]["PatNum"].ToString());
 				DateTime dateTime=DataConnectionBase.SIn.DateT(tableRecall.Rows[0]["RescheduleDate"].ToString());
 				DataTable tableFamFlags=FamFlagsToDataTable(WeldaNex.Patients.GetPat(rescheduleNum),recallNum);
 				dataSet.Tables.Add(tableFamFlags);
 				List<ProviderWS> listProviderWSs=new List<ProviderWS>();
 				// For a "Family" row only the already scheduled slot is returned, so the provider
 				// table added afterwards stays empty.
-				if(tableFamFlags.Rows[0]["NameF"].ToString()=="Family") {
+				if(tableFamFlags.Columns.Contains("NameF") && tableFamFlags.Rows[0]["NameF"].ToString()=="Family") {
 					dataSet.Tables.Add(TimeSlots.GetScheduledTimeSlot(recallNum));
 				}
 				else {
@@ -48,7 +48,7 @@ namespace CalmeFen {
 						ProviderWS provWS=(ProviderWS)provider;
 						listProviderWSs.Add(provWS);
 						//If family,provider,image is blank.
-						if(tableFamFlags.Rows[0]["NameF"].ToString()=="Family" || provider.WebSchedImageLocation=="") {
+						if((tableFamFlags.Columns.Contains("NameF") && tableFamFlags.Rows[0]["NameF"].ToString()=="Family") || provider.WebSchedImageLocation=="") {
 							continue;//nothing to do
 						}
 						string imagePath=FileAtoZ.CombinePaths(ImageStore.GetProviderImagesFolder(),provider.WebSchedImageLocation);
