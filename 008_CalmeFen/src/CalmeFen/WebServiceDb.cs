@@ -78,7 +78,7 @@ namespace CalmeFen {
 			try {
 				// Any exception, including connection failure, yields false. True requires that
 				// the agreefeeds row with agreeFeedNum = 1 exists.
-				return DataConnectionBase.SIn.Int(GetScalar("SELECT count(*) FROM agreefeeds WHERE agreeFeedNum = 1","Server=10.10.1.190;Database=webservice_prod;"))>0;
+				return DataConnectionBase.SIn.Int(GetScalar("SELECT count(*) FROM agreefeeds WHERE agreeFeedNum = 1",ConnStrServer190))>0;
 			}
 			catch {//Catch all errors
 				return false;
