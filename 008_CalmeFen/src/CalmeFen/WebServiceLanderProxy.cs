@@ -22,8 +22,8 @@ namespace CalmeFen {
 		///<summary>Returns an instance of the lander service proxy pointed at the lander domain. Debug builds get a long timeout.</summary>
 		public static WebServiceLander.WebServiceLander GetWebServiceLanderInstance() {
 			WebServiceLander.WebServiceLander landerService=new WebServiceLander.WebServiceLander();
-			// The service proxy always uses the plain http lander URL, whatever the build.
-			landerService.Url=GetLanderServiceUrl(false)+"/Lander/WebServiceLander.asmx";
+			// The service proxy uses the secure lander URL, except in alpha builds.
+			landerService.Url=GetLanderServiceUrl(true)+"/Lander/WebServiceLander.asmx";
 			if(ODBuild.IsDebug()) {
 				landerService.Timeout=(int)TimeSpan.FromMinutes(60).TotalMilliseconds;
 			}
