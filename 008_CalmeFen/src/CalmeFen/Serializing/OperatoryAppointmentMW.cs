@@ -18,7 +18,7 @@ namespace CalmeFen.Serializing {
 			if (operatoryappointmentmw == null) {
 				// A null record is written as a self-closing nil element, which Deserialize reads
 				// back as null.
-				buffer.Append("<OperatoryAppointmentMW xsi:nil=\"true\"/>");
+				buffer.Append("<OperatoryAppointmentMW xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\"/>");
 				return buffer.ToString();
 			}
 			buffer.Append("<OperatoryAppointmentMW>");

@@ -14,7 +14,7 @@ namespace CalmeFen.Serializing {
 		public static string Serialize(CalmeFen.TableTypes.OperatorySelectActMW operatoryselectactmw) {
 			System.Text.StringBuilder buffer = new System.Text.StringBuilder();
 			if (operatoryselectactmw == null) {
-				buffer.Append("<OperatorySelectActMW xsi:nil=\"true\"/>");
+				buffer.Append("<OperatorySelectActMW xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\"/>");
 				return buffer.ToString();
 			}
 			buffer.Append("<OperatorySelectActMW>");

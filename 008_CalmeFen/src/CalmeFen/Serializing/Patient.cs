@@ -24,7 +24,7 @@ namespace CalmeFen.Serializing {
 			// A null patient becomes a self-closing element marked nil, which Deserialize turns
 			// back into null.
 			if(patient==null){
-				strbuild.Append("<Patient xsi:nil=\"true\" />");//Prevents errors when trying to deserialize.
+				strbuild.Append("<Patient xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\" />");//Prevents errors when trying to deserialize.
 				return strbuild.ToString();
 			}
 			strbuild.Append("<Patient>");
@@ -262,22 +262,22 @@ namespace CalmeFen.Serializing {
 								patient.MedicaidID=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 								break;
 							case "Bal_0_30":
-								patient.Bal_0_30=Convert.ToDouble(reader.ReadContentAsString());
+								patient.Bal_0_30=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "Bal_31_60":
-								patient.Bal_31_60=Convert.ToDouble(reader.ReadContentAsString());
+								patient.Bal_31_60=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "Bal_61_90":
-								patient.Bal_61_90=Convert.ToDouble(reader.ReadContentAsString());
+								patient.Bal_61_90=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "BalOver90":
-								patient.BalOver90=Convert.ToDouble(reader.ReadContentAsString());
+								patient.BalOver90=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "InsEst":
-								patient.InsEst=Convert.ToDouble(reader.ReadContentAsString());
+								patient.InsEst=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "BalTotal":
-								patient.BalTotal=Convert.ToDouble(reader.ReadContentAsString());
+								patient.BalTotal=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "EmployerNum":
 								patient.EmployerNum=Convert.ToInt64(reader.ReadContentAsString());
@@ -351,7 +351,7 @@ namespace CalmeFen.Serializing {
 								patient.Title=SerializeStringEscapes.ReplaceEscapes(reader.ReadContentAsString());
 								break;
 							case "PayPlanDue":
-								patient.PayPlanDue=Convert.ToDouble(reader.ReadContentAsString());
+								patient.PayPlanDue=Convert.ToDouble(reader.ReadContentAsString(),CultureInfo.GetCultureInfo("en-US").NumberFormat);
 								break;
 							case "SiteNum":
 								patient.SiteNum=Convert.ToInt64(reader.ReadContentAsString());

@@ -16,7 +16,7 @@ namespace CalmeFen.Serializing {
 			// The nil marker lets the receiving side tell a null object apart from one whose
 			// fields are all defaults.
 			if(smsfrommobile == null) {//We need to let the server know when the object we are passing is null.
-				strbuild.Append("<SmsFromMobile xsi:nil=\"true\"/>");
+				strbuild.Append("<SmsFromMobile xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\"/>");
 				return strbuild.ToString();
 			}
 			strbuild.Append("<SmsFromMobile>");

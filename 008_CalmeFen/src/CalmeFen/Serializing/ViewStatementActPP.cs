@@ -17,7 +17,7 @@ namespace CalmeFen.Serializing {
 		public static string Serialize(TableTypes.ViewStatementActPP viewstatementactpp) {
 			StringBuilder strbuild=new StringBuilder();
 			if(viewstatementactpp==null) {
-				strbuild.Append("<ViewStatementActPP xsi:nil=\"true\"/>");
+				strbuild.Append("<ViewStatementActPP xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\"/>");
 				return strbuild.ToString();
 			}
 			strbuild.Append("<ViewStatementActPP>");

@@ -17,7 +17,7 @@ namespace CalmeFen.Serializing {
 		public static string Serialize(TableTypes.WebForm webform) {
 			StringBuilder strbuild=new StringBuilder();
 			if(webform==null) {
-				strbuild.Append("<WebForm xsi:nil=\"true\"/>");
+				strbuild.Append("<WebForm xmlns:xsi=\"").Append(System.Xml.Schema.XmlSchema.InstanceNamespace).Append("\" xsi:nil=\"true\"/>");
 				return strbuild.ToString();
 			}
 			// A non-null record is written as an open element with no children, which Deserialize
