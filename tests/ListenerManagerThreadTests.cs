@@ -90,7 +90,7 @@ namespace Tests {
 
 		///<summary>The FhirSubscriptions worker's run: of the active subscriptions, one whose criteria match a patient changed since the last check
 		///posts to its endpoint (an HttpListener here), one whose patient was last changed before it does not, one whose endpoint refuses gets its ErrorNote.
-		///Appointment criteria post for a changed appointment and not for one unchanged since, reference criteria (organization, patient) give valid SQL,
+		///Appointment criteria post for a changed appointment and not for one unchanged since, also when they ask for its status (booked), reference criteria (organization, patient) give valid SQL,
 		///and an ended subscription is deleted while subscription number 3 is kept and posted to.</summary>
 		[Fact]
 		public void ProcessSubscriptions_PostsForChangedMatchesAndNotesARefusingEndpoint() {
@@ -107,7 +107,7 @@ namespace Tests {
 						listSubs=new[] { ("Patient?age&family="+family+"New","18141/Three"),("Patient?age&family="+family+"New","18141/New"),
 							("Patient?age&family="+family+"Old","18141/Old"),("Patient?age&family="+family+"New","18142/New"),("Appointment?active","18141/Apt"),
 							("Appointment?active&patient=Patient/"+patNumOld,"18141/AptOld"),("Patient?age&organization=Organization/0&family="+family+"New","18141/Org"),
-							("Patient?age&family="+family+"New","18141/Ended") }
+							("Patient?age&family="+family+"New","18141/Ended"),("Appointment?active&status=booked","18141/Booked") }
 							.Select(x => new FHIRSubscription { Criteria=x.Item1,ChannelEndpoint="http://127.0.0.1:"+x.Item2,APIKeyHash="none" }).ToList();
 						listSubs[0].FHIRSubscriptionNum=3;//Inserted first, so that no other takes the number.
 						listSubs[7].DateEnd=DateTime.Now.AddDays(-5);
@@ -118,11 +118,11 @@ namespace Tests {
 						return true;
 					});
 					List<string> listLines=ProcessSubscriptionsInADomainOfItsOwn(lastProcessed);
-					Assert.Equal(new[] { "POST /Apt","POST /New","POST /Org","POST /Three" },listPaths.OrderBy(x => x));
-					Assert.Contains("4 subscriptions were published.",listLines);
+					Assert.Equal(new[] { "POST /Apt","POST /Booked","POST /New","POST /Org","POST /Three" },listPaths.OrderBy(x => x));
+					Assert.Contains("5 subscriptions were published.",listLines);
 					List<FHIRSubscription> listAfter=listSubs.Select(x => Office(() => FHIRSubscriptions.GetOne(x.FHIRSubscriptionNum))).ToList();
 					Assert.Null(listAfter[7]);
-					Assert.Equal(new[] { "","","","","","" },listAfter.Where((x,i) => i!=3 && i!=7).Select(x => x.ErrorNote));
+					Assert.Equal(new[] { "","","","","","","" },listAfter.Where((x,i) => i!=3 && i!=7).Select(x => x.ErrorNote));
 					Assert.StartsWith("FHIR Subscription Processing Error on ",listAfter[3].ErrorNote);
 				}
 				finally {

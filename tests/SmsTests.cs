@@ -97,7 +97,8 @@ namespace Tests {
 			SMSPhone phone=NewPhone();
 			Send(new NexmoSender(),phone,Queue(phone,"15035550113"),new List<string>());
 			SMSInbound inbound=new SMSInbound();
-			inbound.JsonDeserialize(_gateway.Reply(_gateway.Texts.Last().Item1,"C"));
+			inbound.JsonDeserialize(_gateway.Reply(_gateway.Texts.Last().Item1,"C - see you then"));
+			Assert.NotNull(inbound.message_timestamp);
 			SMSMOUnsent mo=new SMSMOUnsent { PhonePat=inbound.msisdn,PhoneProv=inbound.to,Message=inbound.text,MsgRefID=inbound.messageId,MsgPart=1,MsgTotal=1,
 				DateTimeVendorSent=DateTime.Now,DateTimeODRcv=DateTime.Now };
 			Portal(() => SMSMOUnsents.Insert(mo));
@@ -108,7 +109,7 @@ namespace Tests {
 			Assert.Equal("15035550113",Portal(() => SMSMOTerminateds.GetOne(term.SMSMOTerminatedNum)).PhonePat);
 			DataAction.GetT(() => { CalmeFen.SmsFromMobiles.InsertSmsFromMobile(new WeldaNex.SmsFromMobile { GuidMessage=term.GuidMessage,MsgText=mo.Message,
 				SmsPhoneNumber=mo.PhoneProv,MobilePhoneNumber=mo.PhonePat,MsgPart=1,MsgTotal=1,MsgRefID=mo.MsgRefID });return 0; },ConnectionNames.office);
-			Assert.Equal("C",DataAction.GetT(() => DataCore.GetScalar("SELECT MsgText FROM smsfrommobile WHERE GuidMessage='"+term.GuidMessage+"'"),ConnectionNames.office));
+			Assert.Equal("C - see you then",DataAction.GetT(() => DataCore.GetScalar("SELECT MsgText FROM smsfrommobile WHERE GuidMessage='"+term.GuidMessage+"'"),ConnectionNames.office));
 		}
 
 		[Fact]
