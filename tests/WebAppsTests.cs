@@ -36,6 +36,14 @@ namespace Tests {
 			Assert.Throws<InvalidOperationException>(() => Office(() => PatientPortalPPs.Login(new Credentials { Username=userWeb.UserName,Password="right-"+_unique })));
 			UserWeb userWebDb=Office(() => RowCrud.SelectOne<UserWeb>(userWeb.UserWebNum));
 			Assert.True(userWebDb.DateTimeLastLogin>DateTime.Now.AddMinutes(-5));//The login is recorded.
+			//The patient marks the office's web mail read: only that is saved, not the subject the portal sent back with it.
+			EmailMessage mail=new EmailMessage { PatNum=patient.PatNum,Subject="From the office",SentOrReceived=EmailSentOrReceived.WebMailSent,MsgDateTime=DateTime.Now };
+			Office(() => WeldaNex.EmailMessages.Insert(mail));
+			EmailMessage mailPortal=new EmailMessage { EmailMessageNum=mail.EmailMessageNum,PatNum=patient.PatNum,Subject="Changed",SentOrReceived=EmailSentOrReceived.WebMailSentRead };
+			Office(() => CalmeFen.EmailMessages.UpdateEmailMessage(new Credentials { Username=userWeb.UserName,Password="right-"+_unique },
+				CalmeFen.Serializing.EmailMessage.ListToTable(new List<EmailMessage> { mailPortal })));
+			EmailMessage mailDb=Office(() => RowCrud.SelectOne<EmailMessage>(mail.EmailMessageNum));
+			Assert.Equal(("From the office",EmailSentOrReceived.WebMailSentRead),(mailDb.Subject,mailDb.SentOrReceived));
 		}
 
 		[Fact]
