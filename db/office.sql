@@ -1,4 +1,4 @@
--- The office (practice) database: the tables that the EHR measures dialog (002_EHR) reads.
+-- The office (practice) database: the tables that the EHR measures dialog (EHR) reads.
 CREATE TABLE IF NOT EXISTS preference (
 	PrefNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	PrefName varchar(255) NOT NULL UNIQUE,

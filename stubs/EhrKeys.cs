@@ -1,6 +1,6 @@
 // Stand-in for the maker's EHR licence checks: the provider keys and quarterly keys that it sells and whose rules
 // are not shipped with this code. Both checks refuse every key, so FormEhrMeasures lists no provider and shows
-// "No providers found with valid EHR keys.". Compiled into 002_EHR/EHR.csproj.
+// "No providers found with valid EHR keys.". Compiled into EHR/EHR.csproj.
 namespace EHR {
 	///<summary>Checks the EHR key of a provider for a year. The stand-in refuses every key.</summary>
 	public class ProvKey {

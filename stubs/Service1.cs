@@ -2,7 +2,7 @@
 // Url is kept as the caller sets it (the UpdateServerAddress preference) but no call leaves this machine.
 // ValidatePatientPortalOffice is HQ's check of the office's registration key and version: it always refuses, answering
 // with the service's reply form carrying the refusal as its Response. RequestPatientPortalURL, which looks up the office's
-// patient portal by its registration key, answers with an Error. Compiled into 008_CalmeFen/CalmeFen.csproj.
+// patient portal by its registration key, answers with an Error. Compiled into CalmeFen/CalmeFen.csproj.
 using System.Net;
 
 namespace CalmeFen.com.ixnovex {

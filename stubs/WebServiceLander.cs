@@ -1,7 +1,7 @@
 // Stand-in for the maker's lander web service (WebServiceLander.asmx) and its client, which is not part of this code.
 // The client's address comes from the setting CalmeFen_WebServiceLander_WebServiceLander (localhost); no call leaves
 // this machine. ProcessRequest answers every request with the service's error form (WebLanderException), so a version
-// check through it is always refused. Compiled into 008_CalmeFen/CalmeFen.csproj.
+// check through it is always refused. Compiled into CalmeFen/CalmeFen.csproj.
 using System.ComponentModel;
 using System.Xml;
 

@@ -10,9 +10,9 @@ using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace Tests {
-	///<summary>Runs the built API service (006_ZalviTor) under mono-service against the office database (db/office.sql) and its QuareViaConfig.xml.</summary>
+	///<summary>Runs the built API service (ZalviTor) under mono-service against the office database (db/office.sql) and its QuareViaConfig.xml.</summary>
 	public class ApiServiceTests {
-		private static readonly string _pathExe=Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"../../../006_ZalviTor/bin/Debug/ZalviTor.exe"));
+		private static readonly string _pathExe=Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"../../../ZalviTor/bin/Debug/ZalviTor.exe"));
 		private const string KEY="ApiServiceTestsKey";
 
 		private static long Db(string command,params MySqlParameter[] parameters) {

@@ -15,7 +15,7 @@ namespace Tests {
 	///GetApiPermission); their decoders stand in here and return "", so no comparison matches and every request that reaches a
 	///resource's controller ends in the code's own 405 OperationOutcome. The tests assert that, and that nothing was read or written.</summary>
 	public class FhirTests {
-		private static readonly string _pathSite=Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"../../../007_BrideZo"));
+		private static readonly string _pathSite=Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"../../../BrideZo"));
 
 		private static long Db(string database,string command) {
 			using(DataConnection dcon=new DataConnection("127.0.0.1",database,"root","",DatabaseType.MySql)) {
