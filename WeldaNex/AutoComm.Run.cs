@@ -156,9 +156,9 @@ namespace WeldaNex {
 			log.WriteLine("Patient portal invites done; next run in "+runFrequency,LogLevel.Verbose);
 		}
 
-		///<summary>The fix of bug 11013, made once by each eConnector start: confirmation requests still waiting for an answer for an appointment
+		///<summary>Made once by each eConnector start: confirmation requests still waiting for an answer for an appointment
 		///that has already begun can get none any more and are set Expired.</summary>
-		public class B11013 {
+		public class ConfirmationRequestsOfPastAppts {
 			public static void CallFromEConnector() {
 				DataCore.NonQ("UPDATE confirmationrequest SET RSVPStatus="+SOut.Int((int)RSVPStatusCodes.Expired)
 					+" WHERE RSVPStatus IN("+SOut.Int((int)RSVPStatusCodes.AwaitingTransmit)+","+SOut.Int((int)RSVPStatusCodes.PendingRsvp)+")"

@@ -118,10 +118,10 @@ namespace Tests {
 		}
 
 		[Fact]
-		public void B11013_CallFromEConnector_ExpiresPendingRequestsOfPastAppointments() {
+		public void ConfirmationRequestsOfPastAppts_CallFromEConnector_ExpiresThePendingOnes() {
 			ConfirmationRequest past=new ConfirmationRequest { ClinicNum=_clinicNum,AptDateTimeOrig=DateTime.Now.AddHours(-1),RSVPStatus=RSVPStatusCodes.PendingRsvp };
 			ConfirmationRequest future=new ConfirmationRequest { ClinicNum=_clinicNum,AptDateTimeOrig=DateTime.Now.AddHours(5),RSVPStatus=RSVPStatusCodes.PendingRsvp };
-			Office(() => { RowCrud.Insert(past); RowCrud.Insert(future); AutoComm.B11013.CallFromEConnector(); return true; });
+			Office(() => { RowCrud.Insert(past); RowCrud.Insert(future); AutoComm.ConfirmationRequestsOfPastAppts.CallFromEConnector(); return true; });
 			Assert.Equal(RSVPStatusCodes.Expired,Office(() => RowCrud.SelectOne<ConfirmationRequest>(past.ConfirmationRequestNum)).RSVPStatus);
 			Assert.Equal(RSVPStatusCodes.PendingRsvp,Office(() => RowCrud.SelectOne<ConfirmationRequest>(future.ConfirmationRequestNum)).RSVPStatus);
 		}

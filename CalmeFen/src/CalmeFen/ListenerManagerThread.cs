@@ -38,7 +38,7 @@ namespace CalmeFen {
 		private ListenerThread _listenerThread;
 		private System.Threading.Thread _listenerThreadMain;
 		private ListenerThreadProxy _listenerThreadProxy;
-		private bool _isB11013CallMade;
+		private bool _isPastConfirmationRequestsCallMade;
 		private bool _isEmailProcessKilledResume;
 		private List<WorkerThread> _workerThreads				= new List<WorkerThread>();
 		private List<PreferenceHQ> _listPrefHQs					= new List<PreferenceHQ>();
@@ -404,9 +404,9 @@ namespace CalmeFen {
 			//run registered subscriptions
 			DateTime lastFhirSubscriptionCheck=DataConnectionBase.SIn.DateT(WeldaNex.ProgramProperties.GetPropVal(Programs.GetCur(ProgramName.EHR).ProgramNum,"LastFhirSubscriptionCheck"));
 			this._threadAdd(this._runFhirSubscriptions,"FhirSubscriptions",TimeSpan.FromMinutes(1),lastFhirSubscriptionCheck);
-			this._threadAdd(this._mainLoop_B4688,"B4688_SendWebSchedsAsap",TimeSpan.FromSeconds(PrefC.GetInt(PrefName.ConfirmationEmailCheckFrequencySeconds)));
-			this._threadAdd(this._mainLoop_B5289,"B5289_SignalProcessing",TimeSpan.FromMinutes(10));
-			this._threadAdd(this._mainLoop_B11013,"B11013_ConfirmationRequests",TimeSpan.FromHours(1));
+			this._threadAdd(this._mainLoop_sendWebSchedsAsap,"B4688_SendWebSchedsAsap",TimeSpan.FromSeconds(PrefC.GetInt(PrefName.ConfirmationEmailCheckFrequencySeconds)));
+			this._threadAdd(this._mainLoop_handleConfirmationsApptChanged,"B5289_SignalProcessing",TimeSpan.FromMinutes(10));
+			this._threadAdd(this._mainLoop_runPatientPortalInvites,"B11013_ConfirmationRequests",TimeSpan.FromHours(1));
 			this._threadAdd(this._mainLoop_checkAlertNewClinicsFeatureEnabled,"EServiceAlertCheck",TimeSpan.FromHours(6));
 			if(PrefC.IsODHQ) {
 				this._threadAdd(this._mainLoop_sendEmailAlerts,"SendEmailAlerts",TimeSpan.FromMinutes(1));
@@ -651,23 +651,23 @@ namespace CalmeFen {
 		}
 
 		///<summary>Sends Web Sched ASAP messages.</summary>
-		private void _mainLoop_B4688(WorkerThread w){
+		private void _mainLoop_sendWebSchedsAsap(WorkerThread w){
 			new AutoCommWebSchedASAP(new CodeBase.LogWriter(LogWeb.LogLevelOfApplication,w.LogDirectory),false)
 				.Send();
 		}
 
 		///<summary>Handles confirmation requests for appointments that have changed.</summary>
-		private void _mainLoop_B5289(WorkerThread w) {
+		private void _mainLoop_handleConfirmationsApptChanged(WorkerThread w) {
 			WeldaNex.ConfirmationRequests.HandleConfirmationsApptChanged();
 		}
 
-		///<summary>Sends patient portal invites.  The B11013 call is made once before the first run.</summary>
-		private void _mainLoop_B11013(WorkerThread w) {
-			// The B11013 call is made only on the first run in this instance, before the invites
+		///<summary>Sends patient portal invites.  Confirmation requests of past appointments are expired once before the first run.</summary>
+		private void _mainLoop_runPatientPortalInvites(WorkerThread w) {
+			// Confirmation requests of past appointments are expired only on the first run in this instance, before the invites
 			// are sent.
-			if(!this._isB11013CallMade) {
-				AutoComm.B11013.CallFromEConnector();
-				this._isB11013CallMade=true;
+			if(!this._isPastConfirmationRequestsCallMade) {
+				AutoComm.ConfirmationRequestsOfPastAppts.CallFromEConnector();
+				this._isPastConfirmationRequestsCallMade=true;
 			}
 			AutoComm.RunPatientPortalInvites(new CodeBase.LogWriter(LogWeb.LogLevelOfApplication,w.LogDirectory),w.ThreadRunFrequency);
 		}
