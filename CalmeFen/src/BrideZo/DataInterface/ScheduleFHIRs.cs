@@ -20,7 +20,7 @@ namespace BrideZo.DataInterface
         {
             List<ScheduleFHIR> listScheduleFHIRs = new List<ScheduleFHIR>();
             List<string> listIdentifiers = new List<string>(); //From query params of relative url
-            string sqlPractitioners = "SELECT * FROM schedule WHERE ProvNum IN(SELECT ProvNum FROM provider WHERE IsSecondary=0 AND IsHidden=0)";
+            string sqlProviderSchedules = "SELECT * FROM schedule WHERE ProvNum IN(SELECT ProvNum FROM provider WHERE IsSecondary=0 AND IsHidden=0)";
             string sqlLocations = "SELECT OperatoryNum FROM operatory WHERE IsHidden=0";
             List<DateQueryParam> listDateParams = new List<DateQueryParam>();
 
@@ -60,20 +60,20 @@ namespace BrideZo.DataInterface
                     }
                     if (provNums.Count > 0)
                     {
-                        sqlPractitioners += " AND ProvNum IN(" + string.Join(",", provNums.Select(x => "'" + SOut.String(x) + "'")) + ")";
+                        sqlProviderSchedules += " AND ProvNum IN(" + string.Join(",", provNums.Select(x => "'" + SOut.String(x) + "'")) + ")";
                     }
                     else
                     {
                         // Likewise, a service-type naming only locations adds this always-false
                         // clause so no provider schedules come back.
-                        sqlPractitioners += " AND 0=1";
+                        sqlProviderSchedules += " AND 0=1";
                     }
                 }
                 else if (param.Key.ToLower() == "date")
                 {
                     // Dates filter provider schedules in SQL. Location entries are built from the
                     // same parameters through listDateParams below.
-                    sqlPractitioners += " AND " + QueryHelper.ContructDateClause(param.Key, param.Value, "SchedDate");
+                    sqlProviderSchedules += " AND " + QueryHelper.ContructDateClause(param.Key, param.Value, "SchedDate");
                     listDateParams.Add(new DateQueryParam(param.Value.ToLower()));
                 }
                 else if (param.Key.ToLower() == "_id" || param.Key.ToLower() == "identifier")
@@ -106,15 +106,15 @@ namespace BrideZo.DataInterface
                     //If any identifiers are practitioners
                     if (scheds.Count(x => x.ActorType == ResourceType.Practitioner) > 0)
                     {
-                        sqlPractitioners += " AND ProvNum IN(" + string.Join(",", scheds.Where(x => x.ActorType == ResourceType.Practitioner).Select(x => SOut.String(x.ActorId.ToString()))) + ")";
+                        sqlProviderSchedules += " AND ProvNum IN(" + string.Join(",", scheds.Where(x => x.ActorType == ResourceType.Practitioner).Select(x => SOut.String(x.ActorId.ToString()))) + ")";
                         // Dates from all parsed identifiers are combined here, not only from
                         // practitioner ones. The exact-id filter at the end narrows the result to
                         // the requested pairs.
-                        sqlPractitioners += " AND SchedDate IN(" + string.Join(",", scheds.Select(x => SOut.Date(x.SchedDate))) + ")";
+                        sqlProviderSchedules += " AND SchedDate IN(" + string.Join(",", scheds.Select(x => SOut.Date(x.SchedDate))) + ")";
                     }
                     else
                     {
-                        sqlPractitioners += " AND 0=1";
+                        sqlProviderSchedules += " AND 0=1";
                     }
                 }
                 else
@@ -135,7 +135,7 @@ namespace BrideZo.DataInterface
                 {
                     filteredDates.Add(date);
                 }
-                sqlPractitioners += " AND SchedDate BETWEEN " + SOut.Date(DateTime.Today) + " AND " + SOut.Date(DateTime.Today.AddDays(28)) + " ";
+                sqlProviderSchedules += " AND SchedDate BETWEEN " + SOut.Date(DateTime.Today) + " AND " + SOut.Date(DateTime.Today.AddDays(28)) + " ";
             }
 
             filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Day && y.Date.Date == x.Date));
@@ -162,7 +162,7 @@ namespace BrideZo.DataInterface
                 }
             }
 
-            List<Schedule> listScheds = ScheduleCrud.SelectMany(sqlPractitioners);
+            List<Schedule> listScheds = ScheduleCrud.SelectMany(sqlProviderSchedules);
 
             foreach (Schedule sched in listScheds)
             {
