@@ -83,27 +83,27 @@ namespace BrideZo.DataInterface {
 
 		public static List<Practitioner> GetPractitionersFromSearch(IEnumerable<KeyValuePair<string,string>> urlParams){
 			string command = "SELECT * FROM provider ";
-			string whereClause = "";
+			List<string> listWhereClauses = new List<string>();
 			string orderByClause = "";
 			int countLimit = int.MaxValue;
-			// Each recognized parameter adds its condition to the WHERE text, joined with AND, or adds
-			// to the ORDER BY text; both are appended to the command after all parameters are read.
+			// Each recognized parameter adds a condition, joined with AND into one WHERE, or adds to
+			// the ORDER BY text; both are appended to the command after all parameters are read.
 			foreach(KeyValuePair<string,string> param in urlParams) {
 				if(param.Key.ToLower() == "active") {
 					string deletedStatus = ((int)WeldaNex.ProviderStatus.Deleted).ToString();
-					whereClause += (whereClause == "" ? "WHERE " : "AND ")+(param.Value.ToLower() == "true" ? "IsHidden=0 AND ProvStatus!="+deletedStatus+" " : "(IsHidden=1 OR ProvStatus="+deletedStatus+") ");
+					listWhereClauses.Add(param.Value.ToLower() == "true" ? "IsHidden=0 AND ProvStatus!="+deletedStatus : "(IsHidden=1 OR ProvStatus="+deletedStatus+")");
 				}
 				else if(param.Key.ToLower() == "name") {//name string A portion of either family or given name using some kind of "like" search.
-					whereClause += (whereClause == "" ? "WHERE " : "AND ")+QueryHelper.ConstructLikeClause(param.Value, new[] { "LName|FName","LName","FName" })+" ";
+					listWhereClauses.Add(QueryHelper.ConstructLikeClause(param.Value, new[] { "LName|FName","LName","FName" }));
 				}
 				else if(param.Key.ToLower() == "given") {
-					whereClause += (whereClause == "" ? "WHERE " : "AND ")+QueryHelper.ConstructLikeClause(param.Value,new[] { "FName","MI" })+" ";
+					listWhereClauses.Add(QueryHelper.ConstructLikeClause(param.Value,new[] { "FName","MI" }));
 				}
 				else if(param.Key.ToLower() == "_lastupdated"){//This parameter might come with < or > and instructs the db to get either updates greater than or less than the specified date
 					// A leading < or > (optionally followed by =) selects the comparison; without a
 					// prefix the comparison is greater than. The rest is lowercased and quoted.
 					string dateOperator = (param.Value.StartsWith("<") ? "<" : ">")+(param.Value.TrimStart('<','>').StartsWith("=") ? "=" : "");
-					whereClause += (whereClause == "" ? "WHERE " : "AND ")+"DateTStamp"+dateOperator+"'"+DataConnectionBase.SOut.String(param.Value.TrimStart('<','>','=').ToLower())+"' ";
+					listWhereClauses.Add("DateTStamp"+dateOperator+"'"+DataConnectionBase.SOut.String(param.Value.TrimStart('<','>','=').ToLower())+"'");
 				}
 				else if(param.Key.ToLower() == "_count") {
 					countLimit = (int)DataConnectionBase.SIn.Long(param.Value);
@@ -134,7 +134,7 @@ namespace BrideZo.DataInterface {
 					orderByClause += " ";
 				}
 				else if(param.Key.ToLower() == "_id") {
-					whereClause += (whereClause == "" ? "WHERE " : "AND ")+QueryHelper.ConstructTokenEqualsClause(param.Value,new[] { "ProvNum" })+" ";
+					listWhereClauses.Add(QueryHelper.ConstructTokenEqualsClause(param.Value,new[] { "ProvNum" }));
 				}
 				else {
 					// Unrecognized parameter names end the search with a BadRequest instead of
@@ -144,7 +144,7 @@ namespace BrideZo.DataInterface {
 			}
 			// Every row returned goes through ProviderToPractitioner; an empty result gives an
 			// empty list, not null.
-			command += whereClause+orderByClause;
+			command += (listWhereClauses.Count>0 ? "WHERE "+string.Join(" AND ",listWhereClauses)+" " : "")+orderByClause;
 			return WeldaNex.Crud.ProviderCrud.SelectMany(command).Select(x=>ProviderToPractitioner(x)).Take(countLimit).ToList();
 		}
 
