@@ -31,13 +31,7 @@ namespace CalmeFen {
 
 		///<summary>Gets copy from cache.</summary>
 		private static PreferenceHQ GetPrefGeneral(PrefNameHQ prefName) {
-			bool isEmpty;
-			lock(_lockObj) {
-				isEmpty=_listt.IsNullOrEmpty();
-			}
-			if(isEmpty) {
-				RefreshCache();
-			}
+			RefreshCacheIfEmpty();
 			lock(_lockObj) {
 				PreferenceHQ prefOut=_listt.FirstOrDefault(x => x.PrefName==PreferenceHQs.GetDbPrefName(prefName));
 				if(prefOut == null) {
@@ -49,13 +43,7 @@ namespace CalmeFen {
 		
 		private static bool TryGetPref(PrefNameHQ prefName,out PreferenceHQ pref) {
 			pref = new PreferenceHQ();
-			bool isEmpty;
-			lock(_lockObj) {
-				isEmpty=_listt.IsNullOrEmpty();
-			}
-			if(isEmpty) {
-				RefreshCache();
-			}
+			RefreshCacheIfEmpty();
 			lock(_lockObj) {
 				PreferenceHQ prefOut=_listt.FirstOrDefault(x => x.PrefName==PreferenceHQs.GetDbPrefName(prefName));
 				if(prefOut==null) {
@@ -80,6 +68,17 @@ namespace CalmeFen {
 		#endregion
 
 		#region RefreshCache
+
+		///<summary>Fills the cache from the database when it holds nothing yet.</summary>
+		private static void RefreshCacheIfEmpty() {
+			bool isEmpty;
+			lock(_lockObj) {
+				isEmpty=_listt.IsNullOrEmpty();
+			}
+			if(isEmpty) {
+				RefreshCache();
+			}
+		}
 
 		public static void RefreshCache() {
 			var command="SELECT * FROM preferenceHQ";
