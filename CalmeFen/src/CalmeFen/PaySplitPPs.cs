@@ -27,14 +27,15 @@ namespace CalmeFen {
 				) ss "
 				+@"WHERE PatNum="+DataConnectionBase.SOut.Long(patNum);
 			if(hasDependents) {
+				string patNums=string.Join(",", listDependents.Concat(new[] { patNum }));
 				ssplitCommand = @"
 					SELECT * FROM (
 					SELECT * FROM paysplit
-					WHERE PatNum in ("+string.Join(",", listDependents.Concat(new[] { patNum }))+@") 
+					WHERE PatNum in ("+patNums+@") 
 					UNION ALL"
 					+@" ("+"SELECT * FROM paysplit WHERE PatNum=0 "+"AND KeepTrack="+DataConnectionBase.SOut.Int(10)+@")
 					) ss "
-					+@"WHERE PatNum in ("+string.Join(",", listDependents.Concat(new[] { patNum }))+@")";
+					+@"WHERE PatNum in ("+patNums+@")";
 				}
 			DataTable ssplitTable=aaShared.GetDataTable(ssplitCommand,"");
 			return Serializing.PaySplitPP.FromDataTable(ssplitTable);
