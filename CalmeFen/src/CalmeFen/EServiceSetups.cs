@@ -149,11 +149,6 @@ namespace CalmeFen {
 				.GroupBy(x => x.ClinicNum)
 				//.First() in each group.
 				.ToDictionary(x => x.Key, x => x.First().DateTimeActivated);
-			// With no active or retired phone, no clinic reports a contract date; every
-			// SmsContractDate then falls back to DateTime.MinValue.
-			if(listPhonesActive.Count==0 && listPhonesInactive.Count==0) {
-				dictSmsContractDateByClinicNum.Clear();
-			}
 			return new WebServiceMainHQProxy.EServiceSetup.SignupOut() {
 				HasClinics=listSignupsFP.HasClinics,
 				EServices=listSignupsFP.ListESignupClinics.SelectMany(x => x.ListESignups.Where(y => y.EService==eServiceCode.SmsText),
