@@ -44,6 +44,14 @@ namespace Tests {
 				CalmeFen.Serializing.EmailMessage.ListToTable(new List<EmailMessage> { mailPortal })));
 			EmailMessage mailDb=Office(() => RowCrud.SelectOne<EmailMessage>(mail.EmailMessageNum));
 			Assert.Equal(("From the office",EmailSentOrReceived.WebMailSentRead),(mailDb.Subject,mailDb.SentOrReceived));
+			//The patient downloads an own document; another patient's is not found.
+			Patient patientOther=new Patient { LName="Other"+_unique,FName="Oli" };
+			Office(() => WeldaNex.Patients.Insert(patientOther,false));
+			long docNumOwn=Office(() => DataCore.NonQ("INSERT INTO document (PatNum,FileName) VALUES ("+SOut.Long(patient.PatNum)+",'own.pdf')",true));
+			long docNumOther=Office(() => DataCore.NonQ("INSERT INTO document (PatNum,FileName) VALUES ("+SOut.Long(patientOther.PatNum)+",'other.pdf')",true));
+			Credentials credentials=new Credentials { Username=userWeb.UserName,Password="right-"+_unique };
+			Assert.Equal("own.pdf",Office(() => BlobFileSTs.DownloadDocument(credentials,docNumOwn)).FileName);
+			Assert.Equal("No documents found for DocNum "+docNumOther,Assert.ThrowsAny<Exception>(() => Office(() => BlobFileSTs.DownloadDocument(credentials,docNumOther))).Message);
 		}
 
 		[Fact]

@@ -9,11 +9,12 @@ namespace CalmeFen {
 	/// <summary>Responsible for returning BlobFileST objects to calls from RemotingClient.</summary>
 	public class BlobFileSTs {
 		public static BlobFileST DownloadDocument(Credentials credentials,long docNum) {
-			if(!UserWebs.ValidatePatientCredentials(credentials)) {
+			UserWeb userWeb;
+			if(!UserWebs.ValidatePatientCredentials(credentials,out userWeb)) {
 				throw new Exception("Invalid username and/or password combination.");
 			}
 			Document doc=WeldaNex.Documents.GetByNum(docNum);
-			if(doc==null) {
+			if(doc==null || !WeldaNex.Patients.GetDependents(userWeb.FKey).Contains(doc.PatNum)) {
 				throw new Exception("No documents found for DocNum "+docNum);
 			}
 			string folder=ImageStore.GetPatientFolder(WeldaNex.Patients.GetPat(doc.PatNum),ImageStore.GetPreferredAtoZpath());
@@ -21,11 +22,12 @@ namespace CalmeFen {
 		}
 
 		public static BlobFileST DownloadEmailAttachment(Credentials credentials,long emailAttachNum) {
-			if(!UserWebs.ValidatePatientCredentials(credentials)) {
+			UserWeb userWeb;
+			if(!UserWebs.ValidatePatientCredentials(credentials,out userWeb)) {
 				throw new Exception("Invalid username and/or password combination.");
 			}
 			EmailAttach emailAttach=EmailAttaches.GetOne(emailAttachNum);
-			if(emailAttach==null) {
+			if(emailAttach==null || !WeldaNex.EmailMessages.GetWebMailForPat(userWeb.FKey).Any(x => x.EmailMessageNum==emailAttach.EmailMessageNum)) {
 				throw new Exception("No documents found for emailAttachNum "+emailAttachNum);
 			}
 			return download(EmailAttaches.GetAttachPath(),emailAttach.ActualFileName,"");
