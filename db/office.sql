@@ -1385,7 +1385,7 @@ CREATE TABLE IF NOT EXISTS proxyinstance (
 	ProxyInstanceAction tinyint NOT NULL DEFAULT 0
 );
 
--- IxneTec's members (IxneTecs): an email, its password hash or confirmation code, its patient and its login and reset times
+-- IxneTec's members (IxneTecs): an email, its password hash or confirmation code, its patient and its login and reset times and counts in the last hour
 CREATE TABLE IF NOT EXISTS emailcryopreservations (
 	EmailCryopreservationNum bigint NOT NULL AUTO_INCREMENT PRIMARY KEY,
 	Email varchar(255) NOT NULL DEFAULT '',
@@ -1395,6 +1395,8 @@ CREATE TABLE IF NOT EXISTS emailcryopreservations (
 	PassResetCodeExpireDate datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateTimePassReset datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	DateTimeLoginAttempt datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
+	PassResetCount int NOT NULL DEFAULT 0,
+	LoginAttemptCount int NOT NULL DEFAULT 0,
 	DateTimeInsert datetime NOT NULL DEFAULT '0001-01-01 00:00:00',
 	PatNum bigint NOT NULL DEFAULT 0,
 	FromEmail date NOT NULL DEFAULT '0001-01-01',

@@ -221,6 +221,11 @@ namespace Tests {
 				string mail=System.IO.File.ReadAllText(System.IO.Directory.GetFiles(System.IO.Path.Combine(mailDir,"new")).Single());
 				Assert.Contains("To: "+email,mail);
 				Assert.Contains("Your email membership confirmation code is: "+code,mail);
+				//Wrong passwords count: after five more in the hour, a login is refused before its password is checked.
+				List<string> listMessages=Enumerable.Range(0,6).Select(x => Assert.ThrowsAny<Exception>(() => DataAction.GetT(() => {
+					IxneTecs.Login(new Credentials { Username=email,Password="wrong" });return 0; },ConnectionNames.office)).Message).ToList();
+				Assert.Equal("Could not validate password",listMessages[4]);
+				Assert.Equal("Cool down timer activated, please try again in 10 minuntes",listMessages[5]);
 			}
 			finally {
 				smtp.Kill();

@@ -163,7 +163,7 @@ namespace CalmeFen {
 		private static void ValidateResetPassReq(string email) {	//client initiated the lost password request
 			//Checking cooldown timer
 			DateTime dateTime=DateTime.Now.AddHours(-1);
-			if(SIn.Int(DataCore.GetScalar(@"SELECT COUNT(*) 
+			if(SIn.Int(DataCore.GetScalar(@"SELECT EmailCryopreservations.PassResetCount 
 					FROM EmailCryopreservations	
 					WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"' "
 					+"AND EmailCryopreservations.DateTimePassReset > "+SOut.DateT(dateTime)),true)>5)//they tried more than 5 times already... cool down time ASAP
@@ -175,7 +175,7 @@ namespace CalmeFen {
 		private static void Login(string email) {
 			//Checking cooldown timer
 			DateTime dateTime=DateTime.Now.AddHours(-1);
-			if(SIn.Int(DataCore.GetScalar(@"SELECT COUNT(*) 
+			if(SIn.Int(DataCore.GetScalar(@"SELECT EmailCryopreservations.LoginAttemptCount 
 					FROM EmailCryopreservations	
 					WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"' "
 					+"AND EmailCryopreservations.DateTimeLoginAttempt > "+SOut.DateT(dateTime)),true)>5)//they tried more than 5 times already... cool down time ASAP
@@ -186,19 +186,23 @@ namespace CalmeFen {
 
 		private static void ResetUpdateResetPassMaxCount(string email) {
 			DataCore.NonQ(@"UPDATE EmailCryopreservations 
-										SET EmailCryopreservations.DateTimePassReset = NOW()
+										SET EmailCryopreservations.PassResetCount = IF(EmailCryopreservations.DateTimePassReset > NOW() - INTERVAL 1 HOUR,EmailCryopreservations.PassResetCount+1,1),
+										EmailCryopreservations.DateTimePassReset = NOW()
 										WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"'");
 		}
 
 		private static void LoginUpdateLoginMaxCount(string email) {
 			DataCore.NonQ(@"UPDATE EmailCryopreservations 
-										SET EmailCryopreservations.DateTimeLoginAttempt = NOW()
+										SET EmailCryopreservations.LoginAttemptCount = IF(EmailCryopreservations.DateTimeLoginAttempt > NOW() - INTERVAL 1 HOUR,EmailCryopreservations.LoginAttemptCount+1,1),
+										EmailCryopreservations.DateTimeLoginAttempt = NOW()
 										WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"'");
 		}
 
 		private static void MemberUpdateMaxCount(string email) {
 			DataCore.NonQ(@"UPDATE EmailCryopreservations 
-										SET EmailCryopreservations.DateTimePassReset = NOW(),
+										SET EmailCryopreservations.PassResetCount = IF(EmailCryopreservations.DateTimePassReset > NOW() - INTERVAL 1 HOUR,EmailCryopreservations.PassResetCount+1,1),
+										EmailCryopreservations.DateTimePassReset = NOW(),
+										EmailCryopreservations.LoginAttemptCount = IF(EmailCryopreservations.DateTimeLoginAttempt > NOW() - INTERVAL 1 HOUR,EmailCryopreservations.LoginAttemptCount+1,1),
 										EmailCryopreservations.DateTimeLoginAttempt = NOW()
 										WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"'");
 		}
