@@ -1,12 +1,15 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.IO.Pipes;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using CalmeFen;
 using WeldaNex;
+using WeldaNex.Email;
 using Xunit;
 
 namespace Tests {
@@ -114,6 +117,58 @@ namespace Tests {
 			string subject="After restart "+Guid.NewGuid();
 			_fixture.Send("cam@example.com",subject,"Hello Cam.");
 			_fixture.AssertReceived("cam@example.com",subject,"Hello Cam.");
+		}
+	}
+
+	///<summary>Alone, as ODInitialize.IsRunningInUnitTest keeps every EmailManager made meanwhile from starting its process.</summary>
+	[CollectionDefinition("EmailProcessAnsweredByTest",DisableParallelization=true)]
+	public class EmailProcessAnsweredByTest { }
+
+	[Collection("EmailProcessAnsweredByTest")]
+	public class EmailManagerStoppedProcessTests:IClassFixture<EmailFixture> {
+		private readonly EmailFixture _fixture;
+
+		public EmailManagerStoppedProcessTests(EmailFixture fixture) {
+			_fixture=fixture;
+		}
+
+		///<summary>The test answers on the pipe as a process whose send timed out: the halt, then RetryNeeded for the email. The send fails,
+		///and the manager closes that pipe and starts a new process, which sends the next email.</summary>
+		[Fact]
+		public void SendEmail_ProcessStoppedSending_ThrowsAndANewProcessSendsTheNextEmail() {
+			string pipeName="EmailManagerTests_"+Guid.NewGuid().ToString("N");
+			EmailAddress emailAddress=new EmailAddress { SMTPserver="127.0.0.1",ServerPort=_fixture.Port,EmailUsername="office" };
+			EmailManager manager=null;
+			ODInitialize.IsRunningInUnitTest=true;
+			Task taskNew=Task.Run(() => manager=new EmailManager(true,pipeName));
+			using(NamedPipeClientStream pipe=new NamedPipeClientStream(".",pipeName,PipeDirection.InOut)) {
+				pipe.Connect(10000);
+				taskNew.Wait();
+				ODInitialize.IsRunningInUnitTest=false;
+				StreamReader reader=new StreamReader(pipe);
+				StreamWriter writer=new StreamWriter(pipe) { AutoFlush=true };
+				Task taskSend=Task.Run(() => manager.SendEmail(new EmailMessage { FromAddress="office@example.com",ToAddress="dan@example.com",Subject="Lost",BodyText="x" },emailAddress));
+				int length=int.Parse(reader.ReadLine());
+				string xml="";
+				while(xml.Length<length) {
+					xml+=reader.ReadLine()+"\r\n";
+				}
+				string id=Serializer.DeserializeRequest(xml).RequestIdentifier;
+				foreach(EmailResult result in new[] { new EmailResult { RequestIdentifier="0",Status=SendOutcome.HaltRequests },new EmailResult { RequestIdentifier=id,Status=SendOutcome.RetryNeeded } }) {
+					string serialized=Serializer.SerializeResult(result);
+					writer.WriteLine(serialized.Length);
+					writer.WriteLine(serialized);
+				}
+				Exception ex=Assert.ThrowsAny<Exception>(() => taskSend.GetAwaiter().GetResult());
+				Assert.Equal("The email was not sent because the email process stopped sending. Please try again.",ex.Message);
+				Task<string> taskRead=Task.Run(() => reader.ReadLine());
+				Assert.True(taskRead.Wait(10000));
+				Assert.Null(taskRead.Result);//The manager closed this pipe.
+			}
+			string subject="After halt "+Guid.NewGuid();
+			manager.SendEmail(new EmailMessage { FromAddress="office@example.com",ToAddress="eve@example.com",Subject=subject,BodyText="Hello Eve." },emailAddress);
+			_fixture.AssertReceived("eve@example.com",subject,"Hello Eve.");
+			manager.KillAndRestartProcess(false);
 		}
 	}
 }

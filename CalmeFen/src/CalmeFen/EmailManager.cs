@@ -152,13 +152,14 @@ namespace CalmeFen {
 		}
 
 		///<summary>Throws an exception when a transfer error has occurred, and counts it towards a restart of the separate process.
-		///Throws an exception when the separate process reports a failure.
+		///Throws an exception when the separate process reports a failure or did not send the email.
 		///Otherwise no action is taken.</summary>
 		private void HandleEmailResult(EmailResult result) { 
 			switch(result.Status) {
-				case SendOutcome.RetryNeeded:
 				case SendOutcome.Success:
 					return;
+				case SendOutcome.RetryNeeded:
+					throw new Exception("The email was not sent because the email process stopped sending. Please try again.");
 				case SendOutcome.TransferError:
 					lock(_objConsecutiveTimeoutsLock) { 
 						_countConsecutiveTimeouts++;
@@ -279,6 +280,9 @@ namespace CalmeFen {
 					serializedResult+=_streamReader.ReadLine()+"\r\n";
 				}
 				EmailResult result = Serializer.DeserializeResult(serializedResult);
+				if(result.Status==SendOutcome.HaltRequests) {//Answers no request; the results of the emails it stopped follow as RetryNeeded.
+					continue;
+				}
 				lock(_objSendEmailResultsLock) {
 					Log($"Received result from other process for unique email ID: {result.RequestIdentifier}",LogLevel.Verbose);
 					//Store the result and tell the requesting thread it can retrieve the result from the dictionary and continue.
@@ -294,6 +298,10 @@ namespace CalmeFen {
 				if(result.Status==SendOutcome.RetryNeeded) {
 					Log($"Email not sent due to a transfer error; restarting process. Unique email ID: {result.RequestIdentifier}",LogLevel.Verbose);
 					odThread.QuitAsync();
+					_thread?.QuitAsync();
+					_pipeServer.Dispose();//The stopped process reads the closed pipe and exits.
+					Initialize();
+					StartThread();
 					return;
 				}
 			}
