@@ -18,8 +18,9 @@ namespace DataConnectionBase {
 			return DateT(myString).Date;
 		}
 
-		///<summary>Unreadable or zero dates give DateTime.MinValue.</summary>
+		///<summary>Also reads a date quoted as SOut writes it. Unreadable or zero dates give DateTime.MinValue.</summary>
 		public static DateTime DateT(string myString) {
+			myString=myString?.Trim('\'');
 			if(string.IsNullOrEmpty(myString) || myString.StartsWith("0000-00-00")) {
 				return DateTime.MinValue;
 			}

@@ -40,5 +40,18 @@ namespace Tests {
 			Assert.Equal(WeldaNex.ListenerServiceType.ListenerServiceProxy,aaGeneralTypes.DeserializePrimitiveOrThrow<WeldaNex.ListenerServiceType>(aaGeneralTypes.SerializePrimitive(WeldaNex.ListenerServiceType.ListenerServiceProxy)));
 			Assert.Throws<Exception>(() => aaGeneralTypes.DeserializePrimitiveOrThrow<long>("<Error>no key</Error>"));
 		}
+
+		///<summary>A row's first field, an afternoon time and the dates of a Crud's table read back as written.</summary>
+		[Fact]
+		public void Rows_RoundTripFirstFieldTimesAndDates() {
+			WeldaNex.EmailAttach attachRead=EmailAttach.Deserialize(EmailAttach.Serialize(new WeldaNex.EmailAttach { EmailAttachNum=4,EmailMessageNum=9,DisplayedFileName="x-ray.pdf" }));
+			Assert.Equal((4L,9L,"x-ray.pdf"),(attachRead.EmailAttachNum,attachRead.EmailMessageNum,attachRead.DisplayedFileName));
+			DateTime dateTime=new DateTime(2026,3,14,15,9,26);
+			CalmeFen.TableTypes.SMSMTReceipt receiptRead=SMSMTReceipt.Deserialize(SMSMTReceipt.Serialize(new CalmeFen.TableTypes.SMSMTReceipt { DateTimePatRcv=dateTime,DateTimeVendorSent=dateTime.AddHours(-4) }));
+			Assert.Equal((dateTime,dateTime.AddHours(-4)),(receiptRead.DateTimePatRcv,receiptRead.DateTimeVendorSent));
+			CalmeFen.TableTypes.FHIRAPIKey keyRead=CalmeFen.Crud.FHIRAPIKeyCrud.TableToList(CalmeFen.Crud.FHIRAPIKeyCrud.ListToTable(
+				new List<CalmeFen.TableTypes.FHIRAPIKey> { new CalmeFen.TableTypes.FHIRAPIKey { APIKey="k",DateCreated=dateTime.Date } }))[0];
+			Assert.Equal(dateTime.Date,keyRead.DateCreated);
+		}
 	}
 }

@@ -37,7 +37,7 @@ namespace CalmeFen.Serializing {
 				WeldaNex.EmailAttach emailattach=new WeldaNex.EmailAttach();
 				// Elements are matched by name, so their order does not matter, unknown elements
 				// are skipped, and a field with no element keeps its default.
-				do {
+				while(reader.Read()) {
 					if(reader.IsStartElement()) {
 						string element=reader.Name;
 						// Moves onto the element's text so ReadContentAsString returns the value;
@@ -62,7 +62,7 @@ namespace CalmeFen.Serializing {
 								break;
 						}
 					}
-				} while(reader.Read());
+				}
 				return emailattach;
 			}
 		}

@@ -24,10 +24,9 @@ namespace CalmeFen.Serializing {
 			strBuild.Append("<GuidMessage>").Append(SerializeStringEscapes.EscapeForXml(smsmtreceipt.GuidMessage)).Append("</GuidMessage>");
 			strBuild.Append("<PhonePat>").Append(SerializeStringEscapes.EscapeForXml(smsmtreceipt.PhonePat)).Append("</PhonePat>");
 			strBuild.Append("<PhoneProv>").Append(SerializeStringEscapes.EscapeForXml(smsmtreceipt.PhoneProv)).Append("</PhoneProv>");
-			// "hh" is the 12-hour clock with no AM/PM marker, so 14:30 and 02:30 both write as
-			// "02:30:00" and the afternoon is lost on the way back through Deserialize.
-			strBuild.Append("<DateTimePatRcv>").Append(smsmtreceipt.DateTimePatRcv.ToString("dd/MM/yyyy hh:mm:ss")).Append("</DateTimePatRcv>");
-			strBuild.Append("<DateTimeVendorSent>").Append(smsmtreceipt.DateTimeVendorSent.ToString("dd/MM/yyyy hh:mm:ss")).Append("</DateTimeVendorSent>");
+			// "HH" is the 24-hour clock, so an afternoon time reads back as written.
+			strBuild.Append("<DateTimePatRcv>").Append(smsmtreceipt.DateTimePatRcv.ToString("dd/MM/yyyy HH:mm:ss")).Append("</DateTimePatRcv>");
+			strBuild.Append("<DateTimeVendorSent>").Append(smsmtreceipt.DateTimeVendorSent.ToString("dd/MM/yyyy HH:mm:ss")).Append("</DateTimeVendorSent>");
 			// The en-US number format keeps the decimal point fixed, so 0.05 is written as "0.05"
 			// and never as "0,05". Deserialize reads it back with the same culture.
 			strBuild.Append("<MsgCostEuro>").Append(smsmtreceipt.MsgCostEuro.ToString(CultureInfo.GetCultureInfo("en-US").NumberFormat)).Append("</MsgCostEuro>");
@@ -76,10 +75,10 @@ namespace CalmeFen.Serializing {
 								// null provider means the current culture supplies the date
 								// separator, so the "/" in the pattern may not match the written
 								// text under another culture.
-								smsmtreceipt.DateTimePatRcv=DateTime.ParseExact(reader.ReadContentAsString(),"dd/MM/yyyy hh:mm:ss",null);
+								smsmtreceipt.DateTimePatRcv=DateTime.ParseExact(reader.ReadContentAsString(),"dd/MM/yyyy HH:mm:ss",null);
 								break;
 							case "DateTimeVendorSent":
-								smsmtreceipt.DateTimeVendorSent=DateTime.ParseExact(reader.ReadContentAsString(),"dd/MM/yyyy hh:mm:ss",null);
+								smsmtreceipt.DateTimeVendorSent=DateTime.ParseExact(reader.ReadContentAsString(),"dd/MM/yyyy HH:mm:ss",null);
 								break;
 							case "MsgCostEuro":
 								// This uses the same en-US format that Serialize writes with. A
