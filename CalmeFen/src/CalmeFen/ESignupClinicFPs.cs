@@ -756,10 +756,8 @@ namespace CalmeFen {
 					foreach(ESignupFP eSignupFP in clinicFPsignups.ListESignups) {
 						eSignupFP.IsModified=true;
 						eSignupFP.IsSignupDesired=false;
-						// Every service is run through the upsert again, each pass seeing the
-						// flags set for the services before it.
-						UpsertSignupsFromPortal(eAccount,clinicFPsignups,signupSource,clinicFPsignups.TextingVendor,dateEnd);
 					}
+					UpsertSignupsFromPortal(eAccount,clinicFPsignups,signupSource,clinicFPsignups.TextingVendor,dateEnd);
 				}
 			});
 		}

@@ -6,8 +6,7 @@ namespace CalmeFen {
 		///<summary>On serializing java script doesn't understand decimal.xx0000001 which occurs when using JavaScriptSerializer. This will make a public property of the respective type serialize the way we want i.e. decimal will appear as <double>50.1</double>.</summary>
 		public class DecimalRoundConverter:JsonConverter {
 			/// <summary>
-			/// Never assigned here, so it stays 0 and every value is written with no decimal
-			/// places, for example 50.1 becomes 50.
+			/// The decimal places every value is written with, for example 2 writes 50.1 as 50.10.
 			/// </summary>
 			private int _decimalPlaces;
 

@@ -149,9 +149,9 @@ namespace CalmeFen {
           if(RemotingClient.RemotingRole==RemotingRole.ClientWeb) {
               return Meth.GetObject<TableTypes.ProxyInstance>(MethodBase.GetCurrentMethod());
           }
-          // Picks the instance with the newest heartbeat among those under their load limit and
-          // with no pending action, not the one with the lowest load.
-          TableTypes.ProxyInstance proxyInst=Crud.ProxyInstanceCrud.SelectOne("SELECT * FROM proxyinstance WHERE ProxyLoad<MaximumLoad AND ProxyInstanceAction=0 ORDER BY DateTimeHeartbeat DESC LIMIT 1");
+          // Picks the instance with the lowest load among those under their load limit and with no
+          // pending action; of equal loads, the one with the newest heartbeat.
+          TableTypes.ProxyInstance proxyInst=Crud.ProxyInstanceCrud.SelectOne("SELECT * FROM proxyinstance WHERE ProxyLoad<MaximumLoad AND ProxyInstanceAction=0 ORDER BY ProxyLoad,DateTimeHeartbeat DESC LIMIT 1");
           if(proxyInst==null) {
               throw new ApplicationException("Not possible, all proxy instances at maximum load.");
           }

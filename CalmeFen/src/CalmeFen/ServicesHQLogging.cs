@@ -16,10 +16,9 @@ namespace CalmeFen {
 				sMSLog.TagLong=0;
 				sMSLog.TagString=".NET Web Service Log:\r\n"+description+"\r\n\r\n"+officeData;
 				sMSLog.OriginatedFrom=BroadcasterThreadDefs.WebServiceHQ;
-				// Points the connection at HQ before the insert, so the row lands there whatever
-				// connection was current.
-				ConnectionStore.SetDbT(ConnectionNames.HQ);
-				SMSLogs.Insert(sMSLog);
+				// Runs the insert against HQ, so the row lands there whatever connection was current,
+				// and gives the thread its connection back.
+				DataAction.GetT(() => SMSLogs.Insert(sMSLog),ConnectionNames.HQ);
 			}
 			catch {
 				//Eat any exceptions since logging is a best effort.

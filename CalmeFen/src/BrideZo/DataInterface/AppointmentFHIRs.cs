@@ -518,8 +518,8 @@ namespace BrideZo.DataInterface {
 			if(pat.DateFirstVisit.Year<1880 && !Procedures.AreAnyComplete(pat.PatNum)) {
 				apt.IsNewPatient=true;
 			}
-			// Only a date asked to arrive that is already set is recomputed from the start time.
-			if(apt.DateTimeAskedToArrive.Year>1880 && pat.AskToArriveEarly>0) {
+			// A date asked to arrive that is not set yet comes from the start time and the patient's minutes.
+			if(apt.DateTimeAskedToArrive.Year<1880 && pat.AskToArriveEarly>0) {
 				apt.DateTimeAskedToArrive=apt.AptDateTime.AddMinutes(-pat.AskToArriveEarly);
 			}
 			Operatory op=Operatories.GetOperatory(apt.Op);

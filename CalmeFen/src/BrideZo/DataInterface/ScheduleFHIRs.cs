@@ -138,9 +138,10 @@ namespace BrideZo.DataInterface
                 sqlProviderSchedules += " AND SchedDate BETWEEN " + SOut.Date(DateTime.Today) + " AND " + SOut.Date(DateTime.Today.AddDays(28)) + " ";
             }
 
-            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Day && y.Date.Date == x.Date));
-            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Month && y.Date.Month == x.Month && y.Date.Year == x.Year));
-            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Year && y.Date.Year == x.Year));
+            // Of the dates, only those on a day, month or year asked for with "eq" stay.
+            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Day) && !listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Day && y.Date.Date == x.Date));
+            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Month) && !listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Month && y.Date.Month == x.Month && y.Date.Year == x.Year));
+            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Year) && !listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Year && y.Date.Year == x.Year));
 
             // Operatories have no per-day rows. Each matching operatory gets one entry per
             // remaining date.

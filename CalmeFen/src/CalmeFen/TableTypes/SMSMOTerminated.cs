@@ -42,8 +42,8 @@ namespace CalmeFen.TableTypes {
 		/// </summary>
 		public SMSMOTerminated() { }
 
-		public SMSMOUnsent Clone() {
-			return (SMSMOUnsent)this.MemberwiseClone();
+		public SMSMOTerminated Clone() {
+			return (SMSMOTerminated)this.MemberwiseClone();
 		}
 	}
 }
