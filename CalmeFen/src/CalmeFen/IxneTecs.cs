@@ -199,12 +199,8 @@ namespace CalmeFen {
 		}
 
 		private static void MemberUpdateMaxCount(string email) {
-			DataCore.NonQ(@"UPDATE EmailCryopreservations 
-										SET EmailCryopreservations.PassResetCount = IF(EmailCryopreservations.DateTimePassReset > NOW() - INTERVAL 1 HOUR,EmailCryopreservations.PassResetCount+1,1),
-										EmailCryopreservations.DateTimePassReset = NOW(),
-										EmailCryopreservations.LoginAttemptCount = IF(EmailCryopreservations.DateTimeLoginAttempt > NOW() - INTERVAL 1 HOUR,EmailCryopreservations.LoginAttemptCount+1,1),
-										EmailCryopreservations.DateTimeLoginAttempt = NOW()
-										WHERE EmailCryopreservations.Email = '"+SOut.String(email)+"'");
+			ResetUpdateResetPassMaxCount(email);
+			LoginUpdateLoginMaxCount(email);
 		}
 
 		[DtoIgnoreWebCore(Ignore=DtoIgnoreWebCoreAttribute.IgnoreType.IgnoreBoth)]

@@ -139,9 +139,14 @@ namespace BrideZo.DataInterface
             }
 
             // Of the dates, only those on a day, month or year asked for with "eq" stay.
-            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Day) && !listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Day && y.Date.Date == x.Date));
-            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Month) && !listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Month && y.Date.Month == x.Month && y.Date.Year == x.Year));
-            filteredDates.RemoveAll(x => listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Year) && !listDateParams.Any(y => y.Prefix == "eq" && y.Precision == DatePrecision.Year && y.Date.Year == x.Year));
+            bool isNotAskedFor(DatePrecision precision, Func<DateTime, bool> isMatch)
+            {
+                List<DateQueryParam> listEqParams = listDateParams.FindAll(y => y.Prefix == "eq" && y.Precision == precision);
+                return listEqParams.Count > 0 && !listEqParams.Any(y => isMatch(y.Date));
+            }
+            filteredDates.RemoveAll(x => isNotAskedFor(DatePrecision.Day, y => y.Date == x.Date));
+            filteredDates.RemoveAll(x => isNotAskedFor(DatePrecision.Month, y => y.Month == x.Month && y.Year == x.Year));
+            filteredDates.RemoveAll(x => isNotAskedFor(DatePrecision.Year, y => y.Year == x.Year));
 
             // Operatories have no per-day rows. Each matching operatory gets one entry per
             // remaining date.
