@@ -132,7 +132,7 @@ namespace Tests {
 			_fixture=fixture;
 		}
 
-		///<summary>The test answers on the pipe as a process whose send timed out: the halt, then RetryNeeded for the email. The send fails,
+		///<summary>The test answers on the pipe as a process whose send timed out: the halt, then RetryNeeded for a kiosk's email. The send fails,
 		///and the manager closes that pipe and starts a new process, which sends the next email.</summary>
 		[Fact]
 		public void SendEmail_ProcessStoppedSending_ThrowsAndANewProcessSendsTheNextEmail() {
@@ -147,13 +147,15 @@ namespace Tests {
 				ODInitialize.IsRunningInUnitTest=false;
 				StreamReader reader=new StreamReader(pipe);
 				StreamWriter writer=new StreamWriter(pipe) { AutoFlush=true };
-				Task taskSend=Task.Run(() => manager.SendEmail(new EmailMessage { FromAddress="office@example.com",ToAddress="dan@example.com",Subject="Lost",BodyText="x" },emailAddress));
+				Task taskSend=Task.Run(() => manager.SendEmailBasic("dan@example.com","Lost","x","office@example.com","secret","Office","127.0.0.1",_fixture.Port));
 				int length=int.Parse(reader.ReadLine());
 				string xml="";
 				while(xml.Length<length) {
 					xml+=reader.ReadLine()+"\r\n";
 				}
-				string id=Serializer.DeserializeRequest(xml).RequestIdentifier;
+				EmailRequest request=Serializer.DeserializeRequest(xml);
+				Assert.Equal("office@example.com",request.Address.EmailUsername);//The kiosk's login at the server is its address.
+				string id=request.RequestIdentifier;
 				foreach(EmailResult result in new[] { new EmailResult { RequestIdentifier="0",Status=SendOutcome.HaltRequests },new EmailResult { RequestIdentifier=id,Status=SendOutcome.RetryNeeded } }) {
 					string serialized=Serializer.SerializeResult(result);
 					writer.WriteLine(serialized.Length);

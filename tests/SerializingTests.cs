@@ -19,6 +19,8 @@ namespace Tests {
 			Assert.Equal(12.5,clinicRead.SmsMonthlyLimit);
 			Assert.True(clinicRead.IsHidden);
 			Assert.Null(Clinic.Deserialize(Clinic.Serialize(null)));
+			Assert.Null(LabCase.Deserialize(LabCase.Serialize(null)));
+			Assert.Null(MonitoredService.Deserialize(MonitoredService.Serialize(null)));
 		}
 
 		///<summary>Lists of rows and of values go through aaGeneralTypes, also nested inside a row (Operatory's list of def nums).</summary>

@@ -63,7 +63,14 @@ namespace Tests {
 			SMSMTUnsent bad=Queue(phone,"12");
 			//The queue's second query is a hidden string (""), so HQ's read of who waits fails at the database.
 			Assert.ThrowsAny<Exception>(() => Portal(() => SMSMTUnsents.GetRegKeyClinicNumsWaitingToSend(new List<RegKeyClinicNum>())));
-			Send(new NexmoSender(),phone,unsent,listStatus);
+			System.Globalization.CultureInfo culture=System.Threading.Thread.CurrentThread.CurrentCulture;
+			System.Threading.Thread.CurrentThread.CurrentCulture=new System.Globalization.CultureInfo("de-DE");//The gateway's prices have a decimal point, not this comma.
+			try {
+				Send(new NexmoSender(),phone,unsent,listStatus);
+			}
+			finally {
+				System.Threading.Thread.CurrentThread.CurrentCulture=culture;
+			}
 			Assert.Equal(unsent.GuidMessage,(string)_gateway.Texts.Last().Item2["client_ref"]);
 			SMSMTSent sent=Portal(() => SMSMTSents.GetByMessageId(_gateway.Texts.Last().Item1,phone.VLN));
 			Assert.Equal(0.04f,sent.MsgChargeUSD);

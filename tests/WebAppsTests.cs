@@ -31,6 +31,8 @@ namespace Tests {
 			Office(() => RowCrud.Insert(userWeb));
 			Exception ex=Assert.ThrowsAny<Exception>(() => Office(() => PatientPortalPPs.Login(new Credentials { Username=userWeb.UserName,Password="wrong" })));
 			Assert.Equal("We did not recognize these Login Details. Please try again.",ex.Message);
+			//A password reset without its code is refused; the right password below still logs in.
+			Assert.Equal("Please enter a reset code.",Assert.ThrowsAny<Exception>(() => PatientPortalPPs.ResetPassword(new Credentials { Username=userWeb.UserName,Password="new-"+_unique },"")).Message);
 			//With the right password the login is recorded and the patient's tables are gathered, until the CCD style sheet table: its query is a hidden
 			//string (the decoder stand-in gives ""), so the database refuses the blank command and the login ends there, without the data set.
 			Assert.Throws<InvalidOperationException>(() => Office(() => PatientPortalPPs.Login(new Credentials { Username=userWeb.UserName,Password="right-"+_unique })));

@@ -171,7 +171,7 @@ namespace BrideZo
       }
       else if (dateParam.Prefix == "ne")
       {
-        whereClause = "(" + dateColumnFrom + " <= " + SOut.DateT(dateParam.ToEndOfPeriod()) + " AND " + dateColumnTo + " >= " + SOut.DateT(dateParam.ToBeginningOfPeriod()) + " AND (" + DbHelper.Year(dateColumnTo) + "=" + DbHelper.Year(dateColumnTo) + " OR " + DbHelper.Year(dateColumnTo) + ">" + DbHelper.Year(dateColumnFrom) + "))";
+        whereClause = "(" + dateColumnFrom + " > " + SOut.DateT(dateParam.ToEndOfPeriod()) + " OR " + dateColumnTo + " < " + SOut.DateT(dateParam.ToBeginningOfPeriod()) + " OR " + DbHelper.Year(dateColumnTo) + "<=" + DbHelper.Year(dateColumnFrom) + ")";
       }
       else if (dateParam.Prefix == "lt")
       {

@@ -92,7 +92,7 @@ namespace CalmeFen {
 			TryKillAndRestart();
 			BasicEmailAddress basicEmailAddress=new BasicEmailAddress {
 				EmailPassword=fromPassword,
-				EmailUsername=fromDisplayName,
+				EmailUsername=fromAddress,
 				ServerPort=fromServerPort,
 				SMTPserver=fromSMTPserver,
 				UseSSL=enableSsl
@@ -141,6 +141,9 @@ namespace CalmeFen {
 			EmailResult result=null;
 			//Wait for up to 4 minutes for the result.
 			if(!resetEvent.WaitOne(TimeSpan.FromMinutes(4))) { //TimeoutException
+				lock(_objConsecutiveTimeoutsLock) {
+					_countConsecutiveTimeouts++;
+				}
 				Log($"Worker process unresponsive. Unique email ID: {uniqueID}",LogLevel.Verbose);
 				throw new Exception("The email sending process timed out.");
 			}
@@ -229,7 +232,16 @@ namespace CalmeFen {
 				}
 				_thread?.Wakeup();
 			}
-			EmailResult result=WaitForResult(uniqueID,newEvent);
+			EmailResult result;
+			try {
+				result=WaitForResult(uniqueID,newEvent);
+			}
+			catch {
+				lock(_objConsecutiveTimeoutsLock) {
+					_isRestarting=false;//So that a later send can try the restart again.
+				}
+				throw;
+			}
 			Log($"Kill command {result.Status.GetDescription()} for ID {uniqueID}",LogLevel.Verbose);
 			lock(_objConsecutiveTimeoutsLock) {
 				_countConsecutiveTimeouts=0;

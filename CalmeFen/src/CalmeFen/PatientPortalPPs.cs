@@ -244,7 +244,7 @@ namespace CalmeFen {
 				throw new Exception(validPass);
 			}
 			if(string.IsNullOrEmpty(resetPassCode)) {
-				return;
+				throw new Exception("Please enter a reset code.");
 			}
 			UserWeb userWeb = WeldaNex.UserWebs.GetByUserNameAndResetCode(credentials.Username,resetPassCode,UserWebFKeyType.PatientPortal);
 			if(userWeb is null) {

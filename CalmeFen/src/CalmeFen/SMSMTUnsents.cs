@@ -88,15 +88,14 @@ namespace CalmeFen {
 		}
 
 		/// <summary>
-		/// In SQL, AND binds tighter than OR. So IsTimeSensitive=0 applies only to the
-		/// non-time-sensitive timeout, while the first timeout matches any row. LIMIT 950 caps one
-		/// batch.
+		/// Time-sensitive rows expire after the first timeout, the others after the second. LIMIT 950
+		/// caps one batch.
 		/// </summary>
 		public static List<SMSMTUnsent> GetInactiveAccountsPastExpiration(TimeSpan expireTimeSensitiveTimeout,TimeSpan expireNonTimeSensitiveTimeout) {
 			string query="SELECT * FROM smsmtunsent WHERE ("
-				+DbHelper.DateAddTimeSpan("DateTimeEntry",expireTimeSensitiveTimeout)+" < NOW()) OR "
-				+"("+DbHelper.DateAddTimeSpan("DateTimeEntry",expireNonTimeSensitiveTimeout)+" < NOW())"
-				+" AND IsTimeSensitive=0 LIMIT 950"
+				+DbHelper.DateAddTimeSpan("DateTimeEntry",expireTimeSensitiveTimeout)+" < NOW() AND IsTimeSensitive=1) OR "
+				+"("+DbHelper.DateAddTimeSpan("DateTimeEntry",expireNonTimeSensitiveTimeout)+" < NOW()"
+				+" AND IsTimeSensitive=0) LIMIT 950"
 				;
 			List<SMSMTUnsent> retVal=CalmeFen.Crud.SMSMTUnsentCrud.SelectMany(query);
 			return retVal;

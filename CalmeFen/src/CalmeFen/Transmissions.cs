@@ -47,7 +47,7 @@ namespace CalmeFen
 			
 			string command="SELECT * FROM transmission "
 				+"WHERE DateTimeSent >= "+SOut.Date(dateFrom)+" "
-				+"AND DateTimeSent <= "+SOut.Date(dateTo);
+				+"AND DateTimeSent < "+SOut.Date(dateTo.Date.AddDays(1));
 			
 			// A regKeyNum of zero or less means all registrations.
 			if(regKeyNum > 0) {

@@ -230,7 +230,7 @@ namespace BrideZo.DataInterface {
 			// The comparison is on the date only, so every schedule on the boundary days is
 			// returned. The finer time overlap is decided later when slots are built.
 			return ScheduleCrud.SelectMany("WHERE Status =0 AND SchedDate >= "+SOut.Date(dateStart)+" AND SchedDate <= "+SOut.Date(dateEnd)+" AND ScheduleType="+SOut.Int(1)
-				+" AND SchedType ="+SOut.Long(operatoryNum)+" ORDER BY SchedDate, StartTime");
+				+" AND ScheduleNum IN (SELECT ScheduleNum FROM scheduleop WHERE OperatoryNum="+SOut.Long(operatoryNum)+") ORDER BY SchedDate, StartTime");
 		}
 
 		///<summary>Not an exact range match.  It gets the schedules that has at least 1 minute in between the range given.  And the sched against the date only,

@@ -251,7 +251,7 @@ namespace BrideZo.DataInterface {
 					command+=")";
 				}
 				else if(kv.Key.ToLower()=="contact") {
-					whereClause+="AND "+QueryHelper.ConstructEqualsClause(kv.Value,"fhirsubscription.FHIRSubscriptionNum");	
+					whereClause+="AND fhirsubscription.FHIRSubscriptionNum IN (SELECT FHIRSubscriptionNum FROM fhircontactpoint WHERE "+QueryHelper.ConstructEqualsClause(kv.Value,"ContactValue")+")";	
 				}
 				else if(kv.Key.ToLower()=="payload") {
 					string channelTypeString="";
@@ -281,10 +281,10 @@ namespace BrideZo.DataInterface {
 					whereClause+=@"AND ChannelType IN ("+channelTypeString+")";
 				}
 				else if(kv.Key.ToLower()=="criteria") {
-					whereClause+="AND "+QueryHelper.ConstructEqualsClause(kv.Value,"ChannelEndpoint");
+					whereClause+="AND "+QueryHelper.ConstructEqualsClause(kv.Value,"Criteria");
 				}
 				else if(kv.Key.ToLower()=="reason" || kv.Key.ToLower()=="error") {
-					whereClause+="AND ChannelEndpoint LIKE '"+SOut.String("%"+kv.Value+"%")+"'";
+					whereClause+="AND "+(kv.Key.ToLower()=="reason" ? "Reason" : "ErrorNote")+" LIKE '"+SOut.String("%"+kv.Value+"%")+"'";
 				}
 				else if(kv.Key.ToLower()=="type") {
 					whereClause+="AND ChannelType="+SOut.Int((int)PIn.Enum<SubscriptionChannelType>(kv.Value,true))+" ";

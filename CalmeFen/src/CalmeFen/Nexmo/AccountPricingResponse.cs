@@ -1,5 +1,6 @@
 using Newtonsoft.Json;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace CalmeFen.Nexmo {
 	public class AccountPricingResponse: IJsonDeserializable {
@@ -18,7 +19,7 @@ namespace CalmeFen.Nexmo {
 				float retVal=0;
 				// An unparseable or null price yields 0 rather than an error, so 0 can mean either
 				// free or unknown.
-				float.TryParse(mt,out retVal);
+				float.TryParse(mt,NumberStyles.Float,CultureInfo.InvariantCulture,out retVal);
 				return retVal;
 			}
 		}

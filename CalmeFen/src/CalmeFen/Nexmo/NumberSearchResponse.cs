@@ -1,5 +1,6 @@
 using WeldaNex;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace CalmeFen.Nexmo {
 	/// <summary>
@@ -20,7 +21,7 @@ namespace CalmeFen.Nexmo {
 			get {
 				if(numbers!=null && numbers.Count>0) {
 					float cost;
-					if(float.TryParse(numbers[0].cost,out cost))
+					if(float.TryParse(numbers[0].cost,NumberStyles.Float,CultureInfo.InvariantCulture,out cost))
 						return cost;
 				}
 				return 0;

@@ -2,6 +2,7 @@ using CodeBase;
 using WeldaNex;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 
 namespace CalmeFen.Nexmo {
@@ -373,7 +374,7 @@ namespace CalmeFen.Nexmo {
 			public float MessagePriceFloat {
 				get {
 					float floatVal=0;
-					if(!float.TryParse(MessagePrice,out floatVal)) {
+					if(!float.TryParse(MessagePrice,NumberStyles.Float,CultureInfo.InvariantCulture,out floatVal)) {
 						return 0;
 					}
 					return floatVal;

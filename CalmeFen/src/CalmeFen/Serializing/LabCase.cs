@@ -19,7 +19,7 @@ namespace CalmeFen.Serializing {
 		public static string Serialize(WeldaNex.LabCase labcase) {
 			StringBuilder strBuild=new StringBuilder();
 			if (labcase==null) {
-				strBuild.Append("<LabCase></LabCase>");
+				strBuild.Append("<LabCase/>");
 				return strBuild.ToString();
 			}
 			strBuild.Append("<LabCase>\r\n");
@@ -53,9 +53,7 @@ namespace CalmeFen.Serializing {
 			WeldaNex.LabCase labcase=new WeldaNex.LabCase();
 			using(XmlReader reader=XmlReader.Create(new StringReader(xml))) {
 				reader.MoveToContent();
-				// A self-closing <LabCase/> root yields null. The string Serialize writes for a
-				// null case is "<LabCase></LabCase>", which is not an empty element, so it reads
-				// back as a new LabCase with default values instead.
+				// A self-closing <LabCase/> root, as Serialize writes for a null case, yields null.
 				if (reader.IsEmptyElement) {//empty tag, no object
 					return null;//some tags represent a null object.
 				}

@@ -23,7 +23,7 @@ namespace CalmeFen.Serializing{
 			StringBuilder strbuild=new StringBuilder();
 			// A null record still yields a root element, so callers always get well-formed XML.
 			if(monitoredservice==null){
-				strbuild.Append("<monitoredservice></monitoredservice>");
+				strbuild.Append("<monitoredservice/>");
 				return strbuild.ToString();
 			}
 			strbuild.Append("<monitoredservice>");
@@ -72,9 +72,7 @@ namespace CalmeFen.Serializing{
 			CalmeFen.TableTypes.MonitoredService monitoredservice=new CalmeFen.TableTypes.MonitoredService();
 			using(XmlReader reader=XmlReader.Create(new StringReader(xml))) {
 				reader.MoveToContent();
-				// Only a self-closing root tag counts as empty. The
-				// "<monitoredservice></monitoredservice>" that Serialize writes for null is not
-				// self-closing, so it comes back as a default object rather than null.
+				// Only a self-closing root tag, as Serialize writes for null, counts as empty.
 				if(reader.IsEmptyElement) {//empty tag <MonitoredService/>
 					return null;
 				}
