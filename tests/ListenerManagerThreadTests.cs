@@ -28,8 +28,23 @@ namespace Tests {
 			Office(() => { WeldaNex.Prefs.RefreshCache(); return true; });
 		}
 
+		///<summary>Runs a test whose FhirSubscriptions worker may run ProcessSubscriptions in a domain of its own (see ProcessSubscriptionsInADomainOfItsOwn).</summary>
+		private static void InADomainOfItsOwn(CrossAppDomainDelegate test) {
+			AppDomain domain=AppDomain.CreateDomain("ListenerManagerThreadTests",null,AppDomain.CurrentDomain.SetupInformation);
+			try {
+				domain.DoCallBack(test);
+			}
+			finally {
+				AppDomain.Unload(domain);
+			}
+		}
+
 		[Fact]
 		public void HandleWorkerThreadsAndMonitoring_StartsEachWorkerOnceUnderItsName() {
+			InADomainOfItsOwn(() => new ListenerManagerThreadTests().HandleWorkerThreadsAndMonitoring());
+		}
+
+		private void HandleWorkerThreadsAndMonitoring() {
 			SetPref(PrefName.WebSchedRecallRequestPeriod,"3600");
 			SetPref(PrefName.ConfirmationEmailCheckFrequencySeconds,"3600");
 			SetPref(PrefName.IsODHQ,"1");
@@ -59,6 +74,10 @@ namespace Tests {
 
 		[Fact]
 		public void RunFhirSubscriptions_RunsAtThePropertyFrequencyAndStampsTheCheck() {
+			InADomainOfItsOwn(() => new ListenerManagerThreadTests().RunFhirSubscriptions());
+		}
+
+		private void RunFhirSubscriptions() {
 			Program ehr=Office(() => Programs.GetCur(ProgramName.EHR));
 			if(ehr.ProgramNum==0) {
 				ehr.Enabled=true;
