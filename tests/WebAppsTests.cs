@@ -35,15 +35,15 @@ namespace Tests {
 			Assert.Equal("Please enter a reset code.",Assert.ThrowsAny<Exception>(() => PatientPortalPPs.ResetPassword(new Credentials { Username=userWeb.UserName,Password="new-"+_unique },"")).Message);
 			//With the right password the login is recorded and the patient's tables are gathered, until the CCD style sheet table: its query is a hidden
 			//string (the decoder stand-in gives ""), so the database refuses the blank command and the login ends there, without the data set.
-			Assert.Throws<InvalidOperationException>(() => Office(() => PatientPortalPPs.Login(new Credentials { Username=userWeb.UserName,Password="right-"+_unique })));
+			Credentials credentials=new Credentials { Username=userWeb.UserName,Password="right-"+_unique };
+			Assert.Throws<InvalidOperationException>(() => Office(() => PatientPortalPPs.Login(credentials)));
 			UserWeb userWebDb=Office(() => RowCrud.SelectOne<UserWeb>(userWeb.UserWebNum));
 			Assert.True(userWebDb.DateTimeLastLogin>DateTime.Now.AddMinutes(-5));//The login is recorded.
 			//The patient marks the office's web mail read: only that is saved, not the subject the portal sent back with it.
 			EmailMessage mail=new EmailMessage { PatNum=patient.PatNum,Subject="From the office",SentOrReceived=EmailSentOrReceived.WebMailSent,MsgDateTime=DateTime.Now };
 			Office(() => WeldaNex.EmailMessages.Insert(mail));
 			EmailMessage mailPortal=new EmailMessage { EmailMessageNum=mail.EmailMessageNum,PatNum=patient.PatNum,Subject="Changed",SentOrReceived=EmailSentOrReceived.WebMailSentRead };
-			Office(() => CalmeFen.EmailMessages.UpdateEmailMessage(new Credentials { Username=userWeb.UserName,Password="right-"+_unique },
-				CalmeFen.Serializing.EmailMessage.ListToTable(new List<EmailMessage> { mailPortal })));
+			Office(() => CalmeFen.EmailMessages.UpdateEmailMessage(credentials,CalmeFen.Serializing.EmailMessage.ListToTable(new List<EmailMessage> { mailPortal })));
 			EmailMessage mailDb=Office(() => RowCrud.SelectOne<EmailMessage>(mail.EmailMessageNum));
 			Assert.Equal(("From the office",EmailSentOrReceived.WebMailSentRead),(mailDb.Subject,mailDb.SentOrReceived));
 			//The patient downloads an own document; another patient's is not found.
@@ -51,7 +51,6 @@ namespace Tests {
 			Office(() => WeldaNex.Patients.Insert(patientOther,false));
 			long docNumOwn=Office(() => DataCore.NonQ("INSERT INTO document (PatNum,FileName) VALUES ("+SOut.Long(patient.PatNum)+",'own.pdf')",true));
 			long docNumOther=Office(() => DataCore.NonQ("INSERT INTO document (PatNum,FileName) VALUES ("+SOut.Long(patientOther.PatNum)+",'other.pdf')",true));
-			Credentials credentials=new Credentials { Username=userWeb.UserName,Password="right-"+_unique };
 			Assert.Equal("own.pdf",Office(() => BlobFileSTs.DownloadDocument(credentials,docNumOwn)).FileName);
 			Assert.Equal("No documents found for DocNum "+docNumOther,Assert.ThrowsAny<Exception>(() => Office(() => BlobFileSTs.DownloadDocument(credentials,docNumOther))).Message);
 		}
